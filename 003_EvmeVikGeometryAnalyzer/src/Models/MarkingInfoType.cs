@@ -1,0 +1,11 @@
+namespace EvmeVik.GeometryAnalyzer.Models
+{
+    /// <summary>
+    /// The kind of marking that applies.
+    /// </summary>
+    public enum MarkingInfoType
+    {
+        Beam,
+        Dummy
+    }
+}

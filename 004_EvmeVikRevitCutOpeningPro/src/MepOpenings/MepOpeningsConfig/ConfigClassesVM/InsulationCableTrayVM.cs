@@ -1,0 +1,127 @@
+using EvmeVik.Revit.WPFStyles.ObservableCollections;
+using EvmeVik.Revit.CutOpeningPro.Enums;
+using EvmeVik.Revit.CutOpeningPro.Models.Pair;
+using EvmeVik.Utilities;
+using Autodesk.Revit.DB;
+using EvmeVik.Global;
+using System;
+using System.Xml.Serialization;
+
+using EvmeVik.Revit.WPFStyles.Base;
+
+namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClassesVM
+{
+    /// <summary>
+    /// One insulation thickness row for cable trays, serialized to XML as InsulationCableTray with
+    /// a single CableTraySettings element.
+    /// </summary>
+    [XmlType("InsulationCableTray")]
+    public class InsulationCableTrayVM : BindableBase, IInsulation
+    {
+        private bool _showNotificationCircle = false;
+        private bool _isSelected;
+        private bool _isSelectedEdited;
+        private double _insulation;
+        private string _insulationDisplay = "0";
+        private OffsetJoinInterferenceSettingsVM _cableTraySettings = new OffsetJoinInterferenceSettingsVM();
+
+        /// <summary>
+        /// UI-only flags are marked XmlIgnore so they are not saved; only Insulation and the
+        /// settings element persist.
+        /// </summary>
+        [XmlIgnore]
+        public bool ShowNotificationCircle
+        {
+            get { return _showNotificationCircle; }
+            set { _showNotificationCircle = value; }
+        }
+
+        [XmlIgnore]
+        public bool IsSelected
+        {
+            get { return _isSelected; }
+            set { _isSelected = value; }
+        }
+
+        [XmlIgnore]
+        public bool IsSelectedCellEdited
+        {
+            get { return _isSelectedEdited; }
+            set { _isSelectedEdited = value; }
+        }
+
+        public double Insulation
+        {
+            get { return _insulation; }
+            set
+            {
+                SetProperty(ref _insulation, value, nameof(Insulation));
+            }
+        }
+
+        [XmlIgnore]
+        public string InsulationDisplay
+        {
+            get { return _insulationDisplay; }
+            set { _insulationDisplay = value; }
+        }
+
+        [XmlIgnore]
+        public ElementCategory ElementCat { get; set; }
+
+        /// <summary>
+        /// Alias over CableTraySettings so callers through IInsulation reach the one settings
+        /// object; it is ignored in XML so the data is written once.
+        /// </summary>
+        [XmlIgnore]
+        public OffsetJoinInterferenceSettingsVM OffsetJoinInterferenceSettings
+        {
+            get { return CableTraySettings; }
+            set { CableTraySettings = value; }
+        }
+
+        [XmlElement("CableTraySettings")]
+        public OffsetJoinInterferenceSettingsVM CableTraySettings
+        {
+            get { return _cableTraySettings; }
+            set
+            {
+                SetProperty(ref _cableTraySettings, value, nameof(CableTraySettings));
+            }
+        }
+
+        #region Constructor(s)
+        public InsulationCableTrayVM() { }
+
+        public InsulationCableTrayVM(double insulation)
+        {
+            _insulation = insulation;
+        }
+
+        /// <summary>
+        /// Passing true marks the row for a notification circle in the UI.
+        /// </summary>
+        public InsulationCableTrayVM(double insulation, bool markForNotify) : this(insulation)
+        {
+            _showNotificationCircle = markForNotify;
+        }
+
+        #endregion
+
+        #region Public method(s)
+        /// <summary>
+        /// Exceptions from the settings correction are swallowed, so a failed correction leaves the
+        /// row as it was and never reaches the caller.
+        /// </summary>
+        public void CorrectSettingsIfNeeded()
+        {
+            try
+            {
+                CableTraySettings?.CorrectSettingsIfNeeded(Insulation);
+            }
+            catch (Exception)
+            { }
+        }
+        #endregion
+    }
+}

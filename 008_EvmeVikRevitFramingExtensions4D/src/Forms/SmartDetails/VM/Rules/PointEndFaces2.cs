@@ -1,0 +1,25 @@
+using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
+using EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
+using EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
+using Prism.Mvvm;
+using System.Xml.Serialization;
+
+namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
+{
+    /// <summary>
+    /// The same rule name, image and Start axis as the base are repeated. Only the tab index
+    /// changes.
+    /// </summary>
+    public class PointEndFaces2 : PointEndFaces
+    {
+        public PointEndFaces2() : base()
+        {
+            // Second tab of tree node 5, overwriting the base value.
+            SelectedTreeNodeIndex = 5; SelectedTabIndex = 1;
+            RuleName = "PointEndFaces";
+            BaseImage = LocalizedFileNameProvider.GetLocalizedFileName("PointEndFacesTree_Tab1_2D_X.png");
+            XAxis.Location = Location.Start; //чтобы рисовать стенку по оси X геометрического элемента
+
+        }
+    }
+}
