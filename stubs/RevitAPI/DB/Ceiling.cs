@@ -1,0 +1,7 @@
+// Stand-in for the Revit API: a ceiling.
+namespace Autodesk.Revit.DB
+{
+    public class Ceiling : CeilingAndFloor
+    {
+    }
+}

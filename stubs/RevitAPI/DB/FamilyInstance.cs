@@ -1,0 +1,31 @@
+// Stand-in for the Revit API: a placed instance of a family symbol, possibly hosted.
+namespace Autodesk.Revit.DB
+{
+    public class FamilyInstance : Instance
+    {
+        public FamilySymbol Symbol => Document?.GetElement(TypeId) as FamilySymbol;
+
+        public Element Host => Document?.GetElement(OwnerId);
+
+        /// <summary>The face of the host the instance was placed on, when it was placed on a face.</summary>
+        public Reference HostFace { get; internal set; }
+
+        public XYZ HandOrientation => Placement.BasisX;
+
+        public XYZ FacingOrientation => Placement.BasisY;
+
+        private bool FacingFlipped { get; set; }
+
+        /// <summary>The stand-in's references carry no role in the family: all are NotAReference.</summary>
+        public FamilyInstanceReferenceType GetReferenceType(Reference reference) => FamilyInstanceReferenceType.NotAReference;
+
+        public string GetReferenceName(Reference reference) => "";
+
+        public bool flipFacing()
+        {
+            Placement.BasisY = Placement.BasisY.Negate();
+            FacingFlipped = !FacingFlipped;
+            return true;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the Revit API: the base of ducts, pipes, cable trays and conduits.
+namespace Autodesk.Revit.DB
+{
+    public class MEPCurve : Element
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the Revit API: a duct.
+namespace Autodesk.Revit.DB.Mechanical
+{
+    public class Duct : MEPCurve
+    {
+    }
+}

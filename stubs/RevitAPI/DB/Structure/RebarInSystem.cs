@@ -1,0 +1,8 @@
+// Stand-in for the Revit API: a rebar of an area or path reinforcement system.
+namespace Autodesk.Revit.DB.Structure
+{
+    public class RebarInSystem : Element
+    {
+        public XYZ Normal { get; internal set; } = XYZ.BasisZ;
+    }
+}

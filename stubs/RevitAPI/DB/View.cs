@@ -1,0 +1,25 @@
+// Stand-in for the Revit API: a view, its directions, crop box and hidden elements.
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public class View : Element
+    {
+        internal readonly HashSet<ElementId> HiddenIds = new HashSet<ElementId>();
+
+        public ViewType ViewType { get; internal set; } = ViewType.FloorPlan;
+        public bool IsTemplate { get; internal set; }
+        public ElementId ViewTemplateId { get; set; } = ElementId.InvalidElementId;
+
+        /// <summary>Right, up and towards the viewer; a plan looks down by default.</summary>
+        public XYZ RightDirection { get; internal set; } = XYZ.BasisX;
+        public XYZ UpDirection { get; internal set; } = XYZ.BasisY;
+        public XYZ ViewDirection { get; internal set; } = XYZ.BasisZ;
+
+        public BoundingBoxXYZ CropBox { get; set; } = new BoundingBoxXYZ();
+        public bool CropBoxActive { get; set; }
+        public bool CropBoxVisible { get; set; }
+
+        public void HideElements(ICollection<ElementId> elementIds) => HiddenIds.UnionWith(elementIds);
+    }
+}

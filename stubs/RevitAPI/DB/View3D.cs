@@ -1,0 +1,37 @@
+// Stand-in for the Revit API: a 3D view with its section box and orientation.
+namespace Autodesk.Revit.DB
+{
+    public class View3D : View
+    {
+        private BoundingBoxXYZ _sectionBox;
+
+        public bool IsSectionBoxActive { get; set; }
+
+        public static View3D CreateIsometric(Document document, ElementId viewFamilyTypeId) =>
+            document.AddElement(new View3D
+            {
+                ViewType = ViewType.ThreeD,
+                TypeId = viewFamilyTypeId,
+                ViewDirection = new XYZ(-1, 1, 1).Normalize(),
+                RightDirection = new XYZ(1, 1, 0).Normalize(),
+                UpDirection = new XYZ(1, -1, 2).Normalize(),
+            });
+
+        public void SetSectionBox(BoundingBoxXYZ boundingBox)
+        {
+            _sectionBox = boundingBox;
+            IsSectionBoxActive = true;
+        }
+
+        public ViewOrientation3D GetOrientation() =>
+            new ViewOrientation3D(CropBox.Transform.Origin, UpDirection, ViewDirection.Negate());
+
+        /// <summary>The view looks along forward; ViewDirection points back to the eye.</summary>
+        public void SetOrientation(ViewOrientation3D orientation)
+        {
+            ViewDirection = orientation.ForwardDirection.Negate();
+            UpDirection = orientation.UpDirection;
+            RightDirection = orientation.ForwardDirection.CrossProduct(orientation.UpDirection).Normalize();
+        }
+    }
+}

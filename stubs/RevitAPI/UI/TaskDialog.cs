@@ -1,0 +1,14 @@
+// Stand-in for the Revit API: Revit's message dialog; here it writes the message and answers Close.
+using System;
+
+namespace Autodesk.Revit.UI
+{
+    public class TaskDialog
+    {
+        public static TaskDialogResult Show(string title, string mainInstruction)
+        {
+            Console.WriteLine(title + ": " + mainInstruction);
+            return TaskDialogResult.Close;
+        }
+    }
+}
