@@ -31,5 +31,8 @@ namespace Autodesk.Revit.DB
         }
 
         public override XYZ Evaluate(UV parameters) => Origin + ComputeNormal(parameters) * _radius + Axis * parameters.V;
+
+        /// <summary>The radius vectors: index 0 along the face's X direction, 1 along its Y direction.</summary>
+        public XYZ get_Radius(int index) => (index == 0 ? RadialX : Axis.CrossProduct(RadialX)) * _radius;
     }
 }

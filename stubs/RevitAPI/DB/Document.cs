@@ -64,5 +64,7 @@ namespace Autodesk.Revit.DB
         internal SortedDictionary<int, Element> Snapshot() => new SortedDictionary<int, Element>(_elements);
 
         internal void Restore(SortedDictionary<int, Element> snapshot) => _elements = snapshot;
+
+        public ProjectLocation ActiveProjectLocation { get; } = new ProjectLocation();
     }
 }

@@ -73,5 +73,9 @@ namespace Autodesk.Revit.DB
         public void Dispose()
         {
         }
+
+        /// <summary>The element's geometry: the box solid of its extent, or null when it has none.</summary>
+        public GeometryElement get_Geometry(Options options) =>
+            Extent == null ? null : new GeometryElement(new GeometryObject[] { Solid.FromBox(Extent) });
     }
 }

@@ -24,5 +24,8 @@ namespace Autodesk.Revit.DB
             XYZ x = helper.CrossProduct(n).Normalize();
             return new Plane(origin, x, n.CrossProduct(x), n);
         }
+
+        public static Plane CreateByOriginAndBasis(XYZ origin, XYZ basisX, XYZ basisY) =>
+            new Plane(origin, basisX.Normalize(), basisY.Normalize(), basisX.CrossProduct(basisY).Normalize());
     }
 }

@@ -1,0 +1,29 @@
+using System;
+using Autodesk.Revit.DB;
+
+namespace EvmeVik.Geometry
+{
+    /// <summary>
+    /// Angles between vectors, in radians.
+    /// </summary>
+    public static class AngleUtils
+    {
+        /// <summary>
+        /// The angle between the lines along the two vectors: from 0 to pi/2, the same for either
+        /// sense of each vector.
+        /// </summary>
+        public static double GetMinAngle(this XYZ vector1, XYZ vector2)
+        {
+            double angle = vector1.AngleTo(vector2);
+            return Math.Min(angle, Math.PI - angle);
+        }
+
+        /// <summary>
+        /// The angle from the first vector to the second, from 0 to pi.
+        /// </summary>
+        public static double GetRealAngle(XYZ vector1, XYZ vector2)
+        {
+            return vector1.AngleTo(vector2);
+        }
+    }
+}
