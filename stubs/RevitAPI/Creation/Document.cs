@@ -1,5 +1,6 @@
 // Stand-in for the Revit API: Document.Create, which adds new elements to the document.
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
 
 namespace Autodesk.Revit.Creation
 {
@@ -20,6 +21,64 @@ namespace Autodesk.Revit.Creation
             var dimension = new Dimension(line, references) { OwnerId = view.Id };
             if (dimensionType != null) dimension.TypeId = dimensionType.Id;
             return _document.AddElement(dimension);
+        }
+
+        /// <summary>An unhosted instance at the point, axes of the model.</summary>
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, StructuralType structuralType) =>
+            Place(symbol, location, Transform.Identity, null, null);
+
+        /// <summary>An instance hosted by the element; in a wall it faces along the wall's normal.</summary>
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Element host, Level level, StructuralType structuralType)
+        {
+            Transform axes = Transform.Identity;
+            if (host?.Location is LocationCurve wallLine && wallLine.Curve is Line line)
+            {
+                axes.BasisX = line.Direction;
+                axes.BasisY = XYZ.BasisZ.CrossProduct(line.Direction).Normalize();
+            }
+            return Place(symbol, location, axes, host, null);
+        }
+
+        /// <summary>An instance on the referenced face: Z along the face normal, X along the reference direction.</summary>
+        public FamilyInstance NewFamilyInstance(Reference reference, XYZ location, XYZ referenceDirection, FamilySymbol symbol)
+        {
+            Element host = _document.GetElement(reference);
+            var face = host?.GetGeometryObjectFromReference(reference) as Face;
+            return Place(symbol, location, FaceAxes(face, referenceDirection), host, reference);
+        }
+
+        public FamilyInstance NewFamilyInstance(Face face, XYZ location, XYZ referenceDirection, FamilySymbol symbol) =>
+            Place(symbol, location, FaceAxes(face, referenceDirection), face.Reference == null ? null : _document.GetElement(face.Reference), face.Reference);
+
+        private static Transform FaceAxes(Face face, XYZ referenceDirection)
+        {
+            Transform axes = Transform.Identity;
+            if (face is PlanarFace planar)
+            {
+                XYZ x = referenceDirection == null || referenceDirection.GetLength() < 1e-9 ? planar.XVector : referenceDirection.Normalize();
+                axes.BasisZ = planar.FaceNormal;
+                axes.BasisX = x;
+                axes.BasisY = planar.FaceNormal.CrossProduct(x).Normalize();
+            }
+            return axes;
+        }
+
+        private FamilyInstance Place(FamilySymbol symbol, XYZ location, Transform axes, Element host, Reference hostFace)
+        {
+            var instance = new FamilyInstance
+            {
+                Name = symbol.Name,
+                TypeId = symbol.Id,
+                Category = symbol.Category,
+                Location = new LocationPoint(location),
+                Placement = axes,
+                HostFace = hostFace,
+                OwnerId = host?.Id ?? ElementId.InvalidElementId,
+            };
+            symbol.AddInstanceParameters(instance);
+            _document.AddElement(instance);
+            instance.Extent = symbol.ExtentAt(instance.GetTransform());
+            return instance;
         }
     }
 }

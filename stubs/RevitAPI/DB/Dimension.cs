@@ -6,14 +6,16 @@ namespace Autodesk.Revit.DB
 {
     public class Dimension : Element
     {
+        private Dimension() { }
+
         internal Dimension(Line line, ReferenceArray references)
         {
             Curve = line;
-            References = references;
+            foreach (Reference reference in references) References.Append(reference);
         }
 
-        public Curve Curve { get; }
-        public ReferenceArray References { get; }
+        public Curve Curve { get; internal set; }
+        public ReferenceArray References { get; } = new ReferenceArray();
 
         public DimensionType DimensionType => Document?.GetElement(TypeId) as DimensionType;
 

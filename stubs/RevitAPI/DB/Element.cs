@@ -53,6 +53,8 @@ namespace Autodesk.Revit.DB
             return parameter;
         }
 
+        public IList<Parameter> GetOrderedParameters() => ParameterList.ToList();
+
         public Entity GetEntity(Schema schema) =>
             Entities.TryGetValue(schema.GUID, out Entity entity) ? entity.Copy() : new Entity();
 

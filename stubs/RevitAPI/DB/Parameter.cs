@@ -48,6 +48,18 @@ namespace Autodesk.Revit.DB
         public bool Set(string value) => Store(StorageType.String, value);
         public bool Set(ElementId value) => Store(StorageType.ElementId, value);
 
+        /// <summary>Gives the element the same parameter with this one's value.</summary>
+        internal Parameter CopyTo(Element element)
+        {
+            Parameter copy = element.AddParameter(Definition.Name, StorageType, BuiltInParameter, GUID, Definition.GetDataType());
+            copy._value = _value;
+            copy.IsReadOnly = IsReadOnly;
+            return copy;
+        }
+
+        /// <summary>Sets the value whatever the read-only flag (the model file and the stand-in itself).</summary>
+        internal void Store(object value) => _value = value;
+
         private static ForgeTypeId DefaultDataType(StorageType storageType) =>
             storageType == StorageType.Double ? SpecTypeId.Number : storageType == StorageType.String ? SpecTypeId.String.Text : new ForgeTypeId("");
 

@@ -7,6 +7,9 @@ namespace Autodesk.Revit.DB
     {
         internal readonly HashSet<ElementId> HiddenIds = new HashSet<ElementId>();
 
+        /// <summary>Marked active in the model file it was read from.</summary>
+        internal bool IsActiveInFile { get; set; }
+
         public ViewType ViewType { get; internal set; } = ViewType.FloorPlan;
         public bool IsTemplate { get; internal set; }
         public ElementId ViewTemplateId { get; set; } = ElementId.InvalidElementId;

@@ -13,7 +13,7 @@ namespace Autodesk.Revit.DB
                 ViewType = ViewType.ThreeD,
                 TypeId = viewFamilyTypeId,
                 ViewDirection = new XYZ(-1, 1, 1).Normalize(),
-                RightDirection = new XYZ(1, 1, 0).Normalize(),
+                RightDirection = new XYZ(-1, -1, 0).Normalize(),
                 UpDirection = new XYZ(1, -1, 2).Normalize(),
             });
 
@@ -23,12 +23,14 @@ namespace Autodesk.Revit.DB
             IsSectionBoxActive = true;
         }
 
-        public ViewOrientation3D GetOrientation() =>
-            new ViewOrientation3D(CropBox.Transform.Origin, UpDirection, ViewDirection.Negate());
+        private XYZ _eyePosition = XYZ.Zero;
+
+        public ViewOrientation3D GetOrientation() => new ViewOrientation3D(_eyePosition, UpDirection, ViewDirection.Negate());
 
         /// <summary>The view looks along forward; ViewDirection points back to the eye.</summary>
         public void SetOrientation(ViewOrientation3D orientation)
         {
+            _eyePosition = orientation.EyePosition;
             ViewDirection = orientation.ForwardDirection.Negate();
             UpDirection = orientation.UpDirection;
             RightDirection = orientation.ForwardDirection.CrossProduct(orientation.UpDirection).Normalize();

@@ -13,7 +13,8 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
     {
         internal static XElement Write(string name, object value)
         {
-            var element = new XElement(name);
+            if (value is XElement unread) return new XElement(unread);
+            var element = new XElement("field", new XAttribute("name", name));
             switch (value)
             {
                 case IDictionary map:
