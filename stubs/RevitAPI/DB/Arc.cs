@@ -24,9 +24,8 @@ namespace Autodesk.Revit.DB
 
         public XYZ Center { get; }
         public double Radius { get; }
-        public XYZ XDirection { get; }
-        public XYZ YDirection { get; }
-        public XYZ Normal => XDirection.CrossProduct(YDirection);
+        private XYZ XDirection { get; }
+        private XYZ YDirection { get; }
 
         public override double Length => Radius * Math.Abs(_endAngle - _startAngle);
 

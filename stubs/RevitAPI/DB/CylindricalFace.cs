@@ -15,7 +15,7 @@ namespace Autodesk.Revit.DB
         }
 
         public XYZ Origin { get; }
-        public XYZ Axis { get; }
+        private XYZ Axis { get; }
 
         public override double Area => 2 * System.Math.PI * _radius * _length;
 

@@ -48,6 +48,8 @@ namespace Autodesk.Revit.DB
             var deleted = new List<ElementId>();
             if (!_elements.Remove(elementId.IntegerValue)) return deleted;
             deleted.Add(elementId);
+            foreach (Element member in _elements.Values.Where(e => e.AssemblyInstanceId == elementId))
+                member.AssemblyInstanceId = ElementId.InvalidElementId;
             foreach (Element dependent in _elements.Values.Where(e => e.OwnerId == elementId).ToList())
                 deleted.AddRange(Delete(dependent.Id));
             return deleted;

@@ -70,7 +70,11 @@ namespace Autodesk.Revit.DB
 
         /// <summary>The face of this element's box that the reference names.</summary>
         public GeometryObject GetGeometryObjectFromReference(Reference reference) =>
-            Extent == null || reference.FaceIndex < 0 ? null : Solid.FromBox(Extent).Faces[reference.FaceIndex];
+            Extent == null || reference.FaceIndex < 0 ? null : Solid.FromBox(Extent).WithReferences(this).Faces.get_Item(reference.FaceIndex);
+
+        /// <summary>The element's geometry: the solid of its box (faces referenced when asked), or null without a box.</summary>
+        public GeometryElement get_Geometry(Options options) =>
+            Extent == null ? null : new GeometryElement(new GeometryObject[] { options.ComputeReferences ? Solid.FromBox(Extent).WithReferences(this) : Solid.FromBox(Extent) });
 
         public void Dispose()
         {

@@ -5,7 +5,7 @@ namespace Autodesk.Revit.DB
     {
         public FamilySymbol Symbol => Document?.GetElement(TypeId) as FamilySymbol;
 
-        public Element Host => Document?.GetElement(OwnerId);
+        public Element Host => Document?.GetElement(OwnerId) is View ? null : Document?.GetElement(OwnerId);
 
         /// <summary>The face of the host the instance was placed on, when it was placed on a face.</summary>
         public Reference HostFace { get; internal set; }

@@ -16,12 +16,12 @@ namespace Autodesk.Revit.DB
             _document = document;
         }
 
-        /// <summary>The elements of one view: model elements not hidden in it and the view's own elements.</summary>
+        /// <summary>The elements of one view: model elements (with a category) not hidden in it, and the elements drawn in it.</summary>
         public FilteredElementCollector(Document document, ElementId viewId) : this(document)
         {
             var view = document.GetElement(viewId) as View;
-            _conditions.Add(e => !(e is ElementType) && !(e is View)
-                && (e.OwnerId == ElementId.InvalidElementId || e.OwnerId == viewId)
+            _conditions.Add(e => (e.OwnerId == viewId || !(document.GetElement(e.OwnerId) is View) && e.Category != null)
+                && !(e is ElementType) && !(e is View) && !(e is Family)
                 && (view == null || !view.HiddenIds.Contains(e.Id)));
         }
 

@@ -12,7 +12,6 @@ namespace Autodesk.Revit.DB
 
         public XYZ XYZPoint { get; }
         public double Parameter { get; }
-        public double Distance { get; }
-        public UV UVPoint { get; internal set; }
+        internal double Distance { get; }
     }
 }

@@ -33,7 +33,14 @@ namespace Autodesk.Revit.DB
             });
         }
 
-        public IList<PlanarFace> Faces => _faces;
+        public FaceArray Faces => new FaceArray(_faces);
+
+        /// <summary>Gives each face a reference to the element's face of the same index.</summary>
+        internal Solid WithReferences(Element element)
+        {
+            for (int i = 0; i < _faces.Count; i++) _faces[i].Reference = new Reference(element.Id, element.UniqueId, i, ElementId.InvalidElementId);
+            return this;
+        }
 
         /// <summary>The parts of a line inside the solid (clipped against every face plane).</summary>
         public SolidCurveIntersection IntersectWithCurve(Curve curve, SolidCurveIntersectionOptions options)

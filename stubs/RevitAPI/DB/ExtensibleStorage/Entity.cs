@@ -29,9 +29,10 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public bool IsValid() => SchemaGUID != Guid.Empty;
 
+        /// <summary>A field never set reads as its empty value: "" or an empty map or list.</summary>
         public T Get<T>(string fieldName)
         {
-            if (!Values.TryGetValue(fieldName, out object value)) return default(T);
+            if (!Values.TryGetValue(fieldName, out object value)) return (T)EntityValues.Empty(typeof(T));
             if (value is XElement stored) Values[fieldName] = value = EntityValues.Read(stored, typeof(T));
             return (T)value;
         }

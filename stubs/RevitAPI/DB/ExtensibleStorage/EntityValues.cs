@@ -51,6 +51,16 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             return Parse(element.Value, type);
         }
 
+        internal static object Empty(Type type)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsGenericType && type.GetGenericArguments().Length == 2)
+                return Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(type.GetGenericArguments()));
+            if (type.IsGenericType && typeof(IEnumerable).IsAssignableFrom(type))
+                return Activator.CreateInstance(typeof(List<>).MakeGenericType(type.GetGenericArguments()));
+            return type.IsValueType ? Activator.CreateInstance(type) : null;
+        }
+
         private static string Text(object value) =>
             value is IFormattable formattable ? formattable.ToString(null, CultureInfo.InvariantCulture) : value?.ToString() ?? "";
 

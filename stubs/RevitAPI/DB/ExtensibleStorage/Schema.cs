@@ -18,7 +18,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         }
 
         public Guid GUID { get; }
-        public string SchemaName { get; }
+        internal string SchemaName { get; }
 
         internal static Schema Register(Schema schema)
         {
