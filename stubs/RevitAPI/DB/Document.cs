@@ -11,7 +11,7 @@ namespace Autodesk.Revit.DB
         private SortedDictionary<int, Element> _elements = new SortedDictionary<int, Element>();
         private int _nextId = 1000;
 
-        public Document()
+        internal Document()
         {
             Create = new Creation.Document(this);
         }

@@ -5,7 +5,7 @@ namespace Autodesk.Revit.DB
 {
     public class ForgeTypeId : IEquatable<ForgeTypeId>
     {
-        public ForgeTypeId(string typeId)
+        internal ForgeTypeId(string typeId)
         {
             TypeId = typeId ?? "";
         }

@@ -3,7 +3,7 @@ namespace Autodesk.Revit.DB
 {
     public class Reference
     {
-        public Reference(Element element) : this(element.Id, element.UniqueId, -1, ElementId.InvalidElementId) { }
+        internal Reference(Element element) : this(element.Id, element.UniqueId, -1, ElementId.InvalidElementId) { }
 
         internal Reference(ElementId elementId, string uniqueId, int faceIndex, ElementId linkedElementId)
         {

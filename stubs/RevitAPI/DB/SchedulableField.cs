@@ -3,7 +3,7 @@ namespace Autodesk.Revit.DB
 {
     public class SchedulableField
     {
-        public SchedulableField(ElementId parameterId)
+        internal SchedulableField(ElementId parameterId)
         {
             ParameterId = parameterId;
         }

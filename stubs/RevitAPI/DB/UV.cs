@@ -5,7 +5,7 @@ namespace Autodesk.Revit.DB
     {
         public UV() { }
 
-        public UV(double u, double v)
+        internal UV(double u, double v)
         {
             U = u;
             V = v;
