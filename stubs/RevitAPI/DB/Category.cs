@@ -16,6 +16,8 @@ namespace Autodesk.Revit.DB
         public ElementId Id { get; }
         public string Name { get; }
 
+        public static Category GetCategory(Document document, BuiltInCategory categoryId) => Of(categoryId);
+
         /// <summary>The stand-in hides no categories in views.</summary>
         public bool get_Visible(View view) => true;
 

@@ -3,7 +3,8 @@
 // per element, with optional <point at hand facing>, <curve from to>, <box min max>, <param name
 // builtin guid storage spec instance readonly>value</param>, <entity schema><field name>...</field>
 // </entity> and, for dimensions, <line from to> and <ref element face>. Levels take elevation, wall
-// types kind, family symbols family and size ("width depth height"), views viewType and active.
+// types kind, family symbols family and size ("width depth height"), views viewType, active and
+// scale, text notes text, tags the id of the element they tag.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -95,6 +96,13 @@ namespace Autodesk.Revit.DB
                 case View view:
                     if (node.Attribute("viewType") != null) view.ViewType = (ViewType)Enum.Parse(typeof(ViewType), (string)node.Attribute("viewType"));
                     view.IsActiveInFile = (string)node.Attribute("active") == "true";
+                    if (node.Attribute("scale") != null) view.Scale = (int)node.Attribute("scale");
+                    break;
+                case TextNote note:
+                    note.Text = (string)node.Attribute("text") ?? "";
+                    break;
+                case IndependentTag tag:
+                    tag.TaggedLocalElementId = IdOf(node, "tagged");
                     break;
                 case Dimension dimension:
                     XElement line = node.Element("line");
@@ -148,6 +156,13 @@ namespace Autodesk.Revit.DB
                 case View view:
                     node.Add(new XAttribute("viewType", view.ViewType));
                     if (view.Document?.ActiveView == view) node.Add(new XAttribute("active", "true"));
+                    node.Add(new XAttribute("scale", view.Scale));
+                    break;
+                case TextNote note:
+                    node.Add(new XAttribute("text", note.Text));
+                    break;
+                case IndependentTag tag:
+                    AddId(node, "tagged", tag.TaggedLocalElementId);
                     break;
                 case Dimension dimension:
                     node.Add(new XElement("line", new XAttribute("from", Text(dimension.Curve.GetEndPoint(0))), new XAttribute("to", Text(dimension.Curve.GetEndPoint(1)))));

@@ -3,7 +3,7 @@ namespace Autodesk.Revit.DB
 {
     public class Reference
     {
-        internal Reference(Element element) : this(element.Id, element.UniqueId, -1, ElementId.InvalidElementId) { }
+        public Reference(Element element) : this(element.Id, element.UniqueId, -1, ElementId.InvalidElementId) { }
 
         internal Reference(ElementId elementId, string uniqueId, int faceIndex, ElementId linkedElementId)
         {

@@ -19,6 +19,10 @@ namespace Autodesk.Revit.DB
         public XYZ UpDirection { get; internal set; } = XYZ.BasisY;
         public XYZ ViewDirection { get; internal set; } = XYZ.BasisZ;
 
+        /// <summary>The view's origin in the model; 1 : Scale is the drawing scale.</summary>
+        public XYZ Origin { get; internal set; } = XYZ.Zero;
+        public int Scale { get; set; } = 100;
+
         public BoundingBoxXYZ CropBox { get; set; } = new BoundingBoxXYZ();
         public bool CropBoxActive { get; set; }
         public bool CropBoxVisible { get; set; }
