@@ -38,7 +38,7 @@ namespace EvmeVik.Geometry
             GeometryElement geometry = element?.get_Geometry(options);
             if (geometry == null)
                 return new List<Solid>();
-            return geometry.OfType<Solid>().Where(s => s.Faces.Count > 0).ToList();
+            return geometry.OfType<Solid>().Where(s => s.Faces.Size > 0).ToList();
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Autodesk.Revit.DB
         private SortedDictionary<int, Element> _elements = new SortedDictionary<int, Element>();
         private int _nextId = 1000;
 
-        public Document()
+        internal Document()
         {
             Create = new Creation.Document(this);
         }
@@ -48,6 +48,8 @@ namespace Autodesk.Revit.DB
             var deleted = new List<ElementId>();
             if (!_elements.Remove(elementId.IntegerValue)) return deleted;
             deleted.Add(elementId);
+            foreach (Element member in _elements.Values.Where(e => e.AssemblyInstanceId == elementId))
+                member.AssemblyInstanceId = ElementId.InvalidElementId;
             foreach (Element dependent in _elements.Values.Where(e => e.OwnerId == elementId).ToList())
                 deleted.AddRange(Delete(dependent.Id));
             return deleted;

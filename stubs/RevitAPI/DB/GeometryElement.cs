@@ -1,10 +1,10 @@
-// Stand-in for the Revit API: the geometry of an element (its solids).
+// Stand-in for the Revit API: the geometry of an element; here the solid of its box.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
-    public class GeometryElement : IEnumerable<GeometryObject>
+    public class GeometryElement : GeometryObject, IEnumerable<GeometryObject>
     {
         private readonly List<GeometryObject> _objects;
 
@@ -15,6 +15,6 @@ namespace Autodesk.Revit.DB
 
         public IEnumerator<GeometryObject> GetEnumerator() => _objects.GetEnumerator();
 
-        IEnumerator IEnumerable.GetEnumerator() => _objects.GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }
