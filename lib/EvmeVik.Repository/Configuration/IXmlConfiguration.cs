@@ -1,0 +1,9 @@
+namespace EvmeVik.Repository.Configuration
+{
+    /// <summary>
+    /// Marks a configuration kept as an XML file.
+    /// </summary>
+    public interface IXmlConfiguration
+    {
+    }
+}
