@@ -3,7 +3,7 @@ namespace EvmeVik.Common.ValueProviders.Interfaces
     /// <summary>
     /// Provides a value that needs no input.
     /// </summary>
-    public interface IProvider<T>
+    public interface IProvider<out T>
     {
         T Provide();
     }
