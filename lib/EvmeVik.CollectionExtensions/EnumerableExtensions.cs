@@ -25,6 +25,15 @@ namespace EvmeVik.CollectionExtensions
             return items.Where(match).ToList();
         }
 
+        /// <summary>
+        /// The items with distinct keys; of items sharing a key the first is kept.
+        /// </summary>
+        public static IEnumerable<T> DistinctByExt<T, TKey>(this IEnumerable<T> items, Func<T, TKey> keySelector)
+        {
+            HashSet<TKey> seen = new HashSet<TKey>();
+            return items.Where(item => seen.Add(keySelector(item))).ToList();
+        }
+
         public static HashSet<T> ToHashSetExt<T>(this IEnumerable<T> items)
         {
             return new HashSet<T>(items);

@@ -9,15 +9,5 @@ namespace EvmeVik.Utilities.Extensions
         {
             return DoubleUtilities.IsDoublesEqual(value, other);
         }
-
-        public static bool IsLesOrEqual(this double value, double other)
-        {
-            return DoubleUtilities.IsLessOrEqual(value, other);
-        }
-
-        public static bool IsMoreOrEqual(this double value, double other)
-        {
-            return DoubleUtilities.IsMoreOrEqual(value, other);
-        }
     }
 }
