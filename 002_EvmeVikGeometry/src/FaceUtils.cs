@@ -93,11 +93,12 @@ namespace EvmeVik.Geometry
             if (polygon.Count < 3)
                 return true;
             double u = (point - face.Origin).DotProduct(face.XVector), v = (point - face.Origin).DotProduct(face.YVector);
-            var uv = polygon.Select(p => new UV((p - face.Origin).DotProduct(face.XVector), (p - face.Origin).DotProduct(face.YVector))).ToList();
+            var uv = polygon.Select(p => (U: (p - face.Origin).DotProduct(face.XVector), V: (p - face.Origin).DotProduct(face.YVector))).ToList();
             bool inside = false;
             for (int i = 0, j = uv.Count - 1; i < uv.Count; j = i++)
             {
-                UV a = uv[i], b = uv[j];
+                var a = uv[i];
+                var b = uv[j];
                 // A point on an edge counts as inside.
                 double cross = (b.U - a.U) * (v - a.V) - (b.V - a.V) * (u - a.U);
                 double dot = (u - a.U) * (u - b.U) + (v - a.V) * (v - b.V);

@@ -12,6 +12,6 @@ namespace Autodesk.Revit.DB
 
         public XYZ XYZPoint { get; }
         public double Parameter { get; }
-        internal double Distance { get; }
+        public double Distance { get; }
     }
 }
