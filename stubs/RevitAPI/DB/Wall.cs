@@ -7,5 +7,16 @@ namespace Autodesk.Revit.DB
 
         /// <summary>Curtain grids are not modelled: no wall here has one.</summary>
         public CurtainGrid CurtainGrid => null;
+
+        /// <summary>The exterior side: horizontal and to the left of the location line's direction.</summary>
+        public XYZ Orientation
+        {
+            get
+            {
+                if (!(Location is LocationCurve location)) return null;
+                XYZ direction = location.Curve.GetEndPoint(1) - location.Curve.GetEndPoint(0);
+                return XYZ.BasisZ.CrossProduct(new XYZ(direction.X, direction.Y, 0)).Normalize();
+            }
+        }
     }
 }
