@@ -33,5 +33,12 @@ namespace Autodesk.Revit.DB
         VIEW_DETAIL_LEVEL = -9000027,
         WINDOW_HEIGHT = -9000028,
         WINDOW_WIDTH = -9000029,
+        // Added for the element helpers (own range, so additions from other branches cannot clash).
+        CEILING_THICKNESS = -9100001,
+        FAMILY_HOSTING_BEHAVIOR = -9100002,
+        FLOOR_ATTR_THICKNESS_PARAM = -9100003,
+        ROOF_ATTR_THICKNESS_PARAM = -9100004,
+        WALL_ATTR_WIDTH_PARAM = -9100005,
+        WALL_HEIGHT_TYPE = -9100006,
     }
 }

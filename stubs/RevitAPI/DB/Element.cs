@@ -79,5 +79,8 @@ namespace Autodesk.Revit.DB
         public void Dispose()
         {
         }
+
+        /// <summary>The level the element stands on, or InvalidElementId.</summary>
+        public ElementId LevelId { get; internal set; } = ElementId.InvalidElementId;
     }
 }

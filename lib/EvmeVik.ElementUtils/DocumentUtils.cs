@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+namespace EvmeVik.ElementUtils
+{
+    /// <summary>
+    /// Deletes elements and tells where they come from.
+    /// </summary>
+    public static class DocumentUtils
+    {
+        /// <summary>
+        /// Deletes the element (and what depends on it) from its document; the ids deleted, or
+        /// an empty list when there was nothing to delete.
+        /// </summary>
+        public static ICollection<ElementId> DeleteElement(this Element element)
+        {
+            return element?.Document == null ? new List<ElementId>() : DeleteElement(element.Document, element);
+        }
+
+        public static ICollection<ElementId> DeleteElement(Document document, Element element)
+        {
+            if (document == null || element == null || document.GetElement(element.Id) == null)
+                return new List<ElementId>();
+            return document.Delete(element.Id);
+        }
+
+        /// <summary>
+        /// Deletes the elements that still stand in the document; the ids deleted.
+        /// </summary>
+        public static ICollection<ElementId> DeleteElements<T>(IEnumerable<T> elements, Document document) where T : Element
+        {
+            var ids = elements?.Where(e => e != null && document.GetElement(e.Id) != null).Select(e => e.Id).Distinct().ToList();
+            return ids == null || ids.Count == 0 ? new List<ElementId>() : document.Delete(ids);
+        }
+
+        public static ICollection<ElementId> Delete<T>(IEnumerable<T> elements, Document document) where T : Element
+        {
+            return DeleteElements(elements, document);
+        }
+
+        /// <summary>
+        /// True when the element comes from a linked model rather than the document open in the
+        /// UI.
+        /// </summary>
+        public static bool IsElementLinked(this Element element, UIDocument uiDocument)
+        {
+            return element != null && uiDocument != null && !ReferenceEquals(element.Document, uiDocument.Document);
+        }
+    }
+}
