@@ -46,7 +46,12 @@ namespace EvmeVik.ElementUtils
         /// </summary>
         public static bool IsElementLinked(this Element element, UIDocument uiDocument)
         {
-            return element != null && uiDocument != null && !ReferenceEquals(element.Document, uiDocument.Document);
+            return element != null && uiDocument != null && IsElementLinked(element, uiDocument.Document);
+        }
+
+        public static bool IsElementLinked(this Element element, Document document)
+        {
+            return element != null && document != null && !ReferenceEquals(element.Document, document);
         }
     }
 }

@@ -69,5 +69,8 @@ namespace Autodesk.Revit.DB
             _value = value;
             return true;
         }
+
+        /// <summary>A built-in parameter's id is its BuiltInParameter value; any other's is InvalidElementId.</summary>
+        public ElementId Id => new ElementId(BuiltInParameter);
     }
 }

@@ -23,5 +23,7 @@ namespace Autodesk.Revit.DB
         public FailureHandlingOptions GetFailureHandlingOptions() => _failureHandlingOptions;
 
         public void SetFailureHandlingOptions(FailureHandlingOptions options) => _failureHandlingOptions = options;
+
+        public string GetName() => Name;
     }
 }
