@@ -7,6 +7,9 @@ namespace Autodesk.Revit.DB
     {
         internal readonly HashSet<ElementId> HiddenIds = new HashSet<ElementId>();
 
+        /// <summary>Marked active in the model file it was read from.</summary>
+        internal bool IsActiveInFile { get; set; }
+
         public ViewType ViewType { get; internal set; } = ViewType.FloorPlan;
         public bool IsTemplate { get; internal set; }
         public ElementId ViewTemplateId { get; set; } = ElementId.InvalidElementId;
@@ -15,6 +18,10 @@ namespace Autodesk.Revit.DB
         public XYZ RightDirection { get; internal set; } = XYZ.BasisX;
         public XYZ UpDirection { get; internal set; } = XYZ.BasisY;
         public XYZ ViewDirection { get; internal set; } = XYZ.BasisZ;
+
+        /// <summary>The view's origin in the model; 1 : Scale is the drawing scale.</summary>
+        public XYZ Origin { get; internal set; } = XYZ.Zero;
+        public int Scale { get; set; } = 100;
 
         public BoundingBoxXYZ CropBox { get; set; } = new BoundingBoxXYZ();
         public bool CropBoxActive { get; set; }

@@ -13,7 +13,8 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
     {
         internal static XElement Write(string name, object value)
         {
-            var element = new XElement(name);
+            if (value is XElement unread) return new XElement(unread);
+            var element = new XElement("field", new XAttribute("name", name));
             switch (value)
             {
                 case IDictionary map:
@@ -48,6 +49,16 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
                 return list;
             }
             return Parse(element.Value, type);
+        }
+
+        internal static object Empty(Type type)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsGenericType && type.GetGenericArguments().Length == 2)
+                return Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(type.GetGenericArguments()));
+            if (type.IsGenericType && typeof(IEnumerable).IsAssignableFrom(type))
+                return Activator.CreateInstance(typeof(List<>).MakeGenericType(type.GetGenericArguments()));
+            return type.IsValueType ? Activator.CreateInstance(type) : null;
         }
 
         private static string Text(object value) =>
