@@ -79,6 +79,11 @@ namespace EvmeVik.CommonControls.UI.TreeConfiguration
             set { form = value; }
         }
 
+        public bool? ShowDialog()
+        {
+            return Form.ShowDialog();
+        }
+
         /// <summary>
         /// Collapses the list column and disables the splitter so the column cannot be dragged back
         /// open.
