@@ -3,5 +3,7 @@ namespace Autodesk.Revit.DB
 {
     public class MEPCurve : Element
     {
+
+        public ConnectorManager ConnectorManager => new ConnectorManager(this);
     }
 }

@@ -1,0 +1,39 @@
+// Stand-in for the Revit API: the connectors of an MEP element. A curve (duct, pipe, tray) has one
+// at each end of its location line, 0 at the start and 1 at the end, Z pointing out of the curve.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public class ConnectorManager
+    {
+        private readonly Element _owner;
+
+        internal ConnectorManager(Element owner)
+        {
+            _owner = owner;
+        }
+
+        public Element Owner => _owner;
+
+        public ConnectorSet Connectors => new ConnectorSet(Build());
+
+        private IEnumerable<Connector> Build()
+        {
+            if (!(_owner.Location is LocationCurve location) || !(location.Curve is Line line) || !line.IsBound)
+                return Enumerable.Empty<Connector>();
+            XYZ along = line.Direction;
+            XYZ side = System.Math.Abs(along.Z) > 0.999 ? XYZ.BasisX : XYZ.BasisZ.CrossProduct(along).Normalize();
+            Connector At(int id, XYZ origin, XYZ outward)
+            {
+                Transform system = Transform.Identity;
+                system.BasisZ = outward;
+                system.BasisX = side;
+                system.BasisY = outward.CrossProduct(side);
+                system.Origin = origin;
+                return new Connector(id, system) { Owner = _owner };
+            }
+            return new[] { At(0, line.GetEndPoint(0), along.Negate()), At(1, line.GetEndPoint(1), along) };
+        }
+    }
+}
