@@ -85,6 +85,21 @@ namespace EvmeVik.Geometry
         }
 
         /// <summary>
+        /// Of the element's planar faces turned towards the direction (exactly, when exact; else
+        /// the closest to it, facing it at all), the largest.
+        /// </summary>
+        public static PlanarFace GetBiggestFaceByDirection(this Element element, XYZ direction, bool exact)
+        {
+            XYZ d = direction.Normalize();
+            return SolidUtilities.GetSolids(element)
+                .SelectMany(s => s.Faces.OfType<PlanarFace>())
+                .Where(f => exact ? f.FaceNormal.IsAlmostEqualTo(d, Tolerance) : f.FaceNormal.DotProduct(d) > Tolerance)
+                .OrderByDescending(f => System.Math.Round(f.FaceNormal.DotProduct(d), 6))
+                .ThenByDescending(f => f.Area)
+                .FirstOrDefault();
+        }
+
+        /// <summary>
         /// True when a point of the face's plane lies within its outer edge loop.
         /// </summary>
         internal static bool IsInsidePlanarFace(PlanarFace face, XYZ point)

@@ -30,6 +30,14 @@ namespace EvmeVik.Geometry.Extensions
         }
 
         /// <summary>
+        /// All faces of the element's solids.
+        /// </summary>
+        public static List<Face> GetFacesAll(this Element element)
+        {
+            return SolidUtilities.GetSolids(element).GetFaces();
+        }
+
+        /// <summary>
         /// The faces of all solids.
         /// </summary>
         public static List<Face> GetFaces(this IEnumerable<Solid> solids)
