@@ -9,5 +9,10 @@ namespace Autodesk.Revit.DB
         internal List<ElementId> MergedIds { get; set; } = new List<ElementId>();
 
         public PartMaker PartMaker => PartUtils.GetAssociatedPartMaker(Document, Id);
+
+        /// <summary>The elements the part was made from (none unless the model names them).</summary>
+        internal List<ElementId> SourceIds { get; set; } = new List<ElementId>();
+
+        public ICollection<LinkElementId> GetSourceElementIds() => SourceIds.ConvertAll(id => new LinkElementId(id));
     }
 }
