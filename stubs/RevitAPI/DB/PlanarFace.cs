@@ -41,5 +41,9 @@ namespace Autodesk.Revit.DB
                 return loops;
             }
         }
+
+        /// <summary>The same face moved by the transform (used by SolidUtils.CreateTransformed).</summary>
+        internal PlanarFace CreateTransformed(Transform transform) =>
+            new PlanarFace(transform.OfPoint(Origin), transform.OfVector(XVector), transform.OfVector(YVector), _width, _height);
     }
 }
