@@ -26,6 +26,7 @@ namespace EvmeVik.Tests.Ui
             string addInFolder = Path.GetDirectoryName(typeof(Ac.Products.Package).Assembly.Location);
             Assert.Equal("B7C9FD6F-545B-4867-ACE7-3CAF46551EC6", component.Definition.Id);
             Assert.Equal(Path.Combine(addInFolder, "Library", component.DisplayName), libraryLocation);
+            Assert.True(Directory.Exists(Path.Combine(libraryLocation, "Metric")));
         }
 
         [Fact]
