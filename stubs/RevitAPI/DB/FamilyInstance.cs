@@ -27,5 +27,8 @@ namespace Autodesk.Revit.DB
             FacingFlipped = !FacingFlipped;
             return true;
         }
+
+        /// <summary>The family instance this one is nested in (a shared nested family), or null.</summary>
+        public Element SuperComponent { get; internal set; }
     }
 }

@@ -38,5 +38,13 @@ namespace Autodesk.Revit.DB
                 outline.AddPoint(placement.OfPoint(new XYZ(x, y, z)));
             return new BoundingBoxXYZ { Min = outline.MinimumPoint, Max = outline.MaximumPoint };
         }
+
+        internal override void CopyTypeDataTo(ElementType copy)
+        {
+            var symbol = (FamilySymbol)copy;
+            symbol.FamilyId = FamilyId;
+            symbol.Size = Size;
+            foreach (Parameter template in InstanceParameters) symbol.InstanceParameters.Add(template);
+        }
     }
 }

@@ -62,5 +62,18 @@ namespace Autodesk.Revit.DB
         public static XYZ operator /(XYZ left, double value) => left.Divide(value);
 
         public override string ToString() => $"({X:0.000000000}, {Y:0.000000000}, {Z:0.000000000})";
+
+
+        /// <summary>
+        /// The angle from this vector to the source, both seen in the plane of the normal,
+        /// counterclockwise about the normal, from 0 to 2 pi.
+        /// </summary>
+        public double AngleOnPlaneTo(XYZ source, XYZ normal)
+        {
+            XYZ n = normal.Normalize();
+            XYZ from = Subtract(n.Multiply(DotProduct(n))), to = source.Subtract(n.Multiply(source.DotProduct(n)));
+            double angle = Math.Atan2(n.DotProduct(from.CrossProduct(to)), from.DotProduct(to));
+            return angle < 0 ? angle + 2 * Math.PI : angle;
+        }
     }
 }
