@@ -9,6 +9,15 @@ namespace EvmeVik.Geometry
     public static class AngleUtils
     {
         /// <summary>
+        /// The angle from the first vector to the second counterclockwise about the normal, from
+        /// 0 to 2 pi.
+        /// </summary>
+        public static double GetAngleOnPlane(this XYZ from, XYZ to, XYZ normal)
+        {
+            return from.AngleOnPlaneTo(to, normal);
+        }
+
+        /// <summary>
         /// The angle between the lines along the two vectors: from 0 to pi/2, the same for either
         /// sense of each vector.
         /// </summary>

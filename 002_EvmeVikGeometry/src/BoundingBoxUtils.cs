@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 
@@ -54,6 +55,25 @@ namespace EvmeVik.Geometry
                 return null;
             XYZ a = box.Transform.OfPoint(box.Min), b = box.Transform.OfPoint(box.Max);
             return GetOutlineFromPoints(new[] { a, b });
+        }
+
+        /// <summary>
+        /// The box as a solid in model coordinates; null for no box or a flat one.
+        /// </summary>
+        public static Solid GetBoundingBoxAsSolid(this BoundingBoxXYZ box)
+        {
+            if (box == null || box.Max.Z - box.Min.Z < 1e-9)
+                return null;
+            Transform t = box.Transform;
+            XYZ min = box.Min, max = box.Max;
+            XYZ[] corners =
+            {
+                t.OfPoint(min), t.OfPoint(new XYZ(max.X, min.Y, min.Z)), t.OfPoint(new XYZ(max.X, max.Y, min.Z)), t.OfPoint(new XYZ(min.X, max.Y, min.Z))
+            };
+            var loop = new CurveLoop();
+            for (int i = 0; i < 4; i++)
+                loop.Append(Line.CreateBound(corners[i], corners[(i + 1) % 4]));
+            return GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, t.BasisZ, max.Z - min.Z);
         }
     }
 }

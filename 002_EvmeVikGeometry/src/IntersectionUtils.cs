@@ -18,6 +18,11 @@ namespace EvmeVik.Geometry
         /// ends unless asUnbound). Lines are crossed exactly; other curves by their first crossing
         /// along the tessellation.
         /// </summary>
+        public static XYZ CurvePlaneIntersection(this Curve curve, Plane plane)
+        {
+            return CurvePlaneIntersection(curve, plane, false);
+        }
+
         public static XYZ CurvePlaneIntersection(Curve curve, Plane plane, bool asUnbound)
         {
             if (curve == null || plane == null)
@@ -53,7 +58,7 @@ namespace EvmeVik.Geometry
         /// nearPoint, the crossing nearest it when there are two; else the first. Null when they
         /// do not meet.
         /// </summary>
-        public static XYZ GetCurvesIntersectionPoint(Curve curve1, Curve curve2, XYZ nearPoint = null)
+        public static XYZ GetCurvesIntersectionPoint(this Curve curve1, Curve curve2, XYZ nearPoint = null)
         {
             var points = GetCurvesIntersectionPoints(curve1, curve2);
             if (points.Count == 0)

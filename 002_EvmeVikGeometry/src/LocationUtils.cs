@@ -7,6 +7,22 @@ namespace EvmeVik.Geometry
     /// </summary>
     public static class LocationUtils
     {
+        /// <summary>
+        /// The way a family instance faces (a wall: its exterior side); null for other elements.
+        /// </summary>
+        public static XYZ GetFacingOrientation(this Element element)
+        {
+            return (element as FamilyInstance)?.FacingOrientation ?? (element as Wall)?.Orientation;
+        }
+
+        /// <summary>
+        /// A family instance's hand (its width direction); null for other elements.
+        /// </summary>
+        public static XYZ GetHandOrientation(this Element element)
+        {
+            return (element as FamilyInstance)?.HandOrientation;
+        }
+
         public static LocationPoint GetLocationPoint(this Element element)
         {
             return element?.Location as LocationPoint;

@@ -56,7 +56,7 @@ namespace EvmeVik.Geometry
         /// <summary>
         /// The distance from the second plane's origin to the first plane.
         /// </summary>
-        public static double GetDistanceBetweenPlanes(Plane plane1, Plane plane2)
+        public static double GetDistanceBetweenPlanes(this Plane plane1, Plane plane2)
         {
             return Math.Abs(GetSignedDistance(plane1, plane2.Origin));
         }
@@ -69,6 +69,19 @@ namespace EvmeVik.Geometry
         {
             double distance = GetSignedDistance(planeTo, p);
             return doesWithPrecision ? distance > precision : distance > 0;
+        }
+
+        public static bool IsPointInFrontOfPlane(this XYZ p, Plane planeTo)
+        {
+            return IsPointInFrontOfPlaneByNormal(p, planeTo, false, 0);
+        }
+
+        /// <summary>
+        /// The foot of the perpendicular from the point to the plane.
+        /// </summary>
+        public static XYZ PointProjectionOnPlane(this Plane plane, XYZ point)
+        {
+            return ProjectionUtils.PointProjectionOnPlane(plane, point);
         }
 
         /// <summary>

@@ -61,6 +61,19 @@ namespace EvmeVik.Geometry
                    Math.Abs(point1.Z - point2.Z) <= tolerance;
         }
 
+        public static bool EqualsXYZ(this XYZ point1, XYZ point2)
+        {
+            return IsTwoPointsEqual(point1, point2);
+        }
+
+        /// <summary>
+        /// The distance between the points lengthened by the addition (an offset on top of it).
+        /// </summary>
+        public static double GetDistance(this XYZ from, XYZ to, double addition)
+        {
+            return from.DistanceTo(to) + addition;
+        }
+
         public static bool IsTwoPointsEqual(this XYZ point1, XYZ point2)
         {
             return IsTwoPointsEqualByDoubleComparison(point1, point2, Tolerance);

@@ -12,7 +12,7 @@ namespace EvmeVik.Geometry
         /// <summary>
         /// The foot of the perpendicular from the point to the plane.
         /// </summary>
-        public static XYZ PointProjectionOnPlane(this Plane plane, XYZ point)
+        public static XYZ PointProjectionOnPlane(Plane plane, XYZ point)
         {
             return point - plane.Normal.Normalize() * PlaneUtils.GetSignedDistance(plane, point);
         }

@@ -56,7 +56,7 @@ namespace EvmeVik.Geometry
         /// <summary>
         /// True when the unit vectors are equal within the tolerance.
         /// </summary>
-        public static bool IsVectorsEqual(XYZ vector1, XYZ vector2, double tolerance)
+        public static bool IsVectorsEqual(this XYZ vector1, XYZ vector2, double tolerance = Tolerance)
         {
             return vector1.Normalize().IsAlmostEqualTo(vector2.Normalize(), tolerance);
         }

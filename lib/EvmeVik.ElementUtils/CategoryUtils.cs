@@ -60,5 +60,15 @@ namespace EvmeVik.ElementUtils
                 .Distinct()
                 .ToList();
         }
-    }
+    
+
+        /// <summary>
+        /// True for Revit's own openings: wall, shaft, floor and roof openings.
+        /// </summary>
+        public static bool IsStructuralOpening(this Element element)
+        {
+            return element.IsElementOfCategory(BuiltInCategory.OST_SWallRectOpening, BuiltInCategory.OST_ShaftOpening,
+                BuiltInCategory.OST_FloorOpening, BuiltInCategory.OST_RoofOpening);
+        }
+}
 }

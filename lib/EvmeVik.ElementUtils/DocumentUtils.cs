@@ -53,5 +53,33 @@ namespace EvmeVik.ElementUtils
         {
             return element != null && document != null && !ReferenceEquals(element.Document, document);
         }
-    }
+    
+
+        /// <summary>
+        /// The link instances placed in the document.
+        /// </summary>
+        public static List<RevitLinkInstance> GetLinkedDocumentsInstances(this Document document)
+        {
+            return new FilteredElementCollector(document).OfClass(typeof(RevitLinkInstance)).Cast<RevitLinkInstance>().ToList();
+        }
+
+        /// <summary>
+        /// True when both are one model (the same object, or the same title and path).
+        /// </summary>
+        public static bool IsDocumentsEqual(this Document document, Document other)
+        {
+            return new Comparers.DocumentComparision().Equals(document, other);
+        }
+
+        /// <summary>
+        /// The element of the id in the document or, when it has none, in the first linked
+        /// document that has one.
+        /// </summary>
+        public static Element GetElementFromDocumentOrLinkedDocuments(this Document document, ElementId id)
+        {
+            return document.GetElement(id) ?? GetLinkedDocumentsInstances(document)
+                .Select(link => link.GetLinkDocument()?.GetElement(id))
+                .FirstOrDefault(e => e != null);
+        }
+}
 }

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
+using EvmeVik.Geometry;
 
 namespace EvmeVik.ElementUtils
 {
@@ -49,5 +52,31 @@ namespace EvmeVik.ElementUtils
                 return element?.Id;
             }
         }
-    }
+    
+
+        /// <summary>
+        /// The name of the element's family (of its type, for an instance); "" when it has none.
+        /// </summary>
+        public static string GetFamilyName(this Element element)
+        {
+            ElementType type = element as ElementType ?? element?.Document?.GetElement(element.GetTypeId()) as ElementType;
+            return type?.FamilyName ?? "";
+        }
+
+        /// <summary>
+        /// The family's types.
+        /// </summary>
+        public static IEnumerable<FamilySymbol> Symbols(this Family family)
+        {
+            return family.GetFamilySymbolIds().Select(id => family.Document.GetElement(id)).OfType<FamilySymbol>();
+        }
+
+        /// <summary>
+        /// True when the element's solids hold any volume.
+        /// </summary>
+        public static bool IsNonZeroVolume(this Element element)
+        {
+            return SolidUtilities.GetSolids(element).Sum(s => s.Volume) > 1e-9;
+        }
+}
 }

@@ -72,5 +72,58 @@ namespace EvmeVik.ElementUtils
             Solid solid = GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, arc.Normal, 1);
             return solid?.Faces.OfType<CylindricalFace>().FirstOrDefault();
         }
-    }
+    
+
+        /// <summary>
+        /// The direction a host object rises in along its face: up for a wall, up the slope of
+        /// a floor's or roof's top face; null for a flat one.
+        /// </summary>
+        public static XYZ GetHostObjectBottomToTopVector(this HostObject host)
+        {
+            if (host is Wall)
+                return XYZ.BasisZ;
+            return UpSlope(host);
+        }
+
+        /// <summary>
+        /// The direction the roof rises in (up the slope of its top face); null for a flat roof.
+        /// </summary>
+        public static XYZ GetSlopeArrowDirection(this RoofBase roof)
+        {
+            return UpSlope(roof);
+        }
+
+        /// <summary>
+        /// The point the host object is laid out from: the start of its location line, else the
+        /// origin of its top face, else the low corner of its box.
+        /// </summary>
+        public static XYZ GetHostObjectOrigin(this HostObject host)
+        {
+            if (host?.Location is LocationCurve location)
+                return location.Curve.GetEndPoint(0);
+            return host.GetBiggestFaceByDirection(XYZ.BasisZ, false)?.Origin ?? host.get_BoundingBox(null)?.Min;
+        }
+
+        /// <summary>
+        /// True for a floor or roof whose top has been shape-edited (it no longer lies in one
+        /// plane), so that its frame is laid level.
+        /// </summary>
+        public static bool IsSlabShapeEditedAndFrameHorizontally(this HostObject host)
+        {
+            if (!(host is Floor || host is RoofBase))
+                return false;
+            var topFaces = SolidUtilities.GetSolids(host).SelectMany(s => s.Faces.OfType<PlanarFace>())
+                .Where(f => f.FaceNormal.Z > 1e-6).Select(f => f.FaceNormal).ToList();
+            return topFaces.Any(n => !n.IsAlmostEqualTo(topFaces[0], 1e-6));
+        }
+
+        private static XYZ UpSlope(HostObject host)
+        {
+            XYZ normal = host?.GetBiggestFaceByDirection(XYZ.BasisZ, false)?.FaceNormal;
+            if (normal == null)
+                return null;
+            XYZ up = XYZ.BasisZ - normal * normal.Z;
+            return up.GetLength() < 1e-6 ? null : up.Normalize();
+        }
+}
 }

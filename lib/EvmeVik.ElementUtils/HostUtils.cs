@@ -19,6 +19,15 @@ namespace EvmeVik.ElementUtils
         }
 
         /// <summary>
+        /// The wall, floor or roof the element stands for: a host object itself, a part the host
+        /// object it was made from; null for anything else.
+        /// </summary>
+        public static HostObject GetParentHostObject(this Element element)
+        {
+            return element as HostObject ?? (element is Part part ? PartUtilities.PartUtilities.GetPartsHost(part) as HostObject : null);
+        }
+
+        /// <summary>
         /// The elements of the document whose host (as hostOf reads it) is the given element;
         /// recursively also those hosted by them.
         /// </summary>

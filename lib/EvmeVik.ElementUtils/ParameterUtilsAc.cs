@@ -221,5 +221,50 @@ namespace EvmeVik.ElementUtils
                     return null;
             }
         }
-    }
+    
+
+        /// <summary>
+        /// The element's parameters shown in the group whose names start with the prefix.
+        /// </summary>
+        public static List<Parameter> GetParametersInGroupWhichStartWith(this Element element, ForgeTypeId group, string prefix = "")
+        {
+            if (element == null || group == null)
+                return new List<Parameter>();
+            return element.GetOrderedParameters()
+                .Where(p => p.Definition.GetGroupTypeId().TypeId == group.TypeId && p.Definition.Name.StartsWith(prefix ?? ""))
+                .ToList();
+        }
+
+        /// <summary>
+        /// A yes/no parameter of the element or, when it has none, of its type; false when neither
+        /// has it or it holds no value.
+        /// </summary>
+        public static bool GetParameterValueAsBooleanNotNullableInstanceOrType(this Element element, string parameterName)
+        {
+            Parameter parameter = GetParameter(element, parameterName) ?? GetParameter(element?.Document?.GetElement(element.GetTypeId()), parameterName);
+            return parameter != null && parameter.HasValue && parameter.StorageType == StorageType.Integer && parameter.AsInteger() != 0;
+        }
+
+        public static bool GetParameterValueInstaceOrTypeBooleanNotNulable(this Element element, string parameterName)
+        {
+            return GetParameterValueAsBooleanNotNullableInstanceOrType(element, parameterName);
+        }
+
+        /// <summary>
+        /// True when the element carries a built-in width and height (a duct's, cable tray's or
+        /// fabrication part's) that both hold a size.
+        /// </summary>
+        public static bool HasValidBuiltinWidthAndHeigthParametersWithValuesCheck(this Element element)
+        {
+            var pairs = new[]
+            {
+                (BuiltInParameter.RBS_CURVE_WIDTH_PARAM, BuiltInParameter.RBS_CURVE_HEIGHT_PARAM),
+                (BuiltInParameter.RBS_CABLETRAY_WIDTH_PARAM, BuiltInParameter.RBS_CABLETRAY_HEIGHT_PARAM),
+                (BuiltInParameter.FABRICATION_PART_WIDTH, BuiltInParameter.FABRICATION_PART_HEIGHT),
+            };
+            return element != null && pairs.Any(pair =>
+                GetParameterValueAsDoubleNotNullable(element.get_Parameter(pair.Item1)) > 0 &&
+                GetParameterValueAsDoubleNotNullable(element.get_Parameter(pair.Item2)) > 0);
+        }
+}
 }

@@ -49,5 +49,24 @@ namespace EvmeVik.ElementUtils
                 return Enumerable.Empty<Element>();
             return uiDocument.Selection.GetElementIds().Select(uiDocument.Document.GetElement).Where(e => e != null);
         }
-    }
+    
+
+        /// <summary>
+        /// Lets the user pick an element the filter accepts; null when the pick is cancelled and
+        /// catchCancel is set.
+        /// </summary>
+        public static Element PromptUserToSelectInModel(this UIDocument uiDocument, ObjectType objectType, ISelectionFilter filter,
+            string prompt, bool catchCancel)
+        {
+            try
+            {
+                Reference reference = uiDocument.Selection.PickObject(objectType, filter, prompt);
+                return reference == null ? null : uiDocument.Document.GetElement(reference);
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException) when (catchCancel)
+            {
+                return null;
+            }
+        }
+}
 }

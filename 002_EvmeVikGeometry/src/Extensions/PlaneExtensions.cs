@@ -5,10 +5,19 @@ using Autodesk.Revit.DB;
 namespace EvmeVik.Geometry.Extensions
 {
     /// <summary>
-    /// Turns planes into faces.
+    /// Turns planes into faces and crosses them with lines.
     /// </summary>
     public static class PlaneExtensions
     {
+        /// <summary>
+        /// Where the line crosses the plane (a bound line only between its ends); null when it
+        /// runs parallel to it or stops short.
+        /// </summary>
+        public static XYZ Intersect(this Plane plane, Line line)
+        {
+            return IntersectionUtils.CurvePlaneIntersection(line, plane, false);
+        }
+
         /// <summary>
         /// A rectangular face of the given width (along the plane's X) and height (along its Y),
         /// centred on the plane's origin and facing along its normal.

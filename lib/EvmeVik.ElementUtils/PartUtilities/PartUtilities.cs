@@ -28,5 +28,50 @@ namespace EvmeVik.ElementUtils.PartUtilities
             }
             return source;
         }
-    }
+    
+
+        /// <summary>
+        /// The parts made from this part by dividing it, and those made from them in turn.
+        /// </summary>
+        public static List<Part> GetAllParts(this Part part)
+        {
+            var result = new List<Part>();
+            if (part?.Document == null)
+                return result;
+            var all = GetAllParts(part.Document);
+            var sources = new HashSet<ElementId> { part.Id };
+            for (bool added = true; added;)
+            {
+                var children = all.Where(p => !sources.Contains(p.Id) && p.GetSourceElementIds().Any(s => sources.Contains(s.HostElementId))).ToList();
+                added = children.Count > 0;
+                foreach (Part child in children)
+                {
+                    sources.Add(child.Id);
+                    result.Add(child);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// This part and the parts made from it that have been divided (a part maker holds their
+        /// division).
+        /// </summary>
+        public static List<Part> GetAllPartsHavingSplits(this Part part)
+        {
+            if (part?.Document == null)
+                return new List<Part>();
+            return new[] { part }.Concat(GetAllParts(part))
+                .Where(p => PartUtils.GetAssociatedPartMaker(p.Document, p.Id) != null)
+                .ToList();
+        }
+
+        /// <summary>
+        /// True for a part that has been divided further.
+        /// </summary>
+        public static bool IsElementPartAndIsPartSplitted(this Element element)
+        {
+            return element is Part part && (PartUtils.GetAssociatedPartMaker(part.Document, part.Id) != null || GetAllParts(part).Count > 0);
+        }
+}
 }

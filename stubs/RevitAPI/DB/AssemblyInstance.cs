@@ -1,4 +1,7 @@
 // Stand-in for the Revit API: an assembly of member elements.
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Autodesk.Revit.DB
 {
     public class AssemblyInstance : Element
@@ -12,5 +15,9 @@ namespace Autodesk.Revit.DB
             if (Location is LocationPoint point) transform.Origin = point.Point;
             return transform;
         }
+
+
+        public ICollection<ElementId> GetMemberIds() =>
+            Document.Elements.Where(e => e.AssemblyInstanceId == Id).Select(e => e.Id).ToList();
     }
 }

@@ -99,5 +99,6 @@ namespace Autodesk.Revit.DB
         OST_WindowTags = -2100084,
         OST_Windows = -2000014,
         OST_Wire = -2100085,
+        OST_Viewers = -9200001,
     }
 }

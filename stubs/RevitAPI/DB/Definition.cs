@@ -14,5 +14,10 @@ namespace Autodesk.Revit.DB
         public string Name { get; }
 
         public ForgeTypeId GetDataType() => _dataType;
+
+        /// <summary>The group the parameter is shown under (from the model file's group attribute).</summary>
+        internal ForgeTypeId Group { get; set; }
+
+        public ForgeTypeId GetGroupTypeId() => Group ?? new ForgeTypeId("");
     }
 }

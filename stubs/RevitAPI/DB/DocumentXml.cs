@@ -1,7 +1,7 @@
 // Stand-in for the Revit API (its own model file): a document is read from and written to a plain
 // XML file. <model title units> holds one <element class id name uid category type owner assembly>
 // per element, with optional <point at hand facing>, <curve from to>, <box min max>, <param name
-// builtin guid storage spec instance readonly>value</param>, <entity schema><field name>...</field>
+// builtin guid storage spec instance readonly group>value</param>, <entity schema><field name>...</field>
 // </entity> and, for dimensions, <line from to> and <ref element face>. Levels take elevation, wall
 // types kind, family symbols family and size ("width depth height"), views viewType, active and
 // scale, text notes text, tags the id of the element they tag.
@@ -130,6 +130,7 @@ namespace Autodesk.Revit.DB
                 case StorageType.String: parameter.Store(text); break;
             }
             parameter.IsReadOnly = (string)node.Attribute("readonly") == "true";
+            if (node.Attribute("group") != null) parameter.Definition.Group = new ForgeTypeId((string)node.Attribute("group"));
             return parameter;
         }
 
@@ -197,6 +198,7 @@ namespace Autodesk.Revit.DB
             if (parameter.Definition.GetDataType().TypeId != "") node.Add(new XAttribute("spec", parameter.Definition.GetDataType().TypeId));
             if (instance) node.Add(new XAttribute("instance", "true"));
             if (parameter.IsReadOnly) node.Add(new XAttribute("readonly", "true"));
+            if (parameter.Definition.Group != null) node.Add(new XAttribute("group", parameter.Definition.Group.TypeId));
             switch (parameter.StorageType)
             {
                 case StorageType.Double: node.Value = Text(parameter.AsDouble()); break;

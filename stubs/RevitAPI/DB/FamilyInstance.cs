@@ -1,4 +1,7 @@
 // Stand-in for the Revit API: a placed instance of a family symbol, possibly hosted.
+using System.Collections.Generic;
+using System.Linq;
+
 namespace Autodesk.Revit.DB
 {
     public class FamilyInstance : Instance
@@ -30,5 +33,33 @@ namespace Autodesk.Revit.DB
 
         /// <summary>The family instance this one is nested in (a shared nested family), or null.</summary>
         public Element SuperComponent { get; internal set; }
+
+
+        /// <summary>
+        /// The instance's faces that play the role: front, back, left, right, bottom and top are
+        /// the faces of its box turned against its facing, along it, against its hand, along it,
+        /// down and up; other roles have none here.
+        /// </summary>
+        public IList<Reference> GetReferences(FamilyInstanceReferenceType referenceType)
+        {
+            XYZ side = null;
+            switch (referenceType)
+            {
+                case FamilyInstanceReferenceType.Front: side = FacingOrientation.Negate(); break;
+                case FamilyInstanceReferenceType.Back: side = FacingOrientation; break;
+                case FamilyInstanceReferenceType.Left: side = HandOrientation.Negate(); break;
+                case FamilyInstanceReferenceType.Right: side = HandOrientation; break;
+                case FamilyInstanceReferenceType.Bottom: side = Placement.BasisZ.Negate(); break;
+                case FamilyInstanceReferenceType.Top: side = Placement.BasisZ; break;
+            }
+            var references = new List<Reference>();
+            PlanarFace face = side == null ? null : get_Geometry(new Options { ComputeReferences = true })?.OfType<Solid>()
+                .SelectMany(s => s.Faces.OfType<PlanarFace>())
+                .Where(f => f.FaceNormal.DotProduct(side) > 0.5)
+                .OrderByDescending(f => f.FaceNormal.DotProduct(side))
+                .FirstOrDefault();
+            if (face?.Reference != null) references.Add(face.Reference);
+            return references;
+        }
     }
 }

@@ -54,6 +54,7 @@ namespace Autodesk.Revit.DB
             Parameter copy = element.AddParameter(Definition.Name, StorageType, BuiltInParameter, GUID, Definition.GetDataType());
             copy._value = _value;
             copy.IsReadOnly = IsReadOnly;
+            copy.Definition.Group = Definition.Group;
             return copy;
         }
 

@@ -70,5 +70,9 @@ namespace Autodesk.Revit.DB
         public void Dispose()
         {
         }
+
+
+        /// <summary>The enclosed volume (the divergence theorem over its faces).</summary>
+        public double Volume => Math.Abs(_faces.Sum(f => f.FaceNormal.DotProduct(f.Origin) * f.Area)) / 3;
     }
 }

@@ -75,5 +75,9 @@ namespace Autodesk.Revit.DB
             double angle = Math.Atan2(n.DotProduct(from.CrossProduct(to)), from.DotProduct(to));
             return angle < 0 ? angle + 2 * Math.PI : angle;
         }
+
+
+        /// <summary>True for a vector of no length (within the stand-in's 1e-9).</summary>
+        public bool IsZeroLength() => GetLength() < 1e-9;
     }
 }

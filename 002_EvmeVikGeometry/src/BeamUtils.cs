@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using EvmeVik.Geometry;
 using EvmeVik.Geometry.Extensions;
 
-namespace EvmeVik.ElementUtils
+namespace EvmeVik.Geometry
 {
     /// <summary>
     /// Structural framing: a beam's axis, its side directions and section size, its centre
@@ -100,6 +99,14 @@ namespace EvmeVik.ElementUtils
         }
 
         /// <summary>
+        /// The curve a beam is located by: its centre line between the ends of its solids.
+        /// </summary>
+        public static Curve GetLocationCurveForBeam(this Element beam)
+        {
+            return GetCenterLine(beam, true);
+        }
+
+        /// <summary>
         /// True when the line runs along the beam's location line (parallel to it and on it).
         /// </summary>
         public static bool CheckLocationLineColinearityWithBeamLocationLine(Line line, Element beam)
@@ -149,7 +156,7 @@ namespace EvmeVik.ElementUtils
             if (beam == null)
                 return 0;
             Parameter parameter = beam.LookupParameter(name) ?? beam.Document?.GetElement(beam.GetTypeId())?.LookupParameter(name);
-            return ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(parameter);
+            return parameter != null && parameter.HasValue && parameter.StorageType == StorageType.Double ? parameter.AsDouble() : 0;
         }
 
         private static List<XYZ> GetSolidPoints(Element beam)
