@@ -94,11 +94,6 @@ namespace EvmeVik.Geometry
             return IsCollinearVectors(vector1, vector2, tolerance);
         }
 
-        public static bool IsParallel(this XYZ vector1, XYZ vector2)
-        {
-            return IsCollinearVectors(vector1, vector2, Tolerance);
-        }
-
         public static bool IsVectorsPerpendicular(this XYZ vector1, XYZ vector2)
         {
             return Math.Abs(vector1.Normalize().DotProduct(vector2.Normalize())) < Tolerance;

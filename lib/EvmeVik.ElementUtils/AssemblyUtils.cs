@@ -36,5 +36,15 @@ namespace EvmeVik.ElementUtils
             var main = members.Where(m => m is HostObject).ToList();
             return main.Count > 0 ? main : members.Take(1).ToList();
         }
-    }
+    
+
+        /// <summary>
+        /// True when no assembly of the document has a type of that name.
+        /// </summary>
+        public static bool IsAssemblyTypeNameUnocuppied(Document document, string name)
+        {
+            return !new FilteredElementCollector(document).OfClass(typeof(AssemblyInstance)).Cast<AssemblyInstance>()
+                .Any(a => a.AssemblyTypeName == name);
+        }
+}
 }

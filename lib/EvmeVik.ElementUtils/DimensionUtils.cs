@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 
@@ -31,5 +32,19 @@ namespace EvmeVik.ElementUtils
                     return i;
             return -1;
         }
-    }
+    
+
+        /// <summary>
+        /// The elements the dimension's references point at, each once.
+        /// </summary>
+        public static List<Element> GetElements(Dimension dimension)
+        {
+            return dimension.References.Cast<Reference>()
+                .Select(r => dimension.Document.GetElement(r.ElementId))
+                .Where(e => e != null)
+                .GroupBy(e => e.Id.IntegerValue)
+                .Select(g => g.First())
+                .ToList();
+        }
+}
 }

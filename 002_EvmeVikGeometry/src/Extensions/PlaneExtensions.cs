@@ -10,6 +10,14 @@ namespace EvmeVik.Geometry.Extensions
     public static class PlaneExtensions
     {
         /// <summary>
+        /// The foot of the perpendicular from the point to the plane.
+        /// </summary>
+        public static XYZ Project(this Plane plane, XYZ point)
+        {
+            return ProjectionUtils.PointProjectionOnPlane(plane, point);
+        }
+
+        /// <summary>
         /// Where the line crosses the plane (a bound line only between its ends); null when it
         /// runs parallel to it or stops short.
         /// </summary>

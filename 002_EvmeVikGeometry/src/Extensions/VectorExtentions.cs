@@ -34,5 +34,13 @@ namespace EvmeVik.Geometry.Extensions
             double angle = vector1.AngleTo(vector2);
             return Math.Min(angle, Math.PI - angle);
         }
+
+        /// <summary>
+        /// True when the vectors point the same or opposite ways (within 1e-6).
+        /// </summary>
+        public static bool IsParallel(this XYZ vector1, XYZ vector2)
+        {
+            return VectorUtils.IsParallel(vector1, vector2, Tolerance);
+        }
     }
 }
