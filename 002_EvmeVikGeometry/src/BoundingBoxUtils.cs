@@ -58,6 +58,21 @@ namespace EvmeVik.Geometry
         }
 
         /// <summary>
+        /// A copy of the box (its corners and transform), to change without touching the original.
+        /// </summary>
+        public static BoundingBoxXYZ Clone(this BoundingBoxXYZ box)
+        {
+            if (box == null)
+                return null;
+            Transform transform = Transform.Identity;
+            transform.Origin = box.Transform.Origin;
+            transform.BasisX = box.Transform.BasisX;
+            transform.BasisY = box.Transform.BasisY;
+            transform.BasisZ = box.Transform.BasisZ;
+            return new BoundingBoxXYZ { Min = box.Min, Max = box.Max, Transform = transform };
+        }
+
+        /// <summary>
         /// The box as a solid in model coordinates; null for no box or a flat one.
         /// </summary>
         public static Solid GetBoundingBoxAsSolid(this BoundingBoxXYZ box)

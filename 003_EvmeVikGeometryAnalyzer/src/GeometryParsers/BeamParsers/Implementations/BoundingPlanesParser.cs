@@ -16,7 +16,8 @@ namespace EvmeVik.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations
         private const double Tolerance = 1e-6;
 
         /// <summary>
-        /// Null when a side has no face facing it.
+        /// A side with no face facing it stays null (a wall read by its two sides has only front
+        /// and back); null when no side has one.
         /// </summary>
         public BoundingPlanes Parse(PositionVectors vectors, List<FaceInfo> faces, Transform transform)
         {
@@ -36,9 +37,9 @@ namespace EvmeVik.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations
                     .FirstOrDefault();
             }
             var result = new BoundingPlanes(Side(vectors.Left), Side(vectors.Right), Side(vectors.Top), Side(vectors.Bottom), Side(vectors.Front), Side(vectors.Back));
-            bool complete = result.Left != null && result.Right != null && result.Top != null && result.Bottom != null &&
-                            (vectors.Front == null || result.Front != null) && (vectors.Back == null || result.Back != null);
-            return complete ? result : null;
+            bool any = result.Left != null || result.Right != null || result.Top != null || result.Bottom != null ||
+                       result.Front != null || result.Back != null;
+            return any ? result : null;
         }
     }
 }
