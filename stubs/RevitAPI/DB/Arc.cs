@@ -24,8 +24,8 @@ namespace Autodesk.Revit.DB
 
         public XYZ Center { get; }
         public double Radius { get; }
-        private XYZ XDirection { get; }
-        private XYZ YDirection { get; }
+        public XYZ XDirection { get; }
+        public XYZ YDirection { get; }
 
         public override double Length => Radius * Math.Abs(_endAngle - _startAngle);
 
@@ -68,5 +68,7 @@ namespace Autodesk.Revit.DB
             XYZ nearest = PointAt(angle);
             return new IntersectionResult(nearest, angle, nearest.DistanceTo(point));
         }
+
+        public XYZ Normal => XDirection.CrossProduct(YDirection);
     }
 }
