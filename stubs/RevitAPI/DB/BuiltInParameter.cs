@@ -33,5 +33,8 @@ namespace Autodesk.Revit.DB
         VIEW_DETAIL_LEVEL = -9000027,
         WINDOW_HEIGHT = -9000028,
         WINDOW_WIDTH = -9000029,
+        ELEM_CATEGORY_PARAM = -9000030,
+        ALL_MODEL_TYPE_MARK = -9000031,
+        PHASE_CREATED = -9000032,
     }
 }

@@ -15,5 +15,7 @@ namespace Autodesk.Revit.DB
         public Transform CoordinateSystem { get; }
 
         public XYZ Origin => CoordinateSystem.Origin;
+
+        public ConnectorProfileType Shape { get; internal set; }
     }
 }

@@ -68,5 +68,7 @@ namespace Autodesk.Revit.DB
         internal void Restore(SortedDictionary<int, Element> snapshot) => _elements = snapshot;
 
         public ProjectLocation ActiveProjectLocation { get; } = new ProjectLocation();
+
+        public Units GetUnits() => new Units(DisplayUnitSystem);
     }
 }

@@ -1,4 +1,6 @@
 // Stand-in for the Revit API: a placed instance of a family symbol, possibly hosted.
+using System.Linq;
+
 namespace Autodesk.Revit.DB
 {
     public class FamilyInstance : Instance
@@ -27,5 +29,14 @@ namespace Autodesk.Revit.DB
             FacingFlipped = !FacingFlipped;
             return true;
         }
+
+        /// <summary>The space whose extent holds the instance's location point, if any.</summary>
+        public Mechanical.Space Space =>
+            Location is LocationPoint point && Document != null
+                ? Document.Elements.OfType<Mechanical.Space>().FirstOrDefault(s => s.Extent != null && IsInside(s.Extent, point.Point))
+                : null;
+
+        private static bool IsInside(BoundingBoxXYZ box, XYZ p) =>
+            p.X >= box.Min.X && p.X <= box.Max.X && p.Y >= box.Min.Y && p.Y <= box.Max.Y && p.Z >= box.Min.Z && p.Z <= box.Max.Z;
     }
 }

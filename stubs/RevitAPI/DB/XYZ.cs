@@ -62,5 +62,7 @@ namespace Autodesk.Revit.DB
         public static XYZ operator /(XYZ left, double value) => left.Divide(value);
 
         public override string ToString() => $"({X:0.000000000}, {Y:0.000000000}, {Z:0.000000000})";
+
+        public bool IsZeroLength() => GetLength() < 1e-9;
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in for the Revit API: a document as the UI shows it, with its selection.
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 
@@ -37,6 +38,10 @@ namespace Autodesk.Revit.UI
 
         /// <summary>There is no screen to zoom: the stand-in does nothing.</summary>
         public void ShowElements(ElementId elementId)
+        {
+        }
+
+        public void ShowElements(ICollection<ElementId> elementIds)
         {
         }
     }

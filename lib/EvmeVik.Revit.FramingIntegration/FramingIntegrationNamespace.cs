@@ -1,0 +1,10 @@
+// First-commit files import the namespace
+// EvmeVik.Revit.FramingIntegration
+// but use no type of it that could be identified; this keeps the namespace in the build. It holds
+// no public type, so no name the code uses becomes ambiguous.
+namespace EvmeVik.Revit.FramingIntegration
+{
+    internal static class FramingIntegrationNamespace
+    {
+    }
+}
