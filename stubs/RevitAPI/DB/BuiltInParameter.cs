@@ -33,8 +33,16 @@ namespace Autodesk.Revit.DB
         VIEW_DETAIL_LEVEL = -9000027,
         WINDOW_HEIGHT = -9000028,
         WINDOW_WIDTH = -9000029,
-        ELEM_CATEGORY_PARAM = -9000030,
-        ALL_MODEL_TYPE_MARK = -9000031,
-        PHASE_CREATED = -9000032,
+        // Added for the element helpers (own range, so additions from other branches cannot clash).
+        CEILING_THICKNESS = -9100001,
+        FAMILY_HOSTING_BEHAVIOR = -9100002,
+        FLOOR_ATTR_THICKNESS_PARAM = -9100003,
+        ROOF_ATTR_THICKNESS_PARAM = -9100004,
+        WALL_ATTR_WIDTH_PARAM = -9100005,
+        WALL_HEIGHT_TYPE = -9100006,
+        // Added for the Revit.Extentions grid (own range).
+        ELEM_CATEGORY_PARAM = -9200001,
+        ALL_MODEL_TYPE_MARK = -9200002,
+        PHASE_CREATED = -9200003,
     }
 }
