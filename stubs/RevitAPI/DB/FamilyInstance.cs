@@ -38,5 +38,8 @@ namespace Autodesk.Revit.DB
 
         private static bool IsInside(BoundingBoxXYZ box, XYZ p) =>
             p.X >= box.Min.X && p.X <= box.Max.X && p.Y >= box.Min.Y && p.Y <= box.Max.Y && p.Z >= box.Min.Z && p.Z <= box.Max.Z;
+
+        /// <summary>The family instance this one is nested in (a shared nested family), or null.</summary>
+        public Element SuperComponent { get; internal set; }
     }
 }
