@@ -329,14 +329,8 @@ namespace EvmeVik.Revit.Extentions.BIDGUI.UserControls
             foreach (DataGridViewColumn column in dataGridView.Columns)
             {
                 string name = column.Name;
-                bool visible;
-                if (name == BidData.ElementColumnName || name == BidData.ParameterInfoListColumnName || name == BidData.RowGuidColumnName || BidDataHolder.HiddenColumns.Contains(name))
-                    visible = false;
-                else if (GlobalConstantsBid.BidGroupingParameters.Contains(name))
-                    visible = GroupFields != null && GroupFields.Contains(name);
-                else
-                    visible = parameterColumns.Contains(name) || BidDataHolder.AdditionalVisibleColumns.Contains(name);
-                column.Visible = visible;
+                bool hidden = name == BidData.ElementColumnName || name == BidData.ParameterInfoListColumnName || name == BidData.RowGuidColumnName || BidDataHolder.HiddenColumns.Contains(name);
+                column.Visible = !hidden && ((GroupFields != null && GroupFields.Contains(name)) || parameterColumns.Contains(name) || BidDataHolder.AdditionalVisibleColumns.Contains(name));
                 column.SortMode = DataGridViewColumnSortMode.Automatic;
                 if (GroupFields != null && GroupFields.Contains(name))
                     column.DisplayIndex = Math.Min(GroupFields.IndexOf(name), dataGridView.Columns.Count - 1);
