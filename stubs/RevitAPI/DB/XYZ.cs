@@ -63,7 +63,6 @@ namespace Autodesk.Revit.DB
 
         public override string ToString() => $"({X:0.000000000}, {Y:0.000000000}, {Z:0.000000000})";
 
-        public bool IsZeroLength() => GetLength() < 1e-9;
 
         /// <summary>
         /// The angle from this vector to the source, both seen in the plane of the normal,
@@ -76,5 +75,9 @@ namespace Autodesk.Revit.DB
             double angle = Math.Atan2(n.DotProduct(from.CrossProduct(to)), from.DotProduct(to));
             return angle < 0 ? angle + 2 * Math.PI : angle;
         }
+
+
+        /// <summary>True for a vector of no length (within the stand-in's 1e-9).</summary>
+        public bool IsZeroLength() => GetLength() < 1e-9;
     }
 }
