@@ -46,5 +46,9 @@ namespace Autodesk.Revit.DB
         RBS_DUCT_SYSTEM_TYPE_PARAM = -9100010,
         RBS_PIPING_SYSTEM_TYPE_PARAM = -9100011,
         RBS_SERVICE_TYPE_PARAM = -9100012,
+        // Added for the Revit.Extentions grid (own range).
+        ELEM_CATEGORY_PARAM = -9200001,
+        ALL_MODEL_TYPE_MARK = -9200002,
+        PHASE_CREATED = -9200003,
     }
 }
