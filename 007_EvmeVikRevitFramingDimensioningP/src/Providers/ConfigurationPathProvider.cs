@@ -1,3 +1,4 @@
+using EvmeVik.CommonControls.UI.RepositoriesUI.RepositoryPath.Model;
 using EvmeVik.Common.ValueProviders.Implementations;
 using EvmeVik.Common.ValueProviders.Interfaces;
 using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies;

@@ -1,3 +1,4 @@
+using EvmeVik.CommonControls.UI.RepositoriesUI.RepositoryPath.Model;
 using EvmeVik.Common.ValueProviders.Interfaces;
 using EvmeVik.Repository.Repositories.Interfaces;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule;

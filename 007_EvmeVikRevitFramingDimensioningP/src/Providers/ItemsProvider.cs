@@ -1,3 +1,4 @@
+using EvmeVik.CommonControls.UI.RepositoriesUI.RepositoryPath.Model;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.UI;

@@ -1,10 +1,11 @@
 #region Namespaces
 
+using EvmeVik.CommonControls.UI.RepositoriesUI.RepositoryPath.Model;
 using EvmeVik.Revit.FramingDimensioning.Plugin.Providers;
 using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using Autodesk.Revit.UI;
 using System.Windows;
-using Ac.Mui;
+using Localization = Ac.Mui.Localization;
 
 #endregion
 

@@ -41,6 +41,10 @@ namespace Autodesk.Revit.DB
         public XYZ OfVector(XYZ vector) => BasisX * vector.X + BasisY * vector.Y + BasisZ * vector.Z;
         public XYZ OfPoint(XYZ point) => Origin + OfVector(point);
 
+        /// <summary>This transform applied after the right one.</summary>
+        public Transform Multiply(Transform right) =>
+            new Transform(OfVector(right.BasisX), OfVector(right.BasisY), OfVector(right.BasisZ), OfPoint(right.Origin));
+
         public Transform Inverse
         {
             get

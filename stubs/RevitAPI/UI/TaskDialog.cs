@@ -10,5 +10,8 @@ namespace Autodesk.Revit.UI
             Console.WriteLine(title + ": " + mainInstruction);
             return TaskDialogResult.Close;
         }
+
+        /// <summary>Writes the message; nobody answers here, so it gives Close.</summary>
+        public static TaskDialogResult Show(string title, string mainInstruction, TaskDialogCommonButtons buttons) => Show(title, mainInstruction);
     }
 }

@@ -4,5 +4,8 @@ namespace Autodesk.Revit.DB.Structure
     public class RebarInSystem : Element
     {
         public XYZ Normal { get; internal set; } = XYZ.BasisZ;
+
+        /// <summary>The area or path reinforcement the bar belongs to.</summary>
+        public ElementId SystemId { get; internal set; } = ElementId.InvalidElementId;
     }
 }
