@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EvmeVik.Common.ValueProviders.Implementations.Elements;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Manager;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasurers;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Service;
+using EvmeVik.Revit.FramingDimensioning.Common.Factories;
+using EvmeVik.Revit.FramingDimensioning.Common.Messaging;
+using EvmeVik.Revit.FramingDimensioning.Common.Providers;
+using EvmeVik.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories;
+using EvmeVik.Revit.FramingDimensioning.DataAccess.DimensionRepositories;
+using EvmeVik.Revit.FramingDimensioning.DataAccess.EntityRepository;
+using Xunit;
+
+namespace EvmeVik.Tests.Dimensioning
+{
+    /// <summary>
+    /// Smart dimensions in a plan view of two beams along X (10 ft long, 1 ft wide, 5 ft apart):
+    /// each beam's width and length, the totals over both, the groups kept on the view.
+    /// </summary>
+    public class SmartDimensionsTests : IDisposable
+    {
+        private const string Model = @"<model title='Dimensions'>
+  <element class='View' id='1' name='Plan' category='OST_Views' viewType='FloorPlan' active='true' />
+  <element class='DimensionType' id='2' name='Linear' />
+  <element class='TextNoteType' id='3' name='Note' />
+  <element class='FamilyInstance' id='10' name='Beam' category='OST_StructuralFraming'>
+    <curve from='0 0 0' to='10 0 0' /><box min='0 -0.5 0' max='10 0.5 1' />
+  </element>
+  <element class='FamilyInstance' id='11' name='Beam' category='OST_StructuralFraming'>
+    <curve from='0 5 0' to='10 5 0' /><box min='0 4.5 0' max='10 5.5 1' />
+  </element>
+  <element class='FamilyInstance' id='12' name='Post' category='OST_StructuralColumns'><curve from='0 0 0' to='0 1 0' /></element>
+  <element class='FamilyInstance' id='13' name='Post' category='OST_StructuralColumns'><curve from='0 0 0' to='0 0 1' /></element>
+  <element class='FamilyInstance' id='14' name='Brace' category='OST_StructuralFraming'><curve from='0 0 0' to='1 1 0' /></element>
+</model>";
+
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
+        private readonly Document _doc;
+        private readonly UIDocument _uiDoc;
+        private readonly MeasureConfiguration _config;
+        private readonly DimensionGroupEntityRepository _groups;
+        private readonly TextNotesGroupEntityRepository _noteGroups;
+        private readonly TagEntityRepository _tagGroups;
+        private readonly ElementMeasurerGeneric _measurer;
+
+        public SmartDimensionsTests()
+        {
+            Directory.CreateDirectory(_folder);
+            string path = Path.Combine(_folder, "model.xml");
+            File.WriteAllText(path, Model);
+            var application = (Application)Activator.CreateInstance(typeof(Application), true);
+            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _uiDoc = new UIDocument(_doc);
+            var view = new ActiveViewProvider(_uiDoc);
+            _groups = new DimensionGroupEntityRepository(view, new DimensionSchemaProvider(new SchemaFactory("DimensionRepository")), g => g.ID);
+            _noteGroups = new TextNotesGroupEntityRepository(view, new TextNoteSchemaProvider(new SchemaFactory("TextNoteRepository")), g => g.ID);
+            _tagGroups = new TagEntityRepository(view, new TagsSchemaProvider(new SchemaFactory("TagRepository")), g => g.ID);
+            _measurer = new ElementMeasurerGeneric(_uiDoc);
+            _config = new DefaultMeasureConfigurationFactory(_doc).Create("Beams");
+            _config.Rules.First().MeasureDetails.First(d => d.ViewType == ElementViewType.Horizontal).VerticalDetails.TextNoteText.Text = "B";
+        }
+
+        public void Dispose() => Directory.Delete(_folder, true);
+
+        private List<ElementOrLinkedElement> Beams() =>
+            new[] { 10, 11 }.Select(i => new ElementOrLinkedElement(_doc.GetElement(new ElementId(i)), _doc)).ToList();
+
+        /// <summary>What DimensionElements does once a configuration is chosen.</summary>
+        private IList<Dimension> DimensionBeams()
+        {
+            using var transaction = new Transaction(_doc, "main");
+            transaction.Start();
+            List<ElementOrLinkedElement> beams = Beams();
+            IList<Dimension> dimensions = _measurer.MeasureElements(beams, new ElementMeasureBuilderByConfigurationFactory().Create(_config),
+                new MeasurementManagerFactoryByConfig(_measurer.ViewProvider).Create(_config.Settings), null,
+                out IList<TextNote> notes, out IList<IndependentTag> tags, true, true, true, false);
+            Guid id = new DimensionPersister(_config, _groups).SaveDimensions(dimensions, beams.Select(b => b.GetElementAndDocument()), true);
+            new TextNotesPersister(_config, _noteGroups).Save(notes, beams.Select(b => b.GetElementAndDocument()), true, id);
+            transaction.Commit();
+            return dimensions;
+        }
+
+        private DimensionManager Manager(Element picked) =>
+            new DimensionManager(picked == null ? null : new EntityRepository<string>(new ElementProvider<Element>(picked), Guid.Parse),
+                _groups, _noteGroups, _tagGroups, new EmptyMessenger());
+
+        [Fact]
+        public void DimensioningElementsInAViewKeepsTheirGroupOnTheViewAndOnEachDimensionAndElement()
+        {
+            IList<Dimension> dimensions = DimensionBeams();
+
+            Assert.Equal(new double?[] { 1, 6, 10, 10, 10, 1 }.OrderBy(v => v), dimensions.Select(d => d.Value).OrderBy(v => v));
+            var group = Assert.Single(_groups.Get());
+            Assert.Equal(dimensions.Select(d => d.Id.IntegerValue), group.ElementIds);
+            Assert.Equal("Beams", group.ConfigName);
+            Assert.Equal(group.ID.ToString(), new EntityRepository<string>(new ElementProvider<Element>(dimensions[0]), Guid.Parse).Get().Single());
+            Assert.Equal(group.ID.ToString(), new EntityRepository<string>(new ElementProvider<Element>(_doc.GetElement(new ElementId(11))), Guid.Parse).Get().Single());
+            Assert.Equal(2, _noteGroups.Get().Single().ElementIds.Count(i => _doc.GetElement(new ElementId(i)) is TextNote));
+        }
+
+        [Fact]
+        public void DeletingThroughOneDimensionRemovesItsGroupWithItsTextNotes()
+        {
+            IList<Dimension> dimensions = DimensionBeams();
+            List<int> notes = _noteGroups.Get().Single().ElementIds;
+
+            Manager(dimensions[2]).Delete();
+
+            Assert.Empty(_groups.Get());
+            Assert.Empty(_noteGroups.Get());
+            Assert.All(dimensions.Select(d => d.Id.IntegerValue).Concat(notes), i => Assert.Null(_doc.GetElement(new ElementId(i))));
+        }
+
+        [Fact]
+        public void UpdatingAllRemakesEachGroupByItsSavedConfiguration()
+        {
+            IList<Dimension> old = DimensionBeams();
+            var repository = new ConfigurationFileRepository<MeasureConfiguration>(_folder);
+            _config.Settings.TotalMeasureDetails.MeasureVerticalTotal = false;
+            repository.Save(_config);
+
+            Manager(null).UpdateAll(repository, _measurer, new ElementMeasureBuilderByConfigurationFactory(), null);
+
+            Assert.All(old, d => Assert.Null(_doc.GetElement(d.Id)));
+            var group = Assert.Single(_groups.Get());
+            Assert.Equal(5, group.ElementIds.Count);
+            Assert.Equal(group.ID, _noteGroups.Get().Single().ParentID);
+        }
+
+        [Fact]
+        public void ElementMeasuredByItselfGetsItsWidthAndHeight()
+        {
+            using var transaction = new Transaction(_doc, "main");
+            transaction.Start();
+            IList<Dimension> dimensions = _measurer.MeasureElement(_doc.GetElement(new ElementId(10)), new ElementMeasureRule());
+
+            Assert.Equal(new double?[] { 10, 1 }, dimensions.Select(d => d.Value));
+        }
+
+        [Theory]
+        [InlineData(10, ElementViewType.Horizontal)]
+        [InlineData(12, ElementViewType.Vertical)]
+        [InlineData(13, ElementViewType.Section)]
+        [InlineData(14, ElementViewType.Diagonal)]
+        public void ElementsLieInTheViewByTheirLocationLine(int id, ElementViewType expected)
+        {
+            Element element = _doc.GetElement(new ElementId(id));
+
+            Assert.Equal(expected, ElementMeasurerGeneric.GetViewType(new ElementOrLinkedElement(element, _doc), _doc.ActiveView));
+        }
+
+        [Fact]
+        public void AnElementIsMeasuredByTheFirstRuleOfItsCategoryThatMeasures()
+        {
+            var config = new MeasureConfiguration();
+            config.Rules.Add(new MeasureRule { Category = (int)BuiltInCategory.OST_StructuralFraming, Name = "nothing" });
+            config.Rules.AddRange(new DefaultMeasureConfigurationFactory(_doc).Create("x").Rules);
+            var builder = new ElementMeasureBuilderByConfigurationFactory().Create(config);
+
+            Assert.Equal((int)BuiltInCategory.OST_StructuralFraming, builder.GetRule(_doc.GetElement(new ElementId(10))).Category);
+            Assert.NotEqual("nothing", builder.GetRule(_doc.GetElement(new ElementId(10))).Name);
+            Assert.Null(builder.GetRule(_doc.GetElement(new ElementId(2))));
+        }
+    }
+}
