@@ -3,7 +3,7 @@ using System.Linq;
 using EvmeVik.CollectionExtensions;
 using EvmeVik.Repository.Repositories.Interfaces;
 
-namespace EvmeVik.Revit.FramingDimensioning.DataAccess.DecoratingRepositories
+namespace EvmeVik.Revit.FramingDimensioning.DataAccess.Repositories
 {
     /// <summary>
     /// Shows only the one item of the inner repository with the given id.
