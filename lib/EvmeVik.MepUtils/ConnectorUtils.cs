@@ -17,7 +17,7 @@ namespace EvmeVik.MepUtils
         /// </summary>
         public static List<Connector> GetConnectors(this Element element)
         {
-            ConnectorManager manager = (element as MEPCurve)?.ConnectorManager;
+            ConnectorManager manager = (element as MEPCurve)?.ConnectorManager ?? (element as FamilyInstance)?.MEPModel?.ConnectorManager;
             return manager == null ? new List<Connector>() : manager.Connectors.Cast<Connector>().ToList();
         }
 

@@ -30,11 +30,13 @@ namespace Autodesk.Revit.DB
 
         public double Radius => (Owner?.get_Parameter(BuiltInParameter.RBS_CURVE_DIAMETER_PARAM)?.AsDouble() ?? 0) / 2;
 
-        /// <summary>The connectors of other curves that meet this one at its origin.</summary>
+        /// <summary>The connectors of other curves and MEP family instances that meet this one at its origin.</summary>
         public ConnectorSet AllRefs => new ConnectorSet(Owner?.Document == null
             ? Enumerable.Empty<Connector>()
             : Owner.Document.Elements.OfType<MEPCurve>()
                 .SelectMany(c => c.ConnectorManager.Connectors.Cast<Connector>())
+                .Concat(Owner.Document.Elements.Where(MEPModel.HasConnectors)
+                    .SelectMany(e => ((FamilyInstance)e).MEPModel.ConnectorManager.Connectors.Cast<Connector>()))
                 .Where(c => c.Owner.Id != Owner.Id && c.Origin.IsAlmostEqualTo(Origin, 1e-6)));
 
         public bool IsConnected => AllRefs.Size > 0;

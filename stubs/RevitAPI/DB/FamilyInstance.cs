@@ -70,5 +70,8 @@ namespace Autodesk.Revit.DB
             if (face?.Reference != null) references.Add(face.Reference);
             return references;
         }
+    
+        /// <summary>The MEP part of the instance: its connectors (see MEPModel).</summary>
+        public MEPModel MEPModel => new MEPModel(this);
     }
 }
