@@ -24,9 +24,13 @@ namespace Autodesk.Revit.DB
         internal static Category Of(BuiltInCategory builtInCategory)
         {
             if (builtInCategory == BuiltInCategory.INVALID) return null;
-            if (!Categories.TryGetValue(builtInCategory, out Category category))
-                Categories[builtInCategory] = category = new Category(builtInCategory);
-            return category;
+            // Tests load models on several threads at once.
+            lock (Categories)
+            {
+                if (!Categories.TryGetValue(builtInCategory, out Category category))
+                    Categories[builtInCategory] = category = new Category(builtInCategory);
+                return category;
+            }
         }
     }
 }

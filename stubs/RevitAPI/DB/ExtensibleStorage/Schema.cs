@@ -22,11 +22,17 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         internal static Schema Register(Schema schema)
         {
-            if (Built.ContainsKey(schema.GUID)) throw new ArgumentException("A schema with this GUID already exists.");
-            return Built[schema.GUID] = schema;
+            lock (Built)
+            {
+                if (Built.ContainsKey(schema.GUID)) throw new ArgumentException("A schema with this GUID already exists.");
+                return Built[schema.GUID] = schema;
+            }
         }
 
-        public static Schema Lookup(Guid guid) => Built.TryGetValue(guid, out Schema schema) ? schema : null;
+        public static Schema Lookup(Guid guid)
+        {
+            lock (Built) return Built.TryGetValue(guid, out Schema schema) ? schema : null;
+        }
 
         public Field GetField(string fieldName) => _fields.FirstOrDefault(f => f.FieldName == fieldName);
     }
