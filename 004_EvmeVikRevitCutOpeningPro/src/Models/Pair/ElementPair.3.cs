@@ -783,7 +783,7 @@ public partial class ElementPair : IPair
     [XmlIgnore]
     public bool IsNotExcluded
     {
-        get => _excludeCategory == ExcludeCategory.NotExcluded &&
+        get => _excludeCategory == ExcludeCategory.None &&
                _excludeReason == ExcludeReason.NotExcluded;
     }
 

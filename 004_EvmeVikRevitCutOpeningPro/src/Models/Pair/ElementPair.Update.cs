@@ -36,7 +36,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
 
 				ElementChangeType symbolChange = FamilyAndType == ElementInfoUtils.GetFamilyAndTypeName(oElement, true)
 					? ElementChangeType.None
-					: ElementChangeType.ChangeProductType;
+					: ElementChangeType.ChangedOpeningType;
 
 				OpeningShape tempElementForm = CurrentElementForm;
 				if (CheckForm(ref tempElementForm) != ElementChangeType.None
@@ -286,15 +286,15 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
                         // The three ref values are overwritten by every sub-pair that still has a
                         // cutting element, so after the loop they reflect the last such sub-pair.
                         systemClassificationChange = (elementPair.CuttingElement.SystemClassification != MepUtils.MepSystemUtils.GetSystemClassification(elementPair.CuttingElement.oElement))
-                            ? ElementChangeType.ChangeSystemClassification
+                            ? ElementChangeType.ChangedSystemClassification
                             : ElementChangeType.None;
 
                         systemNameChange = (elementPair.CuttingElement.SystemName != MepUtils.MepSystemUtils.GetSystemName(elementPair.CuttingElement.oElement))
-                            ? ElementChangeType.ChangeSystemName
+                            ? ElementChangeType.ChangedSystemName
                             : ElementChangeType.None;
 
                         systemTypeNameChange = (elementPair.CuttingElement.SystemTypeName != MepUtils.MepSystemUtils.GetSystemTypeName(elementPair.CuttingElement.oElement))
-                            ? ElementChangeType.ChangeSystemTypeName
+                            ? ElementChangeType.ChangedSystemType
                             : ElementChangeType.None;
                     }
 
@@ -337,15 +337,15 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
                 if(CuttingElement.oElement != null)
                 {
                     systemClassificationChange = (CuttingElement.SystemClassification != MepUtils.MepSystemUtils.GetSystemClassification(CuttingElement.oElement))
-                        ? ElementChangeType.ChangeSystemClassification
+                        ? ElementChangeType.ChangedSystemClassification
                         : ElementChangeType.None;
 
                     systemNameChange = (CuttingElement.SystemName != MepUtils.MepSystemUtils.GetSystemName(CuttingElement.oElement))
-                        ? ElementChangeType.ChangeSystemName
+                        ? ElementChangeType.ChangedSystemName
                         : ElementChangeType.None;
 
                     systemTypeNameChange = (CuttingElement.SystemTypeName != MepUtils.MepSystemUtils.GetSystemTypeName(CuttingElement.oElement))
-                        ? ElementChangeType.ChangeSystemTypeName
+                        ? ElementChangeType.ChangedSystemType
                         : ElementChangeType.None;
                 }
 
@@ -408,7 +408,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
 					// An empty recorded FamilyAndType never counts as a type change here, while
 					// UpdatePair compares it without that guard.
 					ElementChangeType symbolChange = !string.IsNullOrWhiteSpace(FamilyAndType) && FamilyAndType != ElementInfoUtils.GetFamilyAndTypeName(oElement, true)
-						? ElementChangeType.ChangeProductType
+						? ElementChangeType.ChangedOpeningType
 						: ElementChangeType.None;
 
 					ElementChangeType systemClassificationChange = ElementChangeType.None;

@@ -1,7 +1,6 @@
 using EvmeVik.ElementExtentions;
 using EvmeVik.ElementUtils;
 using EvmeVik.ElementUtils.StorageClasses;
-using EvmeVik.Revit.BimCore;
 using EvmeVik.Revit.CutOpeningPro.DTOs;
 using EvmeVik.Revit.CutOpeningPro.Enums;
 using EvmeVik.Revit.CutOpeningPro.Models.CuttingElements;

@@ -47,7 +47,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
                 {
                     // Only pairs still at the default insert status get their insertion dimensions
                     // recomputed before the stored dimensions are applied.
-                    if (item.OpeningStatus == default(OpeningInsertStatus))
+                    if (item.OpeningStatus == default(OpeningType))
                     {
                         var data = _docH.BimParser.DimAndShapeForRevisionProvider.Provide(item);
                         data?.DimAndShape.AssignInsertionDimensions(item);

@@ -24,7 +24,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
       _changeProviders = changeProviders;
     }
 
-    public IOpeningUpdateResult Provide(Models.Pair.ElementPair item)
+    public IOpeningUpdateResult Provide(CutOpeningPro.Models.Pair.ElementPair item)
     {
       IOpeningUpdateResult res = null;
       // A provider that returns null or an empty list counts as no change. When nothing changed,

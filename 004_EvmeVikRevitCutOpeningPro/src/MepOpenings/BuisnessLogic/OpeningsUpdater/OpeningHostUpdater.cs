@@ -21,7 +21,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
       _changeProvider = changeProvider;
     }
 
-    public IOpeningUpdateResult Provide(Models.Pair.ElementPair item)
+    public IOpeningUpdateResult Provide(CutOpeningPro.Models.Pair.ElementPair item)
     {
       IOpeningUpdateResult res = null;
       if (!CollectionUtils.IsNullOrEmptyIList(_changeProvider.Provide(item)))

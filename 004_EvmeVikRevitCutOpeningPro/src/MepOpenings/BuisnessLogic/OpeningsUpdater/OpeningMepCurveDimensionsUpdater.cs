@@ -9,7 +9,7 @@ using Autodesk.Revit.DB;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningInsertion.Models;
 using EvmeVik.Revit.CutOpeningPro.Models.Dimensions;
 using EvmeVik.Utilities;
-using CollectionExtensions;
+using EvmeVik.CollectionExtensions;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ElementALignmentManager;
 using System.Collections.Generic;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningDimensionsAndForms;
@@ -63,12 +63,12 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
 
                 // Proceeds when nothing excludes the pair, or when the exclusion is only that the
                 // target is an opening.
-                if (pInfo.ExcludeCategory == ModelType.Opening || pInfo.ExcludeReason == ExcludeReason.None)
+                if (pInfo.ExcludeCategory == ExcludeCategory.None || pInfo.ExcludeReason == ExcludeReason.NotExcluded)
                 {
                     var oic = _coCore.BimParser.InsertionDataProvider.Provide(pInfo);
 
                     if (oic != null &&
-                        oic.InsertionStatus == ExcludeReason.None
+                        oic.InsertionStatus == ExcludeReason.NotExcluded
                         && oic.IntersectionPoint != null)
                     {
                         if (GlobalParametersOpenings.IsFittingCuttingElement(item.CuttingElement.oElement))

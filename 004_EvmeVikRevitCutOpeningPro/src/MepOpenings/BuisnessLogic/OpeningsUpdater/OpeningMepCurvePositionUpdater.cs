@@ -10,7 +10,7 @@ using EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClassesVM;
 using EvmeVik.Revit.CutOpeningPro.Models.Pair;
 using Autodesk.Revit.DB;
 using EvmeVik.Revit.CutOpeningPro.Models.Partial;
-using CollectionExtensions;
+using EvmeVik.CollectionExtensions;
 using System.Collections.Generic;
 using System.Linq;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ElementALignmentManager;
@@ -53,7 +53,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
 
                 ElementPair pInfo = _coCore.BimParser.ElementPairRecalculationProvider.Provide(item);
 
-                if (pInfo.ExcludeCategory == ModelType.Opening || pInfo.ExcludeReason == ExcludeReason.None)
+                if (pInfo.ExcludeCategory == ExcludeCategory.None || pInfo.ExcludeReason == ExcludeReason.NotExcluded)
                 {
                     // A temporary opening is created only to find the new location; the
                     // sub-transaction is committed with true, so the deletion and the temporary

@@ -26,7 +26,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
       _changeProvider = changeProvider;
     }
 
-    public IOpeningUpdateResult Provide(Models.Pair.ElementPair item)
+    public IOpeningUpdateResult Provide(CutOpeningPro.Models.Pair.ElementPair item)
     {
     /* фактически большой костыль, но с учетом требования выполнения Undo работающим заданием на синхронизацию*/
     /* а также решения интегрировать импорт и тут тоже это единственный путь пройден

@@ -18,11 +18,11 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
     private IChangesProvider _changesProvider;
     private IValueProvider<List<ElementChangeType>, ElementChangeType> _mainChangeDefiner;
 
-    private List<IValueProvider<Models.Pair.ElementPair, IOpeningUpdateResult>> _changeUpdaters;
+    private List<IValueProvider<CutOpeningPro.Models.Pair.ElementPair, IOpeningUpdateResult>> _changeUpdaters;
 
     public OpeningUpdater(CoBimCoreManager docH, IChangesProvider changesProvider,
       IValueProvider<List<ElementChangeType>, ElementChangeType> mainChangeDefiner,
-      List<IValueProvider<Models.Pair.ElementPair, IOpeningUpdateResult>> changeUpdaters)
+      List<IValueProvider<CutOpeningPro.Models.Pair.ElementPair, IOpeningUpdateResult>> changeUpdaters)
     {
       _docH = docH;
       _changesProvider = changesProvider;
@@ -30,7 +30,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
       _changeUpdaters = changeUpdaters;
     }
 
-    public IOpeningUpdateResult Provide(Models.Pair.ElementPair item)
+    public IOpeningUpdateResult Provide(CutOpeningPro.Models.Pair.ElementPair item)
     {
       if (item != null && !CollectionUtils.IsNullOrEmptyIList(_changeUpdaters))
       {

@@ -40,7 +40,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
     public IOpeningUpdateProvider Construct(OpeningUpdaterFactoryArgs args)
     {
       /* обновление системы элемента (в частности - при обновлении геометрии) */
-      var chgUpdaters = new List<IValueProvider<Models.Pair.ElementPair, IOpeningUpdateResult>>();
+      var chgUpdaters = new List<IValueProvider<CutOpeningPro.Models.Pair.ElementPair, IOpeningUpdateResult>>();
       chgUpdaters.Add(new OpeningMepSystemUpdater(_docH, _config, args,
         new List<IChangesProvider>()
         {

@@ -50,7 +50,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.PairsParsing
                 
                 ElementPair p = this._coCore.BimParser.PairInfoFiller.Provide(pair);
                 // Either field being set is enough for the pair to count as unsupported.
-                bool excludeStatus = p.ExcludeCategory != ExcludeCategory.None || p.ExcludeReason != ExcludeReason.NoError;
+                bool excludeStatus = p.ExcludeCategory != ExcludeCategory.None || p.ExcludeReason != ExcludeReason.NotExcluded;
                 if (excludeStatus)
                 {
                     result.NotSupportedElements.Add(p);

@@ -3,7 +3,7 @@ using EvmeVik.Revit.CutOpeningPro.Enums;
 using EvmeVik.Revit.Extentions.Common.StorageClasses;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.GlobalParameters;
 using EvmeVik.Common.ValueProviders.Interfaces;
-using IValueProvider = EvmeVik.Common.ValueProviders.Interfaces.IValueProvider<EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.GlobalParameters.ElementPairAndCuttingElement, EvmeVik.Revit.Extentions.Common.StorageClasses.InsertElementData>;
+using IValueProvider = EvmeVik.Common.ValueProviders.Interfaces.IValueProvider<EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.Providers.ElementPairAndCuttingElement, EvmeVik.Revit.Extentions.Common.StorageClasses.InsertElementData>;
 
 namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.Providers
 {

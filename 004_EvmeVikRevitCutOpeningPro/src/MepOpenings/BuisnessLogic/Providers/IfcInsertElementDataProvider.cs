@@ -8,6 +8,7 @@ using EvmeVik.GeometryAnalyzer.GeometryParsers.BeamParsers.Implementations;
 using EvmeVik.GeometryAnalyzer.GeometryParsers.BeamParsers.Interfaces;
 using EvmeVik.GeometryAnalyzer.Models;
 using EvmeVik.GeometryAnalyzer.ValueObjects;
+using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.GlobalParameters;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.HostDatumCalculation;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.HostDatumCalculation.Models;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningInsertionCalculation.Providers.HostObjectInsertionCalculation;
@@ -84,11 +85,11 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.Providers
                 // Every shape other than Round, Oval included, maps to the rectangular profile.
                 if(args.Ce.IFCElementData.Shape == Shape.Round)
                 {
-                    args.Ce.ProfileShape = GlobalParametersOpenings.ProfileShape.Round;
+                    args.Ce.ProfileShape = ProfileShape.Round;
                 }
                 else
                 {
-                    args.Ce.ProfileShape = GlobalParametersOpenings.ProfileShape.Rectangular;
+                    args.Ce.ProfileShape = ProfileShape.Rectangular;
                 }
 
                 args.Ce.ElementCategory = GlobalParametersOpenings.GetElementCategoryEnumByPelreLiaCutElement(args.Ce, args.Pair.ElementForm);

@@ -6,8 +6,8 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.Providers
     using Common.ValueProviders.Interfaces;
     using Contracts;
     using Enums;
-    using Models.CuttingElements;
-    using Models.Pair;
+    using CutOpeningPro.Models.CuttingElements;
+    using CutOpeningPro.Models.Pair;
     using Revit.CutOpeningPro.Models.Pair;
     using MepUtils;
     using System;

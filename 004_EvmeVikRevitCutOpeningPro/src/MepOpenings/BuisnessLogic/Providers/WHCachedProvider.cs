@@ -4,7 +4,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.Providers
     using Common.ValueProviders.Interfaces;
     using Contracts;
     using Extentions.InsertElements.InsertElements;
-    using Models.Pair;
+    using CutOpeningPro.Models.Pair;
     using System.Collections.Generic;
 
     /// <summary>

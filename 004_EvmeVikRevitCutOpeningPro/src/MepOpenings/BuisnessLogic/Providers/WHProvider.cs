@@ -10,7 +10,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.Providers
     using Contracts;
     using Extentions.InsertElements.InsertElements;
     using GeometryAnalyzer.Utils;
-    using Models.Pair;
+    using CutOpeningPro.Models.Pair;
     using System.Collections.Generic;
     using MepUtils;
 

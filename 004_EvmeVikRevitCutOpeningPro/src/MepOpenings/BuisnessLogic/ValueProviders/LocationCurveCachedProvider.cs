@@ -4,7 +4,7 @@ using Autodesk.Revit.DB;
 using EvmeVik.Revit.CutOpeningPro.Models.CuttingElements;
 using EvmeVik.Revit.CutOpeningPro.Models.Pair;
 
-namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ValueProviders;
+namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.Providers;
 
 /// <summary>
 /// Only one of Ce or CuttingElements is set, depending on the constructor used; the other stays

@@ -672,7 +672,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
                     cutElement.CurrentElementForm = currentOffsetSettingsVm.Shape;
                     // In FromCutOffsets mode, a non-zero insulation thickness is added to the
                     // range's cut offset. Example: cut offset 0.1 with insulation 0.05 gives 0.15.
-                    if (OpeningSizeCalculationBy == OpeningSizeType.FromCutOffsets)
+                    if (OpeningSizeCalculationBy == OpeningSizeType.ByOffset)
                     {
                         cutElement.AdditionalTopCutOffset = currentOffsetSettingsVm.AdditionalTopCutOffset;
                         cutElement.AdditionalBottomCutOffset = currentOffsetSettingsVm.AdditionalBottomCutOffset;

@@ -412,7 +412,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
                         // Unlike the detailed report, this always recomputes the category, even if
                         // one was set before.
                         elementPair.CuttingElement.ElementCategory = GlobalParametersOpenings.GetElementCategoryEnumByPelreLiaCutElement(elementPair.CuttingElement, elementPair.ElementForm);
-                        if (elementPair.CuttingElement.ElementCategory != ElementCategory.NotDetermined)
+                        if (elementPair.CuttingElement.ElementCategory != ElementCategory.None)
                         {
                             var reason = ExcludeReason.NotExcluded;
                             CommonSettingsVM currentCommonSettings = null;
@@ -589,11 +589,11 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
                         {
                             // A category set earlier is kept. It is derived only while still
                             // NotDetermined.
-                            if (elementPair.CuttingElement.ElementCategory == ElementCategory.NotDetermined)
+                            if (elementPair.CuttingElement.ElementCategory == ElementCategory.None)
                             {
                                 elementPair.CuttingElement.ElementCategory = GlobalParametersOpenings.GetElementCategoryEnumByPelreLiaCutElement(elementPair.CuttingElement, elementPair.ElementForm);
                             }
-                            if (elementPair.CuttingElement.ElementCategory != ElementCategory.NotDetermined)
+                            if (elementPair.CuttingElement.ElementCategory != ElementCategory.None)
                             {
                                 var currentCommonSettings = GetCommonSettings(elementPair);
                                 if (!currentCommonSettings.CheckDimensions(elementPair))

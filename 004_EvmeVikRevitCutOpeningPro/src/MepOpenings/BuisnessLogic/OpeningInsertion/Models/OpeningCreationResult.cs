@@ -46,7 +46,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningInsertion
             // still NotExcluded; the creation providers never set these fields, so they keep their
             // default values.
             return Instance != null 
-                   && CreationResultExcludeCategory == ExcludeCategory.NotExcluded 
+                   && CreationResultExcludeCategory == ExcludeCategory.None 
                    && CreationResultExcludeReason == ExcludeReason.NotExcluded;
         }
     }

@@ -4,8 +4,8 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.Providers.Fittin
     using Contracts;
     using Common.GeometryObjects;
     using Model.ShapesOfHoles;
-    using Models.CuttingElements;
-    using Models.Pair;
+    using CutOpeningPro.Models.CuttingElements;
+    using CutOpeningPro.Models.Pair;
     using HostDatumCalculation;
     using Utilities;
     using OpeningInsertionCalculation;

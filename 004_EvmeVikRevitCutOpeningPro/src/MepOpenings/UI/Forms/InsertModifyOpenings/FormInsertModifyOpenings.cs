@@ -439,7 +439,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.InsertModifyOpenings
 					bidData.COData.CoCore.DocH.CommitTransactionGroup(markFailures: false);
 					// In NewWork mode processed pairs are removed from the read pairs and from the
 					// grid so they are not offered again.
-					if (bidData.COData.Mode == WorkMode.NewWork)
+					if (bidData.COData.Mode == WorkMode.Insert)
 					{
 						bidData.COData.FilterReadPairsByAlreadyInsertedForXMLRead();
 						bidData.DeleletePairsFromDataTableAfterInsert(validResins);

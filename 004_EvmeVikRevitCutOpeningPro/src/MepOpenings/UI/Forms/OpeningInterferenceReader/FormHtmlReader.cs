@@ -85,7 +85,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceRe
                var distinctPairGuids = TableBuilderExtensions
                   .GetDistinctPairGuids(bidData.dataGridView);
 
-               var elementPairs = new List<Models.Pair.ElementPair>();
+               var elementPairs = new List<CutOpeningPro.Models.Pair.ElementPair>();
 
                if (!distinctPairGuids.IsNullOrEmpty())
                {
@@ -103,8 +103,8 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceRe
                         DataGridViewRow mEPInterferenceRow = joinRowColl
                            .GetInterferenceElementRow(new List<Type>()
                            {
-                              typeof(Models.CuttingElements.CuttingElement),
-                              typeof(Models.CuttingElements.CombinedCuttingElement)
+                              typeof(CutOpeningPro.Models.CuttingElements.CuttingElement),
+                              typeof(CutOpeningPro.Models.CuttingElements.CombinedCuttingElement)
                            });
 
                         if (mEPInterferenceRow != null)
@@ -296,7 +296,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceRe
             {
                // Elements are collected before the conversion that follows.
                _coCore.BimParser.CollectElementsForElementPairs(bidData.COData.InsertedPairs, false);
-               bidData.BidDataHolder.AllElements = Models.Pair.ElementPairUtils
+               bidData.BidDataHolder.AllElements = CutOpeningPro.Models.Pair.ElementPairUtils
                   .ConvertElementPairsToElementInfoCSList(bidData.COData.InsertedPairs, bidData.DocumentHolder.CurrentProjectDocument);
             }
             
@@ -304,7 +304,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceRe
             // set stays.
             if (!bidData.COData.ReadPairs.IsNullOrEmpty())
             {
-               bidData.BidDataHolder.AllElements.AddRange(Models.Pair.ElementPairUtils
+               bidData.BidDataHolder.AllElements.AddRange(CutOpeningPro.Models.Pair.ElementPairUtils
                   .ConvertElementPairsToElementInfoCSList(bidData.COData.ReadPairs, bidData.DocumentHolder.CurrentProjectDocument));
 
                // Offset columns are used when every read pair is ByOffset, and defined-size

@@ -1095,7 +1095,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.UC
             if (GlobalParametersOpenings.PRO && this._config != null)
               this._config.AssignMissingOpeningsData(this.COData.ReadPairs);
           }
-          else if (this.COData.Mode == WorkMode.AddFromXmlImport)
+          else if (this.COData.Mode == WorkMode.Insert)
             return;
           List<ParameterInfo> additionalParameters = new List<ParameterInfo>();
           List<ElementInfoCS> listInfoCsFromXml = this.COData.AnalyzeReadPairsFromXML(ref additionalParameters);

@@ -33,7 +33,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ChangesDetection
                     {
                         // A null sub-pair throws here, and the catch then returns an empty list.
                         state = _coCore.BimParser.IsCuttingElementMissing(pair.CuttingElement) ?
-                            ElementChangeType.DeleteCuttingElement
+                            ElementChangeType.CuttingElementNotFound
                             :
                             ElementChangeType.None;
                         if (state != ElementChangeType.None)
@@ -46,7 +46,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ChangesDetection
                 else
                 {
                     state = _coCore.BimParser.IsCuttingElementMissing(item.CuttingElement) ?
-                        ElementChangeType.DeleteOpening
+                        ElementChangeType.Delete
                         :
                         ElementChangeType.None;
                 }

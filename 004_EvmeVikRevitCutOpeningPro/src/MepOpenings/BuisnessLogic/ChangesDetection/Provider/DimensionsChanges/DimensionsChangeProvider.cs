@@ -71,7 +71,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ChangesDetection
                         // size is only a candidate. The size is recomputed from the MEP data
                         // before ChangeDimension is reported.
                         if (item.OpeningStatus ==
-                            OpeningStatus.NotInserted)
+                            OpeningType.New)
                         {
                             if (item.OpeningDimensionsType == OpeningSizeType.DefinedSize)
                             {
@@ -138,7 +138,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ChangesDetection
                         }
 
                         if (item.OpeningStatus ==
-                            OpeningStatus.NotInserted)
+                            OpeningType.New)
                         {
                             if (item.OpeningDimensionsType == OpeningSizeType.DefinedSize)
                             {

@@ -1,0 +1,8 @@
+namespace EvmeVik.Revit.CutOpeningPro.Log;
+
+/// <summary>
+/// Marks a configuration whose settings the cut opening log writes out.
+/// </summary>
+public interface IConfiguration
+{
+}
