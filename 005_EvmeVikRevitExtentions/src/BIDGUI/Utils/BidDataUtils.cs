@@ -37,7 +37,7 @@ namespace EvmeVik.Revit.Extentions.BIDGUI.Utils
             return info;
         }
 
-        public static List<ElementInfoCS> GetGridViewRowsElementInfos(List<DataGridViewRow> rows)
+        public static List<ElementInfoCS> GetGridViewRowsElementInfos(this List<DataGridViewRow> rows)
         {
             return (rows ?? new List<DataGridViewRow>())
                 .Select(x => GetElementInfoFromDataGridRow(x))
