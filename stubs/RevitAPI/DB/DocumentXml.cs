@@ -57,6 +57,7 @@ namespace Autodesk.Revit.DB
             if (node.Attribute("category") != null) element.Category = Category.Of((BuiltInCategory)Enum.Parse(typeof(BuiltInCategory), (string)node.Attribute("category")));
             element.TypeId = IdOf(node, "type");
             element.OwnerId = IdOf(node, "owner");
+            element.LevelId = IdOf(node, "level");
             element.AssemblyInstanceId = IdOf(node, "assembly");
             if (node.Element("box") is XElement box) element.Extent = new BoundingBoxXYZ { Min = Point(box, "min"), Max = Point(box, "max") };
             if (node.Element("curve") is XElement curve) element.Location = new LocationCurve(Line.CreateBound(Point(curve, "from"), Point(curve, "to")));
@@ -141,6 +142,7 @@ namespace Autodesk.Revit.DB
             if (element.Category != null) node.Add(new XAttribute("category", (BuiltInCategory)element.Category.Id.IntegerValue));
             AddId(node, "type", element.TypeId);
             AddId(node, "owner", element.OwnerId);
+            AddId(node, "level", element.LevelId);
             AddId(node, "assembly", element.AssemblyInstanceId);
             switch (element)
             {

@@ -20,6 +20,9 @@ namespace Autodesk.Revit.DB
 
         public ElementId ElementId { get; }
 
+        /// <summary>The point picked on the element; picks here give none.</summary>
+        public XYZ GlobalPoint { get; internal set; }
+
         /// <summary>The element in the linked model when this reference goes through a link instance.</summary>
         public ElementId LinkedElementId { get; }
 

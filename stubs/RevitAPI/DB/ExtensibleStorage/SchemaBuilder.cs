@@ -33,6 +33,8 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public FieldBuilder AddMapField(string fieldName, Type keyType, Type valueType) => Add(new Field(fieldName, keyType, valueType));
 
+        public FieldBuilder AddArrayField(string fieldName, Type fieldType) => Add(new Field(fieldName, null, fieldType));
+
         private FieldBuilder Add(Field field)
         {
             _fields.Add(field);

@@ -362,10 +362,10 @@ public class FramingHost
                 elementDirectVector = elementLocationVector.CrossProduct(XYZ.BasisZ).Normalize();
             }
 
-            var frameVectors = FrameVectorBase
+            var hostVectors = FrameVectorBase
                 .Create(elementDirectVector, elementLocationVector, XYZ.BasisZ);
 
-            framingHost.Fv = new FrameVectors(frameVectors);
+            framingHost.Fv = new FrameVectors(hostVectors);
         }
     }
 }

@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.Exceptions;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+
+namespace EvmeVik.Revit.FramingExtensions4D.Classes.Selection
+{
+    /// <summary>
+    /// Gets frame members (studs, plates, noggings ...) from the selection or from picks.
+    /// </summary>
+    public static class StudSelectionManager
+    {
+        /// <summary>
+        /// The selected frame members; with none selected, the members the user picks.
+        /// </summary>
+        public static List<FamilyInstance> GetSelectedStudsOrPrompt(UIDocument uiDoc, string prompt)
+        {
+            var filter = new StudSelectionFilter();
+            var selected = uiDoc.Selection.GetElementIds()
+                .Select(uiDoc.Document.GetElement)
+                .Where(x => x != null && filter.AllowElement(x))
+                .Cast<FamilyInstance>()
+                .ToList();
+            if (selected.Count > 0)
+                return selected;
+
+            return uiDoc.Selection.PickObjects(ObjectType.Element, filter, prompt)
+                .Select(x => uiDoc.Document.GetElement(x))
+                .Cast<FamilyInstance>()
+                .ToList();
+        }
+
+        /// <summary>
+        /// One picked frame member; null when the pick is cancelled.
+        /// </summary>
+        public static FamilyInstance GetSingleStud(UIDocument uiDoc, string prompt = "")
+        {
+            XYZ pickedPoint;
+            return GetSingleStud(uiDoc, out pickedPoint, prompt);
+        }
+
+        /// <summary>
+        /// One picked frame member and the host with the frames holding it.
+        /// </summary>
+        public static FamilyInstance GetSingleStud(UIDocument uiDoc, out WallAndFrames wallAndFrames)
+        {
+            var stud = GetSingleStud(uiDoc);
+            wallAndFrames = stud == null ? null : WallAndFrames.FindByMember(uiDoc.Document, stud.Id);
+            return stud;
+        }
+
+        /// <summary>
+        /// One picked frame member and the point it was picked at.
+        /// </summary>
+        public static FamilyInstance GetSingleStud(UIDocument uiDoc, out XYZ pickedPoint, string prompt = "")
+        {
+            pickedPoint = null;
+            try
+            {
+                var reference = uiDoc.Selection.PickObject(ObjectType.Element, new StudSelectionFilter(), prompt);
+                pickedPoint = reference.GlobalPoint;
+                return uiDoc.Document.GetElement(reference) as FamilyInstance;
+            }
+            catch (OperationCanceledException)
+            {
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EvmeVik.Revit.Extentions.Licencing;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+
+namespace EvmeVik.Revit.FramingExtensions4D.Commands
+{
+    /// <summary>
+    /// Selects the members of a picked member's frame that have its type. Behind the licence check.
+    /// </summary>
+    [Transaction(TransactionMode.Manual)]
+    public class CommandSelectSameElementTypeElementInFrame : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            var result = Result.Cancelled;
+            LicencingManager.LaunchProtectedTool(() => result = MultiHostSelectionService.SelectSameElementTypeElementInFrame(commandData.Application.ActiveUIDocument));
+            return result;
+        }
+    }
+}

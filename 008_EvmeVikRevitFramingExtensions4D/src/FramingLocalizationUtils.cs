@@ -1,0 +1,26 @@
+using Ac.Mui;
+
+namespace EvmeVik.Revit.FramingExtensions4D
+{
+    /// <summary>
+    /// Localized texts of the framing tools, looked up by key in the product's resources.
+    /// </summary>
+    public static class FramingLocalizationUtils
+    {
+        /// <summary>
+        /// The text of the key, or the key itself when no resource holds it.
+        /// </summary>
+        public static string GetString(string key)
+        {
+            return Localization.GetString(key);
+        }
+
+        /// <summary>
+        /// The text of the key, or defaultValue when no resource holds it.
+        /// </summary>
+        public static string GetString(string key, string defaultValue)
+        {
+            return Localization.GetString(key, defaultValue);
+        }
+    }
+}

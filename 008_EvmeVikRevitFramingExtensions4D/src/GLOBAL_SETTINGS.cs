@@ -1,0 +1,50 @@
+using Autodesk.Revit.DB;
+
+namespace EvmeVik.Revit.FramingExtensions4D
+{
+    /// <summary>
+    /// Settings shared by the framing tools for the session: the document in use, whether every
+    /// configuration page is shown, and switches that skip slow steps while framing.
+    /// </summary>
+    public static class GLOBAL_SETTINGS
+    {
+        /// <summary>
+        /// The document the last framing command ran on.
+        /// </summary>
+        public static Document DocumentStatic { get; set; }
+
+        public static void SetStaticDocument(Document doc)
+        {
+            DocumentStatic = doc;
+        }
+
+        /// <summary>
+        /// When true, configuration trees show all pages, also those hidden for the current host.
+        /// </summary>
+        public static bool OPEN_ALL_TREE { get; set; }
+
+        public static bool UseFramingDimensioningSystem { get; set; }
+
+        public static bool IsSmartAssemblies { get; set; }
+
+        public static bool IsSmartAssembliesTool { get; set; }
+
+        public static bool ASSEMBLY_VIEW_NAME_CHANGES_ON_VIEW_TYPE_CHANGED { get; set; } = true;
+
+        public static bool UseShortUpdateWerePossible { get; set; } = true;
+
+        public static bool ENABLE_PARAMETER_CACHE { get; set; }
+
+        public static bool TRY_TO_REFRESH_AFTER_ASSIGNING_CURVE { get; set; }
+
+        public static bool OPTIMIZATION_DISABLE_REFRESH { get; set; }
+
+        public static bool OPTIMIZATION_DISABLE_CENTER_PARAMETRS { get; set; }
+
+        public static bool OPTIMIZATION_DISABLE_DISSALLOW_JOINS { get; set; }
+
+        public static bool OPTIMIZATION_DISABLE_SECTION_ROTATION_PARAMETER { get; set; }
+
+        public static bool OPTIMIZATION_DISABLE_SET_EXTENDED { get; set; }
+    }
+}
