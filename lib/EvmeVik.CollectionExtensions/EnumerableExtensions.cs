@@ -34,6 +34,15 @@ namespace EvmeVik.CollectionExtensions
             return items.Where(item => seen.Add(keySelector(item))).ToList();
         }
 
+        /// <summary>
+        /// As DistinctByExt, keys compared with the given comparer.
+        /// </summary>
+        public static IEnumerable<T> DistinctByExt<T, TKey>(this IEnumerable<T> items, Func<T, TKey> keySelector, IEqualityComparer<TKey> comparer)
+        {
+            HashSet<TKey> seen = new HashSet<TKey>(comparer);
+            return items.Where(item => seen.Add(keySelector(item))).ToList();
+        }
+
         public static HashSet<T> ToHashSetExt<T>(this IEnumerable<T> items)
         {
             return new HashSet<T>(items);

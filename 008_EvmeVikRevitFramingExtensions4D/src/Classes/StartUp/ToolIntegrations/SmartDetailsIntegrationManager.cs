@@ -1,5 +1,6 @@
 using System;
 using Ac.Revit.FramingIntegration;
+using EvmeVik.CommonControls.UI.RepositoriesUI.RepositoryPath.Model;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
 using EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails;
 using EvmeVik.Utilities;
