@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using Config = EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.Mark
 {

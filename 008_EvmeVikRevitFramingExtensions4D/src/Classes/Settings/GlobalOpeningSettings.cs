@@ -5,6 +5,7 @@ using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
 using EvmeVik.ElementUtils;
 using EvmeVik.Utilities;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using Config = EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.Settings
 {
