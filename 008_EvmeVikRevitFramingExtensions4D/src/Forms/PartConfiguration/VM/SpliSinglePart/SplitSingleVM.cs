@@ -4,6 +4,7 @@ using EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.View;
 using EvmeVik.Revit.WPFStyles.Base;
 using EvmeVik.Utilities;
 using Ac.Mui;
+using Localization = Ac.Mui.Localization;
 using WindowsInput;
 using System.Linq;
 using System.Text;
