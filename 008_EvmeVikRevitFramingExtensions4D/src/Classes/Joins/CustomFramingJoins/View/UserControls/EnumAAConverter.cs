@@ -5,7 +5,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Vie
     using System.Windows.Data;
     using System.Windows.Markup;
     using EvmeVik.Revit.FramingExtensions4D.Forms.MarkupExtensions;
-    using EvmeVik.Revit.FramingExtensions4D.Forms.MarkupExtensions.MultilangEnumerationExtension;
+    using static EvmeVik.Revit.FramingExtensions4D.Forms.MarkupExtensions.MultilangEnumerationExtension;
     using Classes.Joins.CustomFramingJoins.Model;
     using Classes.Joins.CustomFramingJoins.View.Converters;
     using FramingJoins.JoinTypes;
