@@ -1,0 +1,17 @@
+using EvmeVik.CommonControls.UI.TreeConfiguration.Classes;
+
+namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig
+{
+    /// <summary>
+    /// Tab "Split on Equality" of the smart assemblies tree; the template keyed by its TAG shows it.
+    /// </summary>
+    public class HdSlitOnEqualityTabProvider : TreeViewTabProviderBase
+    {
+        public HdSlitOnEqualityTabProvider()
+        {
+            TAG = "HdSlitOnEquality";
+            DisplayName = "Split on Equality";
+            TabOutterImage = "pack://application:,,,/EvmeVik.Revit.FramingExtensions4D;component\\Forms\\Resources\\Images\\SM\\TabSide\\HdSlitOnEqualitySide.png";
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System.Xml.Serialization;
+using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority;
+using EvmeVik.Revit.WPFStyles.Base;
+using Prism.Events;
+
+namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig
+{
+    /// <summary>
+    /// One smart assemblies configuration: how the views of an assembly are dimensioned (main
+    /// element sides, positioning rule, non-standard cuts, hosted details, rebar, priorities and
+    /// notes). The configuration tree window edits it.
+    /// </summary>
+    public class SmartAssembliesSettingsVM : BindableBase
+    {
+        private string _configurationName;
+        private bool _hideOldUiOptions;
+        private bool _joinNonStandartCuts;
+        private DimensionPositioningRules _positioningRule;
+
+        [XmlIgnore]
+        public IEventAggregator _eventAggregator;
+
+        public string ConfigurationName { get => _configurationName; set => SetProperty(ref _configurationName, value); }
+
+        public string GUID { get; set; }
+
+        public bool IsPedefinedConfig { get; set; }
+
+        public bool HideOldUiOptions { get => _hideOldUiOptions; set => SetProperty(ref _hideOldUiOptions, value); }
+
+        public bool JoinNonStandartCuts { get => _joinNonStandartCuts; set => SetProperty(ref _joinNonStandartCuts, value); }
+
+        public DimensionPositioningRules PositioningRule { get => _positioningRule; set => SetProperty(ref _positioningRule, value); }
+
+        public MainElementPriorities MainElementPriorities { get; set; } = new MainElementPriorities();
+
+        public VisibilitySettings VisibilityMainElement { get; set; } = new VisibilitySettings();
+
+        public SmartAssembliesSettingsGroup VisibilitySteelDetails { get; set; } = new SmartAssembliesSettingsGroup();
+
+        public SmartAssembliesSettingsGroup VisibilityConcreteDetails { get; set; } = new SmartAssembliesSettingsGroup();
+
+        public SmartAssembliesSettingsGroup MainElementSplitOnEquality { get; set; } = new SmartAssembliesSettingsGroup();
+
+        public SmartAssembliesSettingsGroup HostedSteelSplitOnEquality { get; set; } = new SmartAssembliesSettingsGroup();
+
+        public SmartAssembliesSettingsGroup HostedConcreteSplitOnEquality { get; set; } = new SmartAssembliesSettingsGroup();
+
+        public SmartAssembliesSettingsGroup RebarsSplitOnEquality { get; set; } = new SmartAssembliesSettingsGroup();
+
+        public RebarSettings RebarSettings { get; set; } = new RebarSettings();
+
+        public DimensionPrioritySettings DimesnionPrioritys { get; set; } = new DimensionPrioritySettings();
+    }
+}

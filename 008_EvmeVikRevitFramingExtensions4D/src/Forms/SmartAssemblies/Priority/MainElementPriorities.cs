@@ -1,0 +1,31 @@
+using System.Linq;
+using EvmeVik.Revit.WPFStyles.ObservableCollections;
+
+namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority
+{
+    /// <summary>
+    /// The three sides of the main element (front, side, back, none chosen at first) and which of
+    /// them common dimensioning shows.
+    /// </summary>
+    public class MainElementPriorities
+    {
+        public ObservableCollectionWithItemChangeEvent<MainElementPriority> Priorities { get; set; } =
+            new ObservableCollectionWithItemChangeEvent<MainElementPriority>
+            {
+                new MainElementPriority { Side = MainElementSide.Front },
+                new MainElementPriority { Side = MainElementSide.Side },
+                new MainElementPriority { Side = MainElementSide.Back }
+            };
+
+        public bool Front() => IsSelected(MainElementSide.Front);
+
+        public bool Side() => IsSelected(MainElementSide.Side);
+
+        public bool Back() => IsSelected(MainElementSide.Back);
+
+        private bool IsSelected(MainElementSide side)
+        {
+            return Priorities.Any(x => x.Side == side && x.IsSelected);
+        }
+    }
+}
