@@ -6,6 +6,7 @@ using Ac.Mui;
 using EvmeVik.CommonControls.UI.TreeConfiguration.Classes;
 using EvmeVik.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
 using EvmeVik.Repository.Configuration;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
 using EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Connections;
 using EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs;
@@ -80,7 +81,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
                 // path if GLOBAL_STATE changes later.
                 switch (GLOBAL_STATE.FRAME_HOST_TYPE)
                 {
-                    case WPF_DOC_HACk.FRAME_HOST_TYPE.WALL:
+                    case FrameHostType.WallFrame:
                         if (GLOBAL_STATE.IsSteelTool())
                             return "pack://application:,,,/EvmeVik.Revit.FramingExtensions4D;component\\Forms\\PartConfiguration\\Resources\\NonSheathingParts\\ImagesM\\Tree\\";
                         return "pack://application:,,,/EvmeVik.Revit.FramingExtensions4D;component\\Forms\\PartConfiguration\\Resources\\NonSheathingParts\\Images\\Tree\\";
@@ -103,7 +104,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
 
                 switch (GLOBAL_STATE.FRAME_HOST_TYPE)
                 {
-                    case WPF_DOC_HACk.FRAME_HOST_TYPE.WALL:
+                    case FrameHostType.WallFrame:
                         if (GLOBAL_STATE.IsSteelTool())
                             return "pack://application:,,,/EvmeVik.Revit.FramingExtensions4D;component\\Forms\\PartConfiguration\\Resources\\ImagesM\\Tree\\";
                         return "pack://application:,,,/EvmeVik.Revit.FramingExtensions4D;component\\Forms\\PartConfiguration\\Resources\\Images\\Tree\\";
@@ -128,7 +129,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
             {
                 // The connection pages are hidden only for non-wall hosts when OPEN_ALL_TREE is
                 // off. For walls, or with OPEN_ALL_TREE on, they stay visible.
-                if (GLOBAL_STATE.FRAME_HOST_TYPE != WPF_DOC_HACk.FRAME_HOST_TYPE.WALL &&
+                if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame &&
                     GLOBAL_SETTINGS.OPEN_ALL_TREE == false)
                     isVisibleTreeOrTab = false;
                 // The two type tests are independent. A T that is neither type leaves the tree

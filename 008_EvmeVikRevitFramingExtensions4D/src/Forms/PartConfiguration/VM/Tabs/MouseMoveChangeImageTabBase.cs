@@ -1,5 +1,6 @@
 using EvmeVik.CommonControls.UI.TreeConfiguration.Classes;
 using EvmeVik.Repository.UI.Images;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
 using EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.View;
 using EvmeVik.Revit.WPFStyles.Base;
 using System;
@@ -62,7 +63,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs
             {
                 mPath = "pack://application:,,,/EvmeVik.Revit.FramingExtensions4D;component\\Forms\\PartConfiguration\\Resources\\NonSheathingParts\\Images";
 
-                if (GLOBAL_STATE.FRAME_HOST_TYPE != FRAME_HOST_TYPE.WALL)
+                if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame)
                 {
                    if(GLOBAL_STATE.IsSteelTool())
                     {
@@ -85,7 +86,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs
             }
             else
             {
-                if (GLOBAL_STATE.FRAME_HOST_TYPE != FRAME_HOST_TYPE.WALL)
+                if (GLOBAL_STATE.FRAME_HOST_TYPE != FrameHostType.WallFrame)
                 {
                     if (GLOBAL_STATE.IsSteelTool())
                     {

@@ -1,10 +1,9 @@
 using Autodesk.Revit.DB;
 
-namespace EvmeVik.Revit.FramingExtensions4D.Forms
+namespace EvmeVik.Revit.FramingExtensions4D
 {
     /// <summary>
-    /// Holds the project document for a configuration window's view model, so the window can read
-    /// the project's types while it is open.
+    /// Carries the project document to WPF windows and view models that are built without one.
     /// </summary>
     public class WPF_DOC_HACk
     {
