@@ -35,5 +35,12 @@ namespace Autodesk.Revit.DB
             UpDirection = orientation.UpDirection;
             RightDirection = orientation.ForwardDirection.CrossProduct(orientation.UpDirection).Normalize();
         }
+
+        /// <summary>Whether the orientation is locked (SaveOrientationAndLock); Unlock frees it.</summary>
+        public bool IsLocked { get; private set; }
+
+        public void SaveOrientationAndLock() => IsLocked = true;
+
+        public void Unlock() => IsLocked = false;
     }
 }
