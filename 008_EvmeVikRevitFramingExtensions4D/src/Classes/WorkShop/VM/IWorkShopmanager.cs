@@ -1,0 +1,14 @@
+namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.VM
+{
+    /// <summary>
+    /// A workshop drawing configuration as it is offered for choice.
+    /// </summary>
+    public interface IWorkShopmanager
+    {
+        string GUID { get; }
+
+        string ConfigurationName { get; }
+
+        GuidAndName GetConfigurationData();
+    }
+}
