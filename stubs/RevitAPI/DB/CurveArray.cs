@@ -9,5 +9,7 @@ namespace Autodesk.Revit.DB
         private readonly List<Curve> _curves = new List<Curve>();
 
         public IEnumerator GetEnumerator() => _curves.GetEnumerator();
+
+        public void Append(Curve curve) => _curves.Add(curve);
     }
 }
