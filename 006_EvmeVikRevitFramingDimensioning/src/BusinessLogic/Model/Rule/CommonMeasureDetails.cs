@@ -14,5 +14,11 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule
         public TypesFilterInstance Filters { get; set; } = new TypesFilterInstance();
 
         public bool JoinMeasures { get; set; }
+
+        public GroupingConfiguration GroupingConfig { get; set; } = new GroupingConfiguration();
+
+        public StructuralMaterialFilterConfig FilterElementsConfig { get; set; } = new StructuralMaterialFilterConfig();
+
+        public NestedElementsConfig NestedElementsConfig { get; set; } = new NestedElementsConfig();
     }
 }

@@ -266,7 +266,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             // Only left and right are offered for horizontal totals, and only up and down for
             // vertical ones.
             TotalHorizontalSides = new[] { HorizontalDirection.Left, HorizontalDirection.Right };
-            TotalVerticalSides = new[] { VerticalDirection.Up, VerticalDirection.Down };
+            TotalVerticalSides = new[] { VerticalDirection.Top, VerticalDirection.Bottom };
         }
 
         public Visibility FrontBackFilterVisibility

@@ -38,9 +38,9 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             MeasureDetailsViewModel verticalViewModel, MeasureDetailsViewModel sectionViewModel,
             MeasureDetailsViewModel diagonalViewModel, MeasureDetailsViewModel parallelSectionViewModel, NearestMeasureDetailsViewModel nearestViewModel,
             IGetRepositoryWithCategoryAndId<DisplayModel<HashSet<int>>> dimensionGroupRepository,
-            IGetRepositoryWithCategory<IFilterBy<Element, Parameter, object>> availableParameterFiltersRepository, IEventAggregator eventAggregator, bool isNested)
+            IGetRepositoryWithCategory<IFilterBy<Element, Parameter, object>> availableParameterFiltersRepository, IEventAggregator eventAggregator, bool isMultiRuleMode)
         {
-            _isNested = isNested;
+            _isNested = isMultiRuleMode;
             CommonDetailsViewModel = detailsViewModel;
             TextNoteSettingsViewModel = textNoteSettingsViewModel;
             HorizontalViewModel = horizontalViewModel;
@@ -143,7 +143,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
                     ElementViewType.ParallelSection,
                     md => ParallelSectionViewModel.ChangeMeasureDetails(rule, md, groupRepository));
                 ChangeMeasureDetails(rule,
-                    ElementViewType.Near,
+                    ElementViewType.NearestElement,
                     md => NearestViewModel.ChangeMeasureDetails(rule, md, groupRepository));
             }
             catch { }

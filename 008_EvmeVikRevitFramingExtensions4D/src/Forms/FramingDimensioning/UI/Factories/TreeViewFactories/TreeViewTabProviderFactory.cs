@@ -272,23 +272,23 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Factori
 			Dictionary<ElementViewType, MeasureDetailsViewModel> dictionary = new Dictionary<ElementViewType, MeasureDetailsViewModel>
 			{
 				{
-					ElementViewType.HorizontalElements,
+					ElementViewType.Horizontal,
 					vm.HorizontalViewModel
 				},
 				{
-					ElementViewType.VerticalElements,
+					ElementViewType.Vertical,
 					vm.VerticalViewModel
 				},
 				{
-					ElementViewType.ElementsSections,
+					ElementViewType.Section,
 					vm.SectionViewModel
 				},
 				{
-					ElementViewType.DiagonalElements,
+					ElementViewType.Diagonal,
 					vm.DiagonalViewModel
 				},
 				{
-					ElementViewType.ParallelInView,
+					ElementViewType.ParallelSection,
 					vm.ParallelSectionViewModel
 				}
 			};
@@ -330,7 +330,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Factori
 			}
 			// A point-based or single-detail rule shows its section tab as the elements-in-view
 			// title instead of the sections title.
-			if ((rule.IsPointBased || rule.DetailsCount == 1) && viewType == ElementViewType.ElementsSections)
+			if ((rule.IsPointBased || rule.DetailsCount == 1) && viewType == ElementViewType.Section)
 			{
 				return _tabNamesMapElementsInView;
 			}
@@ -354,23 +354,23 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Factori
 			_viewTypeToViewModelMap = new Dictionary<ElementViewType, MeasureDetailsViewModel>
 			{
 				{
-					ElementViewType.HorizontalElements,
+					ElementViewType.Horizontal,
 					vm.HorizontalViewModel
 				},
 				{
-					ElementViewType.VerticalElements,
+					ElementViewType.Vertical,
 					vm.VerticalViewModel
 				},
 				{
-					ElementViewType.ElementsSections,
+					ElementViewType.Section,
 					vm.SectionViewModel
 				},
 				{
-					ElementViewType.DiagonalElements,
+					ElementViewType.Diagonal,
 					vm.DiagonalViewModel
 				},
 				{
-					ElementViewType.ParallelInView,
+					ElementViewType.ParallelSection,
 					vm.ParallelSectionViewModel
 				}
 			};
@@ -384,27 +384,27 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Factori
 			_tabNamesMap = new Dictionary<ElementViewType, string>
 			{
 				{
-					ElementViewType.HorizontalElements,
+					ElementViewType.Horizontal,
 					Localization.GetString("labelHorizontalElements", "Horizontal Elements.")
 				},
 				{
-					ElementViewType.VerticalElements,
+					ElementViewType.Vertical,
 					Localization.GetString("labelVerticalElements", "Vertical Elements.")
 				},
 				{
-					ElementViewType.ElementsSections,
+					ElementViewType.Section,
 					Localization.GetString("labelElementSections", "Element Sections.")
 				},
 				{
-					ElementViewType.DiagonalElements,
+					ElementViewType.Diagonal,
 					Localization.GetString("labelDiagonalElements", "Diagonal Elements.")
 				},
 				{
-					ElementViewType.ParallelInView,
+					ElementViewType.ParallelSection,
 					Localization.GetString("labelParallelInView", "Parallel in View.")
 				},
 				{
-					ElementViewType.MeasureToNearest,
+					ElementViewType.NearestElement,
 					"To Nearest Element"
 				}
 			};
@@ -413,27 +413,27 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Factori
 			_pointBaseDetailsTabNamesMap = new Dictionary<ElementViewType, string>
 			{
 				{
-					ElementViewType.HorizontalElements,
+					ElementViewType.Horizontal,
 					Localization.GetString("labelOnVerticalSideFaces", "On Vertical Side Faces.")
 				},
 				{
-					ElementViewType.VerticalElements,
+					ElementViewType.Vertical,
 					Localization.GetString("labelOnHorizontalSideFaces", "On Horizontal Side Faces.")
 				},
 				{
-					ElementViewType.DiagonalElements,
+					ElementViewType.Diagonal,
 					Localization.GetString("labelOnDiagonalSideFaces", "On Diagonal Side Faces.")
 				},
 				{
-					ElementViewType.ElementsSections,
+					ElementViewType.Section,
 					Localization.GetString("labelOnFrontFaces", "On Front Faces.")
 				},
 				{
-					ElementViewType.ParallelInView,
+					ElementViewType.ParallelSection,
 					Localization.GetString("labelParallelInView", "Parallel in View.")
 				},
 				{
-					ElementViewType.MeasureToNearest,
+					ElementViewType.NearestElement,
 					"To Nearest Element"
 				}
 			};
@@ -441,15 +441,15 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Factori
 			_tabNamesMapPart = new Dictionary<ElementViewType, string>
 			{
 				{
-					ElementViewType.HorizontalElements,
+					ElementViewType.Horizontal,
 					Localization.GetString("labelFrontView")
 				},
 				{
-					ElementViewType.ElementsSections,
+					ElementViewType.Section,
 					Localization.GetString("labelSectionView")
 				},
 				{
-					ElementViewType.MeasureToNearest,
+					ElementViewType.NearestElement,
 					"To Nearest Element"
 				}
 			};
