@@ -14,7 +14,6 @@ using EvmeVik.ElementUtils.ElementUtils;
 using EvmeVik.ElementUtils.ReflectionUtils;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
-using EvmeVik.Revit.FramingDimensioning.UI.Utils;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
 using Autodesk.Revit.DB;
 

@@ -32,11 +32,20 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasure
         public const double DimensionOffset = 1.0;
 
         public ElementMeasurerGeneric(UIDocument uiDocument)
+            : this(new Measurer(uiDocument.ActiveView), new Dimensioner(uiDocument.Document.Create),
+                new ActiveViewProvider(uiDocument), new QuickProvider<Document>(uiDocument.Document))
         {
-            ViewProvider = new ActiveViewProvider(uiDocument);
-            DocumentProvider = new QuickProvider<Document>(uiDocument.Document);
-            Dimensioner = new Dimensioner(uiDocument.Document.Create);
         }
+
+        public ElementMeasurerGeneric(IMeasurer measurer, IDimensioner dimensioner, IProvider<View> viewProvider, IProvider<Document> documentProvider)
+        {
+            Measurer = measurer;
+            Dimensioner = dimensioner;
+            ViewProvider = viewProvider;
+            DocumentProvider = documentProvider;
+        }
+
+        public IMeasurer Measurer { get; }
 
         public IDimensioner Dimensioner { get; }
 

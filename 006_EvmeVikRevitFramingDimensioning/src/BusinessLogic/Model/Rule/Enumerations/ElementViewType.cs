@@ -13,6 +13,8 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumeration
         Section = 4,
         Diagonal = 8,
         ParallelSection = 16,
-        NearestElement = 32
+        NearestElement = 32,
+        RebarInAssembly = 64,
+        RebarInAssembly3 = 128
     }
 }
