@@ -47,5 +47,15 @@ namespace EvmeVik.CollectionExtensions
         {
             return new HashSet<T>(items);
         }
+
+        /// <summary>
+        /// Swaps the items at the two indexes.
+        /// </summary>
+        public static void SwapIndexes<T>(this IList<T> items, int first, int second)
+        {
+            T item = items[first];
+            items[first] = items[second];
+            items[second] = item;
+        }
     }
 }

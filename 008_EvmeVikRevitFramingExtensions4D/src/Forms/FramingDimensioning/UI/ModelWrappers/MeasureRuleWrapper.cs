@@ -51,6 +51,21 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWr
             }
         }
 
+        /// <summary>
+        /// Adds a rule to the node; a node of one rule becomes a node of several.
+        /// </summary>
+        public void AddRule(MeasureRule rule)
+        {
+            if (!IsNestedRule())
+                InnerMeasureRules = new List<MeasureRuleWrapper> { new MeasureRuleWrapper(Model) };
+            InnerMeasureRules.Add(new MeasureRuleWrapper(rule));
+        }
+
+        public void RemoveRule(MeasureRule rule)
+        {
+            InnerMeasureRules?.RemoveAll(r => r.Model == rule);
+        }
+
         public bool IsNestedRule() => InnerMeasureRules?.Any() == true;
 
         /// <summary>

@@ -27,6 +27,8 @@ using EvmeVik.Common.UI;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
 using EvmeVik.CommonControls.UI.TreeConfiguration.Classes.TreeConfigDragDrops;
 using Visibility = System.Windows.Visibility;
+using DragDrop = GongSolutions.Wpf.DragDrop.DragDrop;
+using Localization = Ac.Mui.Localization;
 namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TreeViewModels
 {
 	/// <summary>
