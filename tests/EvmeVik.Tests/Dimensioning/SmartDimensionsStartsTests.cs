@@ -8,6 +8,7 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Application;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Manager;
@@ -15,6 +16,8 @@ using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using EvmeVik.Revit.FramingDimensioning.Common.Factories;
 using EvmeVik.Revit.FramingDimensioning.Plugin.Providers;
 using EvmeVik.Revit.FramingDimensioning.Plugin.Starts;
+using EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers;
+using EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Providers;
 using Xunit;
 
 namespace EvmeVik.Tests.Dimensioning
@@ -145,6 +148,31 @@ namespace EvmeVik.Tests.Dimensioning
             var group = Assert.Single(_items.DimensionGroupRepository.Get());
             Assert.Equal("none", group.ConfigName);
             Assert.NotEmpty(group.ElementIds);
+        }
+
+        [Fact]
+        public void TheConfigurationTreeOpensAtTheConfigurationLastUsed()
+        {
+            var configurations = new[] { "A", "B" }.Select(n => new MeasureConfigurationWrapper(new MeasureConfiguration { Name = n }, true)).ToList();
+            _items.AppSettingsRepository.Save(new AppSettings { Name = "AppSettings", LastUsedConfiguration = configurations[1].Model.ID });
+
+            // Built as the provider builds it, after the tree's tabs (which Mono cannot build).
+            Assert.Same(configurations[1], new MeasureConfigCollectionProviderById(_items.LastConfigProvider).Provide(configurations));
+        }
+
+        [Fact]
+        public void ATreeNodeOfSeveralRulesGivesThemBackInOrder()
+        {
+            MeasureRule[] rules = { new MeasureRule { Name = "1" }, new MeasureRule { Name = "2" }, new MeasureRule { Name = "3" } };
+            var node = new MeasureRuleWrapper(rules.Take(1).ToList());
+            Assert.False(node.IsNestedRule());
+
+            node.AddRule(rules[1]);
+            node.AddRule(rules[2]);
+            node.RemoveRule(rules[1]);
+
+            Assert.True(node.IsNestedRule());
+            Assert.Equal(new[] { "1", "3" }, node.GetRules().Select(r => r.Name));
         }
     }
 }
