@@ -1,5 +1,7 @@
 // Stand-in for the Revit API: the application an add-in's OnStartup receives.
+using System;
 using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.UI.Events;
 
 namespace Autodesk.Revit.UI
 {
@@ -14,5 +16,10 @@ namespace Autodesk.Revit.UI
 
         public void RegisterDockablePane(DockablePaneId id, string title, IDockablePaneProvider provider) =>
             DockablePane.Register(id, title, provider);
+
+        /// <summary>Raised when Revit is idle, the sender being the UIApplication; the stand-in host never idles.</summary>
+#pragma warning disable CS0067
+        public event EventHandler<IdlingEventArgs> Idling;
+#pragma warning restore CS0067
     }
 }

@@ -18,6 +18,9 @@ using EvmeVik.Revit.FramingDimensioning.Plugin.Providers;
 using EvmeVik.Revit.FramingDimensioning.Plugin.Starts;
 using EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ModelWrappers;
 using EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Providers;
+using EvmeVik.Revit.FramingDimensioning.Common.Executors;
+using EvmeVik.Revit.FramingDimensioning.Plugin.Applications;
+using EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels;
 using Xunit;
 
 namespace EvmeVik.Tests.Dimensioning
@@ -173,6 +176,61 @@ namespace EvmeVik.Tests.Dimensioning
 
             Assert.True(node.IsNestedRule());
             Assert.Equal(new[] { "1", "3" }, node.GetRules().Select(r => r.Name));
+        }
+
+        [Fact]
+        public void TheElementConfigurationSavesTheDimensionTypeThatDimensioningAnElementReads()
+        {
+            DimensionConfigurationMainViewModel configuration = new DimensionConfigurationMainViewModelProvider(_items).Provide();
+            Assert.Null(configuration.ConfigurationViewModel.Rule.DimensionType.Id);
+
+            configuration.ConfigurationViewModel.DimensionType = Assert.Single(configuration.ConfigurationViewModel.DimensionTypes);
+            configuration.Save();
+
+            Assert.Equal(_doc.GetElement(new ElementId(2)).UniqueId, _items.ElementMeasureConfigProvider.Provide().DimensionType.Id);
+        }
+
+        [Fact]
+        public void ConfigurationsAreReadFromTheSharedFolderOnceItIsTheActiveOne()
+        {
+            string shared = Path.Combine(_folder, "Shared");
+            Directory.CreateDirectory(shared);
+            var paths = _items.ConfigurationPathsProvider.Provide();
+            paths.Shared = true;
+            paths.SharedPath = shared;
+            paths.Personal = false;
+            paths.Persist(null);
+
+            var provider = new ConfigurationPathProvider(new ConfigurationPathConfigProvider(Path.Combine(_folder, "Configurations"), _folder), _doc.DisplayUnitSystem);
+
+            Assert.Equal(Path.Combine(shared, _doc.DisplayUnitSystem.ToString().Substring(0, 1) + _doc.DisplayUnitSystem.ToString().Substring(1).ToLower()), provider.Provide());
+        }
+
+        [Fact]
+        public void ThePanelRunsItsActionsOnTheDocumentItWasOpenedOn()
+        {
+            DimensionBeams(new DefaultMeasureConfigurationFactory(_doc).Create("Beams"));
+            var panel = new AsyncMainViewModel(new AsyncExecutor(_uiApp), new TaskActionsProvider(new[]
+            {
+                new TaskAction(app => new DeleteDimensionsInView().Start(app), "Delete Dimensions in View", "2", null),
+            }));
+
+            panel.Execute(Assert.Single(panel.TaskActions));
+
+            Assert.Empty(_items.DimensionGroupRepository.Get());
+        }
+
+        [Fact]
+        public void ThePaneRegisteredAtStartUpIsShownAndHiddenInTurn()
+        {
+            var application = (UIControlledApplication)Activator.CreateInstance(typeof(UIControlledApplication), BindingFlags.NonPublic | BindingFlags.Instance, null,
+                new object[] { Activator.CreateInstance(typeof(ControlledApplication), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { _doc.Application }, null) }, null);
+            Assert.Equal(Result.Succeeded, new StartUp().OnStartup(application));
+
+            new ShowCloseDockView().Start(_uiApp);
+            Assert.True(_uiApp.GetDockablePane(new DockablePaneId(StartUp.dockGuid)).IsShown());
+            new ShowCloseDockView().Start(_uiApp);
+            Assert.False(_uiApp.GetDockablePane(new DockablePaneId(StartUp.dockGuid)).IsShown());
         }
     }
 }
