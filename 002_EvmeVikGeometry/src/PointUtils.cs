@@ -90,7 +90,7 @@ namespace EvmeVik.Geometry
         /// <summary>
         /// The points ordered by how far they lie along the direction.
         /// </summary>
-        public static List<XYZ> SortPointsInDirection(List<XYZ> points, XYZ direction)
+        public static List<XYZ> SortPointsInDirection(this List<XYZ> points, XYZ direction)
         {
             return points.OrderBy(p => p.DotProduct(direction)).ToList();
         }

@@ -26,7 +26,7 @@ namespace EvmeVik.Geometry
         /// <summary>
         /// The vector laid onto the plane (its part along the normal removed), as a unit vector.
         /// </summary>
-        public static XYZ GetVectorOnPlane(XYZ vector, Plane plane)
+        public static XYZ GetVectorOnPlane(this XYZ vector, Plane plane)
         {
             XYZ normal = plane.Normal.Normalize();
             return (vector - normal * vector.DotProduct(normal)).Normalize();

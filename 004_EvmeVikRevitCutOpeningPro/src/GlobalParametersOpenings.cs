@@ -21,6 +21,8 @@ using Mechanical = Autodesk.Revit.DB.Mechanical;
 
 namespace EvmeVik.Revit.CutOpeningPro
 {
+    using GlobalConstants = EvmeVik.Revit.Extentions.BIDGUI.GlobalConstants;
+
     /// <summary>
     /// Shared settings for the opening tools. The category sets and column lists below depend on
     /// PRO (and AppCutLT) being set before first use.
@@ -339,7 +341,7 @@ namespace EvmeVik.Revit.CutOpeningPro
         /// Returns false for null, for an element without a category, or when reading the category
         /// throws.
         /// </summary>
-        public static bool IsFittingCuttingElement(Element e)
+        public static bool IsFittingCuttingElement(this Element e)
         {
             try
             {
@@ -393,7 +395,7 @@ namespace EvmeVik.Revit.CutOpeningPro
         /// Builds a new set on every call, so callers may change the returned set freely. Columns,
         /// framing and structural foundations are added only in PRO mode or when exported is true.
         /// </summary>
-        public static HashSet<int> PredefinedHostCategoriesToCut(bool exported)
+        public static HashSet<int> PredefinedHostCategoriesToCut(bool exported = false)
         {
             
             var list = new HashSet<int>()

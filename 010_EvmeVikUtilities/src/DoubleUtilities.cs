@@ -31,7 +31,7 @@ namespace EvmeVik.Utilities
         /// <summary>
         /// first is more than second, or equal within the tolerance.
         /// </summary>
-        public static bool IsMoreOrEqual(double first, double second)
+        public static bool IsMoreOrEqual(this double first, double second)
         {
             return first > second || IsDoublesEqual(first, second);
         }

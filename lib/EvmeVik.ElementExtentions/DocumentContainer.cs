@@ -44,6 +44,14 @@ namespace EvmeVik.ElementExtentions
         public UIDocument ActiveUiDocument => UiApp?.ActiveUIDocument;
         public UIDocument UiDoc => ActiveUiDocument;
         public Document CurrentProjectDocument => ActiveUiDocument?.Document;
+
+        /// <summary>
+        /// The element of the open document with this id; null when there is none.
+        /// </summary>
+        public Element GetElement(int id)
+        {
+            return CurrentProjectDocument?.GetElement(new ElementId(id));
+        }
         public Document Doc => CurrentProjectDocument;
 
         /// <summary>
@@ -68,16 +76,17 @@ namespace EvmeVik.ElementExtentions
 
         /// <summary>
         /// Starts a transaction on the open document; the preprocessor, when given, handles the
-        /// failures it raises, and options, when given, replace the failure handling as a whole.
+        /// failures it raises, and options, when given, replace the failure handling as a whole; true
+        /// when it started.
         /// </summary>
-        public TransactionStatus StartTransaction(string name = null, IFailuresPreprocessor preprocessor = null, FailureHandlingOptions options = null)
+        public bool StartTransaction(string name = null, IFailuresPreprocessor preprocessor = null, FailureHandlingOptions options = null)
         {
             Transaction = new Transaction(CurrentProjectDocument, name ?? "");
             FailureHandlingOptions handling = options ?? Transaction.GetFailureHandlingOptions();
             if (preprocessor != null)
                 handling.SetFailuresPreprocessor(preprocessor);
             Transaction.SetFailureHandlingOptions(handling);
-            return Transaction.Start();
+            return Transaction.Start() == TransactionStatus.Started;
         }
 
         /// <summary>

@@ -34,6 +34,17 @@ namespace EvmeVik.ElementExtentions
         }
 
         /// <summary>
+        /// The same for a vector.
+        /// </summary>
+        public XYZ OfVectorInMainDocument(XYZ vector, bool inverse = false)
+        {
+            if (vector == null || LinkDocInst == null)
+                return vector;
+            Transform transform = LinkDocInst.GetTransform();
+            return inverse ? transform.Inverse.OfVector(vector) : transform.OfVector(vector);
+        }
+
+        /// <summary>
         /// The document placed by the link instance with this unique id; null when none is.
         /// </summary>
         public static DocumentInfo GetLinkedDocument(List<DocumentInfo> documents, string linkInstanceUniqueId)

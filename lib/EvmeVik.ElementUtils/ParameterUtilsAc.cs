@@ -43,6 +43,15 @@ namespace EvmeVik.ElementUtils
         }
 
         /// <summary>
+        /// The value of that parameter as a double; 0 when the element has none.
+        /// </summary>
+        public static double GetMultiLanguageParameterValueAsDoubleNotNullable(this Element element, string parameterName)
+        {
+            Parameter parameter = GetMultiLanguageParameter(element, parameterName);
+            return parameter == null ? 0 : parameter.GetParameterValueAsDoubleNotNullable();
+        }
+
+        /// <summary>
         /// As GetMultiLanguageParameter, only shared parameters counting.
         /// </summary>
         public static Parameter GetMultiLanguageSharedParameter(Element element, string parameterName)
@@ -90,7 +99,7 @@ namespace EvmeVik.ElementUtils
         /// The value as text: the string of a text parameter, else the value as shown; with
         /// emptyForNull, "" instead of null.
         /// </summary>
-        public static string GetParameterValueString(Parameter parameter, bool emptyForNull)
+        public static string GetParameterValueString(this Parameter parameter, bool emptyForNull = false)
         {
             string value = null;
             if (parameter != null && parameter.HasValue)

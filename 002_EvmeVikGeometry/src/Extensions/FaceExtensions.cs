@@ -48,17 +48,17 @@ namespace EvmeVik.Geometry.Extensions
         /// <summary>
         /// The points lying between the planes of the two planar faces (on either plane too).
         /// </summary>
-        public static IEnumerable<XYZ> FindPointsBetweenFaces(this IEnumerable<XYZ> points, Face face1, Face face2)
+        public static List<XYZ> FindPointsBetweenFaces(this IEnumerable<XYZ> points, Face face1, Face face2)
         {
             Plane plane1 = FaceUtils.GetPlane(face1), plane2 = FaceUtils.GetPlane(face2);
             if (plane1 == null || plane2 == null)
-                return Enumerable.Empty<XYZ>();
+                return new List<XYZ>();
             return points.Where(p =>
             {
                 double d1 = PlaneUtils.GetSignedDistance(plane1, p);
                 double d2 = PlaneUtils.GetSignedDistance(plane1, plane2.Origin);
                 return d1 >= -Tolerance && d1 <= d2 + Tolerance || d1 <= Tolerance && d1 >= d2 - Tolerance;
-            });
+            }).ToList();
         }
 
         /// <summary>

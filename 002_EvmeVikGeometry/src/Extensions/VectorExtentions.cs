@@ -27,6 +27,23 @@ namespace EvmeVik.Geometry.Extensions
         }
 
         /// <summary>
+        /// The same within the given tolerance.
+        /// </summary>
+        public static bool AreEqualInAnyDirection(this XYZ vector1, XYZ vector2, double tolerance)
+        {
+            XYZ v1 = vector1.Normalize(), v2 = vector2.Normalize();
+            return v1.IsAlmostEqualTo(v2, tolerance) || v1.IsAlmostEqualTo(v2.Negate(), tolerance);
+        }
+
+        /// <summary>
+        /// True when the vector runs along the plane's normal, either way.
+        /// </summary>
+        public static bool AreEqualInAnyDirection(this XYZ vector, Plane plane)
+        {
+            return AreEqualInAnyDirection(vector, plane.Normal);
+        }
+
+        /// <summary>
         /// The angle between the lines along the vectors, from 0 to pi/2.
         /// </summary>
         public static double GetSmallestAngle(this XYZ vector1, XYZ vector2)

@@ -79,7 +79,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Models
                             // not checked for read-only first.
                             par.Set(pi.ApiValueDouble);
                         }
-                        else if (pi.ParameterId == BuiltInParameter.SCHEDULE_LEVEL_PARAM)
+                        else if (pi.ParameterId == (int)BuiltInParameter.SCHEDULE_LEVEL_PARAM)
                         {
                             try
                             {

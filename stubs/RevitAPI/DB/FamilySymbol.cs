@@ -16,6 +16,14 @@ namespace Autodesk.Revit.DB
 
         public Family Family => Document?.GetElement(FamilyId) as Family;
 
+        /// <summary>A type must be activated before instances of it are placed.</summary>
+        public bool IsActive { get; private set; }
+
+        public void Activate()
+        {
+            IsActive = true;
+        }
+
         public override string FamilyName
         {
             get => Family?.Name ?? base.FamilyName;

@@ -44,5 +44,9 @@ namespace Autodesk.Revit.UI
         public void ShowElements(ICollection<ElementId> elementIds)
         {
         }
+
+        public void ShowElements(Element element)
+        {
+        }
     }
 }

@@ -1,6 +1,7 @@
 namespace EvmeVik.Revit.CutOpeningPro.Forms.OpeningInterferenceReader
 {
     using EvmeVik.Revit.CutOpeningPro.Forms.Controllers;
+    using EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.UC;
 
     /// <summary>
     /// The insert/modify openings form.

@@ -1,4 +1,5 @@
 using System;
+using Ac.ProgressBar;
 using System.Collections.Generic;
 using System.Linq;
 using EvmeVik.Common.ValueProviders.Interfaces;

@@ -17,6 +17,7 @@ using EvmeVik.Revit.CutOpeningPro.Models.Interfaces;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.Providers.DimensionsInfoProviders;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.Entities.EntityProviders.Complex;
 using EvmeVik.Revit.CutOpeningPro.Utils;
+using EvmeVik.Revit.Extentions.Common.Enums;
 using EvmeVik.Revit.Extentions.InsertElements.InsertElements;
 using EvmeVik.Revit.Extentions.Utilities;
 using EvmeVik.Revit.UnitUtilities;
@@ -773,9 +774,9 @@ public partial class ElementPair : IPair
         get
         {
             if (CuttingElement != null && CuttingElement.ElementCategory != ElementCategory.None)
-                return CuttingElement.ElementCategory.GetMultilanguageString();
+                return CuttingElement.ElementCategory.GetDescription();
             if (!string.IsNullOrWhiteSpace(_cuttingElementCategoryName)) return _cuttingElementCategoryName;
-            return ElementCategory.None.GetMultilanguageString();
+            return ElementCategory.None.GetDescription();
         }
         set => _cuttingElementCategoryName = value;
     }
@@ -811,7 +812,7 @@ public partial class ElementPair : IPair
     /// Локализация причины исключения
     /// </summary>
     [XmlIgnore]
-    public string ExcludeReasonMui => ExcludeReason.GetMultilanguageString();
+    public string ExcludeReasonMui => ExcludeReason.GetDescription();
 
     private string _htmlCutElementReportString = "";
 

@@ -17,6 +17,7 @@ using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningDimensionsAnd
 using EvmeVik.Revit.CutOpeningPro.Utils;
 using EvmeVik.Revit.Extentions.InsertElements;
 using EvmeVik.Utilities;
+using InsertElements = EvmeVik.Revit.Extentions.InsertElements.InsertElements;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using FamilyInstance = Autodesk.Revit.DB.FamilyInstance;
@@ -370,7 +371,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
                                 if (mepCurveWh != null)
                                 {
                                     double d_ParameterRotate =
-                                    CommonOpening.GetFamilyRotateAngle(mepCurveWh,
+                                    CommonOpening.GetFamilyRotateAngle(mepCurveWh.WidthVector,
                                         oElementPair.oElement as FamilyInstance);
                                     oElementPair.oElement.SetParameterValue(
                                         GlobalParametersOpenings.ParameterName_Rotate,

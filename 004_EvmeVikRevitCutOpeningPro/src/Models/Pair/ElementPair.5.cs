@@ -331,8 +331,8 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
 
                 //подбор семейства для создания отверстия
                 Autodesk.Revit.DB.FamilySymbol element_FamilySymbol_Opening = CutDocumentManager.GetOpeningSymbolByOpeningShape(
-                    document: uiApp.ActiveUIDocument.Document, 
-                    openingFormType: CurrentElementForm);
+                    doc: uiApp.ActiveUIDocument.Document, 
+                    shape: CurrentElementForm);
                 // If no family matches the current opening shape, nothing is placed and the method
                 // returns before any document change.
                 if (element_FamilySymbol_Opening == null)
@@ -352,12 +352,12 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
                         // Для вставки отверстия в связанном файле первым параметром ставится отсылка на стену из связанного файла 
                         var reference = insertionFace.Reference.CreateLinkReference(HostElement.DocInfo.LinkDocInst as RevitLinkInstance);
                         insertionPoint = HostElement.DocInfo.OfPointInMainDocument(insertionPoint);
-                        oElement = CreateElementUtils.CreateFamilyInstanceUtils.NewFamilyInstance(uiApp.ActiveUIDocument.Document,
+                        oElement = ElementUtils.CreateElementUtils.CreateFamilyInstanceUtils.NewFamilyInstance(uiApp.ActiveUIDocument.Document,
                                                     reference, insertionPoint, zero, element_FamilySymbol_Opening);
                     }
                     else
                     {
-                        oElement = CreateElementUtils.CreateFamilyInstanceUtils.NewFamilyInstance(uiApp.ActiveUIDocument.Document,
+                        oElement = ElementUtils.CreateElementUtils.CreateFamilyInstanceUtils.NewFamilyInstance(uiApp.ActiveUIDocument.Document,
                                                     insertionFace, insertionPoint, zero, element_FamilySymbol_Opening);
                     }
                 }

@@ -89,7 +89,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
 
                                         try
                                         {
-                                            insertedFamilyInstance = CreateElementUtils.CreateFamilyInstanceUtils
+                                            insertedFamilyInstance = ElementUtils.CreateElementUtils.CreateFamilyInstanceUtils
                                                 .NewFamilyInstance(mda.DocManager.DocH.CurrentProjectDocument,
                                                     getZFromwindowCoord, actualSymbol, validWall.Element,
                                                     LevelUtils.Level(validWall.Element), StructuralType.NonStructural);

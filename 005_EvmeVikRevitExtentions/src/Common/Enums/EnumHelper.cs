@@ -11,7 +11,7 @@ namespace EvmeVik.Revit.Extentions.Common.Enums
         /// The caption of an enum value: the translation of its LocalizedAttribute key, else its
         /// description, else the value's name.
         /// </summary>
-        public static string GetDescription(Enum value)
+        public static string GetDescription(this Enum value)
         {
             if (value == null)
                 return string.Empty;

@@ -137,7 +137,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.CombinedElements
                                                 width = higth = Math.Sqrt(Math.Pow(higth, 2) + Math.Pow(width, 2));
                                             }
 
-                                            pair.Dimentions = new Models.Dimensions.DimensionsInfo(higth, width, 0, Models.Dimensions.DimensionsSource.CombinedFittingsWithMepCurves);
+                                            pair.Dimentions = new CutOpeningPro.Models.Dimensions.DimensionsInfo(higth, width, 0, CutOpeningPro.Models.Dimensions.DimensionsSource.CombinedFittingsWithMepCurves);
                                         }
                                     }
                                 }

@@ -9,7 +9,7 @@ using Autodesk.Revit.DB;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningInsertion.Models;
 using EvmeVik.Revit.CutOpeningPro.Models.Dimensions;
 using EvmeVik.Utilities;
-using EvmeVik.CollectionExtensions;
+using EvmeVik.Utilities;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ElementALignmentManager;
 using System.Collections.Generic;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningDimensionsAndForms;

@@ -10,7 +10,7 @@ using EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClassesVM;
 using EvmeVik.Revit.CutOpeningPro.Models.Pair;
 using Autodesk.Revit.DB;
 using EvmeVik.Revit.CutOpeningPro.Models.Partial;
-using EvmeVik.CollectionExtensions;
+using EvmeVik.Utilities;
 using System.Collections.Generic;
 using System.Linq;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ElementALignmentManager;

@@ -11,7 +11,7 @@ using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningInsertionCalc
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClassesVM;
 using Autodesk.Revit.DB;
 using EvmeVik.Utilities;
-using EvmeVik.CollectionExtensions;
+using EvmeVik.Utilities;
 using EvmeVik.Revit.CutOpeningPro.Models.Dimensions;
 using System.Collections.Generic;
 

@@ -65,7 +65,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
         public JoinOpeningsVM GetJoinOpeningSettings(
             ElementPair cutElement,
             RecDimmensionPriority rectDimPriority,
-            Global.PerformAction action)
+            Global.PerformAction action = Global.PerformAction.Execute)
         {
             var currentJoinOpeningSettings = AppropriateSettingSearchByBoundaries.FindAppropriateSettingByBoundings(cutElement, rectDimPriority, _items);
             // The list is only extended when called from the config page, and only when nothing

@@ -144,7 +144,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningJoining.J
 
                             newOpening.WidthVector = new XYZPoint(insertionInfo.Boundary.LeftToRightV);
                             newOpening.HeightVector = new XYZPoint(insertionInfo.Boundary.BottomToTop);
-                            newOpening.Dimentions = new Models.Dimensions.DimensionsInfo();
+                            newOpening.Dimentions = new CutOpeningPro.Models.Dimensions.DimensionsInfo();
                             newOpening.Dimentions.HeightOrOuterDiameter = insertionInfo.Boundary.H;
                             newOpening.Dimentions.WidthOrInnerDiameter = insertionInfo.Boundary.W;
                             // Both fields point to the same DimensionsInfo object, so the depth

@@ -6,7 +6,6 @@ using EvmeVik.GlobalConstants;
 using EvmeVik.Revit.CutOpeningPro.DTOs;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningInsertion.Models;
 using EvmeVik.Revit.CutOpeningPro.Models.BimEntity;
-using EvmeVik.Revit.CutOpeningPro.Models.Geometry;
 using EvmeVik.Revit.CutOpeningPro.Models.Pair;
 using EvmeVik.Revit.CutOpeningPro.OpeningUtils;
 using EvmeVik.Utilities;

@@ -540,7 +540,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.InsertModifyOpenings
 								bidData.COData.CoCore.DocH.StartTransaction(base.Text, new FailureHandlingPreprocessor(bidData.COData.CoCore.DocH.UiApp));
 								cheked.ForEach(delegate(ElementPair x)
 								{
-									x.CalculateElevation(bidData.COData.CoCore.DocH.UiApp, writePipeCenterlineElevation: false);
+									x.CalculateElevation(bidData.COData.CoCore.DocH.UiApp, justCalculate: false);
 								});
 								bidData.UpdateDataTableAfterInsert(cheked);
 								ElementPairCollection.SaveElementPairsWithUpdateExisting(bidData.COData.CoCore.DocH.CurrentProjectDocument, cheked);
@@ -704,7 +704,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.InsertModifyOpenings
 						bidData.COData.CoCore.DocH.StartTransaction(base.Text);
 						cheked.ForEach(delegate(ElementPair x)
 						{
-							x.CalculateElevation(bidData.COData.CoCore.DocH.UiApp, writePipeCenterlineElevation: false);
+							x.CalculateElevation(bidData.COData.CoCore.DocH.UiApp, justCalculate: false);
 						});
 						bidData.COData.CoCore.DocH.CommitTransaction(markFailures: false, clearHandlers: false);
 						List<ElementPair> noValidPairs = pairs.FindAll((ElementPair x) => x.oElement == null);
@@ -819,7 +819,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.InsertModifyOpenings
 		{
 			// With no read pairs after analysis the user is asked for another file; any answer but
 			// OK closes the form.
-			bidData.AnalyzeXMLData(_ucFileSelection.SelectedPath, showReadedReport: false);
+			bidData.AnalyzeXMLData(_ucFileSelection.SelectedPath, justRead: false);
 			if (EvmeVik.Utilities.CollectionUtils.IsNullOrEmptyIList(bidData.COData.ReadPairs) && MessageBox.Show(Localization.GetString("messageNoNewOpeningsPleaseSelectNewFile"), CurrentPackage.Component.DisplayName, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) != DialogResult.OK)
 			{
 				Close();

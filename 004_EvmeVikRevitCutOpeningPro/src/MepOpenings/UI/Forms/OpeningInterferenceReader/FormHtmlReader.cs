@@ -22,6 +22,8 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using EvmeVik.Revit.CutOpeningPro.Services;
+using EvmeVik.Revit.CutOpeningPro.Services.HtmlParser;
+using AppDomainBasedStatic = EvmeVik.Common.Excecutors.AppDomainBasedStatic;
 
 namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceReader
 {
@@ -137,7 +139,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceRe
                {
                   try
                   {
-                     ApplicationData.SerializeXml(new Models.Collections.ElementPairCollection(elementPairs), sfd.FileName);
+                     ApplicationData.SerializeXml(new CutOpeningPro.Models.Collections.ElementPairCollection(elementPairs), sfd.FileName);
 
                      MaximizeBox = true;
                      Thread.Sleep(100);

@@ -689,7 +689,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.UC
             // success.
             if (ParameterUtilsAc.SetParameterValueNonApi(this.DocumentHolder.CurrentProjectDocument, parameterInfo.P, this.dataGridView.Rows[e.RowIndex].Cells[e.ColumnIndex].Value))
             {
-              this.DocumentHolder.ActiveUiDocument.RegenerateWithRefreshActiveView();
+              this.DocumentHolder.RegenerateWithRefreshActiveView();
               ElementInfoCS elementInfoCs = this.dataGridView.Rows[e.RowIndex].Cells["AGAElementHid"].Value as ElementInfoCS;
               if (elementInfoCs != null && elementInfoCs.AdditionalData != null && elementInfoCs.AdditionalData is ElementPair)
               {
@@ -701,7 +701,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.UC
                 // called.
                 additionalData.PairStateType = ElementChangeType.ChangeDimension;
                 ElementChangeTypeResult result = ElementChangeTypeResult.None;
-                additionalData.InsertUpdatePair(this.COData.CoCore, false, ref result);
+                additionalData.InsertUpdatePair(this.COData.CoCore, false, ref result, false);
                 if (result == ElementChangeTypeResult.Updated)
                 {
                   // On success the grid rows, the stored pair data and the analyzer's inserted

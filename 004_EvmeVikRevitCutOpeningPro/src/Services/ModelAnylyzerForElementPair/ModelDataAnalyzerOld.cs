@@ -1,0 +1,114 @@
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EvmeVik.Revit.CutOpeningPro.Models.Collections;
+using EvmeVik.Revit.CutOpeningPro.Models.Pair;
+using EvmeVik.Revit.CutOpeningPro.Persistance.StructuralOpeningsConfig;
+using EvmeVik.Utilities;
+
+namespace EvmeVik.Revit.CutOpeningPro.Services.ModelAnylyzerForElementPair
+{
+    /// <summary>
+    /// The model data of the damper and structural opening forms: the pairs already in the
+    /// document (InsertedPairs) and those read from a report (ReadPairs), over one core manager.
+    /// </summary>
+    public class ModelDataAnalyzerOld
+    {
+        public ModelDataAnalyzerOld(CoBimCoreManager docManager)
+        {
+            DocManager = docManager;
+        }
+
+        public CoBimCoreManager DocManager { get; }
+
+        public string ModelessDomainName { get; set; }
+
+        public StructuralOpeningsSettings StructuralOpeningsInsertionConfig { get; set; }
+
+        public List<ElementPair> InsertedPairs { get; set; } = new List<ElementPair>();
+
+        public List<ElementPair> ReadPairs { get; set; } = new List<ElementPair>();
+
+        /// <summary>
+        /// The damper pairs stored in the document become InsertedPairs.
+        /// </summary>
+        public void ExtractExistingDampersFromDocument()
+        {
+            InsertedPairs = DampersCollection.ReadElementPairCollectionForDocument(DocManager.DocH.CurrentProjectDocument) ?? new List<ElementPair>();
+        }
+
+        public void UpdateInsertedElementPairs(List<ElementPair> updatedPairs)
+        {
+            List<ElementPair> insertedPairs = InsertedPairs;
+            UpdateElementPairEntries(updatedPairs, ref insertedPairs);
+            InsertedPairs = insertedPairs;
+        }
+
+        /// <summary>
+        /// Recalculates the pairs from the model: a pair that can no longer be calculated is
+        /// dropped from the list.
+        /// </summary>
+        public void GetModelData(ref List<ElementPair> pairs)
+        {
+            if (CollectionUtils.IsNullOrEmptyIList(pairs))
+            {
+                return;
+            }
+            pairs = pairs.Select(x => DocManager.BimParser.ElementPairRecalculationProvider.Provide(x)).Where(x => x != null).ToList();
+        }
+
+        public static void UpdateElementPairEntries(List<ElementPair> newPairs, ref List<ElementPair> oldPairs)
+        {
+            ElementPairUtils.UpdateElementPairEntries(newPairs, ref oldPairs);
+        }
+
+        public static List<ElementPair> CheckPairsForInvalidAfterTransactionCommit(List<ElementPair> pairs, bool endActiveTransaction)
+        {
+            return ElementPairUtils.CheckPairsForInvalidAfterTransactionCommit(pairs, endActiveTransaction);
+        }
+
+        /// <summary>
+        /// The walls of the document that the window or door (from a linked model when
+        /// linkInstance is given) stands in: its location point, in the document's coordinates,
+        /// lies inside the wall's box. Point is that point on the wall's location line and
+        /// AdditionalData the window's own point, whose height the opening takes.
+        /// </summary>
+        public static List<ValidWallInfo> FindValidWallsForCuttingWindow(Document doc, Element window, Instance linkInstance, StructuralOpeningsInsertionSettings settings)
+        {
+            List<ValidWallInfo> result = new List<ValidWallInfo>();
+            if (doc == null || !(window?.Location is LocationPoint location))
+            {
+                return result;
+            }
+            XYZ point = linkInstance != null ? linkInstance.GetTransform().OfPoint(location.Point) : location.Point;
+            foreach (Wall wall in new FilteredElementCollector(doc).OfClass(typeof(Wall)).Cast<Wall>())
+            {
+                BoundingBoxXYZ box = wall.get_BoundingBox(null);
+                if (box == null || point.X < box.Min.X || point.X > box.Max.X || point.Y < box.Min.Y || point.Y > box.Max.Y || point.Z < box.Min.Z || point.Z > box.Max.Z)
+                {
+                    continue;
+                }
+                if (settings != null && settings.OnlyStructuralWalls && wall.LookupParameter("Structural")?.AsInteger() != 1)
+                {
+                    continue;
+                }
+                XYZ onWall = (wall.Location as LocationCurve)?.Curve.Project(point)?.XYZPoint ?? point;
+                result.Add(new ValidWallInfo { Element = wall, Point = onWall, AdditionalData = point });
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Loads the library's window and door opening families and gives the first of their
+        /// types; null when the library holds none.
+        /// </summary>
+        public static FamilySymbol PromptToSelectFamilySymbolForStructuralOpening(UIApplication uiApp)
+        {
+            Document doc = uiApp.ActiveUIDocument.Document;
+            CutDocumentManager.LoadWindowDoorOpeningFamilies(doc);
+            return new FilteredElementCollector(doc).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>()
+                .FirstOrDefault(x => x.Category != null && (x.Category.Id.IntegerValue == (int)BuiltInCategory.OST_Windows || x.Category.Id.IntegerValue == (int)BuiltInCategory.OST_Doors) && x.FamilyName.Contains("Opening"));
+        }
+    }
+}
