@@ -685,6 +685,7 @@ namespace EvmeVik.Revit.CutOpeningPro
                         }
                         Result = JoinUnjoinOpenings(config);
                         break;
+                    case "commandInsertStructuralOpenings":
                     case "commandInsertUpdateStructuralOpenings":
                         if (config != null && config.MainSettings.UseModelessDialogs)
                         {

@@ -1,6 +1,6 @@
-using System.Linq;
 using System.Windows.Forms;
 using Ac.Mui;
+using EvmeVik.Revit.CutOpeningPro.Enums;
 using EvmeVik.Revit.Extentions.BIDGUI.UserControls;
 using BIDGUIConstants = EvmeVik.Revit.Extentions.BIDGUI.GlobalConstants;
 
@@ -31,19 +31,28 @@ namespace EvmeVik.Revit.CutOpeningPro.Forms.Controllers
         public ContextMenuStrip Menu { get; }
 
         /// <summary>
-        /// "Reverse tree": the grouping fields in the opposite order, so the innermost group
-        /// becomes the outermost.
+        /// "Reverse tree": the tree by cutting element becomes the tree by host, and back; for
+        /// dampers the choice is kept for the next time.
         /// </summary>
         public void AddReverseTreeMenuItemForTreeView()
         {
-            Menu.Items.Add(new ToolStripMenuItem(Localization.GetString("menuItemReverseTree", "Reverse tree"), null, (s, e) =>
+            Menu.Items.Add(new ToolStripMenuItem(Localization.GetString("menuItemReverseTree", "Reverse tree"), null, (s, e) => ReverseTree()));
+        }
+
+        public void ReverseTree()
+        {
+            var current = _bidData.ITreeViewController as TreeViewControllerOpeningsByCuttingElement;
+            bool toHost = !(current is TreeViewControllerOpeningsByHostElement);
+            TreeViewControllerOpeningsByCuttingElement reversed = toHost
+                ? new TreeViewControllerOpeningsByHostElement(_bidData)
+                : new TreeViewControllerOpeningsByCuttingElement(_bidData);
+            reversed.WorkingWith = current?.WorkingWith ?? WorkWithCategoryType.Openings;
+            _bidData.ITreeViewController = reversed;
+            if (reversed.WorkingWith == WorkWithCategoryType.Dampers)
             {
-                if (_bidData.GroupFields != null)
-                {
-                    _bidData.GroupFields = Enumerable.Reverse(_bidData.GroupFields).ToList();
-                    _bidData.UpdateTree();
-                }
-            }));
+                new InsertDampersLastTreeViewController { Reversed = toHost }.Save();
+            }
+            _bidData.UpdateTree();
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 namespace EvmeVik.Revit.CutOpeningPro.Forms.OpeningInterferenceReader
 {
     using EvmeVik.Revit.CutOpeningPro.Forms.Controllers;
-    using EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.UC;
 
     /// <summary>
     /// The insert/modify openings form.

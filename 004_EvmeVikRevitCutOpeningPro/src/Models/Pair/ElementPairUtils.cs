@@ -72,38 +72,53 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
             return pairs.FindAll(x => x.oElement?.Document?.GetElement(x.oElement.Id) != null);
         }
 
+        /// <summary>
+        /// The grid rows of the pairs: for each, the row of its host and the row of its cutting
+        /// element, both carrying the pair.
+        /// </summary>
         public static List<ElementInfoCS> ConvertElementPairsToElementInfoCSList(this List<ElementPair> pairs, Document doc)
         {
             List<ElementInfoCS> result = new List<ElementInfoCS>();
-            if (pairs == null)
+            foreach (ElementPair pair in pairs ?? new List<ElementPair>())
             {
-                return result;
-            }
-            foreach (ElementPair pair in pairs)
-            {
-                ElementInfoCS info = pair.oElement != null ? new ElementInfoCS(pair.oElement, false) : new ElementInfoCS();
-                info.AdditionalData = pair;
-                info.Document = doc?.Title;
-                result.Add(info);
+                ElementInfoCS host = GetPairsHostElementInfo(pair);
+                if (host != null)
+                {
+                    result.Add(host);
+                }
+                ElementInfoCS cutting = GetPairsCuttingElementInfo(pair);
+                if (cutting != null)
+                {
+                    result.Add(cutting);
+                }
             }
             return result;
         }
 
+        /// <summary>
+        /// The row of the pair's cutting element: its opening once it is placed, else the cutting
+        /// element itself; null when neither is in the model.
+        /// </summary>
         public static ElementInfoCS GetPairsCuttingElementInfo(ElementPair pair)
         {
-            return GetElementInfo(pair.CuttingElement?.oElement, pair);
+            Element element = pair.oElement ?? pair.CuttingElement?.oElement;
+            if (element == null)
+            {
+                return null;
+            }
+            return new ElementInfoCS(element, true) { AdditionalData = pair, AdditionalElement = pair.CuttingElement };
         }
 
+        /// <summary>
+        /// The row of the pair's host; null when the host is not in the model.
+        /// </summary>
         public static ElementInfoCS GetPairsHostElementInfo(ElementPair pair)
         {
-            return GetElementInfo(pair.HostElement?.oElement, pair);
-        }
-
-        private static ElementInfoCS GetElementInfo(Element element, ElementPair pair)
-        {
-            ElementInfoCS info = element != null ? new ElementInfoCS(element, false) : new ElementInfoCS();
-            info.AdditionalData = pair;
-            return info;
+            if (pair.HostElement?.oElement == null)
+            {
+                return null;
+            }
+            return new ElementInfoCS(pair.HostElement.oElement, true) { AdditionalData = pair, AdditionalElement = pair.HostElement };
         }
 
         /// <summary>

@@ -38,6 +38,73 @@ namespace EvmeVik.Revit.CutOpeningPro.Services.ModelAnylyzerForElementPair
             InsertedPairs = DampersCollection.ReadElementPairCollectionForDocument(DocManager.DocH.CurrentProjectDocument) ?? new List<ElementPair>();
         }
 
+        /// <summary>
+        /// The damper pairs get their elements from the model: the damper, its host and its duct.
+        /// </summary>
+        public void CollectElementsForDamperElementPairs(List<ElementPair> pairs)
+        {
+            foreach (ElementPair pair in pairs ?? new List<ElementPair>())
+            {
+                pair.oElement = DocManager.DocH.GetDamper(pair);
+                pair.HostElement.oElement = DocManager.DocH.GetHost(pair);
+                if (pair.CuttingElement != null)
+                {
+                    pair.CuttingElement.oElement = DocManager.DocH.GetPipe(pair.CuttingElement);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The ducts of the inserted dampers, found again in the model.
+        /// </summary>
+        public void CollectCuttingElementsForInsertedDampers(List<ElementPair> pairs)
+        {
+            foreach (ElementPair pair in (pairs ?? new List<ElementPair>()).Where(x => x.CuttingElement != null))
+            {
+                pair.CuttingElement.oElement = DocManager.DocH.GetPipe(pair.CuttingElement);
+            }
+        }
+
+        /// <summary>
+        /// The structural openings: those stored in the document, with their elements, and a new
+        /// pair (to add) for each window or door of the project and its links that stands in a
+        /// wall and has no stored opening yet. False when the model cannot be read.
+        /// </summary>
+        public bool ExtractStructuralPairs()
+        {
+            try
+            {
+                List<ElementPair> stored = StructuralElementPairCollection.ExtractExistingStructuralPairsFromDocument(DocManager.DocH) ?? new List<ElementPair>();
+                DocManager.DocH.CollectElementsForStructuralOpeningElementPairs(stored);
+                foreach (var windowDoor in CutDocumentManager.GetAllProjectNotNestedWindowsAndDoors(DocManager.DocH.AllDocumentsInfo))
+                {
+                    Element host = (windowDoor.E as FamilyInstance)?.Host;
+                    if (!(host is Wall) || stored.Any(x => x.CuttingElement?.GUID == windowDoor.E.UniqueId))
+                    {
+                        continue;
+                    }
+                    stored.Add(new ElementPair(windowDoor.E, windowDoor.DocInfo, host, windowDoor.DocInfo) { PairStateType = Enums.ElementChangeType.Add });
+                }
+                InsertedPairs = stored;
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Each pair takes the change its opening shows against the model.
+        /// </summary>
+        public void DefineStructuralOpeningsElementChanges(List<ElementPair> pairs)
+        {
+            foreach (ElementPair pair in pairs ?? new List<ElementPair>())
+            {
+                pair.FindStructuralChanges(DocManager);
+            }
+        }
+
         public void UpdateInsertedElementPairs(List<ElementPair> updatedPairs)
         {
             List<ElementPair> insertedPairs = InsertedPairs;

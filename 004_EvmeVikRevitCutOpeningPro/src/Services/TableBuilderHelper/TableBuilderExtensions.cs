@@ -34,7 +34,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Services.TableBuilderHelper
     /// pairs and interfering rows from them. Most lookup helpers swallow every exception and return
     /// an empty list or null.
     /// </summary>
-    public class TableBuilderExtensions
+    public static class TableBuilderExtensions
     {
         #region Reader/Modificator
 
@@ -378,7 +378,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Services.TableBuilderHelper
             return guids;
         }
 
-        public static List<string> GetDistinctPairGuids(DataGridView dgv)
+        public static List<string> GetDistinctPairGuids(this DataGridView dgv)
         {
             var guids = new List<string>();
             try
@@ -405,7 +405,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Services.TableBuilderHelper
             return guids;
         }
 
-        public static List<string> GetDistinctPairGuids(List<DataGridViewRow> dgvRows)
+        public static List<string> GetDistinctPairGuids(this List<DataGridViewRow> dgvRows)
         {
             var guids = new List<string>();
             try
@@ -428,7 +428,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Services.TableBuilderHelper
         /// <summary>
         /// Получить первый интерферирующий элемент (по заданным интересующим типам) из списка строк
         /// </summary>
-        public static DataRow GetInterferenceElementRow(List<DataRow> rows, List<System.Type> interferenceElementTypes)
+        public static DataRow GetInterferenceElementRow(this List<DataRow> rows, List<System.Type> interferenceElementTypes)
         {
             try
             {
@@ -455,7 +455,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Services.TableBuilderHelper
         /// <summary>
         /// Получить первый интерферирующий элемент (по заданным интересующим типам) из списка строк
         /// </summary>
-        public static DataGridViewRow GetInterferenceElementRow(List<DataGridViewRow> rows, List<System.Type> interferenceElementTypes)
+        public static DataGridViewRow GetInterferenceElementRow(this List<DataGridViewRow> rows, List<System.Type> interferenceElementTypes)
         {
             try
             {
@@ -493,7 +493,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Services.TableBuilderHelper
             }
         }
 
-        public static List<ElementPair> ExtractElementPairs(List<DataGridViewRow> dgvRows)
+        public static List<ElementPair> ExtractElementPairs(this List<DataGridViewRow> dgvRows)
         {
             var result = new List<ElementPair>();
             try

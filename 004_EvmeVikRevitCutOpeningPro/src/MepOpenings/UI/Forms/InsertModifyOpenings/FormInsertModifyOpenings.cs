@@ -6,6 +6,7 @@ using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningInsertion.Mod
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningJoining.Chain;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.UC;
+using UcBidDataCO = EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.UC.UcBidDataCO;
 using EvmeVik.Revit.CutOpeningPro.Models.Collections;
 using EvmeVik.Revit.CutOpeningPro.Models.CuttingElements;
 using EvmeVik.Revit.CutOpeningPro.Models.Pair;
