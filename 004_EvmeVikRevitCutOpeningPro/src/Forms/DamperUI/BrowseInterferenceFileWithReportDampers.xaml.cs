@@ -6,7 +6,6 @@ using System.Windows.Input;
 using Ac.Gui.Controls;
 using Autodesk.Revit.UI;
 using EvmeVik.Revit.CutOpeningPro.Enums;
-using EvmeVik.Revit.CutOpeningPro.Models.Collections;
 using EvmeVik.Revit.CutOpeningPro.Models.Pair;
 using EvmeVik.Revit.CutOpeningPro.Persistance.DampersMapping;
 using EvmeVik.Revit.CutOpeningPro.Services.ModelAnylyzerForElementPair;
@@ -49,32 +48,9 @@ namespace EvmeVik.Revit.CutOpeningPro.Forms.DamperUI
             _modelessDomainName = modelessDomainName;
         }
 
-        /// <summary>
-        /// The dampers already in the document and the pairs of the report; a read pair whose
-        /// host type has no mapped damper type for its duct's shape is excluded as not mapped.
-        /// </summary>
-        public static ModelDataAnalyzerOld ReadReport(CoBimCoreManager docManager, string filePath, MappingInfo mappingInfo, string modelessDomainName)
-        {
-            var modelData = new ModelDataAnalyzerOld(docManager);
-            modelData.DocManager.DocH.CuttingCategories = GlobalParametersOpenings.PredefinedCategoriesCuttingForDampers;
-            modelData.ModelessDomainName = modelessDomainName;
-            modelData.ExtractExistingDampersFromDocument();
-            modelData.ReadPairs = ElementPairCollection.OpenXmlFile(filePath) ?? new List<ElementPair>();
-            modelData.CollectElementsForDamperElementPairs(modelData.ReadPairs);
-            foreach (ElementPair pair in modelData.ReadPairs)
-            {
-                if (pair.HostElement?.oElement == null || pair.CuttingElement == null ||
-                    mappingInfo.GetFamilySymbolByConfig(docManager.DocH.CurrentProjectDocument, pair.HostElement.oElement, pair.CuttingElement.ProfileShape) == null)
-                {
-                    pair.ExcludeReason = ExcludeReason.NoMappingInfo;
-                }
-            }
-            return modelData;
-        }
-
         private void Analyze()
         {
-            ModelData = ReadReport(new CoBimCoreManager(_uiApp, false), HtmlFilePath, MappingConfiguration, _modelessDomainName);
+            ModelData = DampersInterferenceReport.Read(new CoBimCoreManager(_uiApp, false), HtmlFilePath, MappingConfiguration, _modelessDomainName);
             List<ElementPair> read = ModelData.ReadPairs;
             textBlockReport.Text = string.Format(Ac.Mui.Localization.GetString("messageDampersReport", "Pairs read: {0}\nDampers in the project: {1}\nWithout mapped damper type: {2}"),
                 read.Count,
