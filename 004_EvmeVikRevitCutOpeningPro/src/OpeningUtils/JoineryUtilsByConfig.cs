@@ -5,39 +5,45 @@ using EvmeVik.Revit.CutOpeningPro.Models.Pair;
 namespace EvmeVik.Revit.CutOpeningPro.OpeningUtils
 {
     /// <summary>
-    /// Automatic joining by each pair's own joinery settings: only pairs whose settings allow
-    /// auto-join take part, grouped by their host and their join offset, and each group is joined
-    /// by that offset.
+    /// Joins openings as each pair's joinery settings (taken from the configuration) ask: the
+    /// pairs set to auto-join, host by host, when their join outlines come within the join offset.
     /// </summary>
     public static class JoineryUtilsByConfig
     {
-        private static IEnumerable<List<ElementPair>> GroupByHostAndOffset(List<ElementPair> pairs)
-        {
-            return (pairs ?? new List<ElementPair>())
-                .Where(x => x.JoinerySettings != null && x.JoinerySettings.AutoJoin && x.HostElement != null)
-                .GroupBy(x => new { x.HostElement.GUID, x.JoinerySettings.IntersectionOffsetTollerance })
-                .Select(x => x.ToList());
-        }
-
-        /// <summary>
-        /// Joins what can be joined; the new joined pairs.
-        /// </summary>
+        /// <summary>The joined openings made; empty when no host has openings to join.</summary>
         public static List<ElementPair> AutoJointOpeningsWithGroupingByHost(JoineryType joineryType, CoBimCoreManager docManager, List<ElementPair> pairs)
         {
-            List<ElementPair> created = new List<ElementPair>();
-            foreach (List<ElementPair> group in GroupByHostAndOffset(pairs))
+            var createdOpenings = new List<ElementPair>();
+            foreach (List<ElementPair> hostGroup in GroupAutoJoinedByHost(pairs))
             {
-                JoineryUtils.JoinOpeningsByOffset(docManager, group, group[0].JoinerySettings.IntersectionOffsetTollerance, ref created, joineryType);
+                JoineryUtils.JoinOpeningsByOffset(docManager, hostGroup, JoinOffset(hostGroup), ref createdOpenings, joineryType);
             }
-            return created;
+            return createdOpenings;
         }
 
-        /// <summary>
-        /// True while some group still holds openings close enough to be joined.
-        /// </summary>
+        /// <summary>True while some host still has auto-joined openings close enough to join.</summary>
         public static bool CheckIfAdditionalJoinLoopIsNeeded(List<ElementPair> pairs)
         {
-            return GroupByHostAndOffset(pairs).Any(x => JoineryUtils.CheckIfJoinAvailable(x, x[0].JoinerySettings.IntersectionOffsetTollerance));
+            return GroupAutoJoinedByHost(pairs).Any(x => JoineryUtils.CheckIfJoinAvailable(x, JoinOffset(x)));
+        }
+
+        private static List<List<ElementPair>> GroupAutoJoinedByHost(List<ElementPair> pairs)
+        {
+            List<ElementPair> autoJoined = (pairs ?? new List<ElementPair>())
+                .Where(x => x?.oElement != null && x.JoinerySettings != null && x.JoinerySettings.AutoJoin)
+                .ToList();
+            autoJoined.ForEach(JoineryUtils.CalculateElementPairOutlineForJoinery);
+            return autoJoined
+                .Where(x => x.OpeningOutlineForJoin != null)
+                .GroupBy(x => x.HostElement?.GUID)
+                .Where(x => x.Count() > 1)
+                .Select(x => x.ToList())
+                .ToList();
+        }
+
+        private static double JoinOffset(List<ElementPair> hostGroup)
+        {
+            return hostGroup.Max(x => x.JoinerySettings.IntersectionOffsetTollerance);
         }
     }
 }
