@@ -182,7 +182,7 @@ namespace EvmeVik.ElementExtentions
         /// With collapsTransactions, the group's transactions become one undo step (assimilated);
         /// else they are committed as they are.
         /// </summary>
-        public bool CommitTransactionGroup(bool collapsTransactions, bool markFailures)
+        public bool CommitTransactionGroup(bool collapsTransactions, bool markFailures = false)
         {
             if (_transactionGroup == null || !_transactionGroup.HasStarted())
                 return false;
