@@ -5,6 +5,7 @@ using Ac;
 using EvmeVik.CommonControls.UI.ItemsSelection;
 using EvmeVik.ElementExtentions.StorageClasses;
 using EvmeVik.GeometryAnalyzer;
+using EvmeVik.Revit.Extentions.Common.Enums;
 using EvmeVik.Revit.Extentions.Common.Serializations.RuleParameters;
 using EvmeVik.Revit.FramingExtensions4D.Classes;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
@@ -126,7 +127,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.RP {
             // a name to read back with Enum.Parse. Aliased values give the same name again, and
             // AddKeyValue drops them.
             foreach ( T value in Enum.GetValues( typeof( T ) ) ) {
-                rule.AddKeyValue( Enum.GetName( typeof( T ), value ), EnumHellper.GetDescription( (Enum) (Object) value ) );
+                rule.AddKeyValue( Enum.GetName( typeof( T ), value ), EnumHelper.GetDescription( (Enum) (Object) value ) );
             }
 
             rule.SetDataType( typeof( string ) );
@@ -332,8 +333,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.RP {
         /// </summary>
         public double GetLenghtValueDoubleFromDoubleOfFractional( Document doc, double defauldValue ) {
             Boolean errorFlag = false;
-            double value = MyUnit.ConvertLengthToApiFromVisibleStringValue( ValueString, doc, out errorFlag );
-            if ( errorFlag )
+            double value = MyUnit.ConvertLengthToApiFromVisibleStringValue( ValueString, doc, ref errorFlag );
+            if ( !errorFlag )
                 value = UnitUtilexs.Document_Length_DUT_ToApi( defauldValue, doc );
             return value;
         }
@@ -352,8 +353,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.RP {
 
         public double GetValueDoubleFromDoubleForValidation( Document doc, double defauldValue ) {
             Boolean errorFlag = false;
-            double value = MyUnit.ConvertLengthToApiFromVisibleStringValue( ValueString, doc, out errorFlag );
-            if ( errorFlag )
+            double value = MyUnit.ConvertLengthToApiFromVisibleStringValue( ValueString, doc, ref errorFlag );
+            if ( !errorFlag )
                 value = UnitUtilexs.Document_Length_DUT_ToApi( defauldValue, doc );
             return value;
         }
