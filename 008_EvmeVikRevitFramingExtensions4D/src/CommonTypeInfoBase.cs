@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 
@@ -23,6 +24,7 @@ namespace EvmeVik.Revit.FramingExtensions4D
         /// <summary>
         /// The type as the configuration first named it, when the project did not hold it.
         /// </summary>
+        [XmlIgnore]
         public OriginalTypeInfoNotFoundInCurrentProject OriginallyNotFoundInProject { get; set; }
 
         /// <summary>
