@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 
 namespace EvmeVik.Revit.FramingExtensions4D
 {
@@ -17,6 +18,16 @@ namespace EvmeVik.Revit.FramingExtensions4D
         {
             DocumentStatic = doc;
         }
+
+        /// <summary>
+        /// The member types of the running command's framing configurations.
+        /// </summary>
+        public static BeamTypesCahce GlobalBeamsCache { get; set; }
+
+        /// <summary>
+        /// The detail types of the running command's framing configurations.
+        /// </summary>
+        public static BeamTypesCahce GlobalDetailsStatic { get; set; }
 
         /// <summary>
         /// When true, configuration trees show all pages, also those hidden for the current host.

@@ -14,6 +14,11 @@ namespace EvmeVik.Revit.FramingExtensions4D
 
         public static FrameHostType FRAME_HOST_TYPE { get; set; } = FrameHostType.WallFrame;
 
+        /// <summary>
+        /// Called with each assembly a framing command creates; cleared when the command ends.
+        /// </summary>
+        public static System.Action<AssemblyInstance> CreateAssemblyCalback { get; set; }
+
         public static StructuralMaterialType GetCurrentStructuralMaterialType()
         {
             return _toolMaterialType;

@@ -4,7 +4,7 @@ using Ac.Revit.FramingIntegration;
 using EvmeVik.Revit.Extentions.InsertElements;
 using EvmeVik.Revit.Extentions.Utilities;
 using EvmeVik.Revit.FramingExtensions4D.Classes;
-using EvmeVik.Revit.FramingExtensions4D.Classes.Cache;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Cache.GlobalCache;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Library;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Settings;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
