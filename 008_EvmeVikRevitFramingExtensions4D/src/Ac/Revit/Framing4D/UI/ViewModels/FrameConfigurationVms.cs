@@ -13,6 +13,7 @@ using System.Windows;
 using System.Windows.Interop;
 using System;
 using EvmeVik.Revit.FramingExtensions4D.Annotations;
+using EvmeVik.Revit.Extentions.Common.Enums;
 
 namespace Ac.Revit.Framing4D.UI.ViewModels
 {
@@ -114,7 +115,7 @@ namespace Ac.Revit.Framing4D.UI.ViewModels
 
 		public static string GetNoneString()
 		{
-			return EnumHellper.GetDescription(ConfigurationType.NONE);
+			return EnumHelper.GetDescription(ConfigurationType.NONE);
 		}
 	}
 	public class FrameConfigurationBaseSmartWalls : FrameConfigurationBase
