@@ -1,6 +1,7 @@
 using EvmeVik.Geometry;
 using EvmeVik.GeometryAnalyzer.ValueObjects;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Logging;
+using EvmeVik.Revit.FramingExtensions4D.Frame;
 using EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 using EvmeVik.SplitExtentions;
 using EvmeVik.SplitExtentions.Enums;
