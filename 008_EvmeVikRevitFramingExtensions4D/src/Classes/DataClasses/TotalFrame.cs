@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
@@ -20,6 +21,21 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
         public string ConfigurationName { get; set; } = "";
 
         public List<ElementId> FrameBeamIds { get; set; } = new List<ElementId>();
+
+        /// <summary>
+        /// The configurations the frame's openings are framed with (each holding its custom joins).
+        /// </summary>
+        public List<object> FrameOpenings { get; set; } = new List<object>();
+
+        /// <summary>
+        /// The custom join the frame's studs are built as.
+        /// </summary>
+        public CustomConnectionBase StudBlock { get; set; }
+
+        public CustomConnectionBase GetStudBlock()
+        {
+            return StudBlock;
+        }
 
         /// <summary>
         /// The members of the frame still in the document.

@@ -1,0 +1,18 @@
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
+
+namespace EvmeVik.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model
+{
+    /// <summary>
+    /// One member of a custom join as its definition describes it.
+    /// </summary>
+    public class CustomJoinItem
+    {
+        /// <summary>
+        /// When true, the member takes its type from outside the join (in openings: from the
+        /// frame's stud block) instead of its own.
+        /// </summary>
+        public bool ReplaceTypeWithExternalType { get; set; }
+
+        public SerializedType TypeDefinition { get; set; }
+    }
+}
