@@ -19,6 +19,16 @@ namespace EvmeVik.Revit.FramingExtensions4D
         /// </summary>
         public static System.Action<AssemblyInstance> CreateAssemblyCalback { get; set; }
 
+        /// <summary>
+        /// The dynamic assembly updates of the framing tools; null while none is registered.
+        /// </summary>
+        public static IAssembliesDynamicSettings FRAMING_ASSEMBLIES_DYNAMIC_SETTINGS { get; set; }
+
+        /// <summary>
+        /// The dynamic assembly updates of the smart assemblies tool; null while none is registered.
+        /// </summary>
+        public static IAssembliesDynamicSettings SMART_ASSEMBLIES_DYNAMIC_SETTINGS { get; set; }
+
         public static StructuralMaterialType GetCurrentStructuralMaterialType()
         {
             return _toolMaterialType;
