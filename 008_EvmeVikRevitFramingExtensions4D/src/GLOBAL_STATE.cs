@@ -14,6 +14,21 @@ namespace EvmeVik.Revit.FramingExtensions4D
 
         public static FrameHostType FRAME_HOST_TYPE { get; set; } = FrameHostType.WallFrame;
 
+        /// <summary>
+        /// Called with each assembly a framing command creates; cleared when the command ends.
+        /// </summary>
+        public static System.Action<AssemblyInstance> CreateAssemblyCalback { get; set; }
+
+        /// <summary>
+        /// The dynamic assembly updates of the framing tools; null while none is registered.
+        /// </summary>
+        public static IAssembliesDynamicSettings FRAMING_ASSEMBLIES_DYNAMIC_SETTINGS { get; set; }
+
+        /// <summary>
+        /// The dynamic assembly updates of the smart assemblies tool; null while none is registered.
+        /// </summary>
+        public static IAssembliesDynamicSettings SMART_ASSEMBLIES_DYNAMIC_SETTINGS { get; set; }
+
         public static StructuralMaterialType GetCurrentStructuralMaterialType()
         {
             return _toolMaterialType;
