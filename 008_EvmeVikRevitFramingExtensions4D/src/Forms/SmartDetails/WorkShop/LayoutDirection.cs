@@ -28,6 +28,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
         /// </summary>
         [Localized("globalCaptionConnectionCenterxx", "Intersection")]
         RealIntersection,
+        [Localized("globalCaptionFree", "Free")]
+        Free,
     }
 
     /// <summary>

@@ -20,7 +20,6 @@ using EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 
 using EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.View.Tabs;
-using EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.Classes;
 
 
 
