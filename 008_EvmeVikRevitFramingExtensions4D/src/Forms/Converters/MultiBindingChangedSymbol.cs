@@ -1,5 +1,5 @@
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
-using EvmeVik.Revit.FramingExtensions4D.Forms.MarkupExtensions.MultilangEnumerationExtensionOrdered;
+using static EvmeVik.Revit.FramingExtensions4D.Forms.MarkupExtensions.MultilangEnumerationExtensionOrdered;
 using EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules;
 using EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs;
 using EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;

@@ -1,3 +1,4 @@
+using EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs;
 using Ac.Mui;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
 using System;

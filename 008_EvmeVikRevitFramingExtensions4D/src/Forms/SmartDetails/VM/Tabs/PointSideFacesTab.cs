@@ -1,3 +1,4 @@
+using EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs;
 using System;
 using System.Runtime.InteropServices;
 using System.Windows;
