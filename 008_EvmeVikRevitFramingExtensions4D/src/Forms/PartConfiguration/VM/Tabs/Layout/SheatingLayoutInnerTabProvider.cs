@@ -29,7 +29,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Layo
 
         #endregion
 
-        public void RefreshTabImages(Forms.PartConfiguration.TabsSettings.SheathingConfigurationVM settings) 
+        public void RefreshTabImages(SheathingConfigurationVM settings) 
         { 
          
         }
