@@ -15,5 +15,13 @@ namespace Autodesk.Revit.ApplicationServices
         public IDictionary<string, string> GetLibraryPaths() => _application.GetLibraryPaths();
 
         public void SetLibraryPaths(IDictionary<string, string> paths) => _application.SetLibraryPaths(paths);
+
+        /// <summary>
+        /// Raised after a document has opened (OnDocumentOpened).
+        /// </summary>
+        public event System.EventHandler<Autodesk.Revit.DB.Events.DocumentOpenedEventArgs> DocumentOpened;
+
+        public void OnDocumentOpened(Autodesk.Revit.DB.Document document) =>
+            DocumentOpened?.Invoke(this, new Autodesk.Revit.DB.Events.DocumentOpenedEventArgs(document));
     }
 }
