@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using EvmeVik.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
+
+namespace EvmeVik.Revit.FramingExtensions4D.FramingJoins
+{
+    public static class FrameEndTypeUtils
+    {
+        public static bool IsCustomJoin(FrameEndType endType)
+        {
+            return endType == FrameEndType._CustomJoin;
+        }
+
+        /// <summary>
+        /// The end types of L joins in the order they are offered: by number of extra members, the
+        /// custom join last.
+        /// </summary>
+        public static List<FrameEndType> GetSortedLJoinEnumValues()
+        {
+            return Enum.GetValues(typeof(FrameEndType)).Cast<FrameEndType>()
+                .OrderBy(x => IsCustomJoin(x))
+                .ThenBy(x => GetMemberCount(x.ToString()))
+                .ThenBy(x => x.ToString())
+                .ToList();
+        }
+
+        /// <summary>
+        /// The tag of an end type at a join kind, e.g. "L_1Y1X0Z": it names the picture of that
+        /// end in the configuration.
+        /// </summary>
+        public static string GenereateFrameEndTag(FrameEndType endType, WallJoinType joinType)
+        {
+            return joinType + endType.ToString();
+        }
+
+        public static string GenereateFrameEndTag(TJoinType tJoinType, WallJoinType joinType)
+        {
+            return joinType + tJoinType.ToString();
+        }
+
+        /// <summary>
+        /// The extra members a coded type name counts (_2Y1X0Z: 3); 0 for names without counts.
+        /// </summary>
+        internal static int GetMemberCount(string typeName)
+        {
+            var match = Regex.Match(typeName, "^_(\\d+)Y(\\d+)X(\\d+)Z$");
+            return match.Success ? int.Parse(match.Groups[1].Value) + int.Parse(match.Groups[2].Value) + int.Parse(match.Groups[3].Value) : 0;
+        }
+    }
+}
