@@ -1,0 +1,124 @@
+using System;
+using System.IO;
+using System.Xml.Serialization;
+using Autodesk.Revit.DB;
+using EvmeVik.ElementUtils.ExtensibleStorageUtils;
+using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
+
+namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData
+{
+    /// <summary>
+    /// What a workshop view was made from, kept on the view (extensible storage, as XML): its view
+    /// kind, layer, template and the configuration item itself. View ids change between sessions,
+    /// so the workshop tools find a view's configuration item through this.
+    /// </summary>
+    public class AssemblyViewInfo
+    {
+        private static readonly Guid SchemaGuid = new Guid("6f0b5d1e-8c4a-4e43-9a57-3b1e2f0a7c11");
+        private const string FieldName = "AssemblyViewInfo";
+
+        public AssemblyViewInfo()
+        {
+        }
+
+        public AssemblyViewInfo(IViewConfigItem configItem, bool isMakeshiftAssembly)
+        {
+            AssemblyViewConfigItem = configItem;
+            AssemblieViewType = configItem.AssemblieViewType;
+            LayerType = configItem.LayerType;
+            ViewTemplateId = configItem.ViewTemplate?.ViewTemplateID ?? -1;
+            IsMakeshiftAssembly = isMakeshiftAssembly;
+        }
+
+        public RevitAssemblyViewType AssemblieViewType { get; set; }
+
+        public FrameLayerType LayerType { get; set; }
+
+        /// <summary>
+        /// The id of the view template the item named when the view was made; -1 for none.
+        /// </summary>
+        public int ViewTemplateId { get; set; } = -1;
+
+        /// <summary>
+        /// True for views of a makeshift assembly (free section views around the host).
+        /// </summary>
+        public bool IsMakeshiftAssembly { get; set; }
+
+        [XmlIgnore]
+        public IViewConfigItem AssemblyViewConfigItem { get; set; }
+
+        /// <summary>
+        /// The type and XML of AssemblyViewConfigItem, so the item comes back with the info.
+        /// </summary>
+        public string ConfigItemType { get; set; }
+
+        public string ConfigItemXml { get; set; }
+
+        public void PersistOn(View view)
+        {
+            if (AssemblyViewConfigItem != null)
+            {
+                ConfigItemType = AssemblyViewConfigItem.GetType().AssemblyQualifiedName;
+                ConfigItemXml = ToXml(AssemblyViewConfigItem, AssemblyViewConfigItem.GetType());
+            }
+            var schema = GetSchema();
+            var entity = new Autodesk.Revit.DB.ExtensibleStorage.Entity(schema);
+            entity.Set(FieldName, ToXml(this, typeof(AssemblyViewInfo)));
+            view.SetEntity(entity);
+        }
+
+        /// <summary>
+        /// The info kept on the view; null when the view has none (not a workshop view) or it
+        /// cannot be read.
+        /// </summary>
+        public static AssemblyViewInfo GetPersisted(View view)
+        {
+            try
+            {
+                var entity = view?.GetEntity(GetSchema());
+                if (entity == null || !entity.IsValid())
+                {
+                    return null;
+                }
+                var xml = entity.Get<string>(FieldName);
+                if (string.IsNullOrEmpty(xml))
+                {
+                    return null;
+                }
+                var info = (AssemblyViewInfo)FromXml(xml, typeof(AssemblyViewInfo));
+                var itemType = string.IsNullOrEmpty(info.ConfigItemType) ? null : Type.GetType(info.ConfigItemType);
+                if (itemType != null && !string.IsNullOrEmpty(info.ConfigItemXml))
+                {
+                    info.AssemblyViewConfigItem = FromXml(info.ConfigItemXml, itemType) as IViewConfigItem;
+                }
+                return info;
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        private static Autodesk.Revit.DB.ExtensibleStorage.Schema GetSchema()
+        {
+            return SchemaUtils.GetOrCreateSchema("EvmeVikAssemblyViewInfo", SchemaGuid, FieldName, "What a workshop view was made from.");
+        }
+
+        private static string ToXml(object value, Type type)
+        {
+            using (var writer = new StringWriter())
+            {
+                new XmlSerializer(type).Serialize(writer, value);
+                return writer.ToString();
+            }
+        }
+
+        private static object FromXml(string xml, Type type)
+        {
+            using (var reader = new StringReader(xml))
+            {
+                return new XmlSerializer(type).Deserialize(reader);
+            }
+        }
+    }
+}
