@@ -11,8 +11,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.ViewManagement.Rota
         None,
         Rotate90,
         Rotate180,
-        [XmlEnum("-Rotate90")]
-        MinusRotate90,
+        Rotate90CounterClockwise,
         [XmlEnum("-Rotate180")]
         MinusRotate180,
     }
