@@ -46,5 +46,14 @@ namespace EvmeVik.ElementUtils
             return !new FilteredElementCollector(document).OfClass(typeof(AssemblyInstance)).Cast<AssemblyInstance>()
                 .Any(a => a.AssemblyTypeName == name);
         }
+
+        /// <summary>
+        /// The views, schedules and sheets that belong to the assembly.
+        /// </summary>
+        public static List<View> GetAllAssemblyViews(this AssemblyInstance assembly)
+        {
+            return new FilteredElementCollector(assembly.Document).OfClass(typeof(View)).Cast<View>()
+                .Where(v => v.AssociatedAssemblyInstanceId == assembly.Id).ToList();
+        }
 }
 }

@@ -14,6 +14,9 @@ namespace Autodesk.Revit.DB
         public bool IsTemplate { get; internal set; }
         public ElementId ViewTemplateId { get; set; } = ElementId.InvalidElementId;
 
+        /// <summary>The assembly an assembly view belongs to; invalid for other views.</summary>
+        public ElementId AssociatedAssemblyInstanceId => Document?.GetElement(OwnerId) is AssemblyInstance ? OwnerId : ElementId.InvalidElementId;
+
         /// <summary>Right, up and towards the viewer; a plan looks down by default.</summary>
         public XYZ RightDirection { get; internal set; } = XYZ.BasisX;
         public XYZ UpDirection { get; internal set; } = XYZ.BasisY;

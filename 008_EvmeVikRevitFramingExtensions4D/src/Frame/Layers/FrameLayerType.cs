@@ -45,6 +45,12 @@ namespace EvmeVik.Revit.FramingExtensions4D.Frame.Layers
         Sheeting2,
 
         [LocalizationKey("enumFrameLayerTypePaneling", "Paneling")]
-        Paneling
+        Paneling,
+
+        /// <summary>
+        /// The whole model: a view of this layer shows the elements of all layers.
+        /// </summary>
+        [LocalizationKey("enumFrameLayerTypeModel", "Model")]
+        Model
     }
 }
