@@ -47,7 +47,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.StartUp
         public static string InitalizeAppDomain(Document doc, string toolFolderName, string helpUrl, string installedComponentLibraryLocation, string componentDisplayName, int versionMajor)
         {
             return InitalizeAppDomain(doc,
-                Resources.ApplicationData_ProductD25,
+                Properties.Resources.ApplicationData_ProductD25,
                 toolFolderName,
                 helpUrl,
                 installedComponentLibraryLocation,
