@@ -45,8 +45,20 @@ namespace EvmeVik.Revit.FramingExtensions4D.FramingJoins
         /// </summary>
         internal static int GetMemberCount(string typeName)
         {
+            var counts = GetMemberCounts(typeName);
+            return counts == null ? 0 : counts[0] + counts[1] + counts[2];
+        }
+
+        /// <summary>
+        /// The counts along (Y), across (X) and flat (Z) of a coded type name (_2Y1X0Z: 2, 1, 0);
+        /// null for names without counts (the custom join).
+        /// </summary>
+        internal static int[] GetMemberCounts(string typeName)
+        {
             var match = Regex.Match(typeName, "^_(\\d+)Y(\\d+)X(\\d+)Z$");
-            return match.Success ? int.Parse(match.Groups[1].Value) + int.Parse(match.Groups[2].Value) + int.Parse(match.Groups[3].Value) : 0;
+            return match.Success
+                ? new[] { int.Parse(match.Groups[1].Value), int.Parse(match.Groups[2].Value), int.Parse(match.Groups[3].Value) }
+                : null;
         }
     }
 }
