@@ -38,7 +38,7 @@ using AssemblyViewScale = EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Ass
 using static EvmeVik.CollectionExtensions.DocumentUtils;
 using static EvmeVik.ElementUtils.DocumentUtils;
 using static EvmeVik.ElementUtils.DocumentRefreshUtils;
-using static EvmeVik.ElementUtils.LocationUtils;
+using static EvmeVik.Geometry.LocationUtils;
 using static EvmeVik.ElementUtils.ParameterUtilsAc;
 using static EvmeVik.ElementUtils.ParameterUtilsAc.BuiltInParameterNames;
 using static EvmeVik.ElementUtils.ViewUtils;
