@@ -112,6 +112,14 @@ namespace EvmeVik.ElementUtils
         }
 
         /// <summary>
+        /// Writes the element's Mark; false when it has no writable Mark.
+        /// </summary>
+        public static bool SetMark(this Element element, string mark)
+        {
+            return SetParameterValue(GetParameter(element, BuiltInParameter.ALL_MODEL_MARK), mark);
+        }
+
+        /// <summary>
         /// Writes the value into the parameter, converted to its storage type. False when there
         /// is no parameter, it is read-only, or the value does not convert.
         /// </summary>

@@ -301,7 +301,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop
         /// Присваивает Виду его свойства определенные в ViewConfigItem
         /// </summary>
         /// <param name="view"></param>
-        public void SetViewByConfig(View view, SmartViewConfig config, AssemblyData assemblyData, bool isUpdate = false, bool allowRotateOfNotrevitViews = true, string viewNamePrefix = "", bool setViewName = true)
+        public void SetViewByConfig(View view, SmartViewConfig config, AssemblyData assemblyData = null, bool isUpdate = false, bool allowRotateOfNotrevitViews = true, string viewNamePrefix = "", bool setViewName = true)
         {
             // Any exception ends the remaining steps silently. For example, a naming failure
             // leaves the crop, detail level, type and template unapplied.
