@@ -25,6 +25,7 @@ using EvmeVik.CommonControls.UI.TreeConfiguration.Classes.Interfaces;
 using EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Electrical;
 using EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Cnc;
 using EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs;
+using Localization = Ac.Mui.Localization;
 
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.FramingDimensionConfig

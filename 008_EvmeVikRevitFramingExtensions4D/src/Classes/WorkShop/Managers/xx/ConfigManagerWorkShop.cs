@@ -29,6 +29,7 @@ using Prism.Events;
 using EvmeVik.Repository.Common;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Dimensions;
 using EvmeVik.Common.Model;
+using Localization = Ac.Mui.Localization;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
 {
