@@ -1,3 +1,5 @@
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Base;
+
 namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.Combination
 {
     /// <summary>

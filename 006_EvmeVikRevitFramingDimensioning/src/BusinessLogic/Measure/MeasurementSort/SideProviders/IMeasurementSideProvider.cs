@@ -1,4 +1,5 @@
 using Autodesk.Revit.DB;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Base;
 
 namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.MeasurementSort.SideProviders
 {

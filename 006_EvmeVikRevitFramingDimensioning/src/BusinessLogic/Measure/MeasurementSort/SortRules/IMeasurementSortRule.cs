@@ -1,4 +1,5 @@
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Base;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 
 namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.MeasurementSort.SortRules
