@@ -1,7 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 using EvmeVik.CommonControls.Filtering.Implementations.Persistance;
 using EvmeVik.Common.Model;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories.Strategy;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Base;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using EvmeVik.WorkshopDrawings.TextNote.TextNoteFormula;
 using Xunit;
@@ -48,6 +52,28 @@ namespace EvmeVik.Tests.Dimensioning
             Element chosen = TextNoteFormulaEvaluator.GetElementToEvaluate(elements, -1, ruleGroup, e => 7);
 
             Assert.Same(elements[expectedIndex], chosen);
+        }
+
+        /// <summary>
+        /// Three horizontal measurements: two on one path at different heights, one further along the
+        /// first's line.
+        /// </summary>
+        [Theory]
+        [InlineData(false, VerticalDirection.Bottom, 2)]
+        [InlineData(true, VerticalDirection.Bottom, 1)]
+        [InlineData(true, VerticalDirection.ByElement, 2)]
+        public void MeasurementsAreJoinedAsTheDetailsAsk(bool joinMeasurements, VerticalDirection side, int expected)
+        {
+            Measurement Along(double y, double z, double from, double to) =>
+                new Measurement { Direction = XYZ.BasisX, MeasureLine = Line.CreateBound(new XYZ(from, y, z), new XYZ(to, y, z)) };
+            var measurements = new[] { Along(0, 0, 0, 5), Along(0, 3, 0, 5), Along(0, 0, 5, 9) };
+            var details = new MeasurementDetails { JoinMeasurements = joinMeasurements, HorizontalDimensionSide = side };
+
+            var joined = new MeasurementJoinStrategyFactory().StandardJoinByDetails(details, Plane.CreateByNormalAndOrigin(XYZ.BasisZ, XYZ.Zero), false)
+                .JoinMeasurements(measurements, null).ToList();
+
+            Assert.Equal(expected, joined.Count);
+            Assert.Equal(joinMeasurements ? 9 : 5, joined[0].MeasureLine.Length, 6);
         }
     }
 }

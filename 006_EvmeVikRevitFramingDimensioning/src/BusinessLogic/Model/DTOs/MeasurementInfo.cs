@@ -5,6 +5,7 @@ using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrategies;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Base;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Measure;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
+using EvmeVik.Revit.FramingDimensioning.Common.Utils;
 
 namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.DTOs
 {
@@ -25,5 +26,10 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.DTOs
         public IEqualityComparer<Element> ElementTypeEqualityComparer { get; set; }
 
         public ElementViewType ElementPositionInView { get; set; }
+
+        /// <summary>
+        /// Set when the rule's tabs join their measurements; null otherwise.
+        /// </summary>
+        public JoinMeasurementsBetweenSameRuleTabsInfo JoinBetweenSameRuleTabsInfo { get; set; }
     }
 }
