@@ -8,7 +8,11 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EvmeVik.Common.ValueProviders.Implementations.Elements;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories;
+using EvmeVik.Geometry;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories.Strategy;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Measure;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Manager;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasurers;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
@@ -171,6 +175,26 @@ namespace EvmeVik.Tests.Dimensioning
             Assert.Equal((int)BuiltInCategory.OST_StructuralFraming, builder.GetRule(_doc.GetElement(new ElementId(10))).Category);
             Assert.NotEqual("nothing", builder.GetRule(_doc.GetElement(new ElementId(10))).Name);
             Assert.Null(builder.GetRule(_doc.GetElement(new ElementId(2))));
+        }
+
+        /// <summary>Beam 10 (10 ft along X, 1 ft wide) in the plan, by the side the details ask for.</summary>
+        [Theory]
+        [InlineData(false, MeasureSide.LocationLine, 10)]
+        [InlineData(false, MeasureSide.ReferenceLines, 10)]
+        [InlineData(true, MeasureSide.ReferenceLines, 1)]
+        [InlineData(true, MeasureSide.SolidFaceSide, 1)]
+        public void TheSideTheDetailsAskForPicksWhatIsMeasured(bool pointFaceRule, MeasureSide side, double expected)
+        {
+            View view = _doc.ActiveView;
+            var beam = new ElementOrLinkedElement(_doc.GetElement(new ElementId(10)), _doc);
+            var measure = new ElementWithFaceMeasure(beam,
+                e => e.get_Geometry(new Options { ComputeReferences = true }).OfType<Solid>().SelectMany(f => f.Faces.Cast<Face>()).Select(f => new FaceAndTransfom(f, Transform.Identity)).ToList(),
+                view.RightDirection, view.UpDirection, true);
+            var strategy = pointFaceRule
+                ? new SizeMeasurementStrategyFactory(new MeasureRule { GroupId = 1 }, view.RightDirection, view.UpDirection).Create(ElementViewType.Horizontal, side)
+                : new ByDirectionMeasurementStrategyFactory(view, view.RightDirection, view.UpDirection, view.UpDirection, view.RightDirection, null, false).Create(ElementViewType.Horizontal, side);
+
+            Assert.Equal(expected, Assert.Single(strategy.Measure(new[] { measure })).MeasureLine.Length, 6);
         }
     }
 }

@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Measure;
+
+namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrategies
+{
+    /// <summary>
+    /// Measures elements at their location lines.
+    /// </summary>
+    public class ModelLineMeasurementStrategy : ReferencesMeasurementStrategy
+    {
+        public ModelLineMeasurementStrategy(XYZ linesDirection, XYZ measureDirection, View view, bool flipDimension, bool isSectionMeasurement)
+            : base(linesDirection, measureDirection, view, flipDimension, isSectionMeasurement)
+        {
+        }
+
+        protected override IEnumerable<Tuple<double, Reference>> References(ElementWithFaceMeasure measurable) =>
+            Location(measurable);
+    }
+}

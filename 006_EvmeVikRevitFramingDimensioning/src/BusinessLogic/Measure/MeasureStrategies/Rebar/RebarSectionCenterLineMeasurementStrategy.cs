@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Measure;
+
+namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrategies.Rebar
+{
+    /// <summary>
+    /// Measures bars cut by a section at their centre lines.
+    /// </summary>
+    public class RebarSectionCenterLineMeasurementStrategy : ReferencesMeasurementStrategy
+    {
+        public RebarSectionCenterLineMeasurementStrategy(XYZ linesDirection, XYZ measureDirection, View view, bool flipDimension, bool isSectionMeasurement)
+            : base(linesDirection, measureDirection, view, flipDimension, isSectionMeasurement)
+        {
+        }
+
+        protected override IEnumerable<Tuple<double, Reference>> References(ElementWithFaceMeasure measurable) =>
+            Location(measurable);
+    }
+}
