@@ -26,9 +26,19 @@ using Xunit;
 namespace EvmeVik.Tests.Dimensioning
 {
     /// <summary>
+    /// The starts pick through the stand-in's one queue of picks, so they run apart from other
+    /// tests.
+    /// </summary>
+    [CollectionDefinition(nameof(PicksCollection), DisableParallelization = true)]
+    public class PicksCollection
+    {
+    }
+
+    /// <summary>
     /// The smart dimension commands' starts on a plan of two beams, with the services built as the
     /// plug-in builds them (settings and configurations in a folder of the test).
     /// </summary>
+    [Collection(nameof(PicksCollection))]
     public class SmartDimensionsStartsTests : IDisposable
     {
         private const string Model = @"<model title='Dimensions'>

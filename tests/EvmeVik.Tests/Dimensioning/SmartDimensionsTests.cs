@@ -8,7 +8,10 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EvmeVik.Common.ValueProviders.Implementations.Elements;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories;
+using EvmeVik.Common.ValueProviders.Implementations;
 using EvmeVik.Geometry;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories.NearestElement;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.DTOs;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories.Helpers;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories.Strategy;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
@@ -177,6 +180,14 @@ namespace EvmeVik.Tests.Dimensioning
             Assert.Null(builder.GetRule(_doc.GetElement(new ElementId(2))));
         }
 
+        private ElementWithFaceMeasure FaceMeasure(int id) =>
+            new ElementWithFaceMeasure(new ElementOrLinkedElement(_doc.GetElement(new ElementId(id)), _doc), Faces,
+                _doc.ActiveView.RightDirection, _doc.ActiveView.UpDirection, true);
+
+        private static ICollection<FaceAndTransfom> Faces(Element element) =>
+            element.get_Geometry(new Options { ComputeReferences = true }).OfType<Solid>().SelectMany(f => f.Faces.Cast<Face>())
+                .Select(f => new FaceAndTransfom(f, Transform.Identity)).ToList();
+
         /// <summary>Beam 10 (10 ft along X, 1 ft wide) in the plan, by the side the details ask for.</summary>
         [Theory]
         [InlineData(false, MeasureSide.LocationLine, 10)]
@@ -186,15 +197,35 @@ namespace EvmeVik.Tests.Dimensioning
         public void TheSideTheDetailsAskForPicksWhatIsMeasured(bool pointFaceRule, MeasureSide side, double expected)
         {
             View view = _doc.ActiveView;
-            var beam = new ElementOrLinkedElement(_doc.GetElement(new ElementId(10)), _doc);
-            var measure = new ElementWithFaceMeasure(beam,
-                e => e.get_Geometry(new Options { ComputeReferences = true }).OfType<Solid>().SelectMany(f => f.Faces.Cast<Face>()).Select(f => new FaceAndTransfom(f, Transform.Identity)).ToList(),
-                view.RightDirection, view.UpDirection, true);
+            ElementWithFaceMeasure measure = FaceMeasure(10);
             var strategy = pointFaceRule
                 ? new SizeMeasurementStrategyFactory(new MeasureRule { GroupId = 1 }, view.RightDirection, view.UpDirection).Create(ElementViewType.Horizontal, side)
                 : new ByDirectionMeasurementStrategyFactory(view, view.RightDirection, view.UpDirection, view.UpDirection, view.RightDirection, null, false).Create(ElementViewType.Horizontal, side);
 
             Assert.Equal(expected, Assert.Single(strategy.Measure(new[] { measure })).MeasureLine.Length, 6);
+        }
+
+        /// <summary>Beam 10 measured upward to the nearest framing within 5 ft across: beam 11 above it, on the side searched.</summary>
+        [Theory]
+        [InlineData(SearchForNearestDirection.OnRightSide, 5)]
+        [InlineData(SearchForNearestDirection.OnLeftSide, 1)]
+        public void AnElementIsMeasuredToTheNearestElementOnTheSideSearched(SearchForNearestDirection side, double distance)
+        {
+            View view = _doc.ActiveView;
+            var settings = new NearestElementMeasurementDetails { SearchForForNearestSide = side, SearchingDistance = distance };
+            settings.SearchForNearCategories.Add(BuiltInCategory.OST_StructuralFraming);
+            var strategies = new NearestElementMeasurementStrategyFactory(view, view.RightDirection, view.UpDirection, view.RightDirection, view.UpDirection, null, false);
+            var info = new MeasurementInfo { Measurables = new[] { FaceMeasure(10) } };
+            var measureInfo = new MeasureInfo(settings, strategies.Create(settings, ElementViewType.Horizontal), null, null, ElementViewType.Horizontal, view, true)
+            {
+                NearestElementMeasurementStrategyFactory = strategies
+            };
+            var measuring = new MeasureNearestElement(new SystemMeasurementInfoFactoryByConfiguration(new QuickProvider<Document>(_doc), new QuickProvider<View>(view)),
+                new NearElementsCacheManager(_doc, Faces));
+
+            var found = measuring.JoinWithNearest(info, measureInfo, new MeasureRule()).SelectMany(i => i.Nearest.Near).ToList();
+
+            Assert.Equal(side == SearchForNearestDirection.OnRightSide ? new[] { 11 } : new int[0], found.Select(n => n.Measurable.Element.Instance.Id.IntegerValue));
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories.NearestElement;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.Combination;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.MeasureStrategies;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Base;
@@ -31,5 +32,10 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.DTOs
         /// Set when the rule's tabs join their measurements; null otherwise.
         /// </summary>
         public JoinMeasurementsBetweenSameRuleTabsInfo JoinBetweenSameRuleTabsInfo { get; set; }
+
+        /// <summary>
+        /// The elements found near the measured one, when the tab measures to the nearest element.
+        /// </summary>
+        public NearElementMeasureInfo Nearest { get; set; }
     }
 }
