@@ -519,7 +519,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
             {
                 try
                 {
-                    Plane oPlaneUP = EvmeVik.Geometry.PlaneUtils.NewPlane(baseFaceBottomPoint, insertionFaceNormal);
+                    Plane oPlaneUP = EvmeVik.Geometry.PlaneUtils.NewPlane(insertionFaceNormal, baseFaceBottomPoint);
 
                     Plane oPlaneDown = EvmeVik.Geometry.PlaneUtils.NewPlane(baseFaceBottomPoint, baseFaceTopPoint);
                     

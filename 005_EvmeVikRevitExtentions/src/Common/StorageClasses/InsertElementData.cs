@@ -1,3 +1,4 @@
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using EvmeVik.Common.Tools;
 using EvmeVik.Revit.Extentions.InsertElements.InsertElements;
@@ -32,8 +33,9 @@ namespace EvmeVik.Revit.Extentions.Common.StorageClasses
         public PointsPair LocationPoints { get; set; }
 
         /// <summary>
-        /// The element the data was read from.
+        /// The element the data was read from (a live object of the model, not stored).
         /// </summary>
+        [XmlIgnore]
         public Element CreatedFrom { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 
 namespace EvmeVik.Revit.Extentions.InsertElements.InsertElements
@@ -29,6 +30,10 @@ namespace EvmeVik.Revit.Extentions.InsertElements.InsertElements
 
         public XYZ BasisVector { get; set; }
 
+        /// <summary>
+        /// A live object of the model: not stored with the data that holds these vectors.
+        /// </summary>
+        [XmlIgnore]
         public Connector Connector { get; set; }
     }
 }

@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EvmeVik.ElementExtentions;
+using EvmeVik.Revit.CutOpeningPro;
+using EvmeVik.Revit.CutOpeningPro.Enums;
+using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningInsertion;
+using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningJoining.Chain;
+using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.PairsParsing;
+using EvmeVik.Revit.CutOpeningPro.Services.Providers;
+using EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.InsertModifyOpenings;
+using EvmeVik.Revit.CutOpeningPro.Models.Collections;
+using EvmeVik.Revit.CutOpeningPro.Models.Pair;
+using Xunit;
+
+namespace EvmeVik.Tests.CutOpening
+{
+    public class MepOpeningsTests : IDisposable
+    {
+        private const string Model = @"<model title='Mep' units='METRIC'>
+  <element class='Level' id='1' name='Level 1' category='OST_Levels' elevation='0' />
+  <element class='View' id='3' name='Level 1' category='OST_Views' viewType='FloorPlan' active='true' />
+  <element class='WallType' id='10' name='Generic - 200mm' category='OST_Walls' kind='Basic' />
+  <element class='Wall' id='11' name='Generic - 200mm' category='OST_Walls' type='10'>
+    <curve from='0 0 0' to='30 0 0' />
+    <box min='0 -0.328 0' max='30 0.328 10' />
+    <param builtin='SCHEDULE_LEVEL_PARAM' name='Base Constraint' storage='ElementId'>1</param>
+  </element>
+  <element class='Duct' id='20' name='Rectangular Duct' category='OST_DuctCurves'>
+    <curve from='10 -10 5' to='10 10 5' />
+    <box min='9.18 -10 4.51' max='10.82 10 5.49' />
+    <param builtin='RBS_CURVE_WIDTH_PARAM' name='Width' storage='Double' spec='spec:Length'>1.64</param>
+    <param builtin='RBS_CURVE_HEIGHT_PARAM' name='Height' storage='Double' spec='spec:Length'>0.98</param>
+  </element>
+  <element class='Duct' id='22' name='Rectangular Duct' category='OST_DuctCurves'>
+    <curve from='12 -10 5' to='12 10 5' />
+    <box min='11.18 -10 4.51' max='12.82 10 5.49' />
+    <param builtin='RBS_CURVE_WIDTH_PARAM' name='Width' storage='Double' spec='spec:Length'>1.64</param>
+    <param builtin='RBS_CURVE_HEIGHT_PARAM' name='Height' storage='Double' spec='spec:Length'>0.98</param>
+  </element>
+  <element class='Family' id='30' name='M_Rectangular Face Opening' category='OST_GenericModel' />
+  <element class='FamilySymbol' id='31' name='Rectangular Face Opening' category='OST_GenericModel' family='30' size='1 0.656 1'>
+    <param name='b' storage='Double' spec='spec:Length' instance='true'>1</param>
+    <param name='h' storage='Double' spec='spec:Length' instance='true'>1</param>
+    <param name='Depth' storage='Double' spec='spec:Length' instance='true'>0.656</param>
+  </element>
+</model>";
+
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
+        private readonly Document _doc;
+        private readonly UIApplication _uiApp;
+
+        public MepOpeningsTests()
+        {
+            Directory.CreateDirectory(_folder);
+            string path = Path.Combine(_folder, "model.xml");
+            File.WriteAllText(path, Model);
+            var application = (Application)Activator.CreateInstance(typeof(Application), true);
+            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _uiApp = new UIApplication(_doc.Application);
+            typeof(UIApplication).GetProperty("ActiveUIDocument").SetValue(_uiApp, new UIDocument(_doc));
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        private Element El(int id) => _doc.GetElement(new ElementId(id));
+
+        /// <summary>
+        /// The insert/modify job's own steps for a report: the pairs of the interference XML are
+        /// read, get their elements and data from the model, and the opening inserter places
+        /// the opening, saved with the pair.
+        /// </summary>
+        private (CoBimCoreManager, ElementPair) InsertFromReport(int ductId)
+        {
+            var coCore = new CoBimCoreManager(_uiApp, false);
+            DocumentInfo docInfo = coCore.DocH.AllDocumentsInfo[0];
+            string report = Path.Combine(_folder, "report.xml");
+            EvmeVik.Utilities.SerializationUtils.Serializer.SerializeXml(new ElementPairCollection(new List<ElementPair> { new ElementPair(El(ductId), docInfo, El(11), docInfo) }), report);
+            List<ElementPair> read = ElementPairCollection.OpenXmlFile(report);
+            coCore.BimParser.CollectElementsForElementPairs(read, false);
+            ElementPair pair = coCore.BimParser.PairInfoFiller.Provide(read[0]);
+            if (coCore.DocH.Transaction == null || coCore.DocH.Transaction.GetStatus() != TransactionStatus.Started)
+            {
+                coCore.DocH.StartTransaction("insert");
+            }
+            var result = new OpeningInserterFactory().Construct(coCore).Provide(pair);
+            pair.oElement = result?.Instance;
+            pair.AssignOpeningInfoAfterInsertion(coCore.DocH);
+            ElementPairCollection.SaveElementPairsWithUpdateExisting(_doc, new List<ElementPair> { pair });
+            coCore.DocH.CommitTransaction();
+            return (coCore, pair);
+        }
+
+        /// <summary>
+        /// The join/unjoin job's steps (as Core runs them): the selected openings are taken from
+        /// the stored pairs and recalculated, then joined; selecting the joined opening again
+        /// splits it back.
+        /// </summary>
+        [Fact]
+        public void JoinUnjoinJoinsTheSelectedOpeningsAndSplitsAJoinedOne()
+        {
+            var first = InsertFromReport(20).Item2;
+            var second = InsertFromReport(22).Item2;
+            var coCore = new CoBimCoreManager(_uiApp, false);
+            List<ElementPair> existing = ElementPairCollection.ExtractExistingPairsFromDocument(coCore.DocH);
+            _uiApp.ActiveUIDocument.Selection.SetElementIds(new List<ElementId> { first.oElement.Id, second.oElement.Id });
+
+            List<ElementPair> joined = JoinUnjoin(coCore, existing);
+
+            ElementPair joinedPair = Assert.Single(joined);
+            Assert.Equal(2, joinedPair.SubElementPairs.Count);
+            _uiApp.ActiveUIDocument.Selection.SetElementIds(new List<ElementId> { joinedPair.oElement.Id });
+            existing.Add(joinedPair);
+            Assert.Equal(2, JoinUnjoin(new CoBimCoreManager(_uiApp, false), existing).Count);
+        }
+
+        private List<ElementPair> JoinUnjoin(CoBimCoreManager coCore, List<ElementPair> existing)
+        {
+            List<ElementPair> selected = new OpeningsFromSelectionProvider(existing, coCore).Provide();
+            coCore.DocH.StartTransaction("join");
+            var inserter = new OpeningInserterFactory().Construct(coCore);
+            List<ElementPair> processed = new OpeningJoinUnjoinChainFactory(new RecalculatedPairProvider(coCore, new PairInfoFillerProvider(coCore)), inserter)
+                .Construct(coCore).ProcessOpenings(selected, existing);
+            coCore.DocH.CommitTransaction();
+            return processed;
+        }
+
+        [Fact]
+        public void InsertModifyPlacesTheOpeningWhereTheReportsDuctCrossesTheWall()
+        {
+            var (coCore, pair) = InsertFromReport(20);
+
+            var opening = (FamilyInstance)pair.oElement;
+            Assert.Equal("Rectangular Face Opening", opening.Symbol.Name);
+            XYZ at = ((LocationPoint)opening.Location).Point;
+            Assert.True(at.IsAlmostEqualTo(new XYZ(10, 0.328, 5)), at.ToString());
+            Assert.Equal(new[] { opening.UniqueId }, ElementPairCollection.ExtractExistingPairsFromDocument(coCore.DocH).Select(x => x.GUID));
+        }
+
+        [Fact]
+        public void RevisionFindsTheStoredOpeningsAndTheirChanges()
+        {
+            InsertFromReport(20);
+            ((LocationCurve)El(20).Location).Curve = Line.CreateBound(new XYZ(12, -10, 5), new XYZ(12, 10, 5));
+
+            var modelData = new InsertModifyOpeningsShowManger(_uiApp, null, "").ReadModelData(true);
+
+            ElementPair stored = Assert.Single(modelData.InsertedPairs);
+            Assert.Equal(WorkMode.Revision, modelData.Mode);
+            Assert.NotEqual(ElementChangeType.None, stored.PairStateType);
+        }
+    }
+}
