@@ -13,6 +13,7 @@ using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningInsertion;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningJoining.Chain;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.PairsParsing;
 using EvmeVik.Revit.CutOpeningPro.Services.Providers;
+using EvmeVik.Utilities;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.InsertModifyOpenings;
 using EvmeVik.Revit.CutOpeningPro.Models.Collections;
 using EvmeVik.Revit.CutOpeningPro.Models.Pair;
@@ -156,6 +157,77 @@ namespace EvmeVik.Tests.CutOpening
             ElementPair stored = Assert.Single(modelData.InsertedPairs);
             Assert.Equal(WorkMode.Revision, modelData.Mode);
             Assert.NotEqual(ElementChangeType.None, stored.PairStateType);
+        }
+
+        /// <summary>
+        /// The delete-all job's steps: the stored pairs' openings are found and deleted, then the
+        /// stored pair data.
+        /// </summary>
+        [Fact]
+        public void DeleteAllOpeningsRemovesTheOpeningsAndTheStoredPairs()
+        {
+            var (coCore, pair) = InsertFromReport(20);
+            List<ElementPair> stored = ElementPairCollection.ExtractExistingPairsFromDocument(coCore.DocH);
+            coCore.BimParser.CollectElementsForElementPairs(stored, false);
+
+            coCore.DocH.StartTransaction("delete");
+            EvmeVik.ElementUtils.DocumentUtils.DeleteElements(stored.Select(x => x.oElement).ToList(), _doc);
+            ElementPairCollection.DeleteElementPairsData(_doc);
+            coCore.DocH.CommitTransaction();
+
+            Assert.Null(_doc.GetElement(pair.oElement.Id));
+            Assert.True(ElementPairCollection.ReadElementPairCollectionForDocument(_doc).IsNullOrEmptyIList());
+        }
+
+        [Fact]
+        public void PairsAreKnownByTheirPairGuidAndJoinedOnesByTheirSubPairs()
+        {
+            var a = new ElementPair { PairGuid = "a" };
+            var b = new ElementPair { PairGuid = "b" };
+            var joined = new ElementPair { PairGuid = "j" };
+            joined.SubElementPairs = new List<ElementPair> { a, b };
+            var stored = new List<ElementPair> { new ElementPair { PairGuid = "a" }, new ElementPair { PairGuid = "c" } };
+
+            ElementPairUtils.UpdateElementPairEntries(new List<ElementPair> { a, joined }, ref stored);
+
+            Assert.True(ElementPairUtils.IsEqualOrSubOpening(b, joined));
+            Assert.False(ElementPairUtils.IsEqualOrSubOpening(joined, a));
+            Assert.Equal(new[] { "a", "c", "j" }, stored.Select(x => x.PairGuid));
+            Assert.Same(a, stored[0]);
+        }
+
+        /// <summary>
+        /// Auto-join by offset groups the openings of one host with the same cut offset; an
+        /// opening alone in its group is not joined.
+        /// </summary>
+        [Fact]
+        public void AutoJoinGroupsOpeningsOfAHostWithTheSameCutOffset()
+        {
+            ElementPair P(string host, double offset) => new ElementPair { HostElement = new EvmeVik.Revit.CutOpeningPro.Models.HostElements.HostElement { GUID = host }, CutOffset = offset };
+            var pairs = new List<ElementPair> { P("w1", 0.1), P("w1", 0.1), P("w1", 0.2), P("w2", 0.1) };
+
+            var groups = new EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningJoining.Grouping.OpeningGroupingByHostAndOffsetProvider().Provide(pairs);
+
+            Assert.Equal(new[] { pairs[0], pairs[1] }, Assert.Single(groups));
+        }
+
+        /// <summary>
+        /// The opening families offered are the library's; a chosen family the library lacks
+        /// gives way to the first one there, and a library without a round family cannot be used.
+        /// </summary>
+        [Fact]
+        public void OpeningFamiliesFallBackToTheLibrarysOnes()
+        {
+            string library = Path.Combine(_folder, "library");
+            Directory.CreateDirectory(library);
+            File.WriteAllText(Path.Combine(library, "My Rectangular.rfa"), "");
+            var names = EvmeVik.Revit.CutOpeningPro.Persistance.MepOpeningFamilies.SelectedOpeningFamilyNames.OpenConfig(_folder, DisplayUnit.METRIC);
+
+            Assert.False(names.ExtractAvailableFamiliesAndCheckSelected(library));
+            File.WriteAllText(Path.Combine(library, "My Round.rfa"), "");
+            Assert.True(names.ExtractAvailableFamiliesAndCheckSelected(library));
+            Assert.Equal("My Rectangular", names.RectangularFamilyName);
+            Assert.Equal("My Round", names.RoundFamilyName);
         }
     }
 }
