@@ -1,7 +1,9 @@
 using System.IO;
+using System.Linq;
 using Autodesk.Revit.DB;
 using EvmeVik.CommonControls.UI.TreeConfiguration;
 using EvmeVik.CommonControls.UI.TreeConfiguration.Configuration;
+using EvmeVik.Repository.Common;
 using EvmeVik.Repository.Configuration;
 using EvmeVik.Utilities.AppDomainUtils;
 
@@ -40,11 +42,14 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
         }
 
         /// <summary>
-        /// The default configuration; null when none was saved yet or it cannot be read.
+        /// The default configuration (DefaultConfiguration.xml); when none was saved as default
+        /// yet, the first configuration of the folder (such as the one seeded from the library);
+        /// null when there is none.
         /// </summary>
         public static ConfigurationVM GetDefaultConfigStatic()
         {
-            return ConfigurationVM.Get("Default Configuration");
+            return ConfigurationVM.Get("Default Configuration")
+                ?? new SerializedTypeProvider(GetCOConfigurationsFolderPath()).GetObjectsAndFileInfoFromPath<ConfigurationVM>(true)?.FirstOrDefault(x => x.Item != null)?.Item;
         }
 
         public ConfigurationTreeWindowVM GetCurentConfigVM()
