@@ -37,12 +37,14 @@ namespace EvmeVik.Tests.CutOpening
     <box min='9.18 -10 4.51' max='10.82 10 5.49' />
     <param builtin='RBS_CURVE_WIDTH_PARAM' name='Width' storage='Double' spec='spec:Length'>1.64</param>
     <param builtin='RBS_CURVE_HEIGHT_PARAM' name='Height' storage='Double' spec='spec:Length'>0.98</param>
+    <param builtin='RBS_DUCT_WALL_THICKNESS' name='Wall Thickness' storage='Double' spec='spec:Length'>0.01</param>
   </element>
   <element class='Duct' id='22' name='Rectangular Duct' category='OST_DuctCurves'>
     <curve from='12 -10 5' to='12 10 5' />
     <box min='11.18 -10 4.51' max='12.82 10 5.49' />
     <param builtin='RBS_CURVE_WIDTH_PARAM' name='Width' storage='Double' spec='spec:Length'>1.64</param>
     <param builtin='RBS_CURVE_HEIGHT_PARAM' name='Height' storage='Double' spec='spec:Length'>0.98</param>
+    <param builtin='RBS_DUCT_WALL_THICKNESS' name='Wall Thickness' storage='Double' spec='spec:Length'>0.01</param>
   </element>
   <element class='Family' id='30' name='M_Rectangular Face Opening' category='OST_GenericModel' />
   <element class='FamilySymbol' id='31' name='Rectangular Face Opening' category='OST_GenericModel' family='30' size='1 0.656 1'>
@@ -143,6 +145,10 @@ namespace EvmeVik.Tests.CutOpening
             Assert.Equal("Rectangular Face Opening", opening.Symbol.Name);
             XYZ at = ((LocationPoint)opening.Location).Point;
             Assert.True(at.IsAlmostEqualTo(new XYZ(10, 0.328, 5)), at.ToString());
+            // The opening takes the duct's section (in either order) and the wall's thickness as
+            // its depth.
+            Assert.Equal(new[] { 0.98, 1.64 }, new[] { "b", "h" }.Select(n => Math.Round(opening.LookupParameter(n).AsDouble(), 3)).OrderBy(x => x));
+            Assert.Equal(0.656, opening.LookupParameter("Depth").AsDouble(), 3);
             Assert.Equal(new[] { opening.UniqueId }, ElementPairCollection.ExtractExistingPairsFromDocument(coCore.DocH).Select(x => x.GUID));
         }
 
@@ -229,5 +235,6 @@ namespace EvmeVik.Tests.CutOpening
             Assert.Equal("My Rectangular", names.RectangularFamilyName);
             Assert.Equal("My Round", names.RoundFamilyName);
         }
+
     }
 }
