@@ -172,13 +172,13 @@ namespace EvmeVik.ElementUtils
 
         /// <summary>
         /// True when the opening stands at the wanted point, measured in the wall's plane (along
-        /// the wall and up; across the wall the two may differ). validPosition is where the
-        /// opening should stand: the wanted point at the opening's depth in the wall.
+        /// the wall and up; across the wall the two may differ). validPosition is the move that
+        /// brings the opening there, keeping its depth in the wall.
         /// </summary>
         public static bool IsValidPosition(Element opening, XYZ wantedPoint, Wall wall, out XYZ validPosition)
         {
             XYZ current = LocationUtils.GetLocationPointPoint(opening);
-            validPosition = current;
+            validPosition = XYZ.Zero;
             if (current == null || wantedPoint == null)
                 return true;
             XYZ shift = wantedPoint - current;
@@ -187,7 +187,7 @@ namespace EvmeVik.ElementUtils
                 XYZ normal = wall.Orientation.Normalize();
                 shift -= normal * shift.DotProduct(normal);
             }
-            validPosition = current + shift;
+            validPosition = shift;
             return shift.GetLength() < 0.001;
         }
 

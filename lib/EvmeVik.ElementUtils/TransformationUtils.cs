@@ -10,15 +10,16 @@ namespace EvmeVik.ElementUtils
     public static class TransformationUtils
     {
         /// <summary>
-        /// Moves the element to the point (isAbsolute) or by the vector; true when it moved. A
-        /// point-placed element moves its location point, anything else by translation.
+        /// Moves the element by the vector (isRelative) or to the point; true when it moved. A
+        /// point-placed element moves its location point, anything else by translation. The
+        /// openings are moved by a zero vector to have Revit recompute them (no geometry changes).
         /// </summary>
-        public static bool MoveElement(this Element element, XYZ target, bool isAbsolute)
+        public static bool MoveElement(this Element element, XYZ target, bool isRelative)
         {
             if (element?.Document == null || target == null)
                 return false;
             XYZ current = (element.Location as LocationPoint)?.Point;
-            XYZ translation = isAbsolute ? (current == null ? null : target - current) : target;
+            XYZ translation = isRelative ? target : (current == null ? null : target - current);
             if (translation == null || translation.GetLength() < 1e-9)
                 return false;
             ElementTransformUtils.MoveElement(element.Document, element.Id, translation);

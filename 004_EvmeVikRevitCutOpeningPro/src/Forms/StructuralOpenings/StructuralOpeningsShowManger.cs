@@ -58,9 +58,18 @@ namespace EvmeVik.Revit.CutOpeningPro.Forms.StructuralOpenings
         /// </summary>
         public bool InitFormData(string libraryLocation)
         {
+            return InitFormData(libraryLocation, StructuralOpeningsSettings.ConstructRepository().Load());
+        }
+
+        /// <summary>
+        /// Builds the form with the given settings (those the structural openings settings window
+        /// saves).
+        /// </summary>
+        public bool InitFormData(string libraryLocation, StructuralOpeningsSettings settings)
+        {
             var modelData = new ModelDataAnalyzerOld(_docHolder);
             modelData.ModelessDomainName = ModelessDomainName;
-            modelData.StructuralOpeningsInsertionConfig = StructuralOpeningsSettings.ConstructRepository().Load();
+            modelData.StructuralOpeningsInsertionConfig = settings;
             if (!modelData.ExtractStructuralPairs() || CollectionUtils.IsNullOrEmptyIList(modelData.InsertedPairs))
             {
                 MessageBox.Show(Ac.Mui.Localization.GetString("messageNoStructuralOpeningsFound", "No windows or doors in structural hosts were found."),

@@ -34,6 +34,7 @@ namespace EvmeVik.Revit.Extentions.Common.StorageClasses
         /// <summary>
         /// The element the data was read from.
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public Element CreatedFrom { get; set; }
     }
 }

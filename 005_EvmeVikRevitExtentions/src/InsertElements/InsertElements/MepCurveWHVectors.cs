@@ -29,6 +29,7 @@ namespace EvmeVik.Revit.Extentions.InsertElements.InsertElements
 
         public XYZ BasisVector { get; set; }
 
+        [System.Xml.Serialization.XmlIgnore]
         public Connector Connector { get; set; }
     }
 }

@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Events;
+using EvmeVik.Revit.CutOpeningPro.Forms.StructuralOpenings;
+using EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClassesVM;
+using EvmeVik.Revit.CutOpeningPro.Models.Collections;
+using EvmeVik.Revit.CutOpeningPro.Models.Pair;
+using EvmeVik.Revit.CutOpeningPro.Persistance.StructuralOpeningsConfig;
+using EvmeVik.Revit.Extentions.Utilities;
+using EvmeVik.Utilities.AppDomainUtils;
+using Xunit;
+
+namespace EvmeVik.Tests.CutOpening
+{
+    /// <summary>
+    /// The insert/update structural openings job as the command runs it behind the licence
+    /// (Core's InsertUpdateStructuralOpenings: the show manager builds the form, modeless), on a
+    /// wall 10 ft long along X with a 1000 x 1200 window in it at (5, 0, 3).
+    /// </summary>
+    public class StructuralOpeningsJobTests : IDisposable
+    {
+        private const string Model = @"<model title='Structure'>
+  <element class='Level' id='1' name='Level 0' elevation='0' />
+  <element class='WallType' id='10' name='Concrete 200' category='OST_Walls' kind='Basic' />
+  <element class='Wall' id='20' name='Wall' category='OST_Walls' type='10'>
+    <curve from='0 0 0' to='10 0 0' />
+    <box min='0 -0.33 0' max='10 0.33 10' />
+  </element>
+  <element class='Family' id='31' name='Window' category='OST_Windows' />
+  <element class='FamilySymbol' id='32' name='1000 x 1200' category='OST_Windows' family='31' size='3.28 0.3 3.94'>
+    <param builtin='FAMILY_WIDTH_PARAM' storage='Double'>3.28</param>
+    <param builtin='FAMILY_HEIGHT_PARAM' storage='Double'>3.94</param>
+  </element>
+  <element class='FamilyInstance' id='30' name='1000 x 1200' category='OST_Windows' type='32' owner='20'>
+    <point at='5 0 3' hand='1 0 0' facing='0 1 0' />
+  </element>
+</model>";
+
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
+        private readonly Document _doc;
+        private readonly UIApplication _uiApp;
+
+        public StructuralOpeningsJobTests()
+        {
+            Directory.CreateDirectory(_folder);
+            string path = Path.Combine(_folder, "model.xml");
+            File.WriteAllText(path, Model);
+            var application = (Application)Activator.CreateInstance(typeof(Application), true);
+            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _uiApp = new UIApplication(application);
+            typeof(UIApplication).GetProperty("ActiveUIDocument").SetValue(_uiApp, new UIDocument(_doc));
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        /// <summary>Revit idles: the modeless form's manager runs its queued work, or lets the closed form go.</summary>
+        private void Idle()
+        {
+            var idling = (EventHandler<IdlingEventArgs>)typeof(UIApplication).GetField("Idling", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_uiApp);
+            idling?.Invoke(_uiApp, new IdlingEventArgs());
+        }
+
+        [Fact]
+        public void ProceedCutsAnOpeningInTheWallAtTheWindowAndStoresItsPair()
+        {
+            // As the command's start does: the library the opening families are loaded from.
+            string library = LibraryUtilities.GetInstalledLibraryLocation((string)Type.GetType("EvmeVik.Revit.CutOpeningPro.CurrentPackage, EvmeVik")
+                .GetField("ComponentLibraryLocation").GetValue(null));
+            ConfigAppDomain.SetComponentLibaryPath(library);
+            var config = new ConfigurationVM { MainSettings = new MainSettingsVM { UseModelessDialogs = true } };
+            var manager = new StructuralOpeningsShowManger(_uiApp, config);
+
+            // Below the settings file's folder, which the (WPF) configuration manager names.
+            Assert.True(manager.InitFormData(LibraryUtilities.GetLibraryLocation(_doc.DisplayUnitSystem, library, true), new StructuralOpeningsSettings()));
+            Assert.Equal(Result.Succeeded, manager.ShowInsertModifyStructuralOpeningsForm());
+            // What the manager does when Revit idles, without Revit's window as the owner (Mono
+            // takes only its own windows as owners).
+            FormStructuralOpenings form = manager.formStructuralOpenings;
+            form.Show();
+            Idle();
+            using (new OpenFormsDriver())
+            {
+                form.buttonProceed_Click(null, EventArgs.Empty);
+            }
+
+            FamilyInstance opening = new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
+                .Single(x => x.Symbol.FamilyName == "M_Window Opening");
+            Assert.Equal(20, opening.Host.Id.IntegerValue);
+            Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(5, 0, 3)));
+            List<ElementPair> stored = StructuralElementPairCollection.ReadElementPairCollectionForDocument(_doc);
+            Assert.Equal(opening.UniqueId, stored.Single().GUID);
+            Assert.Equal(_doc.GetElement(new ElementId(30)).UniqueId, stored.Single().CuttingElement.GUID);
+            form.Close();
+            Idle();
+        }
+    }
+}
