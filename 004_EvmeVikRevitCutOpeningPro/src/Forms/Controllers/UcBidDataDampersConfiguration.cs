@@ -34,8 +34,14 @@ namespace EvmeVik.Revit.CutOpeningPro.Forms.Controllers
             {
                 return;
             }
-            foreach (MappingColumnData column in MappingColumnsData.Where(x => !dt.Columns.Contains(x.AdditionalColumn.ColumnName)))
+            foreach (MappingColumnData column in MappingColumnsData.Where(x => !dt.Columns.Contains(x.AdditionalColumn.ColumnName) || dt.Columns[x.AdditionalColumn.ColumnName].DataType != x.AdditionalColumn.DataType))
             {
+                // The text column the table was built with for a visible mapping column gives way
+                // to the typed one, which holds the mapped damper types.
+                if (dt.Columns.Contains(column.AdditionalColumn.ColumnName))
+                {
+                    dt.Columns.Remove(column.AdditionalColumn.ColumnName);
+                }
                 dt.Columns.Add(column.AdditionalColumn);
             }
             foreach (DataRow row in dt.Rows)

@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EvmeVik.ElementExtentions;
+using EvmeVik.ElementUtils;
+using EvmeVik.Revit.CutOpeningPro.DampersUtils;
+using EvmeVik.Revit.CutOpeningPro.Forms.DamperUI;
+using EvmeVik.Revit.CutOpeningPro.Persistance.DampersMapping;
+using EvmeVik.Revit.Extentions.BIDGUI.Utils;
+using Xunit;
+
+namespace EvmeVik.Tests.CutOpening
+{
+    /// <summary>
+    /// The map damper types job (Core's ConfigureDampersByMappingTypes, which cannot be built yet:
+    /// Core waits on 007's smart dimensions) as far as its form: the mapping grid built as Core
+    /// builds it, a damper type chosen for a wall type, and OK, on a model with a wall type and a
+    /// round and a rectangular damper type.
+    /// </summary>
+    public class DampersMappingJobTests : IDisposable
+    {
+        private const string Model = @"<model title='Dampers'>
+  <element class='WallType' id='10' name='Generic 200' category='OST_Walls' kind='Basic' />
+  <element class='Wall' id='20' name='Wall' category='OST_Walls' type='10'><curve from='5.2 -5 0' to='5.2 5 0' /></element>
+  <element class='Family' id='30' name='Fire Damper Round' category='OST_DuctAccessory' />
+  <element class='FamilySymbol' id='31' name='D200' category='OST_DuctAccessory' family='30' size='0.5 0.7 0.7'>
+    <param builtin='RBS_CURVE_DIAMETER_PARAM' storage='Double'>0.66</param>
+  </element>
+  <element class='Family' id='32' name='Fire Damper Rectangular' category='OST_DuctAccessory' />
+  <element class='FamilySymbol' id='33' name='400x200' category='OST_DuctAccessory' family='32' size='0.5 1.4 0.7'>
+    <param builtin='RBS_CURVE_WIDTH_PARAM' storage='Double'>1.31</param>
+  </element>
+</model>";
+
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
+        private readonly Document _doc;
+        private readonly UIApplication _uiApp;
+
+        public DampersMappingJobTests()
+        {
+            Directory.CreateDirectory(_folder);
+            string path = Path.Combine(_folder, "model.xml");
+            File.WriteAllText(path, Model);
+            var application = (Application)Activator.CreateInstance(typeof(Application), true);
+            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _uiApp = new UIApplication(application);
+            typeof(UIApplication).GetProperty("ActiveUIDocument").SetValue(_uiApp, new UIDocument(_doc));
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        [Fact]
+        public void DamperTypeChosenForAWallTypeIsSavedInTheDocument()
+        {
+            using (var form = new FormDampersConfiguration())
+            {
+                // As Core.ConfigureDampersByMappingTypes builds the grid.
+                List<Element> hostingTypes = ElementTypeCollector.GetValidHostingElementTypesFromAllDocuments(_doc);
+                List<MappingColumnData> mappingColumns = DamperUtils.GroupDampersByShape(DamperUtils.GetDamperElementTypes(_doc))
+                    .Select(x => new MappingColumnData(new DataColumn(Enum.GetName(typeof(ConnectorProfileType), x.Key), typeof(MappingElementInfo)),
+                        MappingElementInfo.CreateMappingElementsInfo(x.Key, x.Value)))
+                    .ToList();
+                form.bidData.MappingColumnsData = mappingColumns;
+                form.bidData.DocumentHolder = new DocumentContainer(_uiApp);
+                form.bidData.BidDataHolder.HiddenColumns = new List<string> { "COPseudoUID" };
+                form.bidData.BidDataHolder.AdditionalVisibleColumns = mappingColumns.Select(x => x.AdditionalColumn.ColumnName).ToList();
+                form.bidData.BidDataHolder.DocumentHolder = form.bidData.DocumentHolder;
+                form.bidData.BidDataHolder.PredefinedCategories = new HashSet<int>(CategoryUtils.ExtractAvailableCategoriesFromElements(hostingTypes).Select(x => x.Id.IntegerValue));
+                form.bidData.BidDataHolder.AllElements = ElementInfoCS.ConvertElementsToElementInfoCSList(_doc, hostingTypes, true, null, null, false);
+                form.bidData.BidDataHolder.BuildTable(true, false);
+                form.bidData.AddDampersConfigurationColumnsAndFillInitialData(MappingPersistance.ReadDampertMappingInfoForDocument(_doc));
+
+                // The user picks the round damper for the wall type's row, then OK.
+                DataRow wallTypeRow = form.bidData.BidDataHolder.DT.Rows.Cast<DataRow>()
+                    .Single(x => BidDataUtils.GetElementInfoFromDataGridRow(x, null, false).Element.Id.IntegerValue == 10);
+                wallTypeRow["Round"] = mappingColumns.Single(x => x.AdditionalColumn.ColumnName == "Round").MappingElements.Single();
+                form.bidData_OkClick(null, EventArgs.Empty);
+
+                Assert.Equal(System.Windows.Forms.DialogResult.OK, form.DialogResult);
+            }
+
+            MappingInfo saved = MappingPersistance.ReadDampertMappingInfoForDocument(_doc);
+            Assert.Equal(31, saved.GetFamilySymbolByConfig(_doc, _doc.GetElement(new ElementId(20)), (int)ConnectorProfileType.Round).Id.IntegerValue);
+            Assert.Null(saved.GetFamilySymbolByConfig(_doc, _doc.GetElement(new ElementId(20)), (int)ConnectorProfileType.Rectangular));
+        }
+    }
+}
