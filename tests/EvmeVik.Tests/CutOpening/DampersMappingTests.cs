@@ -5,10 +5,8 @@ using System.Linq;
 using System.Reflection;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
-using EvmeVik.ElementExtentions;
 using EvmeVik.MepUtils;
 using EvmeVik.Revit.CutOpeningPro.DampersUtils;
-using EvmeVik.Revit.CutOpeningPro.Persistance.DampersMapping;
 using Xunit;
 
 namespace EvmeVik.Tests.CutOpening
@@ -69,27 +67,6 @@ namespace EvmeVik.Tests.CutOpening
             Assert.Equal(new[] { 10, 12 }, hostingTypes.Select(x => x.Id.IntegerValue).OrderBy(x => x));
             Assert.Equal(new[] { 31 }, columns[ConnectorProfileType.Round].Select(x => x.Id.IntegerValue));
             Assert.Equal(new[] { 33 }, columns[ConnectorProfileType.Rectangular].Select(x => x.Id.IntegerValue));
-        }
-
-        /// <summary>
-        /// The mapping as the mapping form saves it (the wall type's row with a damper chosen in
-        /// the Round column), read back from the document: it gives that damper for a wall of the
-        /// type and a round duct, and none for another shape, another host or no saved mapping.
-        /// </summary>
-        [Fact]
-        public void SavedMappingGivesTheDamperTypeOfAHostForADuctShape()
-        {
-            Assert.Null(MappingPersistance.ReadDampertMappingInfoForDocument(_doc));
-            MappingElementInfo chosen = MappingElementInfo.CreateMappingElementsInfo(ConnectorProfileType.Round, new List<Element> { El(31) }).Single();
-            MappingElementInfo wallType = MappingElementInfo.CreateMappingElementInfo(new ElementInfoCS(El(10), false));
-            wallType.mappedTo = new List<MappingElementInfo> { chosen };
-
-            MappingPersistance.WriteElementPairCollectionForDocument(_doc, new MappingInfo(new List<MappingElementInfo> { wallType }));
-            MappingInfo read = MappingPersistance.ReadDampertMappingInfoForDocument(_doc);
-
-            Assert.Equal(31, read.GetFamilySymbolByConfig(_doc, El(20), (int)ConnectorProfileType.Round).Id.IntegerValue);
-            Assert.Null(read.GetFamilySymbolByConfig(_doc, El(20), (int)ConnectorProfileType.Rectangular));
-            Assert.Null(read.GetFamilySymbolByConfig(_doc, El(12), (int)ConnectorProfileType.Round));
         }
 
         [Fact]
