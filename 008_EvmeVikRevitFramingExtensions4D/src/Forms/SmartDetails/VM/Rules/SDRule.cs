@@ -9,6 +9,7 @@ using System.Xml.Serialization;
 using System.Xml;
 using Autodesk.Revit.DB;
 using Ac.Mui;
+using Localization = Ac.Mui.Localization;
 using EvmeVik.CommonControls.UI.TreeConfiguration.Classes;
 using EvmeVik.CommonControls.UI.TreeConfiguration.TreeItems;
 using EvmeVik.ElementUtils;

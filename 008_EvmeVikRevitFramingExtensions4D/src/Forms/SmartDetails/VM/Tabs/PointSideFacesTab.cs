@@ -7,6 +7,7 @@ using System.Windows.Interop;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
 
 using Ac.Mui;
+using Localization = Ac.Mui.Localization;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Tabs
 {
