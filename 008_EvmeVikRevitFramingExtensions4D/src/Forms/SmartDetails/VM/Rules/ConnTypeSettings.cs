@@ -17,6 +17,7 @@ using EvmeVik.Common.Filtering.Implementations.Filters;
 using EvmeVik.Common.Writable;
 using EvmeVik.ElementUtils;
 using EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Shared;
+using EvmeVik.Revit.FramingDimensioning.DataAccess.Repositories;
 using System.Linq;
 using System.Runtime.InteropServices;
 
