@@ -126,7 +126,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.RP {
             // a name to read back with Enum.Parse. Aliased values give the same name again, and
             // AddKeyValue drops them.
             foreach ( T value in Enum.GetValues( typeof( T ) ) ) {
-                rule.AddKeyValue( Enum.GetName( typeof( T ), value ), EnumHellper.GetDescription( (Enum) (Object) value ) );
+                rule.AddKeyValue( Enum.GetName( typeof( T ), value ), EvmeVik.Revit.Extentions.Common.Enums.EnumHelper.GetDescription( (Enum) (Object) value ) );
             }
 
             rule.SetDataType( typeof( string ) );

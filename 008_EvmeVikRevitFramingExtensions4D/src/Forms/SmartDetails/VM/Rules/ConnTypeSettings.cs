@@ -672,7 +672,7 @@ System.Windows.Media.Imaging.BitmapSizeOptions.FromWidthAndHeight(96, 96));
             List<BuiltInCategory> parametersOfElementCategories) =>
             new AvailableFiltersByParamInfoFromCategoriesProvider(docH,
                     new CategoryNotTypeElementsFilterProvider(false),
-                    new EmptyFilter<Element>())
+                    new EmptyFilter<Element>(), false)
                 .Provide(parametersOfElementCategories);
 
         /// <summary>

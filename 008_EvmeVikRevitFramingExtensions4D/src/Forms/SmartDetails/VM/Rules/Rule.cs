@@ -791,7 +791,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules {
         }
 
         private void GetDescriptionForLabelNumber(FixedNumberValue type) {
-            LabelFixedNumberValue = EnumHellper.GetDescription(type);
+            LabelFixedNumberValue = EvmeVik.Revit.Extentions.Common.Enums.EnumHelper.GetDescription(type);
         }
 
         public double GetStartOffsetDistance(Autodesk.Revit.DB.Curve curve) {
