@@ -17,6 +17,7 @@ using EvmeVik.Common.Filtering.Implementations.Filters;
 using EvmeVik.Common.Writable;
 using EvmeVik.ElementUtils;
 using EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Shared;
+using EvmeVik.Revit.FramingDimensioning.DataAccess.Repositories;
 using System.Linq;
 using System.Runtime.InteropServices;
 
@@ -671,7 +672,7 @@ System.Windows.Media.Imaging.BitmapSizeOptions.FromWidthAndHeight(96, 96));
             List<BuiltInCategory> parametersOfElementCategories) =>
             new AvailableFiltersByParamInfoFromCategoriesProvider(docH,
                     new CategoryNotTypeElementsFilterProvider(false),
-                    new EmptyFilter<Element>())
+                    new EmptyFilter<Element>(), false)
                 .Provide(parametersOfElementCategories);
 
         /// <summary>
