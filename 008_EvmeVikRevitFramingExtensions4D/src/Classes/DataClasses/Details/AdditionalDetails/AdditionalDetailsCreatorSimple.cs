@@ -98,7 +98,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Details.Addition
 
         /// <summary>
         /// The points of the row along the member's line, from the chosen origin point (from both
-        /// ends for StartAndEndPoint).
+        /// ends for StartAndEndPoint). This creator gets no picked point, so the end nearer the
+        /// picked point is the start.
         /// </summary>
         private List<XYZ> GetInsertPoints(Line line, PlanarFace face)
         {
