@@ -52,6 +52,34 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Selection
         }
 
         /// <summary>
+        /// One picked member of a wall join (the join's own frame is found by the caller), with
+        /// its host and the frame holding it.
+        /// </summary>
+        public static FamilyInstance GetSingleStudInWallJoinAndFrame(Document doc, UIDocument uiDoc, out WallAndFrames wallAndFrames)
+        {
+            return GetSingleStudAndItsFrame(uiDoc, FramingLocalizationUtils.GetString("messageSelectStudInWallJoin", "Select a member of a wall join"), out wallAndFrames);
+        }
+
+        /// <summary>
+        /// One picked additional element of a frame, with its host and the frame holding it.
+        /// </summary>
+        public static FamilyInstance GetSingleStudInAdditionalAndFrame(UIDocument uiDoc, out WallAndFrames wallAndFrames)
+        {
+            return GetSingleStudAndItsFrame(uiDoc, FramingLocalizationUtils.GetString("messageSelectAdditionalElement", "Select an additional element of a frame"), out wallAndFrames);
+        }
+
+        /// <summary>
+        /// The host comes with the picked member's frame only, so that frame is Frames[0].
+        /// </summary>
+        private static FamilyInstance GetSingleStudAndItsFrame(UIDocument uiDoc, string prompt, out WallAndFrames wallAndFrames)
+        {
+            var stud = GetSingleStud(uiDoc, prompt);
+            var host = stud == null ? null : WallAndFrames.FindByMember(uiDoc.Document, stud.Id);
+            wallAndFrames = host == null ? null : new WallAndFrames(host.FrameHost, host.Frames.Where(x => x.FrameBeamIds.Contains(stud.Id)).ToList());
+            return stud;
+        }
+
+        /// <summary>
         /// One picked frame member and the point it was picked at.
         /// </summary>
         public static FamilyInstance GetSingleStud(UIDocument uiDoc, out XYZ pickedPoint, string prompt = "")
