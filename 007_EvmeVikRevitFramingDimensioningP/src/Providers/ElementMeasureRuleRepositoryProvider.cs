@@ -1,9 +1,9 @@
+using EvmeVik.CommonControls.UI.RepositoriesUI.RepositoryPath.Model;
 using EvmeVik.Common.ValueProviders.Interfaces;
 using EvmeVik.Repository.Repositories.Interfaces;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using EvmeVik.Revit.FramingDimensioning.Common.Providers;
 using EvmeVik.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories;
-using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using EvmeVik.Utilities.AppDomainUtils;
 using Autodesk.Revit.UI;
 using System.IO;

@@ -22,6 +22,8 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using EvmeVik.Revit.CutOpeningPro.Services;
+using EvmeVik.Revit.CutOpeningPro.Services.HtmlParser;
+using AppDomainBasedStatic = EvmeVik.Common.Excecutors.AppDomainBasedStatic;
 
 namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceReader
 {
@@ -85,7 +87,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceRe
                var distinctPairGuids = TableBuilderExtensions
                   .GetDistinctPairGuids(bidData.dataGridView);
 
-               var elementPairs = new List<Models.Pair.ElementPair>();
+               var elementPairs = new List<CutOpeningPro.Models.Pair.ElementPair>();
 
                if (!distinctPairGuids.IsNullOrEmpty())
                {
@@ -103,8 +105,8 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceRe
                         DataGridViewRow mEPInterferenceRow = joinRowColl
                            .GetInterferenceElementRow(new List<Type>()
                            {
-                              typeof(Models.CuttingElements.CuttingElement),
-                              typeof(Models.CuttingElements.CombinedCuttingElement)
+                              typeof(CutOpeningPro.Models.CuttingElements.CuttingElement),
+                              typeof(CutOpeningPro.Models.CuttingElements.CombinedCuttingElement)
                            });
 
                         if (mEPInterferenceRow != null)
@@ -137,7 +139,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceRe
                {
                   try
                   {
-                     ApplicationData.SerializeXml(new Models.Collections.ElementPairCollection(elementPairs), sfd.FileName);
+                     ApplicationData.SerializeXml(new CutOpeningPro.Models.Collections.ElementPairCollection(elementPairs), sfd.FileName);
 
                      MaximizeBox = true;
                      Thread.Sleep(100);
@@ -296,7 +298,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceRe
             {
                // Elements are collected before the conversion that follows.
                _coCore.BimParser.CollectElementsForElementPairs(bidData.COData.InsertedPairs, false);
-               bidData.BidDataHolder.AllElements = Models.Pair.ElementPairUtils
+               bidData.BidDataHolder.AllElements = CutOpeningPro.Models.Pair.ElementPairUtils
                   .ConvertElementPairsToElementInfoCSList(bidData.COData.InsertedPairs, bidData.DocumentHolder.CurrentProjectDocument);
             }
             
@@ -304,7 +306,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceRe
             // set stays.
             if (!bidData.COData.ReadPairs.IsNullOrEmpty())
             {
-               bidData.BidDataHolder.AllElements.AddRange(Models.Pair.ElementPairUtils
+               bidData.BidDataHolder.AllElements.AddRange(CutOpeningPro.Models.Pair.ElementPairUtils
                   .ConvertElementPairsToElementInfoCSList(bidData.COData.ReadPairs, bidData.DocumentHolder.CurrentProjectDocument));
 
                // Offset columns are used when every read pair is ByOffset, and defined-size
