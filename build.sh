@@ -6,5 +6,5 @@ cd "$(dirname "$0")"
 dotnet build tests/EvmeVik.Tests/EvmeVik.Tests.csproj -nologo -v q -clp:NoSummary
 if [ "${1:-}" = "test" ]; then
   cd tests/EvmeVik.Tests/bin/Debug/net48
-  MONO_IOMAP=all xvfb-run -a mono xunit.console.exe EvmeVik.Tests.dll -noappdomain
+  MONO_IOMAP=all xvfb-run -a mono xunit.console.exe EvmeVik.Tests.dll -noappdomain -parallel none
 fi
