@@ -32,12 +32,14 @@ namespace EvmeVik.Tests.CutOpening
     <box min='0 -0.328 0' max='30 0.328 10' />
     <param builtin='SCHEDULE_LEVEL_PARAM' name='Base Constraint' storage='ElementId'>1</param>
   </element>
+  <element class='ElementType' id='15' name='Supply Air' />
   <element class='Duct' id='20' name='Rectangular Duct' category='OST_DuctCurves'>
     <curve from='10 -10 5' to='10 10 5' />
     <box min='9.18 -10 4.51' max='10.82 10 5.49' />
     <param builtin='RBS_CURVE_WIDTH_PARAM' name='Width' storage='Double' spec='spec:Length'>1.64</param>
     <param builtin='RBS_CURVE_HEIGHT_PARAM' name='Height' storage='Double' spec='spec:Length'>0.98</param>
     <param builtin='RBS_DUCT_WALL_THICKNESS' name='Wall Thickness' storage='Double' spec='spec:Length'>0.01</param>
+    <param builtin='RBS_DUCT_SYSTEM_TYPE_PARAM' name='System Type' storage='ElementId'>15</param>
   </element>
   <element class='Duct' id='22' name='Rectangular Duct' category='OST_DuctCurves'>
     <curve from='12 -10 5' to='12 10 5' />
@@ -45,6 +47,7 @@ namespace EvmeVik.Tests.CutOpening
     <param builtin='RBS_CURVE_WIDTH_PARAM' name='Width' storage='Double' spec='spec:Length'>1.64</param>
     <param builtin='RBS_CURVE_HEIGHT_PARAM' name='Height' storage='Double' spec='spec:Length'>0.98</param>
     <param builtin='RBS_DUCT_WALL_THICKNESS' name='Wall Thickness' storage='Double' spec='spec:Length'>0.01</param>
+    <param builtin='RBS_DUCT_SYSTEM_TYPE_PARAM' name='System Type' storage='ElementId'>15</param>
   </element>
   <element class='Family' id='30' name='M_Rectangular Face Opening' category='OST_GenericModel' />
   <element class='FamilySymbol' id='31' name='Rectangular Face Opening' category='OST_GenericModel' family='30' size='1 0.656 1'>
@@ -95,7 +98,12 @@ namespace EvmeVik.Tests.CutOpening
                 coCore.DocH.StartTransaction("insert");
             }
             var result = new OpeningInserterFactory().Construct(coCore).Provide(pair);
-            pair.oElement = result?.Instance;
+            // As the insert/modify form does with a placed opening.
+            pair.InsertedDimentions.HeightOrOuterDiameter = result.DimAndShape.H;
+            pair.InsertedDimentions.WidthOrInnerDiameter = result.DimAndShape.W;
+            pair.InsertedDimentions.Depth = result.DimAndShape.Depth;
+            pair.Depth = result.DimAndShape.Depth;
+            pair.oElement = result.Instance;
             pair.AssignOpeningInfoAfterInsertion(coCore.DocH);
             ElementPairCollection.SaveElementPairsWithUpdateExisting(_doc, new List<ElementPair> { pair });
             coCore.DocH.CommitTransaction();
@@ -152,17 +160,21 @@ namespace EvmeVik.Tests.CutOpening
             Assert.Equal(new[] { opening.UniqueId }, ElementPairCollection.ExtractExistingPairsFromDocument(coCore.DocH).Select(x => x.GUID));
         }
 
+        /// <summary>
+        /// The revision job's model data: the stored opening is found unchanged while its duct
+        /// stays, and with the change of its duct's position once the duct moves.
+        /// </summary>
         [Fact]
         public void RevisionFindsTheStoredOpeningsAndTheirChanges()
         {
             InsertFromReport(20);
-            ((LocationCurve)El(20).Location).Curve = Line.CreateBound(new XYZ(12, -10, 5), new XYZ(12, 10, 5));
+            Assert.Equal(ElementChangeType.None, Assert.Single(new InsertModifyOpeningsShowManger(_uiApp, null, "").ReadModelData(true).InsertedPairs).PairStateType);
 
+            ((LocationCurve)El(20).Location).Curve = Line.CreateBound(new XYZ(12, -10, 5), new XYZ(12, 10, 5));
             var modelData = new InsertModifyOpeningsShowManger(_uiApp, null, "").ReadModelData(true);
 
-            ElementPair stored = Assert.Single(modelData.InsertedPairs);
             Assert.Equal(WorkMode.Revision, modelData.Mode);
-            Assert.NotEqual(ElementChangeType.None, stored.PairStateType);
+            Assert.Equal(ElementChangeType.CuttingElementChangedPosition, Assert.Single(modelData.InsertedPairs).PairStateType);
         }
 
         /// <summary>
