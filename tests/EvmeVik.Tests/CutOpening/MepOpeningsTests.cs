@@ -248,5 +248,48 @@ namespace EvmeVik.Tests.CutOpening
             Assert.Equal("My Round", names.RoundFamilyName);
         }
 
+
+        /// <summary>
+        /// The read elements job's form, built by its show manager from a report's model data:
+        /// the grid holds the host and cutting element rows of each pair read. (The HTML itself
+        /// is read through a web browser control, which Mono lacks.)
+        /// </summary>
+        [Fact]
+        public void ReaderFormListsTheReportsPairs()
+        {
+            var coCore = new CoBimCoreManager(_uiApp);
+            DocumentInfo docInfo = coCore.DocH.AllDocumentsInfo[0];
+            var modelData = new EvmeVik.Revit.CutOpeningPro.MepOpenings.Models.ModelDataAnalyzer(coCore);
+            modelData.ReadPairs = new List<ElementPair> { new ElementPair(El(20), docInfo, El(11), docInfo), new ElementPair(El(22), docInfo, El(11), docInfo) };
+            var manager = new EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceReader.ReaderShowManger(_uiApp, null, Path.Combine(_folder, "report.html"));
+
+            manager.InitFormData(modelData, _folder);
+
+            var rows = manager.formReader.bidData.BidDataHolder.DT.Rows.Cast<System.Data.DataRow>().ToList();
+            Assert.Equal(4, rows.Count);
+            Assert.Equal(2, rows.Select(x => x[GlobalParametersOpenings.ColumnName_PairGuid]).Distinct().Count());
+            ((IDisposable)manager.formReader).Dispose();
+        }
+
+        /// <summary>
+        /// The insert/modify job's form, built by its show manager from a report: the report's
+        /// new pair is offered as rows of the grid (its host and its duct).
+        /// </summary>
+        [Fact]
+        public void InsertModifyFormOffersTheReportsNewPairs()
+        {
+            var docInfo = new CoBimCoreManager(_uiApp, false).DocH.AllDocumentsInfo[0];
+            string report = Path.Combine(_folder, "report.xml");
+            EvmeVik.Utilities.SerializationUtils.Serializer.SerializeXml(new ElementPairCollection(new List<ElementPair> { new ElementPair(El(22), docInfo, El(11), docInfo) }), report);
+            var familyNames = EvmeVik.Revit.CutOpeningPro.Persistance.MepOpeningFamilies.SelectedOpeningFamilyNames.OpenConfig(_folder, DisplayUnit.METRIC);
+            var manager = new InsertModifyOpeningsShowManger(_uiApp, null, report);
+
+            Assert.True(manager.InitFormData(familyNames, _folder, false));
+
+            var bidData = manager.formInsertModify.bidData;
+            Assert.Equal(El(22).UniqueId, Assert.Single(bidData.COData.ReadPairs).CuttingElement.GUID);
+            Assert.Equal(2, bidData.BidDataHolder.DT.Rows.Count);
+            ((IDisposable)manager.formInsertModify).Dispose();
+        }
     }
 }
