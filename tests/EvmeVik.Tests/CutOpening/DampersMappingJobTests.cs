@@ -23,6 +23,7 @@ namespace EvmeVik.Tests.CutOpening
     /// builds it, a damper type chosen for a wall type, and OK, on a model with a wall type and a
     /// round and a rectangular damper type.
     /// </summary>
+    [Collection(nameof(WinFormsCollection))]
     public class DampersMappingJobTests : IDisposable
     {
         private const string Model = @"<model title='Dampers'>

@@ -23,6 +23,7 @@ namespace EvmeVik.Tests.CutOpening
     /// (Core's InsertUpdateStructuralOpenings: the show manager builds the form, modeless), on a
     /// wall 10 ft long along X with a 1000 x 1200 window in it at (5, 0, 3).
     /// </summary>
+    [Collection(nameof(WinFormsCollection))]
     public class StructuralOpeningsJobTests : IDisposable
     {
         private const string Model = @"<model title='Structure'>
