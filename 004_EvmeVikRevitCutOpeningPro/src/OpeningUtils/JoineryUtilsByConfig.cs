@@ -5,45 +5,44 @@ using EvmeVik.Revit.CutOpeningPro.Models.Pair;
 namespace EvmeVik.Revit.CutOpeningPro.OpeningUtils
 {
     /// <summary>
-    /// Joins openings as each pair's joinery settings (taken from the configuration) ask: the
-    /// pairs set to auto-join, host by host, when their join outlines come within the join offset.
+    /// Automatic joining by each pair's own joinery settings: only placed openings whose settings
+    /// allow auto-join take part, grouped by their host and their join offset, and each group is
+    /// joined by that offset when the join outlines come within it.
     /// </summary>
     public static class JoineryUtilsByConfig
     {
-        /// <summary>The joined openings made; empty when no host has openings to join.</summary>
-        public static List<ElementPair> AutoJointOpeningsWithGroupingByHost(JoineryType joineryType, CoBimCoreManager docManager, List<ElementPair> pairs)
-        {
-            var createdOpenings = new List<ElementPair>();
-            foreach (List<ElementPair> hostGroup in GroupAutoJoinedByHost(pairs))
-            {
-                JoineryUtils.JoinOpeningsByOffset(docManager, hostGroup, JoinOffset(hostGroup), ref createdOpenings, joineryType);
-            }
-            return createdOpenings;
-        }
-
-        /// <summary>True while some host still has auto-joined openings close enough to join.</summary>
-        public static bool CheckIfAdditionalJoinLoopIsNeeded(List<ElementPair> pairs)
-        {
-            return GroupAutoJoinedByHost(pairs).Any(x => JoineryUtils.CheckIfJoinAvailable(x, JoinOffset(x)));
-        }
-
-        private static List<List<ElementPair>> GroupAutoJoinedByHost(List<ElementPair> pairs)
+        private static List<List<ElementPair>> GroupByHostAndOffset(List<ElementPair> pairs)
         {
             List<ElementPair> autoJoined = (pairs ?? new List<ElementPair>())
-                .Where(x => x?.oElement != null && x.JoinerySettings != null && x.JoinerySettings.AutoJoin)
+                .Where(x => x?.oElement != null && x.JoinerySettings != null && x.JoinerySettings.AutoJoin && x.HostElement != null)
                 .ToList();
             autoJoined.ForEach(JoineryUtils.CalculateElementPairOutlineForJoinery);
             return autoJoined
                 .Where(x => x.OpeningOutlineForJoin != null)
-                .GroupBy(x => x.HostElement?.GUID)
-                .Where(x => x.Count() > 1)
+                .GroupBy(x => new { x.HostElement.GUID, x.JoinerySettings.IntersectionOffsetTollerance })
                 .Select(x => x.ToList())
                 .ToList();
         }
 
-        private static double JoinOffset(List<ElementPair> hostGroup)
+        /// <summary>
+        /// Joins what can be joined; the new joined pairs.
+        /// </summary>
+        public static List<ElementPair> AutoJointOpeningsWithGroupingByHost(JoineryType joineryType, CoBimCoreManager docManager, List<ElementPair> pairs)
         {
-            return hostGroup.Max(x => x.JoinerySettings.IntersectionOffsetTollerance);
+            List<ElementPair> created = new List<ElementPair>();
+            foreach (List<ElementPair> group in GroupByHostAndOffset(pairs))
+            {
+                JoineryUtils.JoinOpeningsByOffset(docManager, group, group[0].JoinerySettings.IntersectionOffsetTollerance, ref created, joineryType);
+            }
+            return created;
+        }
+
+        /// <summary>
+        /// True while some group still holds openings close enough to be joined.
+        /// </summary>
+        public static bool CheckIfAdditionalJoinLoopIsNeeded(List<ElementPair> pairs)
+        {
+            return GroupByHostAndOffset(pairs).Any(x => JoineryUtils.CheckIfJoinAvailable(x, x[0].JoinerySettings.IntersectionOffsetTollerance));
         }
     }
 }

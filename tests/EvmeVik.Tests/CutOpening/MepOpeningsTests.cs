@@ -21,6 +21,7 @@ using Xunit;
 
 namespace EvmeVik.Tests.CutOpening
 {
+    [Collection(nameof(WinFormsCollection))]
     public class MepOpeningsTests : IDisposable
     {
         private const string Model = @"<model title='Mep' units='METRIC'>

@@ -1,4 +1,3 @@
-using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using EvmeVik.Common.Tools;
 using EvmeVik.Revit.Extentions.InsertElements.InsertElements;
@@ -33,9 +32,9 @@ namespace EvmeVik.Revit.Extentions.Common.StorageClasses
         public PointsPair LocationPoints { get; set; }
 
         /// <summary>
-        /// The element the data was read from (a live object of the model, not stored).
+        /// The element the data was read from.
         /// </summary>
-        [XmlIgnore]
+        [System.Xml.Serialization.XmlIgnore]
         public Element CreatedFrom { get; set; }
     }
 }

@@ -1,4 +1,3 @@
-using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 
 namespace EvmeVik.Revit.Extentions.InsertElements.InsertElements
@@ -30,10 +29,7 @@ namespace EvmeVik.Revit.Extentions.InsertElements.InsertElements
 
         public XYZ BasisVector { get; set; }
 
-        /// <summary>
-        /// A live object of the model: not stored with the data that holds these vectors.
-        /// </summary>
-        [XmlIgnore]
+        [System.Xml.Serialization.XmlIgnore]
         public Connector Connector { get; set; }
     }
 }
