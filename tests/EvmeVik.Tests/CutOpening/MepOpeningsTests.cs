@@ -22,7 +22,7 @@ using Xunit;
 namespace EvmeVik.Tests.CutOpening
 {
     [Collection(nameof(WinFormsCollection))]
-    public class MepOpeningsTests : IDisposable
+    public partial class MepOpeningsTests : IDisposable
     {
         private const string Model = @"<model title='Mep' units='METRIC'>
   <element class='Level' id='1' name='Level 1' category='OST_Levels' elevation='0' />
