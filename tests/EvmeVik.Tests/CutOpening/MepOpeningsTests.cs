@@ -50,7 +50,24 @@ namespace EvmeVik.Tests.CutOpening
     <param builtin='RBS_DUCT_WALL_THICKNESS' name='Wall Thickness' storage='Double' spec='spec:Length'>0.01</param>
     <param builtin='RBS_DUCT_SYSTEM_TYPE_PARAM' name='System Type' storage='ElementId'>15</param>
   </element>
+  <element class='Floor' id='12' name='Generic 300mm' category='OST_Floors'>
+    <box min='-5 -15 9.0' max='35 15 10' />
+    <param builtin='SCHEDULE_LEVEL_PARAM' name='Level' storage='ElementId'>1</param>
+  </element>
+  <element class='Pipe' id='23' name='Pipe' category='OST_PipeCurves'>
+    <curve from='20 5 5' to='20 5 15' />
+    <box min='19.835 4.835 5' max='20.165 5.165 15' />
+    <param builtin='RBS_PIPE_OUTER_DIAMETER' name='Outside Diameter' storage='Double' spec='spec:Length'>0.33</param>
+    <param builtin='RBS_PIPE_INNER_DIAM_PARAM' name='Inside Diameter' storage='Double' spec='spec:Length'>0.3</param>
+    <param builtin='FABRICATION_PART_WIDTH' name='Width' storage='Double' spec='spec:Length'>0.33</param>
+    <param builtin='FABRICATION_PART_HEIGHT' name='Height' storage='Double' spec='spec:Length'>0.33</param>
+  </element>
   <element class='Family' id='30' name='M_Rectangular Face Opening' category='OST_GenericModel' />
+  <element class='Family' id='32' name='M_Round Face Opening' category='OST_GenericModel' />
+  <element class='FamilySymbol' id='33' name='Round Face Opening' category='OST_GenericModel' family='32' size='1 0.656 1'>
+    <param name='D' storage='Double' spec='spec:Length' instance='true'>1</param>
+    <param name='Depth' storage='Double' spec='spec:Length' instance='true'>0.656</param>
+  </element>
   <element class='FamilySymbol' id='31' name='Rectangular Face Opening' category='OST_GenericModel' family='30' size='1 0.656 1'>
     <param name='b' storage='Double' spec='spec:Length' instance='true'>1</param>
     <param name='h' storage='Double' spec='spec:Length' instance='true'>1</param>
@@ -85,12 +102,12 @@ namespace EvmeVik.Tests.CutOpening
         /// read, get their elements and data from the model, and the opening inserter places
         /// the opening, saved with the pair.
         /// </summary>
-        private (CoBimCoreManager, ElementPair) InsertFromReport(int ductId)
+        private (CoBimCoreManager, ElementPair) InsertFromReport(int ductId, int hostId = 11)
         {
             var coCore = new CoBimCoreManager(_uiApp, false);
             DocumentInfo docInfo = coCore.DocH.AllDocumentsInfo[0];
             string report = Path.Combine(_folder, "report.xml");
-            EvmeVik.Utilities.SerializationUtils.Serializer.SerializeXml(new ElementPairCollection(new List<ElementPair> { new ElementPair(El(ductId), docInfo, El(11), docInfo) }), report);
+            EvmeVik.Utilities.SerializationUtils.Serializer.SerializeXml(new ElementPairCollection(new List<ElementPair> { new ElementPair(El(ductId), docInfo, El(hostId), docInfo) }), report);
             List<ElementPair> read = ElementPairCollection.OpenXmlFile(report);
             coCore.BimParser.CollectElementsForElementPairs(read, false);
             ElementPair pair = coCore.BimParser.PairInfoFiller.Provide(read[0]);
@@ -291,6 +308,21 @@ namespace EvmeVik.Tests.CutOpening
             Assert.Equal(El(22).UniqueId, Assert.Single(bidData.COData.ReadPairs).CuttingElement.GUID);
             Assert.Equal(2, bidData.BidDataHolder.DT.Rows.Count);
             ((IDisposable)manager.formInsertModify).Dispose();
+        }
+
+        /// <summary>
+        /// The floor branch of the insertion: a pipe through a floor gets a round opening on the
+        /// floor's face at the pipe, as wide as the pipe and as deep as the floor.
+        /// </summary>
+        [Fact]
+        public void APipeThroughAFloorGetsARoundOpeningAsDeepAsTheFloor()
+        {
+            var opening = (FamilyInstance)InsertFromReport(23, 12).Item2.oElement;
+
+            Assert.Equal("Round Face Opening", opening.Symbol.Name);
+            Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(20, 5, 9)));
+            Assert.Equal(0.33, opening.LookupParameter("D").AsDouble(), 3);
+            Assert.Equal(1, opening.LookupParameter("Depth").AsDouble(), 3);
         }
     }
 }
