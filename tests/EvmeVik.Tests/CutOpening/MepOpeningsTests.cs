@@ -50,6 +50,13 @@ namespace EvmeVik.Tests.CutOpening
     <param builtin='RBS_DUCT_WALL_THICKNESS' name='Wall Thickness' storage='Double' spec='spec:Length'>0.01</param>
     <param builtin='RBS_DUCT_SYSTEM_TYPE_PARAM' name='System Type' storage='ElementId'>15</param>
   </element>
+  <element class='Duct' id='24' name='Rectangular Duct' category='OST_DuctCurves'>
+    <curve from='0 3 5' to='30 3 5' />
+    <box min='0 2.18 4.51' max='30 3.82 5.49' />
+    <param builtin='RBS_CURVE_WIDTH_PARAM' name='Width' storage='Double' spec='spec:Length'>1.64</param>
+    <param builtin='RBS_CURVE_HEIGHT_PARAM' name='Height' storage='Double' spec='spec:Length'>0.98</param>
+    <param builtin='RBS_DUCT_WALL_THICKNESS' name='Wall Thickness' storage='Double' spec='spec:Length'>0.01</param>
+  </element>
   <element class='Floor' id='12' name='Generic 300mm' category='OST_Floors'>
     <box min='-5 -15 9.0' max='35 15 10' />
     <param builtin='SCHEDULE_LEVEL_PARAM' name='Level' storage='ElementId'>1</param>
@@ -323,6 +330,27 @@ namespace EvmeVik.Tests.CutOpening
             Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(20, 5, 9)));
             Assert.Equal(0.33, opening.LookupParameter("D").AsDouble(), 3);
             Assert.Equal(1, opening.LookupParameter("Depth").AsDouble(), 3);
+        }
+
+        /// <summary>
+        /// A duct running beside the wall, not through it, gets no opening: the inserter gives a
+        /// result without an instance that says why.
+        /// </summary>
+        [Fact]
+        public void ADuctBesideTheWallGetsNoOpeningAndTheReason()
+        {
+            var coCore = new CoBimCoreManager(_uiApp, false);
+            DocumentInfo docInfo = coCore.DocH.AllDocumentsInfo[0];
+            var pairs = new List<ElementPair> { new ElementPair(El(24), docInfo, El(11), docInfo) };
+            coCore.BimParser.CollectElementsForElementPairs(pairs, false);
+            ElementPair pair = coCore.BimParser.PairInfoFiller.Provide(pairs[0]);
+            coCore.DocH.StartTransaction("insert");
+
+            var result = new OpeningInserterFactory().Construct(coCore).Provide(pair);
+
+            Assert.Null(result.Instance);
+            Assert.NotEqual(ExcludeReason.NotExcluded, result.CreationResultExcludeReason);
+            Assert.Empty(new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).ToElements());
         }
     }
 }
