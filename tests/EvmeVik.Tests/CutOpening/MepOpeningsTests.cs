@@ -21,7 +21,8 @@ using Xunit;
 
 namespace EvmeVik.Tests.CutOpening
 {
-    public class MepOpeningsTests : IDisposable
+    [Collection(nameof(WinFormsCollection))]
+    public partial class MepOpeningsTests : IDisposable
     {
         private const string Model = @"<model title='Mep' units='METRIC'>
   <element class='Level' id='1' name='Level 1' category='OST_Levels' elevation='0' />
@@ -32,12 +33,14 @@ namespace EvmeVik.Tests.CutOpening
     <box min='0 -0.328 0' max='30 0.328 10' />
     <param builtin='SCHEDULE_LEVEL_PARAM' name='Base Constraint' storage='ElementId'>1</param>
   </element>
+  <element class='ElementType' id='15' name='Supply Air' />
   <element class='Duct' id='20' name='Rectangular Duct' category='OST_DuctCurves'>
     <curve from='10 -10 5' to='10 10 5' />
     <box min='9.18 -10 4.51' max='10.82 10 5.49' />
     <param builtin='RBS_CURVE_WIDTH_PARAM' name='Width' storage='Double' spec='spec:Length'>1.64</param>
     <param builtin='RBS_CURVE_HEIGHT_PARAM' name='Height' storage='Double' spec='spec:Length'>0.98</param>
     <param builtin='RBS_DUCT_WALL_THICKNESS' name='Wall Thickness' storage='Double' spec='spec:Length'>0.01</param>
+    <param builtin='RBS_DUCT_SYSTEM_TYPE_PARAM' name='System Type' storage='ElementId'>15</param>
   </element>
   <element class='Duct' id='22' name='Rectangular Duct' category='OST_DuctCurves'>
     <curve from='12 -10 5' to='12 10 5' />
@@ -45,8 +48,33 @@ namespace EvmeVik.Tests.CutOpening
     <param builtin='RBS_CURVE_WIDTH_PARAM' name='Width' storage='Double' spec='spec:Length'>1.64</param>
     <param builtin='RBS_CURVE_HEIGHT_PARAM' name='Height' storage='Double' spec='spec:Length'>0.98</param>
     <param builtin='RBS_DUCT_WALL_THICKNESS' name='Wall Thickness' storage='Double' spec='spec:Length'>0.01</param>
+    <param builtin='RBS_DUCT_SYSTEM_TYPE_PARAM' name='System Type' storage='ElementId'>15</param>
+  </element>
+  <element class='Duct' id='24' name='Rectangular Duct' category='OST_DuctCurves'>
+    <curve from='0 3 5' to='30 3 5' />
+    <box min='0 2.18 4.51' max='30 3.82 5.49' />
+    <param builtin='RBS_CURVE_WIDTH_PARAM' name='Width' storage='Double' spec='spec:Length'>1.64</param>
+    <param builtin='RBS_CURVE_HEIGHT_PARAM' name='Height' storage='Double' spec='spec:Length'>0.98</param>
+    <param builtin='RBS_DUCT_WALL_THICKNESS' name='Wall Thickness' storage='Double' spec='spec:Length'>0.01</param>
+  </element>
+  <element class='Floor' id='12' name='Generic 300mm' category='OST_Floors'>
+    <box min='-5 -15 9.0' max='35 15 10' />
+    <param builtin='SCHEDULE_LEVEL_PARAM' name='Level' storage='ElementId'>1</param>
+  </element>
+  <element class='Pipe' id='23' name='Pipe' category='OST_PipeCurves'>
+    <curve from='20 5 5' to='20 5 15' />
+    <box min='19.835 4.835 5' max='20.165 5.165 15' />
+    <param builtin='RBS_PIPE_OUTER_DIAMETER' name='Outside Diameter' storage='Double' spec='spec:Length'>0.33</param>
+    <param builtin='RBS_PIPE_INNER_DIAM_PARAM' name='Inside Diameter' storage='Double' spec='spec:Length'>0.3</param>
+    <param builtin='FABRICATION_PART_WIDTH' name='Width' storage='Double' spec='spec:Length'>0.33</param>
+    <param builtin='FABRICATION_PART_HEIGHT' name='Height' storage='Double' spec='spec:Length'>0.33</param>
   </element>
   <element class='Family' id='30' name='M_Rectangular Face Opening' category='OST_GenericModel' />
+  <element class='Family' id='32' name='M_Round Face Opening' category='OST_GenericModel' />
+  <element class='FamilySymbol' id='33' name='Round Face Opening' category='OST_GenericModel' family='32' size='1 0.656 1'>
+    <param name='D' storage='Double' spec='spec:Length' instance='true'>1</param>
+    <param name='Depth' storage='Double' spec='spec:Length' instance='true'>0.656</param>
+  </element>
   <element class='FamilySymbol' id='31' name='Rectangular Face Opening' category='OST_GenericModel' family='30' size='1 0.656 1'>
     <param name='b' storage='Double' spec='spec:Length' instance='true'>1</param>
     <param name='h' storage='Double' spec='spec:Length' instance='true'>1</param>
@@ -81,12 +109,12 @@ namespace EvmeVik.Tests.CutOpening
         /// read, get their elements and data from the model, and the opening inserter places
         /// the opening, saved with the pair.
         /// </summary>
-        private (CoBimCoreManager, ElementPair) InsertFromReport(int ductId)
+        private (CoBimCoreManager, ElementPair) InsertFromReport(int ductId, int hostId = 11)
         {
             var coCore = new CoBimCoreManager(_uiApp, false);
             DocumentInfo docInfo = coCore.DocH.AllDocumentsInfo[0];
             string report = Path.Combine(_folder, "report.xml");
-            EvmeVik.Utilities.SerializationUtils.Serializer.SerializeXml(new ElementPairCollection(new List<ElementPair> { new ElementPair(El(ductId), docInfo, El(11), docInfo) }), report);
+            EvmeVik.Utilities.SerializationUtils.Serializer.SerializeXml(new ElementPairCollection(new List<ElementPair> { new ElementPair(El(ductId), docInfo, El(hostId), docInfo) }), report);
             List<ElementPair> read = ElementPairCollection.OpenXmlFile(report);
             coCore.BimParser.CollectElementsForElementPairs(read, false);
             ElementPair pair = coCore.BimParser.PairInfoFiller.Provide(read[0]);
@@ -95,7 +123,12 @@ namespace EvmeVik.Tests.CutOpening
                 coCore.DocH.StartTransaction("insert");
             }
             var result = new OpeningInserterFactory().Construct(coCore).Provide(pair);
-            pair.oElement = result?.Instance;
+            // As the insert/modify form does with a placed opening.
+            pair.InsertedDimentions.HeightOrOuterDiameter = result.DimAndShape.H;
+            pair.InsertedDimentions.WidthOrInnerDiameter = result.DimAndShape.W;
+            pair.InsertedDimentions.Depth = result.DimAndShape.Depth;
+            pair.Depth = result.DimAndShape.Depth;
+            pair.oElement = result.Instance;
             pair.AssignOpeningInfoAfterInsertion(coCore.DocH);
             ElementPairCollection.SaveElementPairsWithUpdateExisting(_doc, new List<ElementPair> { pair });
             coCore.DocH.CommitTransaction();
@@ -152,17 +185,21 @@ namespace EvmeVik.Tests.CutOpening
             Assert.Equal(new[] { opening.UniqueId }, ElementPairCollection.ExtractExistingPairsFromDocument(coCore.DocH).Select(x => x.GUID));
         }
 
+        /// <summary>
+        /// The revision job's model data: the stored opening is found unchanged while its duct
+        /// stays, and with the change of its duct's position once the duct moves.
+        /// </summary>
         [Fact]
         public void RevisionFindsTheStoredOpeningsAndTheirChanges()
         {
             InsertFromReport(20);
-            ((LocationCurve)El(20).Location).Curve = Line.CreateBound(new XYZ(12, -10, 5), new XYZ(12, 10, 5));
+            Assert.Equal(ElementChangeType.None, Assert.Single(new InsertModifyOpeningsShowManger(_uiApp, null, "").ReadModelData(true).InsertedPairs).PairStateType);
 
+            ((LocationCurve)El(20).Location).Curve = Line.CreateBound(new XYZ(12, -10, 5), new XYZ(12, 10, 5));
             var modelData = new InsertModifyOpeningsShowManger(_uiApp, null, "").ReadModelData(true);
 
-            ElementPair stored = Assert.Single(modelData.InsertedPairs);
             Assert.Equal(WorkMode.Revision, modelData.Mode);
-            Assert.NotEqual(ElementChangeType.None, stored.PairStateType);
+            Assert.Equal(ElementChangeType.CuttingElementChangedPosition, Assert.Single(modelData.InsertedPairs).PairStateType);
         }
 
         /// <summary>
@@ -236,5 +273,84 @@ namespace EvmeVik.Tests.CutOpening
             Assert.Equal("My Round", names.RoundFamilyName);
         }
 
+
+        /// <summary>
+        /// The read elements job's form, built by its show manager from a report's model data:
+        /// the grid holds the host and cutting element rows of each pair read. (The HTML itself
+        /// is read through a web browser control, which Mono lacks.)
+        /// </summary>
+        [Fact]
+        public void ReaderFormListsTheReportsPairs()
+        {
+            var coCore = new CoBimCoreManager(_uiApp);
+            DocumentInfo docInfo = coCore.DocH.AllDocumentsInfo[0];
+            var modelData = new EvmeVik.Revit.CutOpeningPro.MepOpenings.Models.ModelDataAnalyzer(coCore);
+            modelData.ReadPairs = new List<ElementPair> { new ElementPair(El(20), docInfo, El(11), docInfo), new ElementPair(El(22), docInfo, El(11), docInfo) };
+            var manager = new EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceReader.ReaderShowManger(_uiApp, null, Path.Combine(_folder, "report.html"));
+
+            manager.InitFormData(modelData, _folder);
+
+            var rows = manager.formReader.bidData.BidDataHolder.DT.Rows.Cast<System.Data.DataRow>().ToList();
+            Assert.Equal(4, rows.Count);
+            Assert.Equal(2, rows.Select(x => x[GlobalParametersOpenings.ColumnName_PairGuid]).Distinct().Count());
+            ((IDisposable)manager.formReader).Dispose();
+        }
+
+        /// <summary>
+        /// The insert/modify job's form, built by its show manager from a report: the report's
+        /// new pair is offered as rows of the grid (its host and its duct).
+        /// </summary>
+        [Fact]
+        public void InsertModifyFormOffersTheReportsNewPairs()
+        {
+            var docInfo = new CoBimCoreManager(_uiApp, false).DocH.AllDocumentsInfo[0];
+            string report = Path.Combine(_folder, "report.xml");
+            EvmeVik.Utilities.SerializationUtils.Serializer.SerializeXml(new ElementPairCollection(new List<ElementPair> { new ElementPair(El(22), docInfo, El(11), docInfo) }), report);
+            var familyNames = EvmeVik.Revit.CutOpeningPro.Persistance.MepOpeningFamilies.SelectedOpeningFamilyNames.OpenConfig(_folder, DisplayUnit.METRIC);
+            var manager = new InsertModifyOpeningsShowManger(_uiApp, null, report);
+
+            Assert.True(manager.InitFormData(familyNames, _folder, false));
+
+            var bidData = manager.formInsertModify.bidData;
+            Assert.Equal(El(22).UniqueId, Assert.Single(bidData.COData.ReadPairs).CuttingElement.GUID);
+            Assert.Equal(2, bidData.BidDataHolder.DT.Rows.Count);
+            ((IDisposable)manager.formInsertModify).Dispose();
+        }
+
+        /// <summary>
+        /// The floor branch of the insertion: a pipe through a floor gets a round opening on the
+        /// floor's face at the pipe, as wide as the pipe and as deep as the floor.
+        /// </summary>
+        [Fact]
+        public void APipeThroughAFloorGetsARoundOpeningAsDeepAsTheFloor()
+        {
+            var opening = (FamilyInstance)InsertFromReport(23, 12).Item2.oElement;
+
+            Assert.Equal("Round Face Opening", opening.Symbol.Name);
+            Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(20, 5, 9)));
+            Assert.Equal(0.33, opening.LookupParameter("D").AsDouble(), 3);
+            Assert.Equal(1, opening.LookupParameter("Depth").AsDouble(), 3);
+        }
+
+        /// <summary>
+        /// A duct running beside the wall, not through it, gets no opening: the inserter gives a
+        /// result without an instance that says why.
+        /// </summary>
+        [Fact]
+        public void ADuctBesideTheWallGetsNoOpeningAndTheReason()
+        {
+            var coCore = new CoBimCoreManager(_uiApp, false);
+            DocumentInfo docInfo = coCore.DocH.AllDocumentsInfo[0];
+            var pairs = new List<ElementPair> { new ElementPair(El(24), docInfo, El(11), docInfo) };
+            coCore.BimParser.CollectElementsForElementPairs(pairs, false);
+            ElementPair pair = coCore.BimParser.PairInfoFiller.Provide(pairs[0]);
+            coCore.DocH.StartTransaction("insert");
+
+            var result = new OpeningInserterFactory().Construct(coCore).Provide(pair);
+
+            Assert.Null(result.Instance);
+            Assert.NotEqual(ExcludeReason.NotExcluded, result.CreationResultExcludeReason);
+            Assert.Empty(new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).ToElements());
+        }
     }
 }
