@@ -42,7 +42,8 @@ namespace EvmeVik.ElementUtils
         }
 
         /// <summary>
-        /// Loads the file in place of a family of the same name, which is removed first.
+        /// Loads the file over a family of the same name, which stays with its instances (Revit
+        /// deletes the instances of a deleted family).
         /// </summary>
         public static Family LoadFamilyOverwriteExisting(Document doc, string familyPath, bool showMessage, ref LoadFamilyResult loadResult, string caption, IFamilyLoadOptions loadOptions)
         {
@@ -52,13 +53,14 @@ namespace EvmeVik.ElementUtils
                 Report(showMessage, familyPath, caption);
                 return null;
             }
-            string name = Path.GetFileNameWithoutExtension(familyPath);
-            Family existing = new FilteredElementCollector(doc).OfClass(typeof(Family)).Cast<Family>().FirstOrDefault(x => x.Name == name);
-            if (existing != null)
+            if (doc.LoadFamily(familyPath, loadOptions, out Family family))
             {
-                doc.Delete(existing.Id);
+                loadResult = LoadFamilyResult.Loaded;
+                return family;
             }
-            return LoadFamily(doc, familyPath, showMessage, ref loadResult, caption, false);
+            loadResult = LoadFamilyResult.Failed;
+            Report(showMessage, familyPath, caption);
+            return null;
         }
 
         /// <summary>

@@ -12,6 +12,29 @@ namespace Autodesk.Revit.DB
         public bool LoadFamily(string filename) => LoadFamily(filename, out _);
 
         /// <summary>
+        /// As LoadFamily, and a family of the file's name already loaded is loaded over: it stays
+        /// (with its instances) and takes the file's types it lacks.
+        /// </summary>
+        public bool LoadFamily(string filename, IFamilyLoadOptions familyLoadOptions, out Family family)
+        {
+            family = Elements.OfType<Family>().FirstOrDefault(f => f.Name == Path.GetFileNameWithoutExtension(filename));
+            if (family == null) return LoadFamily(filename, out family);
+            if (!File.Exists(filename)) return false;
+            var nodes = XDocument.Load(filename).Root.Elements("element").ToList();
+            ElementId idInFile = IdOf(nodes.First(n => (string)n.Attribute("class") == nameof(Family)), "id");
+            foreach (XElement node in nodes.Where(n => (string)n.Attribute("class") == nameof(FamilySymbol)))
+            {
+                var symbol = (FamilySymbol)Read(node);
+                ElementId familyId = family.Id;
+                if (symbol.FamilyId != idInFile || Elements.OfType<FamilySymbol>().Any(s => s.FamilyId == familyId && s.Name == symbol.Name)) continue;
+                symbol.Id = ElementId.InvalidElementId;
+                symbol.FamilyId = family.Id;
+                AddElement(symbol);
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Copies the file's family and its types into the document with new ids. False, with no
         /// family, when the file is missing or holds no family, or a family of its name is
         /// already loaded.

@@ -7,6 +7,7 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Events;
+using EvmeVik.Revit.CutOpeningPro.Enums;
 using EvmeVik.Revit.CutOpeningPro.Forms.StructuralOpenings;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClassesVM;
 using EvmeVik.Revit.CutOpeningPro.Models.Collections;
@@ -70,8 +71,8 @@ namespace EvmeVik.Tests.CutOpening
             idling?.Invoke(_uiApp, new IdlingEventArgs());
         }
 
-        [Fact]
-        public void ProceedCutsAnOpeningInTheWallAtTheWindowAndStoresItsPair()
+        /// <summary>The form as the command opens it, shown (modeless).</summary>
+        private FormStructuralOpenings OpenForm()
         {
             // As the command's start does: the library the opening families are loaded from.
             string library = LibraryUtilities.GetInstalledLibraryLocation((string)Type.GetType("EvmeVik.Revit.CutOpeningPro.CurrentPackage, EvmeVik")
@@ -85,21 +86,58 @@ namespace EvmeVik.Tests.CutOpening
             Assert.Equal(Result.Succeeded, manager.ShowInsertModifyStructuralOpeningsForm());
             // What the manager does when Revit idles, without Revit's window as the owner (Mono
             // takes only its own windows as owners).
-            FormStructuralOpenings form = manager.formStructuralOpenings;
-            form.Show();
+            manager.formStructuralOpenings.Show();
             Idle();
+            return manager.formStructuralOpenings;
+        }
+
+        private static void Proceed(FormStructuralOpenings form)
+        {
             using (new OpenFormsDriver())
             {
                 form.buttonProceed_Click(null, EventArgs.Empty);
             }
+        }
 
-            FamilyInstance opening = new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
-                .Single(x => x.Symbol.FamilyName == "M_Window Opening");
+        private FamilyInstance Opening() => new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
+            .Single(x => x.Symbol.FamilyName == "M_Window Opening");
+
+        [Fact]
+        public void ProceedCutsAnOpeningInTheWallAtTheWindowAndStoresItsPair()
+        {
+            FormStructuralOpenings form = OpenForm();
+
+            Proceed(form);
+
+            FamilyInstance opening = Opening();
             Assert.Equal(20, opening.Host.Id.IntegerValue);
             Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(5, 0, 3)));
             List<ElementPair> stored = StructuralElementPairCollection.ReadElementPairCollectionForDocument(_doc);
             Assert.Equal(opening.UniqueId, stored.Single().GUID);
             Assert.Equal(_doc.GetElement(new ElementId(30)).UniqueId, stored.Single().CuttingElement.GUID);
+            form.Close();
+            Idle();
+        }
+
+        /// <summary>
+        /// The opening just cut comes back on recheck as the window's stored pair with nothing to
+        /// change (it is not taken for a window to cut), and proceeding again keeps it as it is.
+        /// </summary>
+        [Fact]
+        public void RecheckFindsTheStoredOpeningAndProceedLeavesIt()
+        {
+            FormStructuralOpenings form = OpenForm();
+            Proceed(form);
+            FamilyInstance opening = Opening();
+
+            form.buttonRecheck_Click(null, EventArgs.Empty);
+            ElementPair pair = form.bidData.COData.InsertedPairs.Single();
+            Proceed(form);
+
+            Assert.Equal(ElementChangeType.None, pair.PairStateType);
+            Assert.Equal(opening.Id, pair.oElement.Id);
+            Assert.Equal(opening.Id, Opening().Id);
+            Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(5, 0, 3)));
             form.Close();
             Idle();
         }

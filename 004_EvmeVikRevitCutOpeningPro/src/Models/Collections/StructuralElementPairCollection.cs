@@ -97,7 +97,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Collections
             List<ElementPair> pairs = ReadElementPairCollectionForDocument(docH.CurrentProjectDocument);
             if (!pairs.IsNullOrEmpty())
             {
-                pairs.RemoveAll(x => docH.GetOpening(x) == null);
+                pairs.RemoveAll(x => docH.GetWindowDoor(x) == null);
             }
             return pairs;
         }

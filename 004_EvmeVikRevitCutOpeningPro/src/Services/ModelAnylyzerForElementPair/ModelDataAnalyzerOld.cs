@@ -79,7 +79,8 @@ namespace EvmeVik.Revit.CutOpeningPro.Services.ModelAnylyzerForElementPair
                 foreach (var windowDoor in CutDocumentManager.GetAllProjectNotNestedWindowsAndDoors(DocManager.DocH.AllDocumentsInfo))
                 {
                     Element host = (windowDoor.E as FamilyInstance)?.Host;
-                    if (!(host is Wall) || stored.Any(x => x.CuttingElement?.GUID == windowDoor.E.UniqueId))
+                    // A window or door already cut, or one that is itself a stored opening, is skipped.
+                    if (!(host is Wall) || stored.Any(x => x.CuttingElement?.GUID == windowDoor.E.UniqueId || x.GUID == windowDoor.E.UniqueId))
                     {
                         continue;
                     }
