@@ -4,7 +4,7 @@
 // builtin guid storage spec instance readonly group>value</param>, <entity schema><field name>...</field>
 // </entity> and, for dimensions, <line from to> and <ref element face>. Levels take elevation, wall
 // types kind, family symbols family and size ("width depth height"), views viewType, active and
-// scale, text notes text, tags the id of the element they tag.
+// scale, text notes text, tags the id of the element they tag, link instances the model file they link.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,6 +33,10 @@ namespace Autodesk.Revit.DB
             };
             if (model.Attribute("units") != null) document.DisplayUnitSystem = (DisplayUnit)Enum.Parse(typeof(DisplayUnit), (string)model.Attribute("units"));
             foreach (XElement node in model.Elements("element")) document.AddElement(Read(node));
+            // A linked model: link="file" names its model file, beside this one.
+            foreach (XElement node in model.Elements("element").Where(n => n.Attribute("link") != null))
+                ((RevitLinkInstance)document.GetElement(IdOf(node, "id"))).LinkDocument =
+                    Load(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(path) ?? "", (string)node.Attribute("link")), application);
             foreach (FamilyInstance instance in document.Elements.OfType<FamilyInstance>().Where(i => i.Extent == null && i.Symbol != null))
                 instance.Extent = instance.Symbol.ExtentAt(instance.GetTransform());
             document.ActiveView = document.Elements.OfType<View>().FirstOrDefault(v => v.IsActiveInFile) ?? document.Elements.OfType<View>().FirstOrDefault();
@@ -164,6 +168,9 @@ namespace Autodesk.Revit.DB
                     break;
                 case IndependentTag tag:
                     AddId(node, "tagged", tag.TaggedLocalElementId);
+                    break;
+                case RevitLinkInstance link when link.LinkDocument != null:
+                    node.Add(new XAttribute("link", System.IO.Path.GetFileName(link.LinkDocument.PathName)));
                     break;
                 case Dimension dimension:
                     node.Add(new XElement("line", new XAttribute("from", Text(dimension.Curve.GetEndPoint(0))), new XAttribute("to", Text(dimension.Curve.GetEndPoint(1)))));

@@ -22,17 +22,27 @@ namespace EvmeVik.Tests.CutOpening
     /// <summary>
     /// The insert/update structural openings job as the command runs it behind the licence
     /// (Core's InsertUpdateStructuralOpenings: the show manager builds the form, modeless), on a
-    /// wall 10 ft long along X with a 1000 x 1200 window in it at (5, 0, 3).
+    /// structural wall 10 ft long along X and a linked architectural model with a wall on the same
+    /// line and a 1000 x 1200 window in it at (5, 0, 3).
     /// </summary>
     [Collection(nameof(WinFormsCollection))]
     public class StructuralOpeningsJobTests : IDisposable
     {
-        private const string Model = @"<model title='Structure'>
+        private const string Structure = @"<model title='Structure'>
   <element class='Level' id='1' name='Level 0' elevation='0' />
   <element class='WallType' id='10' name='Concrete 200' category='OST_Walls' kind='Basic' />
   <element class='Wall' id='20' name='Wall' category='OST_Walls' type='10'>
     <curve from='0 0 0' to='10 0 0' />
     <box min='0 -0.33 0' max='10 0.33 10' />
+  </element>
+  <element class='RevitLinkInstance' id='40' name='Architecture' link='architecture.xml' />
+</model>";
+
+        private const string Architecture = @"<model title='Architecture'>
+  <element class='WallType' id='10' name='Brick 250' category='OST_Walls' kind='Basic' />
+  <element class='Wall' id='20' name='Wall' category='OST_Walls' type='10'>
+    <curve from='0 0 0' to='10 0 0' />
+    <box min='0 -0.41 0' max='10 0.41 10' />
   </element>
   <element class='Family' id='31' name='Window' category='OST_Windows' />
   <element class='FamilySymbol' id='32' name='1000 x 1200' category='OST_Windows' family='31' size='3.28 0.3 3.94'>
@@ -51,8 +61,9 @@ namespace EvmeVik.Tests.CutOpening
         public StructuralOpeningsJobTests()
         {
             Directory.CreateDirectory(_folder);
-            string path = Path.Combine(_folder, "model.xml");
-            File.WriteAllText(path, Model);
+            string path = Path.Combine(_folder, "structure.xml");
+            File.WriteAllText(path, Structure);
+            File.WriteAllText(Path.Combine(_folder, "architecture.xml"), Architecture);
             var application = (Application)Activator.CreateInstance(typeof(Application), true);
             _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
             _uiApp = new UIApplication(application);
@@ -102,42 +113,32 @@ namespace EvmeVik.Tests.CutOpening
         private FamilyInstance Opening() => new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
             .Single(x => x.Symbol.FamilyName == "M_Window Opening");
 
-        [Fact]
-        public void ProceedCutsAnOpeningInTheWallAtTheWindowAndStoresItsPair()
-        {
-            FormStructuralOpenings form = OpenForm();
-
-            Proceed(form);
-
-            FamilyInstance opening = Opening();
-            Assert.Equal(20, opening.Host.Id.IntegerValue);
-            Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(5, 0, 3)));
-            List<ElementPair> stored = StructuralElementPairCollection.ReadElementPairCollectionForDocument(_doc);
-            Assert.Equal(opening.UniqueId, stored.Single().GUID);
-            Assert.Equal(_doc.GetElement(new ElementId(30)).UniqueId, stored.Single().CuttingElement.GUID);
-            form.Close();
-            Idle();
-        }
-
         /// <summary>
-        /// The opening just cut comes back on recheck as the window's stored pair with nothing to
-        /// change (it is not taken for a window to cut), and proceeding again keeps it as it is.
+        /// Proceed cuts the opening in the structural wall at the linked window and stores the
+        /// pair; once the window moves, recheck finds the stored opening to move (not a window to
+        /// cut) and proceed moves it.
         /// </summary>
         [Fact]
-        public void RecheckFindsTheStoredOpeningAndProceedLeavesIt()
+        public void ProceedCutsAnOpeningAtTheLinkedWindowAndMovesItWithTheWindow()
         {
+            Document architecture = ((RevitLinkInstance)_doc.GetElement(new ElementId(40))).GetLinkDocument();
+            Element window = architecture.GetElement(new ElementId(30));
             FormStructuralOpenings form = OpenForm();
+
             Proceed(form);
             FamilyInstance opening = Opening();
-
+            ElementPair stored = StructuralElementPairCollection.ReadElementPairCollectionForDocument(_doc).Single();
+            ElementTransformUtils.MoveElement(architecture, window.Id, new XYZ(2, 0, 0));
             form.buttonRecheck_Click(null, EventArgs.Empty);
-            ElementPair pair = form.bidData.COData.InsertedPairs.Single();
+            ElementChangeType recheck = form.bidData.COData.InsertedPairs.Single().PairStateType;
             Proceed(form);
 
-            Assert.Equal(ElementChangeType.None, pair.PairStateType);
-            Assert.Equal(opening.Id, pair.oElement.Id);
+            Assert.Equal(20, opening.Host.Id.IntegerValue);
+            Assert.Equal(opening.UniqueId, stored.GUID);
+            Assert.Equal(window.UniqueId, stored.CuttingElement.GUID);
+            Assert.Equal(ElementChangeType.ChangePosition, recheck);
             Assert.Equal(opening.Id, Opening().Id);
-            Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(5, 0, 3)));
+            Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(7, 0, 3)));
             form.Close();
             Idle();
         }

@@ -68,7 +68,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Services.ModelAnylyzerForElementPair
         /// <summary>
         /// The structural openings: those stored in the document, with their elements, and a new
         /// pair (to add) for each window or door of the project and its links that stands in a
-        /// wall and has no stored opening yet. False when the model cannot be read.
+        /// wall of the document and has no stored opening yet. False when the model cannot be read.
         /// </summary>
         public bool ExtractStructuralPairs()
         {
@@ -78,13 +78,17 @@ namespace EvmeVik.Revit.CutOpeningPro.Services.ModelAnylyzerForElementPair
                 DocManager.DocH.CollectElementsForStructuralOpeningElementPairs(stored);
                 foreach (var windowDoor in CutDocumentManager.GetAllProjectNotNestedWindowsAndDoors(DocManager.DocH.AllDocumentsInfo))
                 {
-                    Element host = (windowDoor.E as FamilyInstance)?.Host;
                     // A window or door already cut, or one that is itself a stored opening, is skipped.
-                    if (!(host is Wall) || stored.Any(x => x.CuttingElement?.GUID == windowDoor.E.UniqueId || x.GUID == windowDoor.E.UniqueId))
+                    if (stored.Any(x => x.CuttingElement?.GUID == windowDoor.E.UniqueId || x.GUID == windowDoor.E.UniqueId))
                     {
                         continue;
                     }
-                    stored.Add(new ElementPair(windowDoor.E, windowDoor.DocInfo, host, windowDoor.DocInfo) { PairStateType = Enums.ElementChangeType.Add });
+                    // The walls of this document it stands in (a linked one's through its link)
+                    // are the hosts its openings are cut in.
+                    foreach (ValidWallInfo wall in FindValidWallsForCuttingWindow(DocManager.DocH.CurrentProjectDocument, windowDoor.E, windowDoor.DocInfo?.LinkDocInst, StructuralOpeningsInsertionConfig?.InsertionSettings))
+                    {
+                        stored.Add(new ElementPair(windowDoor.E, windowDoor.DocInfo, wall.Element, DocManager.DocH.AllDocumentsInfo[0]) { PairStateType = Enums.ElementChangeType.Add });
+                    }
                 }
                 InsertedPairs = stored;
                 return true;
