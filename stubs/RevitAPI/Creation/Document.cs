@@ -1,4 +1,6 @@
 // Stand-in for the Revit API: Document.Create, which adds new elements to the document.
+using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 
@@ -36,7 +38,32 @@ namespace Autodesk.Revit.Creation
                 axes.BasisX = line.Direction;
                 axes.BasisY = XYZ.BasisZ.CrossProduct(line.Direction).Normalize();
             }
-            return Place(symbol, location, axes, host, null);
+            FamilyInstance instance = Place(symbol, location, axes, host, null);
+            if (host is MEPCurve curve && MEPModel.HasConnectors(instance)) BreakAt(curve, instance);
+            return instance;
+        }
+
+        /// <summary>
+        /// An accessory or fitting placed on an MEP curve breaks it, as in Revit: the curve keeps
+        /// the part before the accessory's first connector and a copy of it takes the part after
+        /// its second, so both meet its connectors.
+        /// </summary>
+        private void BreakAt(MEPCurve curve, FamilyInstance instance)
+        {
+            if (!(curve.Location is LocationCurve location) || !(location.Curve is Line line)) return;
+            XYZ start = line.GetEndPoint(0), end = line.GetEndPoint(1), direction = line.Direction;
+            List<XYZ> ends = instance.MEPModel.ConnectorManager.Connectors.Cast<Connector>()
+                .Select(c => start + direction * (c.Origin - start).DotProduct(direction))
+                .OrderBy(p => (p - start).DotProduct(direction)).ToList();
+            if (ends.Count != 2 || (ends[0] - start).DotProduct(direction) < 1e-6 || (end - ends[1]).DotProduct(direction) < 1e-6) return;
+            var rest = (MEPCurve)System.Activator.CreateInstance(curve.GetType(), true);
+            rest.Name = curve.Name;
+            rest.Category = curve.Category;
+            rest.TypeId = curve.TypeId;
+            foreach (Parameter parameter in curve.ParameterList) parameter.CopyTo(rest);
+            rest.Location = new LocationCurve(Line.CreateBound(ends[1], end));
+            location.Curve = Line.CreateBound(start, ends[0]);
+            _document.AddElement(rest);
         }
 
         /// <summary>An instance on the referenced face: Z along the face normal, X along the reference direction.</summary>

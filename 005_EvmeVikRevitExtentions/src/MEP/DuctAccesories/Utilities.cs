@@ -16,7 +16,7 @@ namespace EvmeVik.Revit.Extentions.MEP.DuctAccesories
     {
         /// <summary>
         /// Places the accessory on the duct at the point, along the duct and turned like its
-        /// section. The duct stays in one piece, so mepCurveAfterSplit is left as it is.
+        /// section. Placing it breaks the duct: mepCurveAfterSplit is the piece beyond it.
         /// </summary>
         public static FamilyInstance InsertAccesory(Document doc, FamilySymbol familySymbol, XYZ point, MEPCurve mepCurve, ref MEPCurve mepCurveAfterSplit)
         {
@@ -31,6 +31,8 @@ namespace EvmeVik.Revit.Extentions.MEP.DuctAccesories
                 RotateAccesoryByMepCurveVectors(doc, accessory, point, mepCurve.GetMepCurveWHVectorsByPositiveDirection(), direction);
             }
             CorrectPosition(doc, accessory, point);
+            mepCurveAfterSplit = ConnectorUtils.GetConnectors(accessory).SelectMany(c => c.AllRefs.Cast<Connector>())
+                .Select(c => c.Owner).OfType<MEPCurve>().FirstOrDefault(c => c.Id != mepCurve.Id) ?? mepCurveAfterSplit;
             return accessory;
         }
 
