@@ -21,7 +21,8 @@ using Xunit;
 
 namespace EvmeVik.Tests.CutOpening
 {
-    public class MepOpeningsTests : IDisposable
+    [Collection(nameof(WinFormsCollection))]
+    public partial class MepOpeningsTests : IDisposable
     {
         private const string Model = @"<model title='Mep' units='METRIC'>
   <element class='Level' id='1' name='Level 1' category='OST_Levels' elevation='0' />
