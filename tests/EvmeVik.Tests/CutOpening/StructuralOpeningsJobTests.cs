@@ -7,6 +7,7 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Events;
+using EvmeVik.Revit.CutOpeningPro.Enums;
 using EvmeVik.Revit.CutOpeningPro.Forms.StructuralOpenings;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClassesVM;
 using EvmeVik.Revit.CutOpeningPro.Models.Collections;
@@ -21,17 +22,27 @@ namespace EvmeVik.Tests.CutOpening
     /// <summary>
     /// The insert/update structural openings job as the command runs it behind the licence
     /// (Core's InsertUpdateStructuralOpenings: the show manager builds the form, modeless), on a
-    /// wall 10 ft long along X with a 1000 x 1200 window in it at (5, 0, 3).
+    /// structural wall 10 ft long along X and a linked architectural model with a wall on the same
+    /// line and a 1000 x 1200 window in it at (5, 0, 3).
     /// </summary>
     [Collection(nameof(WinFormsCollection))]
     public class StructuralOpeningsJobTests : IDisposable
     {
-        private const string Model = @"<model title='Structure'>
+        private const string Structure = @"<model title='Structure'>
   <element class='Level' id='1' name='Level 0' elevation='0' />
   <element class='WallType' id='10' name='Concrete 200' category='OST_Walls' kind='Basic' />
   <element class='Wall' id='20' name='Wall' category='OST_Walls' type='10'>
     <curve from='0 0 0' to='10 0 0' />
     <box min='0 -0.33 0' max='10 0.33 10' />
+  </element>
+  <element class='RevitLinkInstance' id='40' name='Architecture' link='architecture.xml' />
+</model>";
+
+        private const string Architecture = @"<model title='Architecture'>
+  <element class='WallType' id='10' name='Brick 250' category='OST_Walls' kind='Basic' />
+  <element class='Wall' id='20' name='Wall' category='OST_Walls' type='10'>
+    <curve from='0 0 0' to='10 0 0' />
+    <box min='0 -0.41 0' max='10 0.41 10' />
   </element>
   <element class='Family' id='31' name='Window' category='OST_Windows' />
   <element class='FamilySymbol' id='32' name='1000 x 1200' category='OST_Windows' family='31' size='3.28 0.3 3.94'>
@@ -50,8 +61,9 @@ namespace EvmeVik.Tests.CutOpening
         public StructuralOpeningsJobTests()
         {
             Directory.CreateDirectory(_folder);
-            string path = Path.Combine(_folder, "model.xml");
-            File.WriteAllText(path, Model);
+            string path = Path.Combine(_folder, "structure.xml");
+            File.WriteAllText(path, Structure);
+            File.WriteAllText(Path.Combine(_folder, "architecture.xml"), Architecture);
             var application = (Application)Activator.CreateInstance(typeof(Application), true);
             _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
             _uiApp = new UIApplication(application);
@@ -70,8 +82,8 @@ namespace EvmeVik.Tests.CutOpening
             idling?.Invoke(_uiApp, new IdlingEventArgs());
         }
 
-        [Fact]
-        public void ProceedCutsAnOpeningInTheWallAtTheWindowAndStoresItsPair()
+        /// <summary>The form as the command opens it, shown (modeless).</summary>
+        private FormStructuralOpenings OpenForm()
         {
             // As the command's start does: the library the opening families are loaded from.
             string library = LibraryUtilities.GetInstalledLibraryLocation((string)Type.GetType("EvmeVik.Revit.CutOpeningPro.CurrentPackage, EvmeVik")
@@ -85,21 +97,48 @@ namespace EvmeVik.Tests.CutOpening
             Assert.Equal(Result.Succeeded, manager.ShowInsertModifyStructuralOpeningsForm());
             // What the manager does when Revit idles, without Revit's window as the owner (Mono
             // takes only its own windows as owners).
-            FormStructuralOpenings form = manager.formStructuralOpenings;
-            form.Show();
+            manager.formStructuralOpenings.Show();
             Idle();
+            return manager.formStructuralOpenings;
+        }
+
+        private static void Proceed(FormStructuralOpenings form)
+        {
             using (new OpenFormsDriver())
             {
                 form.buttonProceed_Click(null, EventArgs.Empty);
             }
+        }
 
-            FamilyInstance opening = new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
-                .Single(x => x.Symbol.FamilyName == "M_Window Opening");
+        private FamilyInstance Opening() => new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
+            .Single(x => x.Symbol.FamilyName == "M_Window Opening");
+
+        /// <summary>
+        /// Proceed cuts the opening in the structural wall at the linked window and stores the
+        /// pair; once the window moves, recheck finds the stored opening to move (not a window to
+        /// cut) and proceed moves it.
+        /// </summary>
+        [Fact]
+        public void ProceedCutsAnOpeningAtTheLinkedWindowAndMovesItWithTheWindow()
+        {
+            Document architecture = ((RevitLinkInstance)_doc.GetElement(new ElementId(40))).GetLinkDocument();
+            Element window = architecture.GetElement(new ElementId(30));
+            FormStructuralOpenings form = OpenForm();
+
+            Proceed(form);
+            FamilyInstance opening = Opening();
+            ElementPair stored = StructuralElementPairCollection.ReadElementPairCollectionForDocument(_doc).Single();
+            ElementTransformUtils.MoveElement(architecture, window.Id, new XYZ(2, 0, 0));
+            form.buttonRecheck_Click(null, EventArgs.Empty);
+            ElementChangeType recheck = form.bidData.COData.InsertedPairs.Single().PairStateType;
+            Proceed(form);
+
             Assert.Equal(20, opening.Host.Id.IntegerValue);
-            Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(5, 0, 3)));
-            List<ElementPair> stored = StructuralElementPairCollection.ReadElementPairCollectionForDocument(_doc);
-            Assert.Equal(opening.UniqueId, stored.Single().GUID);
-            Assert.Equal(_doc.GetElement(new ElementId(30)).UniqueId, stored.Single().CuttingElement.GUID);
+            Assert.Equal(opening.UniqueId, stored.GUID);
+            Assert.Equal(window.UniqueId, stored.CuttingElement.GUID);
+            Assert.Equal(ElementChangeType.ChangePosition, recheck);
+            Assert.Equal(opening.Id, Opening().Id);
+            Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(7, 0, 3)));
             form.Close();
             Idle();
         }
