@@ -31,6 +31,20 @@ namespace EvmeVik.WorkshopDrawings.Model
             return includeBounds ? product <= 1e-9 : product < -1e-9;
         }
 
+        /// <summary>
+        /// True when the line reaches the space between the planes: it crosses or touches a plane,
+        /// lies between them, or lies on one of them.
+        /// </summary>
+        public bool IsLineIntersectingBoundsOrIsEqualToBounds(Line line)
+        {
+            if (line == null)
+                return false;
+            XYZ n = Plane1.Normal;
+            double b1 = n.DotProduct(Plane1.Origin), b2 = n.DotProduct(Plane2.Origin);
+            double s = n.DotProduct(line.GetEndPoint(0)), e = n.DotProduct(line.GetEndPoint(1));
+            return Math.Max(s, e) >= Math.Min(b1, b2) - 1e-9 && Math.Min(s, e) <= Math.Max(b1, b2) + 1e-9;
+        }
+
         public XYZ ProjectOnCloserPlane(XYZ point)
         {
             Plane closer = Math.Abs(Distance(Plane1, point)) <= Math.Abs(Distance(Plane2, point)) ? Plane1 : Plane2;

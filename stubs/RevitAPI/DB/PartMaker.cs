@@ -7,5 +7,6 @@ namespace Autodesk.Revit.DB
     {
         internal ICollection<ElementId> DividedIds { get; set; } = new List<ElementId>();
         internal IList<Curve> Curves { get; set; } = new List<Curve>();
+        internal PartMakerMethodToDivideVolumes DivideVolumes { get; } = new PartMakerMethodToDivideVolumes();
     }
 }

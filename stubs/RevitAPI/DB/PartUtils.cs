@@ -18,5 +18,8 @@ namespace Autodesk.Revit.DB
         public static bool IsMergedPart(Part part) => part.MergedIds.Count > 1;
 
         public static ICollection<ElementId> GetMergedParts(Part part) => part.MergedIds.ToList();
+
+        public static PartMakerMethodToDivideVolumes GetPartMakerMethodToDivideVolumeFW(Document document, ElementId partMakerId) =>
+            (document.GetElement(partMakerId) as PartMaker)?.DivideVolumes;
     }
 }
