@@ -3,7 +3,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using EvmeVik.Utilities.EnumUtils;
 using EvmeVik.WorkshopDrawings;
-using AcRd = EvmeVik.WorkshopDrawings.TextNote;
+using AcRd = EvmeVik.WorkshopDrawings.Features.TextNoteBlockPossition;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 
