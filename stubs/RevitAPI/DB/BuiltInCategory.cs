@@ -100,5 +100,6 @@ namespace Autodesk.Revit.DB
         OST_Windows = -2000014,
         OST_Wire = -2100085,
         OST_Viewers = -9200001,
+        OST_TitleBlocks = -2100086,
     }
 }

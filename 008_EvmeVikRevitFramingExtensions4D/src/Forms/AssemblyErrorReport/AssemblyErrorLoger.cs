@@ -15,6 +15,9 @@ using Autodesk.Revit.DB;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Forms.AssemblyErrorReport
 {
+    using Localization = Ac.Mui.Localization;
+    using SmartAssemblies = EvmeVik.Revit.FramingExtensions4D.Resources.ML.SmartAssemblies;
+
     /// <summary>
     /// Shared static state for one run. Callers set the current assembly, log items against it,
     /// then show the report.

@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using EvmeVik.ElementUtils.ExtensibleStorageUtils;
 using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
+using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData
 {
@@ -97,6 +100,20 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        /// The name of the template the view was made with, among the given templates; "" for
+        /// none or one the list does not hold.
+        /// </summary>
+        public string GetViewTemplateName(Document doc, List<ElementAndIdAndName> allTemplates)
+        {
+            if (ViewTemplateId == -1)
+            {
+                return "";
+            }
+            return allTemplates?.FirstOrDefault(x => x.ElementID.IntegerValue == ViewTemplateId)?.Name
+                ?? doc?.GetElement(new ElementId(ViewTemplateId))?.Name ?? "";
         }
 
         private static Autodesk.Revit.DB.ExtensibleStorage.Schema GetSchema()

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop;
+using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.VM;
+using EvmeVik.Revit.FramingExtensions4D.Forms.AssemblyErrorReport;
+using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
+using Xunit;
+
+namespace EvmeVik.Tests.Framing
+{
+    public class AssemblyViewsTests
+    {
+        private const string Model = @"<model title='Assemblies' units='METRIC'>
+  <element class='AssemblyInstance' id='1' name='W1' category='OST_Assemblies' />
+  <element class='ViewSection' id='2' name='Wall' category='OST_Views' viewType='Section' />
+  <element class='ViewSection' id='3' name='Section 1' category='OST_Views' viewType='Section' />
+  <element class='ViewSection' id='4' name='Section 2' category='OST_Views' viewType='Section' />
+  <element class='ViewSection' id='5' name='Section 3' category='OST_Views' viewType='Section' />
+</model>";
+
+        private readonly Document _doc;
+
+        public AssemblyViewsTests()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            string path = Path.Combine(folder, "model.xml");
+            File.WriteAllText(path, Model);
+            var application = (Application)Activator.CreateInstance(typeof(Application), true);
+            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+        }
+
+        private View View(int id) => (View)_doc.GetElement(new ElementId(id));
+
+        [Fact]
+        public void AViewNameTheViewCannotTakeIsReportedAgainstTheCurrentAssembly()
+        {
+            var item = new AssemblyViewConfigItem(RevitAssemblyViewType.ElevationFront, true, "Wall");
+            AssemblyErrorLoger.Init();
+            AssemblyErrorLoger.InitCurrent((AssemblyInstance)_doc.GetElement(new ElementId(1)), null);
+
+            Assert.True(item.SetViewName(View(4), "Front", "W1-"));
+            Assert.Empty(AssemblyErrorLoger.LogItems);
+
+            // The name is taken: without retries the failure is swallowed (true, nothing logged);
+            // with them the view takes the first free numbered name, which counts as failed.
+            Assert.True(item.SetViewName(View(3), "Wall"));
+            Assert.Equal("Section 1", View(3).Name);
+            Assert.False(item.SetViewName(View(5), "Wall", "", true));
+            Assert.Equal("Wall1", View(5).Name);
+
+            var logged = Assert.Single(AssemblyErrorLoger.LogItems);
+            Assert.Equal(ReportItemType.SettingAssemblyViewNameFailed, logged.TypeOfLogItem);
+            Assert.Equal("W1", logged.AssemblyName);
+            Assert.Equal("Wall1", logged.ViewName);
+            Assert.Contains("\"Wall\"", logged.Message);
+        }
+
+        [Fact]
+        public void FramingViewsAreFoundAgainByKindAndLayerTheyWereMadeWith()
+        {
+            var config = new AssemblyViewConfig();
+            var frame = new AssemblyViewConfigItem(RevitAssemblyViewType.ElevationFront, true, "Front") { LayerType = FrameLayerType.Frame };
+            var sheeting = new AssemblyViewConfigItem(RevitAssemblyViewType.ElevationFront, true, "Front") { LayerType = FrameLayerType.Sheeting };
+            frame.SetViewByConfig(View(3), config);
+            sheeting.SetViewByConfig(View(4), config);
+            frame.SetViewByConfig(View(5), config, setViewName: false);
+            var views = new List<View> { View(2), View(3), View(4) };
+
+            try
+            {
+                UniqueComparer.IsFramingTool = true;
+                Assert.Equal(RevitAssemblyViewType.ElevationFront, AssemblyViewConfigItem.GetViewType(View(3)));
+                Assert.Equal(RevitAssemblyViewType.Invalid, AssemblyViewConfigItem.GetViewType(View(2)));
+                Assert.False(UniqueComparer.IsEqualExtendedData(View(3), View(4)));
+                Assert.True(UniqueComparer.IsEqualExtendedData(View(3), View(5)));
+                Assert.Same(View(4), UniqueComparer.GetEqualView(views, sheeting));
+                Assert.Same(View(3), UniqueComparer.GetEqualView(views, View(5)));
+            }
+            finally
+            {
+                UniqueComparer.IsFramingTool = false;
+            }
+        }
+
+        [Fact]
+        public void SheetsWithoutNumberTextCountAsTheSameSheet()
+        {
+            var comparer = UniqueComparer.GetComparer();
+            var plain = new AssemblyViewSheetConfigItem(null, RevitAssemblyViewType.Sheet, true, "Sheet", _doc, null, false);
+            var other = new AssemblyViewSheetConfigItem(null, RevitAssemblyViewType.Sheet, true, "Sheet B", _doc, null, false) { ViewNumber = AssemblyViewViewNumberId.Second };
+            var numbered = new AssemblyViewSheetConfigItem(null, RevitAssemblyViewType.Sheet, true, "Sheet C", _doc, null, false) { SheetNumberPrefix = "S-", ViewNumber = AssemblyViewViewNumberId.Third };
+
+            Assert.True(comparer(plain, other, _doc));
+            Assert.False(comparer(numbered, other, _doc));
+            // The rule is read on the first item only.
+            Assert.True(comparer(other, numbered, _doc));
+        }
+    }
+}
