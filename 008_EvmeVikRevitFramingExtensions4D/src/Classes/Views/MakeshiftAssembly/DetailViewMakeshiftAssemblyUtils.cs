@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Selection;
 using EvmeVik.ElementUtils;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly.Model;
 
@@ -57,6 +60,28 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
                 }
             }
             return string.Join(nameModel.Separator, parts);
+        }
+
+        /// <summary>
+        /// The makeshift views of the document by the unique id of the host each keeps; views
+        /// without one are left out.
+        /// </summary>
+        public static Dictionary<string, List<ViewSection>> GroupMakeshiftViewsByHost(Document doc)
+        {
+            return new FilteredElementCollector(doc).OfClass(typeof(ViewSection)).Cast<ViewSection>()
+                .Select(v => new { View = v, MakeshiftAssemblyIdentity.GetPersisted(v)?.Uid })
+                .Where(x => !string.IsNullOrEmpty(x.Uid))
+                .GroupBy(x => x.Uid)
+                .ToDictionary(g => g.Key, g => g.Select(x => x.View).ToList());
+        }
+
+        /// <summary>
+        /// The framed hosts of the selected (else picked) members or hosts, each with all its
+        /// frames.
+        /// </summary>
+        public static List<WallAndFrames> GetFrameHosts(UIDocument uiDoc)
+        {
+            return FramedHostObjectSelectionManager.GetHostsAndFramesFromStudOrHost(uiDoc.Document, uiDoc, "", true);
         }
 
         /// <summary>

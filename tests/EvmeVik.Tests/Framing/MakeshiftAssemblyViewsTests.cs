@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
+using Xunit;
+
+namespace EvmeVik.Tests.Framing
+{
+    /// <summary>
+    /// Makeshift-assembly detail views keep the unique id of the framed host they were made
+    /// around: views 50 and 51 of wall 20, view 52 of wall 21, view 53 of none.
+    /// </summary>
+    public class MakeshiftAssemblyViewsTests : IDisposable
+    {
+        private const string Frames = "5b0f6a8e-3c1d-4e57-9a0b-7d2f8c41e6a3";
+
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
+        private readonly UIDocument _uiDoc;
+
+        public MakeshiftAssemblyViewsTests()
+        {
+            Directory.CreateDirectory(_folder);
+            string path = Path.Combine(_folder, "model.xml");
+            File.WriteAllText(path, "<model title='Frames'>" +
+                "<element class='FamilySymbol' id='1' name='Stud' category='OST_StructuralFraming' />" +
+                Wall(20, 0, "30 31") + Wall(21, 20, "32 33") +
+                string.Concat(Enumerable.Range(30, 4).Select(id => $"<element class='FamilyInstance' id='{id}' name='Stud' category='OST_StructuralFraming' type='1' />")) +
+                string.Concat(Enumerable.Range(50, 4).Select(id => $"<element class='ViewSection' id='{id}' name='Section {id}' category='OST_Views' viewType='Section' />")) +
+                "</model>");
+            var application = (Application)Activator.CreateInstance(typeof(Application), true);
+            var doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _uiDoc = new UIDocument(doc);
+            foreach (var (view, host) in new[] { (50, 20), (51, 20), (52, 21) })
+            {
+                new MakeshiftAssemblyIdentity(doc.GetElement(new ElementId(host)).UniqueId).PersistOn(doc.GetElement(new ElementId(view)));
+            }
+        }
+
+        private static string Wall(int id, double y, string members) =>
+            $"<element class='Wall' id='{id}' name='Wall' category='OST_Walls'><curve from='0 {y} 0' to='10 {y} 0' /><box min='0 {y - 0.5} 0' max='10 {y + 0.5} 3' />" +
+            $"<entity schema='{Frames}'><field name='Layers'><item>Frame</item></field><field name='Configurations'><item>Stud 400</item></field>" +
+            $"<field name='Members'><item>{members}</item></field></entity></element>";
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        [Fact]
+        public void DeletingRemovesOnlyTheViewsOfTheHostOfTheSelectedMember()
+        {
+            _uiDoc.Selection.SetElementIds(new[] { new ElementId(31) });
+
+            Assert.Equal(Result.Succeeded, DetailViewMakeshiftAssemblyDeleter.PromptToDeleteMakeshiftAssembly(_uiDoc));
+
+            var views = new FilteredElementCollector(_uiDoc.Document).OfClass(typeof(ViewSection)).Select(x => x.Id.IntegerValue).OrderBy(x => x);
+            Assert.Equal(new[] { 52, 53 }, views);
+        }
+    }
+}
