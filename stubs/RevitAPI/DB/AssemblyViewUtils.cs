@@ -55,6 +55,10 @@ namespace Autodesk.Revit.DB
         public static ViewSchedule CreatePartList(Document document, ElementId assemblyInstanceId) =>
             document.AddElement(new ViewSchedule { ViewType = ViewType.Schedule, OwnerId = assemblyInstanceId });
 
+        /// <summary>A schedule of one category of the assembly's members, with the template when isAssigned.</summary>
+        public static ViewSchedule CreateSingleCategorySchedule(Document document, ElementId assemblyInstanceId, ElementId scheduleCategoryId, ElementId viewTemplateId, bool isAssigned) =>
+            document.AddElement(new ViewSchedule { ViewType = ViewType.Schedule, OwnerId = assemblyInstanceId, ViewTemplateId = isAssigned ? viewTemplateId : ElementId.InvalidElementId });
+
         public static ViewSheet CreateSheet(Document document, ElementId assemblyInstanceId, ElementId titleBlockId) =>
             document.AddElement(new ViewSheet { ViewType = ViewType.DrawingSheet, OwnerId = assemblyInstanceId });
 

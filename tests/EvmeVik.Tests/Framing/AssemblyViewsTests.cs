@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.Views;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EvmeVik.Revit.FramingExtensions4D.Forms.AssemblyErrorReport;
@@ -59,6 +60,28 @@ namespace EvmeVik.Tests.Framing
             Assert.Equal("W1", logged.AssemblyName);
             Assert.Equal("Wall1", logged.ViewName);
             Assert.Contains("\"Wall\"", logged.Message);
+        }
+
+        [Fact]
+        public void AssemblyViewsAreMadeByKindAndAMissingTitleBlockIsReported()
+        {
+            var assemblyId = new ElementId(1);
+            var config = new AssemblyViewConfig();
+            var front = new AssemblyViewConfigItem(RevitAssemblyViewType.ElevationFront, true, "Front");
+            var sheet = new AssemblyViewSheetConfigItem(null, RevitAssemblyViewType.Sheet, true, "Sheet", _doc, null, false)
+            {
+                TitleBlockName = "A1", TitleBlockFullName = "Titles: A1", SheetNumberPrefix = "S-",
+            };
+            AssemblyErrorLoger.Init();
+
+            var view = AssemblyViewCreator.CreateAssemblyView(_doc, assemblyId, front, config, null);
+            var made = (ViewSheet)AssemblyViewCreator.CreateAssemblyView(_doc, assemblyId, sheet, config, null);
+
+            Assert.Equal(("Front", assemblyId), (view.Name, view.AssociatedAssemblyInstanceId));
+            Assert.Equal(RevitAssemblyViewType.ElevationFront, AssemblyViewConfigItem.GetViewType(view));
+            Assert.Equal("S-W1", made.SheetNumber);
+            Assert.Equal(ReportItemType.TitleBlockNotFoundInCurentProject, Assert.Single(AssemblyErrorLoger.LogItems).TypeOfLogItem);
+            Assert.IsType<ViewSchedule>(AssemblyViewCreator.CreateAssemblyView(_doc, assemblyId, new AssemblyViewConfigItem(RevitAssemblyViewType.SingleCategorySchedule, true, "Studs"), config, null));
         }
 
         [Fact]

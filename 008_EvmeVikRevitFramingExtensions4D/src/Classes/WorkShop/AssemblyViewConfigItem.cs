@@ -138,7 +138,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop
         /// persisted view info, view type and template, and the 3D lock. Any failure ends the
         /// remaining steps.
         /// </summary>
-        public void SetViewByConfig(View view, AssemblyViewConfig config, AssemblyData assemblyData = null, bool isUpdate = false, bool allowRotateOfNotrevitViews = true, string viewNamePrefix = "", bool setViewName = true, bool isMakeshiftAssembly = true)
+        public void SetViewByConfig(View view, AssemblyViewConfig config, AssemblyData assemblyData = null, bool isUpdate = false, bool allowRotateOfNotrevitViews = true, string viewNamePrefix = "", bool setViewName = true, bool isMakeshiftAssembly = false)
         {
             try
             {
