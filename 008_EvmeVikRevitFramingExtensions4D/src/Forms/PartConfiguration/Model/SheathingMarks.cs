@@ -3,6 +3,7 @@ using EvmeVik.Revit.FramingExtensions4D.Classes.Mark;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
 using EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.View;
 using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
+using Config = EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using System.Collections.Generic;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.Model
