@@ -79,6 +79,7 @@ namespace EvmeVik.Tests.CutOpening
     <param name='b' storage='Double' spec='spec:Length' instance='true'>1</param>
     <param name='h' storage='Double' spec='spec:Length' instance='true'>1</param>
     <param name='Depth' storage='Double' spec='spec:Length' instance='true'>0.656</param>
+    <param name='Cut Offset' storage='Double' spec='spec:Length' instance='true'>0</param>
   </element>
 </model>";
 
@@ -351,6 +352,22 @@ namespace EvmeVik.Tests.CutOpening
             Assert.Null(result.Instance);
             Assert.NotEqual(ExcludeReason.NotExcluded, result.CreationResultExcludeReason);
             Assert.Empty(new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).ToElements());
+        }
+
+        /// <summary>
+        /// Change detection of the offsets: a cut offset edited on the opening is found as a
+        /// change of the cut offset.
+        /// </summary>
+        [Fact]
+        public void RevisionFindsACutOffsetEditedOnTheOpening()
+        {
+            var pair = InsertFromReport(20).Item2;
+            new Transaction(_doc, "edit").Start();
+            pair.oElement.LookupParameter("Cut Offset").Set(0.2);
+
+            var modelData = new InsertModifyOpeningsShowManger(_uiApp, null, "").ReadModelData(true);
+
+            Assert.Equal(ElementChangeType.ChangeCutOffset, Assert.Single(modelData.InsertedPairs).PairStateType);
         }
     }
 }
