@@ -9,8 +9,12 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EvmeVik.ElementExtentions;
 using EvmeVik.ElementUtils;
+using EvmeVik.Revit.CutOpeningPro;
 using EvmeVik.Revit.CutOpeningPro.DampersUtils;
+using EvmeVik.Revit.CutOpeningPro.Enums;
 using EvmeVik.Revit.CutOpeningPro.Forms.DamperUI;
+using EvmeVik.Revit.CutOpeningPro.Models.Collections;
+using EvmeVik.Revit.CutOpeningPro.Models.Pair;
 using EvmeVik.Revit.CutOpeningPro.Persistance.DampersMapping;
 using EvmeVik.Revit.Extentions.BIDGUI.Utils;
 using Xunit;
@@ -20,15 +24,19 @@ namespace EvmeVik.Tests.CutOpening
     /// <summary>
     /// The map damper types job (Core's ConfigureDampersByMappingTypes, which cannot be built yet:
     /// Core waits on 007's smart dimensions) as far as its form: the mapping grid built as Core
-    /// builds it, a damper type chosen for a wall type, and OK, on a model with a wall type and a
-    /// round and a rectangular damper type.
+    /// builds it, a damper type chosen for a wall type, and OK, on a model with two wall types, a
+    /// round and a rectangular damper type, and a round duct through a wall of each type.
     /// </summary>
     [Collection(nameof(WinFormsCollection))]
     public class DampersMappingJobTests : IDisposable
     {
         private const string Model = @"<model title='Dampers'>
   <element class='WallType' id='10' name='Generic 200' category='OST_Walls' kind='Basic' />
-  <element class='Wall' id='20' name='Wall' category='OST_Walls' type='10'><curve from='5.2 -5 0' to='5.2 5 0' /></element>
+  <element class='WallType' id='11' name='Partition 100' category='OST_Walls' kind='Basic' />
+  <element class='Wall' id='20' name='Wall' category='OST_Walls' type='10'><curve from='5 -5 0' to='5 5 0' /><box min='4.67 -5 0' max='5.33 5 10' /></element>
+  <element class='Wall' id='21' name='Wall' category='OST_Walls' type='11'><curve from='5 5 0' to='5 15 0' /><box min='4.84 5 0' max='5.16 15 10' /></element>
+  <element class='Duct' id='40' name='Duct' category='OST_DuctCurves'><curve from='0 0 3' to='10 0 3' /><param builtin='RBS_CURVE_DIAMETER_PARAM' storage='Double'>0.66</param></element>
+  <element class='Duct' id='41' name='Duct' category='OST_DuctCurves'><curve from='0 10 3' to='10 10 3' /><param builtin='RBS_CURVE_DIAMETER_PARAM' storage='Double'>0.66</param></element>
   <element class='Family' id='30' name='Fire Damper Round' category='OST_DuctAccessory' />
   <element class='FamilySymbol' id='31' name='D200' category='OST_DuctAccessory' family='30' size='0.5 0.7 0.7'>
     <param builtin='RBS_CURVE_DIAMETER_PARAM' storage='Double'>0.66</param>
@@ -92,6 +100,32 @@ namespace EvmeVik.Tests.CutOpening
             MappingInfo saved = MappingPersistance.ReadDampertMappingInfoForDocument(_doc);
             Assert.Equal(31, saved.GetFamilySymbolByConfig(_doc, _doc.GetElement(new ElementId(20)), (int)ConnectorProfileType.Round).Id.IntegerValue);
             Assert.Null(saved.GetFamilySymbolByConfig(_doc, _doc.GetElement(new ElementId(20)), (int)ConnectorProfileType.Rectangular));
+        }
+
+        /// <summary>
+        /// The insert fire dampers job's report (below its WPF picker): the interference report's
+        /// duct/wall pairs are read with the dampers already placed, and a pair whose wall type
+        /// has no damper mapped for the duct's shape is left out as not mapped.
+        /// </summary>
+        [Fact]
+        public void FireDampersReportLeavesOutPairsWhoseWallTypeHasNoMappedDamper()
+        {
+            var mapped = MappingElementInfo.CreateMappingElementInfo(new ElementInfoCS(_doc.GetElement(new ElementId(10)), false));
+            mapped.mappedTo = MappingElementInfo.CreateMappingElementsInfo(ConnectorProfileType.Round, new List<Element> { _doc.GetElement(new ElementId(31)) });
+            var mapping = new MappingInfo(new List<MappingElementInfo> { mapped });
+            var coCore = new CoBimCoreManager(_uiApp, false);
+            DocumentInfo docInfo = coCore.DocH.AllDocumentsInfo[0];
+            string report = Path.Combine(_folder, "report.xml");
+            EvmeVik.Utilities.SerializationUtils.Serializer.SerializeXml(new ElementPairCollection(new List<ElementPair>
+            {
+                new ElementPair(_doc.GetElement(new ElementId(40)), docInfo, _doc.GetElement(new ElementId(20)), docInfo),
+                new ElementPair(_doc.GetElement(new ElementId(41)), docInfo, _doc.GetElement(new ElementId(21)), docInfo)
+            }), report);
+
+            var read = DampersInterferenceReport.Read(coCore, report, mapping, "dampers").ReadPairs;
+
+            Assert.Equal(new[] { 40, 41 }, read.Select(x => x.CuttingElement.oElement.Id.IntegerValue));
+            Assert.Equal(new[] { ExcludeReason.NotExcluded, ExcludeReason.NoMappingInfo }, read.Select(x => x.ExcludeReason).ToArray());
         }
     }
 }
