@@ -29,6 +29,14 @@ namespace EvmeVik.Revit.FramingExtensions4D
         /// </summary>
         public static IAssembliesDynamicSettings SMART_ASSEMBLIES_DYNAMIC_SETTINGS { get; set; }
 
+        /// <summary>
+        /// Called when a framing command ends. No parameter values are kept between commands in
+        /// this build, so there is nothing to clear.
+        /// </summary>
+        public static void ResetParameterPersistor()
+        {
+        }
+
         public static StructuralMaterialType GetCurrentStructuralMaterialType()
         {
             return _toolMaterialType;
