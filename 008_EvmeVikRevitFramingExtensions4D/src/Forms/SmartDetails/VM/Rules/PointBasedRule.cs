@@ -1,0 +1,11 @@
+namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
+{
+    /// <summary>
+    /// Base of the point-based smart detail rules; SelectedTabIndex is the tab of the rule's tree
+    /// node that shows it.
+    /// </summary>
+    public class PointBasedRule : SDRule
+    {
+        public int SelectedTabIndex;
+    }
+}
