@@ -1,4 +1,6 @@
+using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 
 namespace EvmeVik.Revit.FramingExtensions4D
@@ -33,6 +35,25 @@ namespace EvmeVik.Revit.FramingExtensions4D
         /// When true, configuration trees show all pages, also those hidden for the current host.
         /// </summary>
         public static bool OPEN_ALL_TREE { get; set; }
+
+        /// <summary>
+        /// True when the document holds member types for the framing (GlobalBeamsCache); the
+        /// detail types are then read afresh into globalDetails. With none the user is told to
+        /// load member families first, and the answer is false.
+        /// </summary>
+        public static bool IsAnyBeamPresentIfNoPromptToLoadAlsoInitDetails(Document doc, ref BeamTypesCahce globalDetails)
+        {
+            if (GlobalBeamsCache == null || !GlobalBeamsCache.Types.Any())
+            {
+                TaskDialog.Show(FramingLocalizationUtils.GetString("globalCaptionFraming", "Framing"),
+                    FramingLocalizationUtils.GetString("msgNoFramingMemberTypes", "No framing member types are loaded in the project. Load the member families first."));
+                return false;
+            }
+
+            globalDetails = DefaultSettingsUtilities.InitMaterialClassTypes(doc, true, false);
+            GlobalDetailsStatic = globalDetails;
+            return true;
+        }
 
         public static bool UseFramingDimensioningSystem { get; set; }
 

@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
 
@@ -32,6 +36,86 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
         /// </summary>
         public CustomConnectionBase StudBlock { get; set; }
 
+        /// <summary>
+        /// The host layer the frame is built on.
+        /// </summary>
+        public FrameLayerInfo LayerInfo { get; set; } = new FrameLayerInfo();
+
+        public CommonWallFrameInfo CommonWallFrameInfo { get; set; } = new CommonWallFrameInfo();
+
+        public TJoinsManager TJoinsManger { get; set; } = new TJoinsManager();
+
+        /// <summary>
+        /// The left end (index 0) and the right end (index 1) of the frame.
+        /// </summary>
+        public List<EndFrameSegment> EndSegments { get; set; } = new List<EndFrameSegment> { new EndFrameSegment(), new EndFrameSegment() };
+
+        public EndFrameSegment GetLeftEndFrameSegment()
+        {
+            return EndSegments[0];
+        }
+
+        public EndFrameSegment GetRightEndFrameSegment()
+        {
+            return EndSegments[1];
+        }
+
+        /// <summary>
+        /// The T join the stud was framed for; null when it belongs to none.
+        /// </summary>
+        public TJoinInfo FindTJoinByStud(string studUniqueId)
+        {
+            return TJoinsManger.TJoins.FirstOrDefault(x => x.StudUniqueIds.Contains(studUniqueId));
+        }
+
+        /// <summary>
+        /// The frame end the stud was framed for and its index (0 left, 1 right); null and -1 when
+        /// it belongs to neither end.
+        /// </summary>
+        public EndFrameSegment FindEndSegmentByStud(string studUniqueId, out int index)
+        {
+            index = EndSegments.FindIndex(x => x.StudUniqueIds.Contains(studUniqueId));
+            return index < 0 ? null : EndSegments[index];
+        }
+
+        /// <summary>
+        /// Cuts the studs standing between the bottom and the top plate back to the plates' faces:
+        /// a stud starts on the bottom plate's top face and ends at the top plate's bottom face.
+        /// Horizontal members are the plates; the lowest is the bottom plate, the highest the top.
+        /// </summary>
+        public void CopeBeamsBetweenTopAndBottom(Document doc)
+        {
+            var lines = GetAllFrameBeams(doc)
+                .Where(x => (x.Location as LocationCurve)?.Curve is Line)
+                .ToDictionary(x => x, x => (Line)((LocationCurve)x.Location).Curve);
+            var plates = lines.Where(x => Math.Abs(x.Value.Direction.Z) < 1e-9).OrderBy(x => x.Value.GetEndPoint(0).Z).ToList();
+            if (plates.Count < 2)
+                return;
+
+            var bottomFace = PlateZ(plates.First().Key, plates.First().Value, top: true);
+            var topFace = PlateZ(plates.Last().Key, plates.Last().Value, top: false);
+            foreach (var stud in lines.Where(x => Math.Abs(Math.Abs(x.Value.Direction.Z) - 1) < 1e-9))
+            {
+                var low = stud.Value.GetEndPoint(0).Z < stud.Value.GetEndPoint(1).Z ? stud.Value.GetEndPoint(0) : stud.Value.GetEndPoint(1);
+                var high = low.IsAlmostEqualTo(stud.Value.GetEndPoint(0)) ? stud.Value.GetEndPoint(1) : stud.Value.GetEndPoint(0);
+                var z0 = Math.Max(low.Z, bottomFace);
+                var z1 = Math.Min(high.Z, topFace);
+                if (z1 - z0 > 1e-9 && (z0 > low.Z + 1e-9 || z1 < high.Z - 1e-9))
+                    ((LocationCurve)stud.Key.Location).Curve = Line.CreateBound(new XYZ(low.X, low.Y, z0), new XYZ(high.X, high.Y, z1));
+            }
+        }
+
+        /// <summary>
+        /// The plate's top or bottom face: from its bounding box, or its location line without one.
+        /// </summary>
+        private static double PlateZ(FamilyInstance plate, Line line, bool top)
+        {
+            var box = plate.get_BoundingBox(null);
+            if (box == null)
+                return line.GetEndPoint(0).Z;
+            return top ? box.Max.Z : box.Min.Z;
+        }
+
         public CustomConnectionBase GetStudBlock()
         {
             return StudBlock;
@@ -58,6 +142,10 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
             var layers = entity.Get<IList<string>>("Layers");
             var configurations = entity.Get<IList<string>>("Configurations");
             var members = entity.Get<IList<string>>("Members");
+            var layerInfos = entity.Get<IList<string>>("LayerInfos");
+            var commonInfos = entity.Get<IList<string>>("CommonInfos");
+            var tJoins = entity.Get<IList<string>>("TJoins");
+            var endSegments = entity.Get<IList<string>>("EndSegments");
             for (int i = 0; i < layers.Count; i++)
             {
                 frames.Add(new TotalFrame
@@ -67,9 +155,22 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
                     FrameBeamIds = i < members.Count
                         ? members[i].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(x => new ElementId(int.Parse(x))).ToList()
                         : new List<ElementId>(),
+                    LayerInfo = FromXml(layerInfos, i, new FrameLayerInfo()),
+                    CommonWallFrameInfo = FromXml(commonInfos, i, new CommonWallFrameInfo()),
+                    TJoinsManger = FromXml(tJoins, i, new TJoinsManager()),
+                    EndSegments = FromXml(endSegments, i, new List<EndFrameSegment> { new EndFrameSegment(), new EndFrameSegment() }),
                 });
             }
             return frames;
+        }
+
+        /// <summary>
+        /// Stores the frame on its host, built on the given host layer.
+        /// </summary>
+        public void PersistOn(FramingHost host, HostObjectLayerInfo mainLayer)
+        {
+            LayerInfo.MainLayer = mainLayer;
+            PersistOn(host.DirectFrameHost);
         }
 
         /// <summary>
@@ -85,6 +186,10 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
             entity.Set<IList<string>>("Layers", frames.Select(x => x.LayerType.ToString()).ToList());
             entity.Set<IList<string>>("Configurations", frames.Select(x => x.ConfigurationName ?? "").ToList());
             entity.Set<IList<string>>("Members", frames.Select(x => string.Join(" ", x.FrameBeamIds.Select(id => id.IntegerValue))).ToList());
+            entity.Set<IList<string>>("LayerInfos", frames.Select(x => ToXml(x.LayerInfo)).ToList());
+            entity.Set<IList<string>>("CommonInfos", frames.Select(x => ToXml(x.CommonWallFrameInfo)).ToList());
+            entity.Set<IList<string>>("TJoins", frames.Select(x => ToXml(x.TJoinsManger)).ToList());
+            entity.Set<IList<string>>("EndSegments", frames.Select(x => ToXml(x.EndSegments)).ToList());
             host.SetEntity(entity);
         }
 
@@ -99,7 +204,31 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
             builder.AddArrayField("Layers", typeof(string));
             builder.AddArrayField("Configurations", typeof(string));
             builder.AddArrayField("Members", typeof(string));
+            builder.AddArrayField("LayerInfos", typeof(string));
+            builder.AddArrayField("CommonInfos", typeof(string));
+            builder.AddArrayField("TJoins", typeof(string));
+            builder.AddArrayField("EndSegments", typeof(string));
             return builder.Finish();
+        }
+
+        private static string ToXml<T>(T value)
+        {
+            using (var writer = new StringWriter())
+            {
+                new XmlSerializer(typeof(T)).Serialize(writer, value);
+                return writer.ToString();
+            }
+        }
+
+        /// <summary>
+        /// The value stored for frame i; the default for frames stored without it.
+        /// </summary>
+        private static T FromXml<T>(IList<string> stored, int i, T defaultValue)
+        {
+            if (i >= stored.Count || string.IsNullOrEmpty(stored[i]))
+                return defaultValue;
+            using (var reader = new StringReader(stored[i]))
+                return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
         }
     }
 }

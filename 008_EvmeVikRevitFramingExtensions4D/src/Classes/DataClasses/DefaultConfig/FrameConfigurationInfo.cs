@@ -13,5 +13,10 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
         public string ConfigurationName { get; set; } = "";
 
         public bool IsValid { get; set; } = true;
+
+        /// <summary>
+        /// The settings common to the whole frame that the configuration builds.
+        /// </summary>
+        public CommonWallFrameInfo CommonSettings { get; set; } = new CommonWallFrameInfo();
     }
 }

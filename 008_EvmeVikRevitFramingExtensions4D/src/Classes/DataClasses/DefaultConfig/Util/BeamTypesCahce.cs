@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
 using EvmeVik.CommonControls.Filtering.Implementations.Persistance;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util
@@ -9,5 +11,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Ut
     public class BeamTypesCahce
     {
         public TypesFilter LastSeenTypesFilter { get; set; }
+
+        public List<FamilySymbol> Types { get; set; } = new List<FamilySymbol>();
     }
 }

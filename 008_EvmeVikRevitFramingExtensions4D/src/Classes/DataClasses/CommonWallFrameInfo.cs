@@ -1,0 +1,12 @@
+using EvmeVik.Revit.FramingExtensions4D.Classes.Utils.ToolsSettings;
+
+namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
+{
+    /// <summary>
+    /// The settings common to the whole frame, whatever its joins and openings.
+    /// </summary>
+    public class CommonWallFrameInfo
+    {
+        public FramingToolsSettings ToolsSettings { get; set; } = new FramingToolsSettings();
+    }
+}

@@ -1,0 +1,18 @@
+namespace EvmeVik.Revit.FramingExtensions4D.Classes.Utils.ToolsSettings
+{
+    /// <summary>
+    /// How the framing tools treat a frame when it is edited.
+    /// </summary>
+    public class FramingToolsSettings
+    {
+        /// <summary>
+        /// Rebuild the frame before its settings window opens, so the window edits current geometry.
+        /// </summary>
+        public bool UpdateBeforeModify { get; set; }
+
+        /// <summary>
+        /// Cut the studs between the bottom and top plates back to the plates' faces.
+        /// </summary>
+        public bool UseCopingOrCutting { get; set; }
+    }
+}
