@@ -8,6 +8,7 @@ using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
+using EvmeVik.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EvmeVik.Revit.FramingExtensions4D.Forms.VM;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Forms
@@ -70,7 +71,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms
         public Action<IXmlConfigurationBase, FrameConfigurationData> OpenningConfigurationChanged { get; set; }
 
         /// <summary>
-        /// The default framing configurations.
+        /// The default framing configurations, the first one chosen (which hands it to
+        /// ConfigurationChanged).
         /// </summary>
         public void Init(Document doc, BeamTypesCahce beamCache, BeamTypesCahce globalDetails)
         {
@@ -79,6 +81,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms
             BeamCache = beamCache;
             GlobalDetails = globalDetails;
             RDOC = new WPF_DOC_HACk(doc);
+            cbConfigsA.ItemsSource = WallPlusConfigRepository.GetConfigurationsRepository().Configurations;
+            cbConfigsA.SelectedIndex = 0;
         }
 
         /// <summary>
@@ -135,7 +139,20 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms
         /// </summary>
         public void cbConfigs_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (CallType == 0)
+                content.Content = cbConfigsA.SelectedItem;
             ConfigurationChanged?.Invoke(cbConfigsA.SelectedItem as FrameConfigurationInfo);
+        }
+
+        /// <summary>
+        /// Closed before it was ever shown means the missing-types report closed it while it was
+        /// set up.
+        /// </summary>
+        protected override void OnClosed(EventArgs e)
+        {
+            if (!IsLoaded)
+                FromWasClosedByMissingTypesReport = true;
+            base.OnClosed(e);
         }
 
         /// <summary>
@@ -152,8 +169,14 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms
 
         public Action ShowSTagsWindow { get; set; }
 
+        /// <summary>
+        /// OK keeps the edits: a default configuration is written to its file; a frame or join is
+        /// edited in place and stored by the caller.
+        /// </summary>
         private void buttonOk_Click(object sender, RoutedEventArgs e)
         {
+            if (CallType == 0 && cbConfigsA.SelectedItem is FrameConfigurationInfo configuration)
+                WallPlusConfigRepository.Save(configuration);
             DialogResult = true;
         }
 
