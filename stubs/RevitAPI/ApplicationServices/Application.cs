@@ -17,6 +17,13 @@ namespace Autodesk.Revit.ApplicationServices
 
         public IDictionary<string, string> GetLibraryPaths() => new Dictionary<string, string>(LibraryPaths);
 
+        /// <summary>The shared parameter file in use.</summary>
+        public string SharedParametersFilename { get; set; } = "";
+
+        /// <summary>The shared parameter file in use; null when none is set or it does not exist.</summary>
+        public Autodesk.Revit.DB.DefinitionFile OpenSharedParameterFile() =>
+            System.IO.File.Exists(SharedParametersFilename) ? Autodesk.Revit.DB.DefinitionFile.Read(SharedParametersFilename) : null;
+
         public void SetLibraryPaths(IDictionary<string, string> paths)
         {
             LibraryPaths.Clear();

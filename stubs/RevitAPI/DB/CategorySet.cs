@@ -3,5 +3,17 @@ namespace Autodesk.Revit.DB
 {
     public class CategorySet
     {
+        private readonly System.Collections.Generic.List<Category> _categories = new System.Collections.Generic.List<Category>();
+
+        public bool Insert(Category item)
+        {
+            if (Contains(item)) return false;
+            _categories.Add(item);
+            return true;
+        }
+
+        public bool Contains(Category item) => _categories.Exists(c => c.Id == item.Id);
+
+        public int Size => _categories.Count;
     }
 }

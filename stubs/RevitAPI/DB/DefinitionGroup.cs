@@ -1,0 +1,17 @@
+// Stand-in for the Revit API: a group of a shared parameter file.
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public class DefinitionGroup
+    {
+        internal DefinitionGroup(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
+
+        public IList<Definition> Definitions { get; } = new List<Definition>();
+    }
+}
