@@ -16,7 +16,6 @@ namespace EvmeVik.Tests.Framing
     /// Details on vertical faces of a wall frame's stud (8 ft high at x = 2) and bottom plate
     /// (10 ft long), with the saved settings' defaults: five details 0.2 m apart from 0.2 m.
     /// </summary>
-    [Collection("Frames stored on hosts")]
     public class AdditionalDetailsTests : IDisposable
     {
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());

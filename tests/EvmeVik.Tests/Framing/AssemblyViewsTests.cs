@@ -6,7 +6,10 @@ using System.Reflection;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.Views;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
+using EvmeVik.Revit.FramingExtensions4D;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop;
+using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.SmartTags;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EvmeVik.Revit.FramingExtensions4D.Forms.AssemblyErrorReport;
 using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
@@ -22,6 +25,8 @@ namespace EvmeVik.Tests.Framing
   <element class='ViewSection' id='3' name='Section 1' category='OST_Views' viewType='Section' />
   <element class='ViewSection' id='4' name='Section 2' category='OST_Views' viewType='Section' />
   <element class='ViewSection' id='5' name='Section 3' category='OST_Views' viewType='Section' />
+  <element class='FamilySymbol' id='6' name='Mark' uid='tag-mark' category='OST_StructuralFramingTags' />
+  <element class='FamilySymbol' id='7' name='Stud' category='OST_StructuralFraming' />
 </model>";
 
         private readonly Document _doc;
@@ -109,6 +114,22 @@ namespace EvmeVik.Tests.Framing
             {
                 UniqueComparer.IsFramingTool = false;
             }
+        }
+
+        [Fact]
+        public void TagRulesOfferTheTagTypesOfTheirCategoryAndDropChoicesTheDocumentLacks()
+        {
+            GLOBAL_SETTINGS.SetStaticDocument(_doc);
+            var rule = new TaggingRule(new[] { ElementViewType.Vertical, ElementViewType.Section }, (int)BuiltInCategory.OST_StructuralFramingTags);
+            rule.TaggingDetails[0].TaggingTemplate.TaggingGUID = new GuidAndName("tag-mark", "Mark");
+            rule.TaggingDetails[1].TaggingTemplate.TaggingGUID = new GuidAndName("tag-gone", "Old");
+
+            rule.SetTagTypes();
+
+            Assert.Equal(new[] { "-1", "tag-mark" }, rule.TaggingDetails[1].TaggingTemplate.AllTemplates.Select(x => x.GUID));
+            Assert.Equal(new[] { "tag-mark", "-1" }, rule.TaggingDetails.Select(x => x.TaggingTemplate.TaggingGUID.GUID));
+            Assert.True(rule.HasAnyTagFamilySet());
+            GLOBAL_SETTINGS.SetStaticDocument(null);
         }
 
         [Fact]

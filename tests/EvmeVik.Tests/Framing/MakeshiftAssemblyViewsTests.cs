@@ -14,7 +14,6 @@ namespace EvmeVik.Tests.Framing
     /// Makeshift-assembly detail views keep the unique id of the framed host they were made
     /// around: views 50 and 51 of wall 20, view 52 of wall 21, view 53 of none.
     /// </summary>
-    [Collection("Frames stored on hosts")]
     public class MakeshiftAssemblyViewsTests : IDisposable
     {
         private const string Frames = "5b0f6a8e-3c1d-4e57-9a0b-7d2f8c41e6a3";

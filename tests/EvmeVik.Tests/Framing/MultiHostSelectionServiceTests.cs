@@ -16,7 +16,6 @@ namespace EvmeVik.Tests.Framing
     /// 10, wall 22 on level 11. Each wall's frame holds studs (type 1) and a plate (type 2); wall
     /// 21 is framed with another configuration.
     /// </summary>
-    [Collection("Frames stored on hosts")]
     public class MultiHostSelectionServiceTests : IDisposable
     {
         private const string Frames = "5b0f6a8e-3c1d-4e57-9a0b-7d2f8c41e6a3";
