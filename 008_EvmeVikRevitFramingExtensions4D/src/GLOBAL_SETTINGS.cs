@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
+using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
 
 namespace EvmeVik.Revit.FramingExtensions4D
 {
@@ -78,5 +80,15 @@ namespace EvmeVik.Revit.FramingExtensions4D
         public static bool OPTIMIZATION_DISABLE_SECTION_ROTATION_PARAMETER { get; set; }
 
         public static bool OPTIMIZATION_DISABLE_SET_EXTENDED { get; set; }
+
+        private static readonly List<FrameLayerType> _disabledLayerTypes = new List<FrameLayerType>();
+
+        /// <summary>
+        /// The layer types the layer choices leave out in this session (none unless added).
+        /// </summary>
+        public static List<FrameLayerType> GetDisabledLayerTypes()
+        {
+            return _disabledLayerTypes.ToList();
+        }
     }
 }

@@ -65,5 +65,17 @@ namespace EvmeVik.WorkshopDrawings.Model
             XYZ onBound = moved + outward * (bound.Normal.DotProduct(bound.Origin - moved) / bound.Normal.DotProduct(outward));
             return endPoint == 0 ? Line.CreateBound(onBound, other) : Line.CreateBound(other, onBound);
         }
+    
+
+        /// <summary>
+        /// The line through the point across the space between the planes, from Plane1 to Plane2;
+        /// null when the planes coincide.
+        /// </summary>
+        public Line GetLineBetweenBounds(XYZ point)
+        {
+            XYZ onPlane1 = Plane1.Project(point);
+            XYZ onPlane2 = onPlane1 + Plane1.Normal * Plane1.Normal.DotProduct(Plane2.Origin - onPlane1);
+            return onPlane1.DistanceTo(onPlane2) < 1e-9 ? null : Line.CreateBound(onPlane1, onPlane2);
+        }
     }
 }
