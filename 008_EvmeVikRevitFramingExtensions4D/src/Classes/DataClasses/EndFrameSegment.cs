@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using EvmeVik.Revit.FramingExtensions4D.FramingJoins;
+using EvmeVik.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
 {
@@ -11,5 +13,27 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
         public List<string> StudUniqueIds { get; set; } = new List<string>();
 
         public RotatableConnectionBase ConnectionConfig { get; set; } = new RotatableConnectionBase();
+
+        public FrameEndType EndType { get; set; }
+
+        /// <summary>
+        /// The join settings a configuration's wall defaults hold for a kind of wall join.
+        /// </summary>
+        public static RotatableConnectionBase PickConnectionConfigFromDefaultConfiguration(DefaultWallFrameInfo defaultWallFrame, WallJoinType joinType)
+        {
+            switch (joinType)
+            {
+                case WallJoinType.L:
+                    return defaultWallFrame.LConnectionConfig;
+                case WallJoinType.LI:
+                    return defaultWallFrame.LConnectionConfigInternal;
+                case WallJoinType.T:
+                    return defaultWallFrame.TConnectionConfig;
+                case WallJoinType.F:
+                    return defaultWallFrame.FConnectionConfig;
+                default:
+                    return defaultWallFrame.VConnectionConfig;
+            }
+        }
     }
 }

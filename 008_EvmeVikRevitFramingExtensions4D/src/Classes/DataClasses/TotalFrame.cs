@@ -43,6 +43,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
 
         public CommonWallFrameInfo CommonWallFrameInfo { get; set; } = new CommonWallFrameInfo();
 
+        /// <summary>
+        /// The configuration defaults the frame was built with.
+        /// </summary>
+        public DefaultConfig.DefaultFrameInfo DefaultFrameInfo { get; set; }
+
         public TJoinsManager TJoinsManger { get; set; } = new TJoinsManager();
 
         /// <summary>

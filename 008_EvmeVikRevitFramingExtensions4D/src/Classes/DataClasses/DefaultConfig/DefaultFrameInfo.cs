@@ -9,6 +9,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
     /// </summary>
     public class DefaultFrameInfo
     {
+        public DefaultWallFrameInfo DefaultWallFrame { get; set; } = new DefaultWallFrameInfo();
+
         public PlateSettings TopPlateSettings { get; set; } = new PlateSettings();
 
         public PlateSettings SlopedTopPlateSettings { get; set; } = new PlateSettings();

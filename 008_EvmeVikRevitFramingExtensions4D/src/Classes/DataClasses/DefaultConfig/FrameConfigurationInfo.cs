@@ -14,6 +14,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 
         public bool IsValid { get; set; } = true;
 
+        public DefaultWallFrameInfo DefaultWallFrame { get; set; } = new DefaultWallFrameInfo();
+
         /// <summary>
         /// The settings common to the whole frame that the configuration builds.
         /// </summary>

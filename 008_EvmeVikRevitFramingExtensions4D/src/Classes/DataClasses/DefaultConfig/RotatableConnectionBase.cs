@@ -1,3 +1,6 @@
+using EvmeVik.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
+using EvmeVik.Revit.FramingExtensions4D.FramingJoins;
+
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 {
     /// <summary>
@@ -6,5 +9,12 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
     public class RotatableConnectionBase
     {
         public PlatesSplitInfo PlatesSplitInfo { get; set; } = new PlatesSplitInfo();
+
+        /// <summary>
+        /// The end type the join is framed with; _CustomJoin frames it by CustomConnection.
+        /// </summary>
+        public FrameEndType ConnectionJoinType { get; set; }
+
+        public CustomConnectionBase CustomConnection { get; set; }
     }
 }

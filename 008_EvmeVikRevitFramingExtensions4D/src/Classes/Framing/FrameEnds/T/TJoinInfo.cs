@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using EvmeVik.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T
 {
@@ -12,5 +13,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T
         public List<string> StudUniqueIds { get; set; } = new List<string>();
 
         public RotatableConnectionBase ConnectionConfig { get; set; } = new RotatableConnectionBase();
+
+        public TJoinType JoinType { get; set; }
     }
 }
