@@ -81,6 +81,20 @@ namespace EvmeVik.Revit.FramingExtensions4D
 
         public static bool OPTIMIZATION_DISABLE_SET_EXTENDED { get; set; }
 
+        /// <summary>
+        /// The Rotate180 choice of a frame end is read-only for wood frames.
+        /// </summary>
+        public static bool ROTATE180_READONLY_WOOD { get; set; }
+
+        /// <summary>
+        /// The Rotate180 choice of a frame end is shown for steel frames, whose profiles are not
+        /// symmetrical.
+        /// </summary>
+        public static bool IsRotate180Visible()
+        {
+            return GLOBAL_STATE.IsSteelTool();
+        }
+
         private static readonly List<FrameLayerType> _disabledLayerTypes = new List<FrameLayerType>();
 
         /// <summary>

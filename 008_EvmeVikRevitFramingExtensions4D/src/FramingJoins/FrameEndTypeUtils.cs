@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Autodesk.Revit.DB.Structure;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EvmeVik.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
 namespace EvmeVik.Revit.FramingExtensions4D.FramingJoins
@@ -11,6 +13,17 @@ namespace EvmeVik.Revit.FramingExtensions4D.FramingJoins
         public static bool IsCustomJoin(FrameEndType endType)
         {
             return endType == FrameEndType._CustomJoin;
+        }
+
+        /// <summary>
+        /// An end type with extra members is offered only for a framed (wood) configuration and
+        /// not in concrete; the custom join and ends without extra members are offered for every
+        /// join kind, configuration and material.
+        /// </summary>
+        public static bool IsConfigurationAllowed(FrameEndType endType, WallJoinType joinType, ConfigurationType configurationType, StructuralMaterialType materialType)
+        {
+            return IsCustomJoin(endType) || GetMemberCount(endType.ToString()) == 0 ||
+                   (configurationType == ConfigurationType.Wood && materialType != StructuralMaterialType.Concrete);
         }
 
         /// <summary>

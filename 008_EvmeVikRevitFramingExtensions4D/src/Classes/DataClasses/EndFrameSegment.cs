@@ -17,6 +17,16 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
         public FrameEndType EndType { get; set; }
 
         /// <summary>
+        /// The kind of wall join at this end.
+        /// </summary>
+        public WallJoinType JoinType { get; set; } = WallJoinType.F;
+
+        /// <summary>
+        /// The end's members are framed turned by 180 degrees.
+        /// </summary>
+        public bool Rotate180 { get; set; }
+
+        /// <summary>
         /// The join settings a configuration's wall defaults hold for a kind of wall join.
         /// </summary>
         public static RotatableConnectionBase PickConnectionConfigFromDefaultConfiguration(DefaultWallFrameInfo defaultWallFrame, WallJoinType joinType)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Autodesk.Revit.DB.Structure;
 
 namespace EvmeVik.Revit.FramingExtensions4D.FramingJoins.JoinTypes
 {
@@ -9,6 +10,16 @@ namespace EvmeVik.Revit.FramingExtensions4D.FramingJoins.JoinTypes
         public static bool IsCustomJoin(TJoinType joinType)
         {
             return joinType == TJoinType._CustomJoin;
+        }
+
+        /// <summary>
+        /// A T join with extra members is offered only where members are framed: not in concrete.
+        /// The custom join and joins without extra members are offered everywhere.
+        /// </summary>
+        public static bool IsConfigurationAllowed(TJoinType joinType, StructuralMaterialType materialType)
+        {
+            return IsCustomJoin(joinType) || FrameEndTypeUtils.GetMemberCount(joinType.ToString()) == 0 ||
+                   materialType != StructuralMaterialType.Concrete;
         }
 
         /// <summary>

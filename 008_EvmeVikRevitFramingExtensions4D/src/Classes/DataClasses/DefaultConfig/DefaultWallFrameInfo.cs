@@ -29,6 +29,16 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 
         public RotatableConnectionBase TConnectionConfig { get; set; } = new RotatableConnectionBase();
 
+        public RotatableConnectionBase GetFConnectionConfig(WallJoinType joinType)
+        {
+            return EndFrameSegment.PickConnectionConfigFromDefaultConfiguration(this, joinType);
+        }
+
+        public RotatableConnectionBase GetVConnectionConfig(WallJoinType joinType)
+        {
+            return EndFrameSegment.PickConnectionConfigFromDefaultConfiguration(this, joinType);
+        }
+
         /// <summary>
         /// The end type of a frame end at this kind of join; a T join has its own TJoinType.
         /// </summary>

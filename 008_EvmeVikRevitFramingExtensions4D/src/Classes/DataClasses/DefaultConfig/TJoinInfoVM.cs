@@ -44,7 +44,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 			ruleParameterExtended.IsVisible = !MigrateFrameEndsAndTToCustomJoins.EnableMigrate;
 			foreach (FramingJoins.JoinTypes.TJoinType item in FramingJoins.JoinTypes.TJoinTypeUtils.GetSortedEnumValues())
 			{
-				if (TJoinTypeUtilities.IsConfigurationAllowed(item, currentStructuralMaterialType))
+				if (FramingJoins.JoinTypes.TJoinTypeUtils.IsConfigurationAllowed(item, currentStructuralMaterialType))
 				{
 					ruleParameterExtended.AddKeyValue(Enum.GetName(typeof(FramingJoins.JoinTypes.TJoinType), item), OpeningHeaderTypeUtils.GetDescription(item), FrameEndTypeUtils.GenereateFrameEndTag(item, FramingJoins.JoinTypes.WallJoinType.T));
 				}
@@ -121,7 +121,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 			ruleParameterExtended.IsVisible = !MigrateFrameEndsAndTToCustomJoins.EnableMigrate;
 			foreach (FramingJoins.JoinTypes.TJoinType item in FramingJoins.JoinTypes.TJoinTypeUtils.GetSortedEnumValues())
 			{
-				if (TJoinTypeUtilities.IsConfigurationAllowed(item, currentStructuralMaterialType))
+				if (FramingJoins.JoinTypes.TJoinTypeUtils.IsConfigurationAllowed(item, currentStructuralMaterialType))
 				{
 					ruleParameterExtended.AddKeyValue(Enum.GetName(typeof(FramingJoins.JoinTypes.TJoinType), item), OpeningHeaderTypeUtils.GetDescription(item), FrameEndTypeUtils.GenereateFrameEndTag(item, FramingJoins.JoinTypes.WallJoinType.T));
 				}

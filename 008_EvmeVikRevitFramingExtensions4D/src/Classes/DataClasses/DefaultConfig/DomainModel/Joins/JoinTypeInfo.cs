@@ -15,5 +15,10 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Do
         public bool IsBlocking { get; }
 
         public bool IsDistance { get; }
+
+        /// <summary>
+        /// Set for a V (angled) join, whose side studs are set off whatever the end type.
+        /// </summary>
+        public bool IsVJoin { get; set; }
     }
 }

@@ -1,14 +1,11 @@
 using EvmeVik.CommonControls.Filtering.Implementations.Persistance;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
-using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DepricatedProperties.Json;
-using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Json;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Opening;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.CustomJoins.Migrate.FrameJoins;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Mark;
 using EvmeVik.Revit.FramingExtensions4D.Forms;
 using EvmeVik.Revit.FramingExtensions4D.Forms.RP;
-using EvmeVik.Revit.FramingExtensions4D.FramingDefaultConfigTemp.Globals;
 using EvmeVik.Revit.FramingExtensions4D.FramingJoins;
 using EvmeVik.Revit.FramingExtensions4D.FramingJoins.Configuration;
 using EvmeVik.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
