@@ -1,0 +1,15 @@
+using Autodesk.Revit.DB;
+
+namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Profile
+{
+    /// <summary>
+    /// A segment of a frame's top or bottom profile: the curve a plate is laid along, and the
+    /// id of the segment.
+    /// </summary>
+    public class ProfileSegment
+    {
+        public string UID { get; set; }
+
+        public Curve ProfileCurve { get; set; }
+    }
+}
