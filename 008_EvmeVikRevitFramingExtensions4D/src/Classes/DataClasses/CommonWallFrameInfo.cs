@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+using Autodesk.Revit.DB;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Utils.ToolsSettings;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
@@ -8,5 +10,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
     public class CommonWallFrameInfo
     {
         public FramingToolsSettings ToolsSettings { get; set; } = new FramingToolsSettings();
+
+        /// <summary>
+        /// The frame's vertical direction (the direction of its studs).
+        /// </summary>
+        [XmlIgnore]
+        public XYZ FrameV { get; set; } = XYZ.BasisZ;
     }
 }

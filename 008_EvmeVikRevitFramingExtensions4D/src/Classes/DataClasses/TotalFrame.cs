@@ -55,6 +55,14 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
         /// </summary>
         public List<EndFrameSegment> EndSegments { get; set; } = new List<EndFrameSegment> { new EndFrameSegment(), new EndFrameSegment() };
 
+        /// <summary>
+        /// The thickness of the layer the frame is built on; 0 when it is not known.
+        /// </summary>
+        public double GetCurrentLayerWidth()
+        {
+            return double.TryParse(LayerInfo?.MainLayer?.Thickness, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double width) ? width : 0.0;
+        }
+
         public EndFrameSegment GetLeftEndFrameSegment()
         {
             return EndSegments[0];
