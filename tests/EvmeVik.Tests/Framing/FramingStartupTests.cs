@@ -3,6 +3,8 @@ using System.IO;
 using System.Reflection;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
+using EvmeVik.Revit.Extentions.Utilities;
+using EvmeVik.Revit.FramingExtensions4D;
 using EvmeVik.Revit.FramingExtensions4D.Classes.StartUp;
 using Xunit;
 
@@ -23,9 +25,9 @@ namespace EvmeVik.Tests.Framing
 
         public FramingStartupTests()
         {
-            Directory.CreateDirectory(_folder);
-            File.WriteAllText(Path.Combine(_folder, "PartSharedParameters.txt"), Header + $"PARAM\t{PartLayer}\tPart Layer\tTEXT\t\t1\t1\t\t1\n");
-            File.WriteAllText(Path.Combine(_folder, "WallSharedTypeParameters.txt"), Header + $"PARAM\t{StudGrade}\tStud Grade\tINTEGER\t\t1\t1\t\t1\n");
+            Directory.CreateDirectory(Path.Combine(_folder, "Metric"));
+            File.WriteAllText(Path.Combine(_folder, "Metric", "PartSharedParameters.txt"), Header + $"PARAM\t{PartLayer}\tPart Layer\tTEXT\t\t1\t1\t\t1\n");
+            File.WriteAllText(Path.Combine(_folder, "Metric", "WallSharedTypeParameters.txt"), Header + $"PARAM\t{StudGrade}\tStud Grade\tINTEGER\t\t1\t1\t\t1\n");
             string path = Path.Combine(_folder, "model.xml");
             File.WriteAllText(path, "<model title='Startup'>" +
                 "<element class='FamilySymbol' id='1' name='Stud' category='OST_StructuralFraming' />" +
@@ -41,11 +43,20 @@ namespace EvmeVik.Tests.Framing
         }
 
         [Fact]
-        public void LibraryParametersAreBoundToTheCategoriesOfTheirFiles()
+        public void StartUpChoosesTheUnitLibraryAndBindsItsParametersToTheCategoriesOfTheirFiles()
         {
             _doc.Application.SharedParametersFilename = "company.txt";
+            // InitalizeAppDomain names a WPF converter (Mono has none), so start-up is followed
+            // below it: the unit library of the document, then its shared parameters.
+            _doc.DisplayUnitSystem = DisplayUnit.IMPERIAL;
+            FramingStartupUtils.InitalizeLibraryTypeByMetricImperial(_doc);
+            Assert.Equal("Imperial", GLOBAL_PARAMETERS.CONF_PREFIX);
+            _doc.DisplayUnitSystem = DisplayUnit.METRIC;
+            FramingStartupUtils.InitalizeLibraryTypeByMetricImperial(_doc);
+            Assert.Equal(("Metric", "M"), (GLOBAL_PARAMETERS.CONF_PREFIX, GLOBAL_PARAMETERS.CONF_PREFIX_SHORT));
+            var library = LibraryUtilities.GetLibraryLocation(_doc.DisplayUnitSystem, _folder);
 
-            FramingSharedParameterStartupCreator.CreateSharedParameters(_doc, _folder);
+            FramingSharedParameterStartupCreator.CreateSharedParameters(_doc, library);
 
             Assert.Equal(StorageType.String, _doc.GetElement(new ElementId(3)).get_Parameter(new Guid(PartLayer)).StorageType);
             Assert.NotNull(_doc.GetElement(new ElementId(1)).get_Parameter(new Guid(StudGrade)));

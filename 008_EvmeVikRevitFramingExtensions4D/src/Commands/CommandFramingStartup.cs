@@ -3,16 +3,17 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EvmeVik.Revit.Extentions.Licencing;
 using EvmeVik.Revit.FramingExtensions4D.Classes.StartUp;
-using EvmeVik.Utilities.AppDomainUtils;
+using EvmeVik.Revit.FramingExtensions4D.Classes.StartUp.ToolIntegrations;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Commands
 {
     /// <summary>
-    /// Start-up step: adds the framing shared parameters of the library (the full library path
-    /// start-up stores) to the document, in one transaction. Behind the licence check.
+    /// Framing start-up for the document: activates the chosen framing tool integration, sets up
+    /// the application domain (folders, unit library) for the active tool and adds the library's
+    /// shared parameters, in one transaction. Behind the licence check.
     /// </summary>
     [Transaction(TransactionMode.Manual)]
-    public class CommandCreateFramingSharedParameters : IExternalCommand
+    public class CommandFramingStartup : IExternalCommand
     {
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
@@ -20,10 +21,13 @@ namespace EvmeVik.Revit.FramingExtensions4D.Commands
             LicencingManager.LaunchProtectedTool(() =>
             {
                 var doc = commandData.Application.ActiveUIDocument.Document;
+                var integrations = new FramingIntegrationsManagerBase();
+                integrations.OnAppStart();
+                var library = FramingStartupUtils.InitalizeAppDomain(doc, integrations.GetActiveTool(), integrations.GetMainToolDefinition());
                 using (var tr = new Transaction(doc, "Framing Shared Parameters"))
                 {
                     tr.Start();
-                    FramingSharedParameterStartupCreator.CreateSharedParameters(doc, ConfigAppDomain.GetValue("PelreLiaRevitBidExtentionsD25.LibraryPathFull", ""));
+                    FramingSharedParameterStartupCreator.CreateSharedParameters(doc, library);
                     tr.Commit();
                 }
                 result = Result.Succeeded;
