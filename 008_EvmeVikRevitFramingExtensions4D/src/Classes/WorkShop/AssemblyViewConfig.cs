@@ -35,6 +35,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop
 
         public bool CreateDetailViewsLaterWithOtherCommand { get; set; } = true;
 
+        public bool CreateDetailViewsOnlyForPrimaryAssembly { get; set; }
+
         public bool TagWithLeaders { get; set; }
 
         public bool CropRegionVisible { get; set; }
