@@ -35,6 +35,14 @@ namespace EvmeVik.ElementUtils
         }
 
         /// <summary>
+        /// The host's type (wall, floor, roof type); null when it has none.
+        /// </summary>
+        public static HostObjAttributes GetHostObjectType(this HostObject host)
+        {
+            return host.Document.GetElement(host.GetTypeId()) as HostObjAttributes;
+        }
+
+        /// <summary>
         /// True for a curtain wall.
         /// </summary>
         public static bool IsCurtainWall(HostObject host)

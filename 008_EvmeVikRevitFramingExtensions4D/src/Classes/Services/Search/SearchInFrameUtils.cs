@@ -1,0 +1,18 @@
+using Autodesk.Revit.DB;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
+
+namespace EvmeVik.Revit.FramingExtensions4D.Classes.Services.Search;
+
+/// <summary>
+/// Finds elements among the members of a frame.
+/// </summary>
+public static class SearchInFrameUtils
+{
+    /// <summary>
+    /// True when the element is a member of the frame.
+    /// </summary>
+    public static bool IsFrameContainingElement(TotalFrame frame, Element element)
+    {
+        return frame.FrameBeamIds.Contains(element.Id);
+    }
+}
