@@ -1,4 +1,6 @@
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EvmeVik.Revit.WPFStyles.Base;
+using EvmeVik.Revit.WPFStyles.ObservableCollections;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Forms
 {
@@ -20,6 +22,6 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms
 
         public bool IsVisible { get => _isVisible; set => SetProperty(ref _isVisible, value); }
 
-        public IRuleParameterExtendedProvider RuleParamProvider { get; set; }
+        public ObservableCollectionEx<IRuleParameterExtendedProvider> RuleParamProvider { get; set; }
     }
 }

@@ -11,6 +11,7 @@ using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Openin
 using EvmeVik.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FixTypes;
 using EvmeVik.Revit.WPFStyles.Licensing;
 using Ac.Mui;
+using Localization = Ac.Mui.Localization;
 using ComboBox = System.Windows.Controls.ComboBox;
 using DataGrid = System.Windows.Controls.DataGrid;
 

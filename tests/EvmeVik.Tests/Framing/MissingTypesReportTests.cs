@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.DB;
+using EvmeVik.Revit.FramingExtensions4D;
+using EvmeVik.Revit.FramingExtensions4D.Forms.FramingMissingTypes;
+using EvmeVik.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FixTypes;
+using Xunit;
+
+namespace EvmeVik.Tests.Framing
+{
+    /// <summary>
+    /// A line of the framing missing-types report for a stud type the project lacks, repaired by
+    /// choosing a type the project holds.
+    /// </summary>
+    public class MissingTypesReportTests
+    {
+        [Fact]
+        public void RepairedItemKeepsNamingTheMissingTypeWhileTakingTheChosenOne()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            string path = Path.Combine(folder, "model.xml");
+            File.WriteAllText(path, "<model title='Types'>" +
+                "<element class='Family' id='5' name='Timber' />" +
+                "<element class='FamilySymbol' id='6' name='45x95' category='OST_StructuralFraming' family='5' />" +
+                "</model>");
+            var application = (Application)Activator.CreateInstance(typeof(Application), true);
+            var doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            Directory.Delete(folder, true);
+
+            var item = new AssemblyErrorLogItemFraming
+            {
+                TypeInfo = new CommonTypeInfoBase { TypeFamilyName = "Timber", TypeName = "45x145", TypeUID = "gone" },
+                FramingUid = "cfg",
+            };
+            ITypeUIDAndUpdate repair = item;
+
+            repair.Update(doc);
+            Assert.Equal("Timber: 45x145", item.Name);
+            Assert.Equal("gone", repair.TypeUID);
+
+            string chosen = doc.GetElement(new ElementId(6)).UniqueId;
+            item.NewTypeUID = chosen;
+            repair.Update(doc);
+
+            Assert.Equal("45x95", item.TypeInfo.TypeName);
+            Assert.Equal(chosen, item.NewTypeUID);
+            // The report still names and identifies the type the configuration missed.
+            Assert.Equal("Timber: 45x145", item.Name);
+            Assert.Equal("gone", item.TypeUID);
+        }
+    }
+}
