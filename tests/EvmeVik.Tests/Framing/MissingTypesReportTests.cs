@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using EvmeVik.Revit.FramingExtensions4D;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Validation;
 using EvmeVik.Revit.FramingExtensions4D.Forms.FramingMissingTypes;
 using EvmeVik.Revit.FramingExtensions4D.Forms.FramingMissingTypes.FixTypes;
 using Xunit;
@@ -12,12 +15,12 @@ namespace EvmeVik.Tests.Framing
 {
     /// <summary>
     /// A line of the framing missing-types report for a stud type the project lacks, repaired by
-    /// choosing a type the project holds.
+    /// building it from a type of its family.
     /// </summary>
     public class MissingTypesReportTests
     {
         [Fact]
-        public void RepairedItemKeepsNamingTheMissingTypeWhileTakingTheChosenOne()
+        public void BuildingAMissingTypeCopiesATypeOfItsFamilyAndTheLineKeepsNamingTheMissingOne()
         {
             string folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
             Directory.CreateDirectory(folder);
@@ -41,12 +44,11 @@ namespace EvmeVik.Tests.Framing
             Assert.Equal("Timber: 45x145", item.Name);
             Assert.Equal("gone", repair.TypeUID);
 
-            string chosen = doc.GetElement(new ElementId(6)).UniqueId;
-            item.NewTypeUID = chosen;
-            repair.Update(doc);
+            new BuildMissingTypesService(doc).Build(new List<AssemblyErrorLogItemFraming> { item });
 
-            Assert.Equal("45x95", item.TypeInfo.TypeName);
-            Assert.Equal(chosen, item.NewTypeUID);
+            var built = new FilteredElementCollector(doc).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>().Single(s => s.Name == "45x145");
+            Assert.Equal("Timber", built.FamilyName);
+            Assert.Equal(built.UniqueId, item.NewTypeUID);
             // The report still names and identifies the type the configuration missed.
             Assert.Equal("Timber: 45x145", item.Name);
             Assert.Equal("gone", item.TypeUID);

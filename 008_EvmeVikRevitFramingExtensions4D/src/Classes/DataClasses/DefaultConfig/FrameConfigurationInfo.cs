@@ -1,4 +1,8 @@
 using System;
+using Autodesk.Revit.DB;
+using EvmeVik.Repository.Configuration.Interfaces;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Details;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 {
@@ -6,7 +10,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
     /// A stored framing configuration as the configuration window lists it: its name, its id and
     /// whether all the types it names are present in the document.
     /// </summary>
-    public class FrameConfigurationInfo
+    public class FrameConfigurationInfo : IXmlConfigurationBase
     {
         public string GUID { get; set; } = Guid.NewGuid().ToString();
 
@@ -18,5 +22,15 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
         /// The settings common to the whole frame that the configuration builds.
         /// </summary>
         public CommonWallFrameInfo CommonSettings { get; set; } = new CommonWallFrameInfo();
+
+        /// <summary>
+        /// True when every member and detail type the configuration names is loaded in the
+        /// document (among the cached member and detail types); missing ones are logged under
+        /// this configuration for its missing-types report.
+        /// </summary>
+        public bool IsAllTypesValid(Document doc, BeamTypesCahce beamCache, BeamTypesCahce details)
+        {
+            return FrameDetailsConfigurationUtils.IsAllTypesValid(this, beamCache, details);
+        }
     }
 }
