@@ -2,6 +2,7 @@ using System.Linq;
 using EvmeVik.ElementUtils.ReflectionUtils;
 using EvmeVik.Repository.Configuration.Interfaces;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
 using EvmeVik.Revit.FramingExtensions4D.Forms.FramingMissingTypes;
 
@@ -16,6 +17,14 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Details
         /// </summary>
         public static bool IsAllTypesValid(IXmlConfigurationBase config, params BeamTypesCahce[] caches)
         {
+            return IsAllTypesValid(config, "", caches);
+        }
+
+        /// <summary>
+        /// As above; a serialized (opening) type is logged with the configuration's path.
+        /// </summary>
+        public static bool IsAllTypesValid(IXmlConfigurationBase config, string configurationPath, params BeamTypesCahce[] caches)
+        {
             var symbols = caches.Where(c => c != null).SelectMany(c => c.Types).ToList();
             var allValid = true;
             foreach (var type in config.FindPropertiesOfTypeFramingMissingTypesReport<CommonTypeInfoBase>())
@@ -25,7 +34,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Details
                 allValid = false;
                 if (type.OriginallyNotFoundInProject == null)
                     type.OriginallyNotFoundInProject = new OriginalTypeInfoNotFoundInCurrentProject(type);
-                FramingMissingTypesErrorLoger.Log(type, config.GUID, type.TypeFamilyName + ": " + type.TypeName);
+                var message = type.TypeFamilyName + ": " + type.TypeName;
+                if (type is SerializedType serialized)
+                    FramingMissingTypesErrorLoger.Log(serialized, config.GUID, message, configurationPath);
+                else
+                    FramingMissingTypesErrorLoger.Log(type, config.GUID, message);
             }
             return allValid;
         }

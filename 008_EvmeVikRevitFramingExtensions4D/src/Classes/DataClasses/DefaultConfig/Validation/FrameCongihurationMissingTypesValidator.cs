@@ -362,7 +362,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Va
                                         if (logItem.TypeInfo3 != null)
                                         {
                                             var deepEqObject = types.Find(x => x.Equals(logItem.TypeInfo3));
-                                            var equalObject = types.Find(x => x == logItem.TypeInfo3);
+                                            var equalObject = types.Find(x => x == (object)logItem.TypeInfo3);
 
                                             if (deepEqObject != null && equalObject != null)
                                             {
