@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
+using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
 
 namespace EvmeVik.Revit.FramingExtensions4D
 {
@@ -78,5 +80,29 @@ namespace EvmeVik.Revit.FramingExtensions4D
         public static bool OPTIMIZATION_DISABLE_SECTION_ROTATION_PARAMETER { get; set; }
 
         public static bool OPTIMIZATION_DISABLE_SET_EXTENDED { get; set; }
+
+        /// <summary>
+        /// The Rotate180 choice of a frame end is read-only for wood frames.
+        /// </summary>
+        public static bool ROTATE180_READONLY_WOOD { get; set; }
+
+        /// <summary>
+        /// The Rotate180 choice of a frame end is shown for steel frames, whose profiles are not
+        /// symmetrical.
+        /// </summary>
+        public static bool IsRotate180Visible()
+        {
+            return GLOBAL_STATE.IsSteelTool();
+        }
+
+        private static readonly List<FrameLayerType> _disabledLayerTypes = new List<FrameLayerType>();
+
+        /// <summary>
+        /// The layer types the layer choices leave out in this session (none unless added).
+        /// </summary>
+        public static List<FrameLayerType> GetDisabledLayerTypes()
+        {
+            return _disabledLayerTypes.ToList();
+        }
     }
 }

@@ -43,12 +43,25 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
 
         public CommonWallFrameInfo CommonWallFrameInfo { get; set; } = new CommonWallFrameInfo();
 
+        /// <summary>
+        /// The configuration defaults the frame was built with.
+        /// </summary>
+        public DefaultConfig.DefaultFrameInfo DefaultFrameInfo { get; set; }
+
         public TJoinsManager TJoinsManger { get; set; } = new TJoinsManager();
 
         /// <summary>
         /// The left end (index 0) and the right end (index 1) of the frame.
         /// </summary>
         public List<EndFrameSegment> EndSegments { get; set; } = new List<EndFrameSegment> { new EndFrameSegment(), new EndFrameSegment() };
+
+        /// <summary>
+        /// The thickness of the layer the frame is built on; 0 when it is not known.
+        /// </summary>
+        public double GetCurrentLayerWidth()
+        {
+            return double.TryParse(LayerInfo?.MainLayer?.Thickness, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double width) ? width : 0.0;
+        }
 
         public EndFrameSegment GetLeftEndFrameSegment()
         {
