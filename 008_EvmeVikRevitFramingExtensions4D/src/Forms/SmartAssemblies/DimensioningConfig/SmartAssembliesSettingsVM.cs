@@ -1,4 +1,6 @@
+using System.IO;
 using System.Xml.Serialization;
+using EvmeVik.Utilities.SerializationUtils;
 using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority;
 using EvmeVik.Revit.WPFStyles.Base;
 using Prism.Events;
@@ -51,5 +53,24 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningCo
         public RebarSettings RebarSettings { get; set; } = new RebarSettings();
 
         public DimensionPrioritySettings DimesnionPrioritys { get; set; } = new DimensionPrioritySettings();
+
+        /// <summary>
+        /// Writes the setup to "&lt;name&gt;.xml" in the dimensioning configuration folder; without
+        /// a name, under its own ConfigurationName. The stored ConfigurationName is not changed.
+        /// </summary>
+        public void Persist(string name = null)
+        {
+            Directory.CreateDirectory(GLOBAL_PARAMETERS.GetDimensioningConfigPath());
+            Serializer.SerializeXml(this, Path.Combine(GLOBAL_PARAMETERS.GetDimensioningConfigPath(), (name ?? ConfigurationName) + ".xml"));
+        }
+
+        /// <summary>
+        /// The setup stored as "&lt;name&gt;.xml", or null when there is none or it can't be read.
+        /// </summary>
+        public static SmartAssembliesSettingsVM Get(string name)
+        {
+            string path = Path.Combine(GLOBAL_PARAMETERS.GetDimensioningConfigPath(), name + ".xml");
+            return File.Exists(path) ? Serializer.DeserializeXml(typeof(SmartAssembliesSettingsVM), path, true, false) as SmartAssembliesSettingsVM : null;
+        }
     }
 }
