@@ -18,6 +18,11 @@ namespace EvmeVik.CollectionExtensions
         }
 
         /// <summary>
+        /// As ForEachExt, under the name callers used from Castle.Core.Internal.
+        /// </summary>
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action) => items.ForEachExt(action);
+
+        /// <summary>
         /// The items that match, as a new list.
         /// </summary>
         public static List<T> FindAllExt<T>(this IEnumerable<T> items, Func<T, bool> match)

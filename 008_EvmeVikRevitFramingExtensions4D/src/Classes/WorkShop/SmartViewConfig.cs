@@ -23,6 +23,7 @@ using EvmeVik.Utilities.AppDomainUtils;
 using EvmeVik.Utilities.UnitUtilities;
 using Autodesk.Revit.DB.Structure;
 using Castle.Core.Internal;
+using EvmeVik.CollectionExtensions;
 using View = Autodesk.Revit.DB.View;
 using System.ComponentModel;
 
