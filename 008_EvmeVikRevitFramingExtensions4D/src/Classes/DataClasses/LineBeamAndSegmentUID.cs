@@ -1,4 +1,6 @@
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
+using EvmeVik.Geometry;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
 {
@@ -7,6 +9,42 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
     /// </summary>
     public class LineBeamAndSegmentUID
     {
+        /// <summary>
+        /// Not stored: taken again from the member (GetSegmentBeamAndRefreshInfo).
+        /// </summary>
+        [XmlIgnore]
         public Line SegmentLine { get; set; }
+
+        [XmlIgnore]
+        public FamilyInstance SegmentBeam { get; set; }
+
+        public string SegmentBeamUID { get; set; }
+
+        /// <summary>
+        /// Where the user picked the member.
+        /// </summary>
+        [XmlIgnore]
+        public XYZ PickedSegmentPoint { get; set; }
+
+        /// <summary>
+        /// Finds the member by its unique id and takes its line again; a member no longer in the
+        /// document leaves the segment as it was.
+        /// </summary>
+        public FamilyInstance GetSegmentBeamAndRefreshInfo(Document doc, TotalFrame frame, bool refreshLine = true)
+        {
+            var beam = string.IsNullOrEmpty(SegmentBeamUID) ? null : doc.GetElement(SegmentBeamUID) as FamilyInstance;
+            if (beam == null)
+                return SegmentBeam;
+
+            SegmentBeam = beam;
+            if (refreshLine || SegmentLine == null)
+                SegmentLine = beam.GetLocationCurveLineAsCopy();
+            return beam;
+        }
+
+        public FamilyInstance GetSegmentBeamAndRefreshInfo(Document doc, WallFramingManager frameManager)
+        {
+            return GetSegmentBeamAndRefreshInfo(doc, frameManager.Frame);
+        }
     }
 }
