@@ -7,6 +7,7 @@ using EvmeVik.Repository.Configuration.Interfaces;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Util;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
 using EvmeVik.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 using EvmeVik.Revit.FramingExtensions4D.Forms.VM;
@@ -30,7 +31,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms
         public FrameHostType FrameHostType { get; }
 
         /// <summary>
-        /// 0 default configurations, 1 one frame, 3 a T join, 4 a frame end, 5 workshop drawings.
+        /// 0 default configurations, 1 one frame, 2 an additional element, 3 a T join, 4 a frame
+        /// end, 5 workshop drawings.
         /// </summary>
         public int CallType { get; private set; }
 
@@ -48,6 +50,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms
         public BeamTypesCahce GlobalDetails { get; private set; }
 
         public AssemblyViewConfigVisibility WorkshopVisibility { get; private set; }
+
+        /// <summary>
+        /// The settings pages of the configuration or frame edited (none for workshop drawings).
+        /// </summary>
+        public DefaultFrameInfoWPF WPF { get; private set; }
 
         public string HelpURl { get; set; }
 
@@ -93,6 +100,9 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms
             Init(doc, beamCache, globalDetails);
             CallType = localCallType;
             Frame = frame;
+            WPF = DefaultFrameInfoWPF.Create(frame.CommonWallFrameInfo, FrameHostType, beamCache?.LastSeenTypesFilter);
+            WPF.Frame = frame;
+            WPF.Mode = localCallType;
             content.Content = frame;
         }
 
@@ -104,6 +114,16 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms
             Init(frame, doc, callType, beamCache, null);
             EditedJoin = join;
             content.Content = join;
+        }
+
+        /// <summary>
+        /// An additional element of the frame (call type 2), edited in place.
+        /// </summary>
+        public void Init(AdditionalElementCreateData additionalElement, TotalFrame frame, Document doc, BeamTypesCahce beamCache)
+        {
+            Init(frame, doc, 2, beamCache, null);
+            WPF.AdditionlElementInfo = additionalElement;
+            content.Content = additionalElement;
         }
 
         /// <summary>
@@ -140,7 +160,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms
         public void cbConfigs_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (CallType == 0)
+            {
                 content.Content = cbConfigsA.SelectedItem;
+                if (cbConfigsA.SelectedItem is FrameConfigurationInfo configuration)
+                    WPF = DefaultFrameInfoWPF.Create(configuration.CommonSettings, FrameHostType, BeamCache?.LastSeenTypesFilter);
+            }
             ConfigurationChanged?.Invoke(cbConfigsA.SelectedItem as FrameConfigurationInfo);
         }
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
@@ -54,6 +55,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
         /// The left end (index 0) and the right end (index 1) of the frame.
         /// </summary>
         public List<EndFrameSegment> EndSegments { get; set; } = new List<EndFrameSegment> { new EndFrameSegment(), new EndFrameSegment() };
+
+        /// <summary>
+        /// The additional elements (extra noggings, studs, diagonals) added to the frame.
+        /// </summary>
+        public List<AdditionalElementCreateData> AdditionalElements { get; set; } = new List<AdditionalElementCreateData>();
 
         /// <summary>
         /// The thickness of the layer the frame is built on; 0 when it is not known.
@@ -159,6 +165,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
             var commonInfos = entity.Get<IList<string>>("CommonInfos");
             var tJoins = entity.Get<IList<string>>("TJoins");
             var endSegments = entity.Get<IList<string>>("EndSegments");
+            var additionalElements = entity.Get<IList<string>>("AdditionalElements");
             for (int i = 0; i < layers.Count; i++)
             {
                 frames.Add(new TotalFrame
@@ -172,6 +179,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
                     CommonWallFrameInfo = FromXml(commonInfos, i, new CommonWallFrameInfo()),
                     TJoinsManger = FromXml(tJoins, i, new TJoinsManager()),
                     EndSegments = FromXml(endSegments, i, new List<EndFrameSegment> { new EndFrameSegment(), new EndFrameSegment() }),
+                    AdditionalElements = FromXml(additionalElements, i, new List<AdditionalElementCreateData>()),
                 });
             }
             return frames;
@@ -203,6 +211,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
             entity.Set<IList<string>>("CommonInfos", frames.Select(x => ToXml(x.CommonWallFrameInfo)).ToList());
             entity.Set<IList<string>>("TJoins", frames.Select(x => ToXml(x.TJoinsManger)).ToList());
             entity.Set<IList<string>>("EndSegments", frames.Select(x => ToXml(x.EndSegments)).ToList());
+            entity.Set<IList<string>>("AdditionalElements", frames.Select(x => ToXml(x.AdditionalElements)).ToList());
             host.SetEntity(entity);
         }
 
@@ -221,6 +230,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
             builder.AddArrayField("CommonInfos", typeof(string));
             builder.AddArrayField("TJoins", typeof(string));
             builder.AddArrayField("EndSegments", typeof(string));
+            builder.AddArrayField("AdditionalElements", typeof(string));
             return builder.Finish();
         }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.VerticalHoles
@@ -9,7 +10,18 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.VerticalHoles
     /// </summary>
     public class FrameSegment
     {
+        [XmlIgnore]
         public List<ElementId> BeamIds { get; set; } = new List<ElementId>();
+
+        /// <summary>
+        /// BeamIds as stored (an element id has no form XML can write).
+        /// </summary>
+        [XmlArray("BeamIds")]
+        public int[] BeamIdValues
+        {
+            get => BeamIds.Select(x => x.IntegerValue).ToArray();
+            set => BeamIds = value.Select(x => new ElementId(x)).ToList();
+        }
 
         /// <summary>
         /// The segment's members still in the document.
