@@ -104,6 +104,8 @@ namespace EvmeVik.Tests.Framing
             // Counted from the top, the same member lies 2 below the upper one.
             element.NoggingSettings.Settings.Array1.ArrayDirection = ArrayFromTopBottom.FromHigherElementInPairFromTop;
             Assert.Equal(2, element.GetMeasureToDeltaInVector(_doc, new TotalFrame()), 9);
+            element.MeasureFromSegment.SegmentBeamUID = "u30";
+            Assert.Equal(0, element.GetMeasureToDeltaInVector(_doc, new TotalFrame()), 9);
 
             // A sloped frame (45°) shifts an offset measured at a face by half the layer.
             Assert.False(element.IsOffsetTypeRecalculationNeeded(Math.PI / 4, 0.2));

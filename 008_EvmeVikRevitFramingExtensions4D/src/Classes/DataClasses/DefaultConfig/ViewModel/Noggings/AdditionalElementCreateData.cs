@@ -62,12 +62,15 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 
         /// <summary>
         /// Offsets start at the lower member (the upper one for arrays counted from the top). When
-        /// another member was chosen to measure from, this is the signed distance from the base
-        /// member to it in the measuring direction; zero when there is none.
+        /// another member than these two was chosen to measure from, this is the signed distance
+        /// from the base member to it in the measuring direction; zero otherwise.
         /// </summary>
         public double GetMeasureToDeltaInVector(Document doc, TotalFrame frame)
         {
             if (MeasureFromSegment == null || (MeasureFromSegment.SegmentLine == null && string.IsNullOrEmpty(MeasureFromSegment.SegmentBeamUID)))
+                return 0;
+            if (!string.IsNullOrEmpty(MeasureFromSegment.SegmentBeamUID)
+                && (MeasureFromSegment.SegmentBeamUID == StartSegment.SegmentBeamUID || MeasureFromSegment.SegmentBeamUID == EndSegment.SegmentBeamUID))
                 return 0;
 
             var fromTop = NoggingSettings.Settings.Array1.ArrayDirection.IsFromTop();
