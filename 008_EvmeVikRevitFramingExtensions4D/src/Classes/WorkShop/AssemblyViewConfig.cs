@@ -85,6 +85,14 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop
             }
         }
 
+        /// <summary>
+        /// Offers the dimensioning configurations a workshop view of the document can use.
+        /// </summary>
+        public void SetAllDimensioningAndTaggingTemplates(Document doc)
+        {
+            SetAllDimensioningAndTaggingTemplates(DimensioningConfigItem.GetAllDimensioningConfigs(doc));
+        }
+
         public void SetAllDimensioningAndTaggingTemplates(List<GuidAndName> allTemplates)
         {
             foreach (var item in AssemblyViewConfigItems.Where(x => x != null))

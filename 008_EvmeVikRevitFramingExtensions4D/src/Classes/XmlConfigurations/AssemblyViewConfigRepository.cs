@@ -25,6 +25,7 @@ using EvmeVik.Utilities;
 using Ac.Mui;
 
 using DimensioningConfig = EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule.MeasureConfiguration;
+using TagOrientation = Autodesk.Revit.DB.TagOrientation;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.XmlConfigurations
 {

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Xml.Serialization;
 using EvmeVik.Utilities.SerializationUtils;
+using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority;
 using EvmeVik.Revit.WPFStyles.Base;
 using Prism.Events;
@@ -53,6 +54,15 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningCo
         public RebarSettings RebarSettings { get; set; } = new RebarSettings();
 
         public DimensionPrioritySettings DimesnionPrioritys { get; set; } = new DimensionPrioritySettings();
+
+        /// <summary>
+        /// The dimension types of the dimensions and of the total dimensions.
+        /// </summary>
+        public DimensionTypeConfigItem CommonDimensionType { get; set; } = new DimensionTypeConfigItem();
+
+        public DimensionTypeConfigItem TotalDimensionType { get; set; } = new DimensionTypeConfigItem();
+
+        public SmartDimensionSettings SmartDimensionSettings { get; set; } = new SmartDimensionSettings();
 
         /// <summary>
         /// Writes the setup to "&lt;name&gt;.xml" in the dimensioning configuration folder; without

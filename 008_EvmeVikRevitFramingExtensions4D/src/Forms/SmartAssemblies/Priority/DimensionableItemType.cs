@@ -2,6 +2,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority
 {
     /// <summary>
     /// The kinds of item a smart assembly view dimensions; the priority list orders them.
+    /// SmartDimensions is the item dimensioned by the setup's smart dimension configuration.
     /// </summary>
     public enum DimensionableItemType
     {
@@ -24,6 +25,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority
         HostedMasses,
         CutByRoundObject,
         CutHole,
-        Rebar
+        Rebar,
+        SmartDimensions
     }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Xml.Serialization;
 using EvmeVik.Revit.WPFStyles.ObservableCollections;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority
@@ -9,6 +10,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority
     /// </summary>
     public class MainElementPriorities
     {
+        [XmlIgnore]
         public ObservableCollectionWithItemChangeEvent<MainElementPriority> Priorities { get; set; } =
             new ObservableCollectionWithItemChangeEvent<MainElementPriority>
             {
@@ -16,6 +18,17 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.Priority
                 new MainElementPriority { Side = MainElementSide.Side },
                 new MainElementPriority { Side = MainElementSide.Back }
             };
+
+        /// <summary>
+        /// Priorities as stored: read, it replaces the default sides (a collection property would
+        /// be added to, giving every side twice).
+        /// </summary>
+        [XmlArray(nameof(Priorities))]
+        public MainElementPriority[] StoredPriorities
+        {
+            get => Priorities.ToArray();
+            set => Priorities = new ObservableCollectionWithItemChangeEvent<MainElementPriority>(value);
+        }
 
         public bool Front() => IsSelected(MainElementSide.Front);
 
