@@ -77,6 +77,7 @@ namespace EvmeVik.Tests.Framing
             var withSdim = setups.Single(x => x.ConfigurationName == "Example with Sdim");
 
             Assert.True(withSdim.IsPedefinedConfig);
+            Assert.Equal(3, withSdim.MainElementPriorities.Priorities.Count);
             Assert.Equal(new[] { "<None>", "Walls" }, withSdim.SmartDimensionSettings.DimensionsComboboxVm.AllConfigurations.Select(x => x.Name));
             Assert.Equal("Walls", withSdim.SmartDimensionSettings.DimensionsComboboxVm.CurrentItem.Name);
             Assert.True(SmartDimensionsItem(withSdim).IsEnabled);
