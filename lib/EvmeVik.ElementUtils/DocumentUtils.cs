@@ -11,6 +11,12 @@ namespace EvmeVik.ElementUtils
     public static class DocumentUtils
     {
         /// <summary>
+        /// DocumentRefreshUtils.RegenerateDocument, for callers that import this class statically
+        /// (a static import does not bring in extension methods as plain names).
+        /// </summary>
+        public static void RegenerateDocument(Document document) => DocumentRefreshUtils.RegenerateDocument(document);
+
+        /// <summary>
         /// Deletes the element (and what depends on it) from its document; the ids deleted, or
         /// an empty list when there was nothing to delete.
         /// </summary>

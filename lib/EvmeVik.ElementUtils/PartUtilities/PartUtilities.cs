@@ -31,9 +31,10 @@ namespace EvmeVik.ElementUtils.PartUtilities
     
 
         /// <summary>
-        /// The parts made from this part by dividing it, and those made from them in turn.
+        /// The parts made from this element (a host, or a part by dividing it), and those made
+        /// from them in turn.
         /// </summary>
-        public static List<Part> GetAllParts(this Part part)
+        public static List<Part> GetAllParts(this Element part)
         {
             var result = new List<Part>();
             if (part?.Document == null)

@@ -6,6 +6,8 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
+using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop;
+using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using Xunit;
 
 namespace EvmeVik.Tests.Framing
@@ -59,6 +61,52 @@ namespace EvmeVik.Tests.Framing
 
             var views = new FilteredElementCollector(_uiDoc.Document).OfClass(typeof(ViewSection)).Select(x => x.Id.IntegerValue).OrderBy(x => x);
             Assert.Equal(new[] { 52, 53 }, views);
+        }
+        private DefaultWorkShopmanager FreeViews(params RevitAssemblyViewType[] types)
+        {
+            var configuration = new DefaultWorkShopmanager(_uiDoc.Document);
+            configuration.AssemblyViewsConfig.AssemblyViewConfigItems.ForEach(x => x.CreateFreeView = types.Contains(x.AssemblieViewType));
+            return configuration;
+        }
+
+        /// <summary>
+        /// The views made for wall 20, front elevation first.
+        /// </summary>
+        private ViewSection[] ViewsOfWall20() =>
+            DetailViewMakeshiftAssemblyUtils.GroupMakeshiftViewsByHost(_uiDoc.Document)[_uiDoc.Document.GetElement(new ElementId(20)).UniqueId]
+                .Where(x => x.Id.IntegerValue > 53).OrderBy(x => AssemblyViewConfigItem.GetViewType(x) != RevitAssemblyViewType.ElevationFront).ToArray();
+
+        [Fact]
+        public void CreatingMakesTheFreeViewsAroundTheHostOfTheSelectedMember()
+        {
+            _uiDoc.Selection.SetElementIds(new[] { new ElementId(31) });
+            var updater = new DetailViewMakeshiftAssemblyUpdater(_uiDoc, FreeViews(RevitAssemblyViewType.ElevationFront, RevitAssemblyViewType.DetailSectionA), null);
+
+            Assert.Equal(Result.Succeeded, updater.UpdateVirtualAssemblies(DetailViewMakeshiftAssemblyUtils.GetFrameHosts(_uiDoc)));
+
+            var views = ViewsOfWall20();
+            Assert.Equal(2, views.Length);
+            // The front elevation looks across the wall and spans it (10 by 3); section A looks
+            // along it and spans its thickness.
+            Assert.Equal(0, views[0].ViewDirection.X, 6);
+            Assert.Equal(1, Math.Abs(views[0].ViewDirection.Y), 6);
+            Assert.Equal(10, views[0].CropBox.Max.X - views[0].CropBox.Min.X, 6);
+            Assert.Equal(3, views[0].CropBox.Max.Y - views[0].CropBox.Min.Y, 6);
+            Assert.Equal(1, Math.Abs(views[1].ViewDirection.X), 6);
+            Assert.Equal(1, views[1].CropBox.Max.X - views[1].CropBox.Min.X, 6);
+        }
+
+        [Fact]
+        public void UpdatingDeletesTheViewsNoLongerConfiguredAndKeepsTheOthers()
+        {
+            _uiDoc.Selection.SetElementIds(new[] { new ElementId(31) });
+            var hosts = DetailViewMakeshiftAssemblyUtils.GetFrameHosts(_uiDoc);
+            new DetailViewMakeshiftAssemblyUpdater(_uiDoc, FreeViews(RevitAssemblyViewType.ElevationFront, RevitAssemblyViewType.DetailSectionA), null).UpdateVirtualAssemblies(hosts);
+            var front = ViewsOfWall20()[0].Id;
+
+            new DetailViewMakeshiftAssemblyUpdater(_uiDoc, FreeViews(RevitAssemblyViewType.ElevationFront), null).UpdateVirtualAssemblies(hosts);
+
+            Assert.Equal(new[] { front }, ViewsOfWall20().Select(x => x.Id));
         }
     }
 }

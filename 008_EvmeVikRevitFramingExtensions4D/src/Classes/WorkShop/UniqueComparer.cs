@@ -29,7 +29,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop
             return sheetViews.Find(x => IsEqual(viewOnTemplateSheet, x));
         }
 
-        public static View GetEqualView(List<View> sheetViews, IViewConfigItem configItem)
+        public static View GetEqualView(this List<View> sheetViews, IViewConfigItem configItem)
         {
             if (IsFramingTool)
             {

@@ -100,3 +100,57 @@ public class FilterOnlyCurrentLayerElementsMultiHost
         return true;
     }
 }
+
+/// <summary>
+/// Tags in a workshop view only the elements in frames of the view's layer, with the tag types
+/// its configuration item names: framing members, parts and the other members each their own.
+/// </summary>
+public class TagOnlyCurrentLayerElements
+{
+    private readonly AssemblyViewConfig _config;
+    private readonly FilterOnlyCurrentLayerElementsMultiHost _filter;
+
+    public TagOnlyCurrentLayerElements(List<WallAndFrames> hostsWithFrames, AssemblyViewConfig config, View view)
+    {
+        _config = config;
+        _filter = new FilterOnlyCurrentLayerElementsMultiHost(hostsWithFrames, view, config.GetViewParameters(view));
+    }
+
+    public List<Element> GetFilteredElements(List<Element> elements)
+    {
+        return elements.FindAll(_filter.Passes);
+    }
+
+    /// <summary>
+    /// Tags each passing element visible in the view at its middle; an element whose kind has no
+    /// tag type chosen stays untagged.
+    /// </summary>
+    public void CreateTagsByViewConfig<Y>(View view, List<Y> frameMembers, List<Element> assemblyMembers) where Y : Element
+    {
+        var item = _config.GetViewParameters(view);
+        if (item == null)
+            return;
+        var memberIds = new HashSet<ElementId>(frameMembers.Select(x => x.Id));
+        var visible = new HashSet<ElementId>(new FilteredElementCollector(view.Document, view.Id).ToElementIds());
+        foreach (var element in GetFilteredElements(assemblyMembers.Union(frameMembers).Where(x => visible.Contains(x.Id)).ToList()))
+        {
+            var tagType = memberIds.Contains(element.Id) ? item.TagTemplateThird
+                : element.IsElementOfCategory(BuiltInCategory.OST_Parts) ? item.TagTemplateSecond
+                : item.TagTemplate;
+            var type = tagType.GetTemplate(view.Document);
+            var box = element.get_BoundingBox(null);
+            if (type == null || box == null)
+                continue;
+            IndependentTag.Create(view.Document, type.Id, view.Id, new Reference(element), _config.TagWithLeaders, TagOrientation.Horizontal, (box.Min + box.Max) / 2);
+        }
+    }
+
+    /// <summary>
+    /// The elements the view shows (not hidden there) that have a volume.
+    /// </summary>
+    public static List<Element> FilterOutInvisibleAndZeroVolumeElementsInView(View view, List<Element> elements)
+    {
+        var visible = new HashSet<ElementId>(new FilteredElementCollector(view.Document, view.Id).ToElementIds());
+        return elements.FindAll(x => visible.Contains(x.Id) && x.IsNonZeroVolume());
+    }
+}

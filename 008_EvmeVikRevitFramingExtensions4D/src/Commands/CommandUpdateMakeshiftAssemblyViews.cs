@@ -1,0 +1,37 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using EvmeVik.Revit.Extentions.Licencing;
+using EvmeVik.Revit.FramingDimensioning.DataAccess.Repositories;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
+using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+
+namespace EvmeVik.Revit.FramingExtensions4D.Commands
+{
+    /// <summary>
+    /// Brings the makeshift-assembly detail views of the selected or picked framed hosts into line with
+    /// the workshop configuration (deleting, fitting and re-dimensioning them, making missing ones), in one transaction. Behind the licence check.
+    /// </summary>
+    [Transaction(TransactionMode.Manual)]
+    public class CommandUpdateMakeshiftAssemblyViews : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            var result = Result.Cancelled;
+            LicencingManager.LaunchProtectedTool(() =>
+            {
+                var uiApp = commandData.Application;
+                var doc = uiApp.ActiveUIDocument.Document;
+                using (var tr = new Transaction(doc, "Update Makeshift Assembly Views"))
+                {
+                    tr.Start();
+                    var frameHosts = DetailViewMakeshiftAssemblyUtils.GetFrameHosts(uiApp.ActiveUIDocument);
+                    result = new DetailViewMakeshiftAssemblyUpdater(uiApp, new DefaultWorkShopmanager(doc), null, tr,
+                        new SmartDimensionsAvailableParametersProvider(doc, null), true).UpdateVirtualAssemblies(frameHosts);
+                    if (result == Result.Succeeded) tr.Commit(); else tr.RollBack();
+                }
+            });
+            return result;
+        }
+    }
+}
