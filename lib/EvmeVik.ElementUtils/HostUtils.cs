@@ -55,6 +55,16 @@ namespace EvmeVik.ElementUtils
         }
 
         /// <summary>
+        /// The elements hosted by the element (one level), without parts and without windows and
+        /// doors when asked.
+        /// </summary>
+        public static List<Element> GetHostedElements(this Element host, Func<Element, Element> hostOf, bool skipParts, bool skipWindowsDoors)
+        {
+            return GetHostedElements(host, hostOf, false).Where(e => !(skipParts && e is Part) &&
+                !(skipWindowsDoors && (e.IsElementOfCategory(BuiltInCategory.OST_Windows) || e.IsElementOfCategory(BuiltInCategory.OST_Doors)))).ToList();
+        }
+
+        /// <summary>
         /// The family instances of the document hosted by the element.
         /// </summary>
         public static List<Element> FindElementsHostetByElement(Element element, Document document)

@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
+using EvmeVik.ElementUtils;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.CustomViews;
 using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
@@ -32,6 +35,29 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.Utils
             var template = config.ViewTemplate?.GetViewTemplate(doc) as ViewSchedule;
             return AssemblyViewUtils.CreateSingleCategorySchedule(doc, assId, new ElementId(BuiltInCategory.OST_StructuralFraming),
                 template?.Id ?? ElementId.InvalidElementId, template != null);
+        }
+        /// <summary>
+        /// The members of the host's frames as a framing assembly takes them: of all layers or of
+        /// the frame layer only, and the members themselves or the innermost instances nested in
+        /// them.
+        /// </summary>
+        public static List<Element> GetAllFrameElementsAsInFramingAssembly(FramingHost host, bool allLayers, bool lowestLevelSubcomponents)
+        {
+            var members = TotalFrame.ReadFrom(host.DirectFrameHost).Where(x => allLayers || x.LayerType == FrameLayerType.Frame)
+                .SelectMany(x => x.GetAllFrameBeams(host.Document)).Cast<Element>().ToList();
+            return lowestLevelSubcomponents ? members.GetAllLowestLevelSubcomonents() : members;
+        }
+
+        /// <summary>
+        /// Adds to the elements the bars of the area and path reinforcements among them.
+        /// </summary>
+        public static void GetRebarsFromPathAndArea(List<Element> elements)
+        {
+            var systems = new HashSet<ElementId>(elements.Where(x => x is AreaReinforcement || x is PathReinforcement).Select(x => x.Id));
+            if (systems.Count == 0)
+                return;
+            elements.AddRange(new FilteredElementCollector(elements[0].Document).OfClass(typeof(RebarInSystem)).Cast<RebarInSystem>()
+                .Where(x => systems.Contains(x.SystemId)));
         }
     }
 }

@@ -86,7 +86,7 @@ public static class SmartAssemblyUtils
             {
                 // Iterates the original subcomponent list rather than ret, so hosted elements are
                 // collected only one level deep.
-                ret.AddRange(subComponent.GetHostedElements((x) => x.GetHostElement(), skipParts, skipWindowsDoors));
+                ret.AddRange(subComponent.GetHostedElements((x) => x.GetHost(), skipParts, skipWindowsDoors));
             }
 
             // Gets rebars from path and area reinforcement in the collected elements. The call

@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
+using Autodesk.Revit.DB;
+using EvmeVik.ElementUtils.ExtensibleStorageUtils;
+using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
+
+namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData
+{
+    /// <summary>
+    /// What a smart assembly was made with, kept on the assembly (extensible storage, as XML): the
+    /// workshop configuration and, for an instance configuration, the dimensioning setups that
+    /// go with it instead of the document's.
+    /// </summary>
+    public class AssemblyInfo
+    {
+        private static readonly Guid SchemaGuid = new Guid("3c7a9e52-41d8-4b6f-8e20-5f1d6b9a0c34");
+        private const string FieldName = "AssemblyInfo";
+
+        public DefaultWorkShopmanager Configuration { get; set; }
+
+        public bool IsInstanceConfiguration { get; set; }
+
+        public List<SmartAssembliesSettingsVM> DimensionConfigurations { get; set; } = new List<SmartAssembliesSettingsVM>();
+
+        public void PersistOn(AssemblyInstance assembly)
+        {
+            var entity = new Autodesk.Revit.DB.ExtensibleStorage.Entity(GetSchema());
+            using (var writer = new StringWriter())
+            {
+                new XmlSerializer(typeof(AssemblyInfo)).Serialize(writer, this);
+                entity.Set(FieldName, writer.ToString());
+            }
+            assembly.SetEntity(entity);
+        }
+
+        /// <summary>
+        /// The info kept on the assembly; null when it has none or it cannot be read.
+        /// </summary>
+        public static AssemblyInfo Get(AssemblyInstance assembly)
+        {
+            try
+            {
+                var entity = assembly?.GetEntity(GetSchema());
+                var xml = entity != null && entity.IsValid() ? entity.Get<string>(FieldName) : null;
+                if (string.IsNullOrEmpty(xml))
+                    return null;
+                using (var reader = new StringReader(xml))
+                {
+                    var info = (AssemblyInfo)new XmlSerializer(typeof(AssemblyInfo)).Deserialize(reader);
+                    if (info.Configuration != null)
+                        info.Configuration.Doc = assembly.Document;
+                    return info;
+                }
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+        public static AssemblyInfo GetInstanceConfiguration(AssemblyInstance assembly)
+        {
+            return Get(assembly);
+        }
+
+        /// <summary>
+        /// The workshop configuration the assembly was made with; null when it keeps none.
+        /// </summary>
+        public static DefaultWorkShopmanager GetAssemblyConfiguration(AssemblyInstance assembly)
+        {
+            return Get(assembly)?.Configuration;
+        }
+
+        private static Autodesk.Revit.DB.ExtensibleStorage.Schema GetSchema()
+        {
+            return SchemaUtils.GetOrCreateSchema("EvmeVikAssemblyInfo", SchemaGuid, FieldName, "What a smart assembly was made with.");
+        }
+    }
+}
