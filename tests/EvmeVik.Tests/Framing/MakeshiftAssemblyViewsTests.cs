@@ -97,16 +97,20 @@ namespace EvmeVik.Tests.Framing
         }
 
         [Fact]
-        public void UpdatingDeletesTheViewsNoLongerConfiguredAndKeepsTheOthers()
+        public void UpdatingDeletesTheViewsNoLongerConfiguredOrWithoutHostAndKeepsTheOthers()
         {
             _uiDoc.Selection.SetElementIds(new[] { new ElementId(31) });
             var hosts = DetailViewMakeshiftAssemblyUtils.GetFrameHosts(_uiDoc);
             new DetailViewMakeshiftAssemblyUpdater(_uiDoc, FreeViews(RevitAssemblyViewType.ElevationFront, RevitAssemblyViewType.DetailSectionA), null).UpdateVirtualAssemblies(hosts);
             var front = ViewsOfWall20()[0].Id;
 
+            _uiDoc.Document.Delete(new ElementId(21));
+
             new DetailViewMakeshiftAssemblyUpdater(_uiDoc, FreeViews(RevitAssemblyViewType.ElevationFront), null).UpdateVirtualAssemblies(hosts);
 
             Assert.Equal(new[] { front }, ViewsOfWall20().Select(x => x.Id));
+            // The view of the wall that is gone goes with it.
+            Assert.Null(_uiDoc.Document.GetElement(new ElementId(52)));
         }
     }
 }

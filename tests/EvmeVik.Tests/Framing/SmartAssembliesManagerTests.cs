@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
@@ -15,7 +16,8 @@ namespace EvmeVik.Tests.Framing
 {
     /// <summary>
     /// Assemblies 60 (wall 20, mark W-1, owns view 80: the main one) and 61 (wall 21, mark W-2,
-    /// free view 81) of type 70.
+    /// free view 81) of type 70; wall 20 is framed with studs 30 and 31 (31 excluded from
+    /// assemblies), neither in the assembly.
     /// </summary>
     public class SmartAssembliesManagerTests : IDisposable
     {
@@ -28,6 +30,10 @@ namespace EvmeVik.Tests.Framing
             string path = Path.Combine(_folder, "model.xml");
             File.WriteAllText(path, "<model title='Assemblies'>" +
                 "<element class='ElementType' id='70' name='Old' category='OST_Assemblies' />" +
+                "<element class='WallType' id='5' name='Basic' kind='Basic' />" +
+                "<element class='FamilySymbol' id='1' name='Stud' category='OST_StructuralFraming' />" +
+                "<element class='FamilyInstance' id='30' name='Stud' category='OST_StructuralFraming' type='1' />" +
+                "<element class='FamilyInstance' id='31' name='Stud' category='OST_StructuralFraming' type='1'><param name='FM Exclude From Assembly' storage='Integer'>1</param></element>" +
                 Wall(20, "W-1", 60) + Wall(21, "W-2", 61) +
                 "<element class='AssemblyInstance' id='60' name='Old' category='OST_Assemblies' type='70' />" +
                 "<element class='AssemblyInstance' id='61' name='Old' category='OST_Assemblies' type='70'><param name='FM Main Assembly' storage='Integer'>1</param></element>" +
@@ -39,7 +45,9 @@ namespace EvmeVik.Tests.Framing
         }
 
         private static string Wall(int id, string mark, int assembly) =>
-            $"<element class='Wall' id='{id}' name='Wall' category='OST_Walls' assembly='{assembly}'><param builtin='ALL_MODEL_MARK' storage='String'>{mark}</param></element>";
+            $"<element class='Wall' id='{id}' name='Wall' category='OST_Walls' type='5' assembly='{assembly}'><param builtin='ALL_MODEL_MARK' storage='String'>{mark}</param>" +
+            (id == 20 ? "<entity schema='5b0f6a8e-3c1d-4e57-9a0b-7d2f8c41e6a3'><field name='Layers'><item>Frame</item></field><field name='Configurations'><item>Stud 400</item></field><field name='Members'><item>30 31</item></field></entity>" : "") +
+            "</element>";
 
         private Element Get(int id) => _doc.GetElement(new ElementId(id));
 
@@ -72,6 +80,15 @@ namespace EvmeVik.Tests.Framing
             // Views are kept only on the main assembly: the copy's free view goes.
             Assert.Null(Get(81));
             Assert.NotNull(Get(80));
+        }
+
+        [Fact]
+        public void TheNewMembersOfAnAssemblyAreItsHostsFrameMembersOnlyInT4rConfigurationAndNotTheExcludedOnes()
+        {
+            var main = (AssemblyInstance)Get(60);
+
+            Assert.Equal(new[] { 30 }, SmartAssembliesAssemblyManager.GetSmartAssembliesNewMembers(main, true, false).Select(x => x.Id.IntegerValue));
+            Assert.Empty(SmartAssembliesAssemblyManager.GetSmartAssembliesNewMembers(main, false, false));
         }
     }
 }
