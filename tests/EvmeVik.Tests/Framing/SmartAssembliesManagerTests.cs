@@ -8,6 +8,7 @@ using EvmeVik.ElementUtils;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.Manager;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
+using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using Xunit;
@@ -45,7 +46,7 @@ namespace EvmeVik.Tests.Framing
         }
 
         private static string Wall(int id, string mark, int assembly) =>
-            $"<element class='Wall' id='{id}' name='Wall' category='OST_Walls' type='5' assembly='{assembly}'><param builtin='ALL_MODEL_MARK' storage='String'>{mark}</param>" +
+            $"<element class='Wall' id='{id}' name='Wall' category='OST_Walls' type='5' assembly='{assembly}'><box min='0 {id} 0' max='10 {id + 1} 3' /><param builtin='ALL_MODEL_MARK' storage='String'>{mark}</param>" +
             (id == 20 ? "<entity schema='5b0f6a8e-3c1d-4e57-9a0b-7d2f8c41e6a3'><field name='Layers'><item>Frame</item></field><field name='Configurations'><item>Stud 400</item></field><field name='Members'><item>30 31</item></field></entity>" : "") +
             "</element>";
 
@@ -56,12 +57,16 @@ namespace EvmeVik.Tests.Framing
             Directory.Delete(_folder, true);
         }
 
-        [Fact]
-        public void UpdatingTheCopiesNamesTheTypeAfterTheMainMarkAndKeepsTheirOwnMarksFlagsAndFreeViewsByConfiguration()
+        /// <summary>
+        /// Keeps the workshop configuration on the main assembly (free front elevations, on the
+        /// main assembly only or on every copy) and updates the copies from the main assembly.
+        /// </summary>
+        private void UpdateCopies(bool viewsOnlyOnMain)
         {
             var configuration = new DefaultWorkShopmanager(_doc);
             configuration.AssemblyViewsConfig.CreateDetailViewsLaterWithOtherCommand = false;
-            configuration.AssemblyViewsConfig.CreateDetailViewsOnlyForPrimaryAssembly = true;
+            configuration.AssemblyViewsConfig.CreateDetailViewsOnlyForPrimaryAssembly = viewsOnlyOnMain;
+            configuration.AssemblyViewsConfig.AssemblyViewConfigItems.ForEach(x => x.CreateFreeView = x.AssemblieViewType == RevitAssemblyViewType.ElevationFront);
             new AssemblyInfo { Configuration = configuration }.PersistOn((AssemblyInstance)Get(60));
             new MakeshiftAssemblyIdentity(Get(61).UniqueId).PersistOn(Get(81));
             SmartAssembliesAssemblyManager.GenerateCreateDimensionsCallBack = (setups, tr, doc) => null;
@@ -73,6 +78,12 @@ namespace EvmeVik.Tests.Framing
                     .MainAssemblyChanged();
                 tr.Commit();
             }
+        }
+
+        [Fact]
+        public void UpdatingTheCopiesNamesTheTypeAfterTheMainMarkAndKeepsTheirOwnMarksFlagsAndFreeViewsByConfiguration()
+        {
+            UpdateCopies(true);
 
             Assert.Equal("W-1", Get(70).Name);
             Assert.Equal("W-2", Get(21).GetMark());
@@ -80,6 +91,16 @@ namespace EvmeVik.Tests.Framing
             // Views are kept only on the main assembly: the copy's free view goes.
             Assert.Null(Get(81));
             Assert.NotNull(Get(80));
+        }
+
+        [Fact]
+        public void WithViewsOnEveryCopyTheCopysUnconfiguredFreeViewMakesWayForItsFrontElevation()
+        {
+            UpdateCopies(false);
+
+            Assert.Null(Get(81));
+            var views = DetailViewMakeshiftAssemblyUtils.GroupMakeshiftViewsByHost(_doc)[Get(61).UniqueId];
+            Assert.Equal(new[] { RevitAssemblyViewType.ElevationFront }, views.Select(x => AssemblyViewConfigItem.GetViewType(x)).ToArray());
         }
 
         [Fact]

@@ -24,6 +24,10 @@ public class FramingAssemblyDimensionManager<T> where T : View
     private readonly List<Element> _members;
     private readonly AssemblyViewConfig _config;
 
+    /// <summary>
+    /// The parameter filters of the smart dimensioning setups are not read here: the chain
+    /// takes every member the view shows.
+    /// </summary>
     public FramingAssemblyDimensionManager(UIDocument uiDoc, List<T> views, List<Element> members, AssemblyViewConfig config, ISmartDimensionsAvailableParameterFilters parameterFilters)
     {
         _uiDoc = uiDoc;
