@@ -5,6 +5,7 @@ using EvmeVik.Revit.Extentions.Licencing;
 using EvmeVik.Revit.FramingDimensioning.DataAccess.Repositories;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
+using EvmeVik.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Commands
 {
@@ -26,7 +27,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Commands
                 {
                     tr.Start();
                     var frameHosts = DetailViewMakeshiftAssemblyUtils.GetFrameHosts(uiApp.ActiveUIDocument);
-                    result = new DetailViewMakeshiftAssemblyUpdater(uiApp, new DefaultWorkShopmanager(doc), null, tr,
+                    result = new DetailViewMakeshiftAssemblyUpdater(uiApp, AssemblyViewConfigRepository.GetDefaultConfig(doc) as DefaultWorkShopmanager, null, tr,
                         new SmartDimensionsAvailableParametersProvider(doc, null)).UpdateVirtualAssemblies(frameHosts);
                     if (result == Result.Succeeded) tr.Commit(); else tr.RollBack();
                 }

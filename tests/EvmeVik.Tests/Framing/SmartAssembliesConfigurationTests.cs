@@ -7,7 +7,7 @@ using Autodesk.Revit.DB;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using EvmeVik.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Dimensions;
-using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop;
+using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Dimensions.SmartDimensionsIntegration;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 using EvmeVik.Revit.FramingExtensions4D.Classes.XmlConfigurations;
