@@ -10,7 +10,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.Base
 {
     /// <summary>
     /// A workshop drawing configuration kept as an XML file in the workshop configurations folder
-    /// (the application data tool folder start-up points there): its identity and the templates
+    /// (GLOBAL_PARAMETERS, where AssemblyViewConfigRepository reads): its identity and the templates
     /// its sheets, tags, take-offs and schedules are made from.
     /// </summary>
     [Serializable]
@@ -40,7 +40,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.Base
         {
             try
             {
-                var folder = ApplicationData.GetApplicationDataAndToolFolder();
+                var folder = GLOBAL_PARAMETERS.GetWorkshopDrawingConfigurationPath();
                 Directory.CreateDirectory(folder);
                 var fileName = (string.IsNullOrWhiteSpace(name) ? ConfigurationName : name) + ".xml";
                 ApplicationData.SerializeXmlWithPath(this, Path.Combine(folder, fileName));
