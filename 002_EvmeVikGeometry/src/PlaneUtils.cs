@@ -85,6 +85,19 @@ namespace EvmeVik.Geometry
         }
 
         /// <summary>
+        /// The line moved onto the plane along its normal (both ends projected). A line standing
+        /// on the plane shrinks to a point: then null, or an exception when throwWhenDegenerate.
+        /// </summary>
+        public static Curve PushCurveOnPlane(this Plane plane, Curve curve, bool throwWhenDegenerate = true)
+        {
+            XYZ start = plane.PointProjectionOnPlane(curve.GetEndPoint(0));
+            XYZ end = plane.PointProjectionOnPlane(curve.GetEndPoint(1));
+            if (!throwWhenDegenerate && start.IsAlmostEqualTo(end))
+                return null;
+            return Line.CreateBound(start, end);
+        }
+
+        /// <summary>
         /// The distance of the point from the plane, positive on the normal's side.
         /// </summary>
         internal static double GetSignedDistance(Plane plane, XYZ point)

@@ -57,6 +57,11 @@ namespace EvmeVik.Revit.FramingExtensions4D
             return true;
         }
 
+        /// <summary>
+        /// The member the standard opening header is built of.
+        /// </summary>
+        public static Classes.Mark.StudType StandartHeaderStudType { get; set; } = Classes.Mark.StudType.HeaderStud;
+
         public static bool UseFramingDimensioningSystem { get; set; }
 
         public static bool IsSmartAssemblies { get; set; }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Autodesk.Revit.DB.Structure;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
 using EvmeVik.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
@@ -24,6 +25,18 @@ namespace EvmeVik.Revit.FramingExtensions4D.FramingJoins
         {
             return IsCustomJoin(endType) || GetMemberCount(endType.ToString()) == 0 ||
                    (configurationType == ConfigurationType.Wood && materialType != StructuralMaterialType.Concrete);
+        }
+
+        /// <summary>
+        /// The members the end's join places: its custom join's members, or the extra members its
+        /// end type names.
+        /// </summary>
+        public static int GetTotalBeamCount(EndFrameSegment segment)
+        {
+            var config = segment.ConnectionConfig;
+            if (IsCustomJoin(config.ConnectionJoinType))
+                return config.CustomConnection?.Definition?.GetTotalBeamCount() ?? 0;
+            return GetMemberCount(config.ConnectionJoinType.ToString());
         }
 
         /// <summary>

@@ -90,6 +90,43 @@ namespace Autodesk.Revit.Creation
             return axes;
         }
 
+        /// <summary>
+        /// A member along the curve (a beam, a brace, a stud): X along the curve, Y horizontal
+        /// across it (world X for a vertical curve); its box is the symbol's width and depth
+        /// around the curve.
+        /// </summary>
+        public FamilyInstance NewFamilyInstance(Curve curve, FamilySymbol symbol, Level level, StructuralType structuralType)
+        {
+            XYZ start = curve.GetEndPoint(0), end = curve.GetEndPoint(1);
+            Transform axes = Transform.Identity;
+            axes.Origin = start;
+            axes.BasisX = (end - start).Normalize();
+            XYZ across = XYZ.BasisZ.CrossProduct(axes.BasisX);
+            axes.BasisY = across.GetLength() < 1e-9 ? XYZ.BasisX : across.Normalize();
+            axes.BasisZ = axes.BasisX.CrossProduct(axes.BasisY);
+            var instance = new FamilyInstance
+            {
+                Name = symbol.Name,
+                TypeId = symbol.Id,
+                Category = symbol.Category,
+                Location = new LocationCurve(curve),
+                Placement = axes,
+                LevelId = level?.Id ?? ElementId.InvalidElementId,
+            };
+            symbol.AddInstanceParameters(instance);
+            _document.AddElement(instance);
+            if (symbol.Size != null)
+            {
+                var outline = new Outline(start, start);
+                foreach (XYZ point in new[] { start, end })
+                foreach (double y in new[] { -symbol.Size.X / 2, symbol.Size.X / 2 })
+                foreach (double z in new[] { -symbol.Size.Y / 2, symbol.Size.Y / 2 })
+                    outline.AddPoint(point + axes.BasisY * y + axes.BasisZ * z);
+                instance.Extent = new BoundingBoxXYZ { Min = outline.MinimumPoint, Max = outline.MaximumPoint };
+            }
+            return instance;
+        }
+
         private FamilyInstance Place(FamilySymbol symbol, XYZ location, Transform axes, Element host, Reference hostFace)
         {
             var instance = new FamilyInstance

@@ -1,5 +1,7 @@
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
+using EvmeVik.ElementUtils.StorageClasses;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Profile;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Utils.ToolsSettings;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
@@ -12,9 +14,16 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
         public FramingToolsSettings ToolsSettings { get; set; } = new FramingToolsSettings();
 
         /// <summary>
-        /// The frame's vertical direction (the direction of its studs).
+        /// The frame's directions (its host's: normal, left to right, bottom to top).
         /// </summary>
         [XmlIgnore]
-        public XYZ FrameV { get; set; } = XYZ.BasisZ;
+        public FrameVectors FrameV { get; set; }
+
+        /// <summary>
+        /// Along the frame from its start (left end) to its end, and back.
+        /// </summary>
+        public XYZPoint StartToEndDirection { get; set; } = new XYZPoint(XYZ.BasisX);
+
+        public XYZPoint EndToStartDirection { get; set; } = new XYZPoint(XYZ.BasisX.Negate());
     }
 }

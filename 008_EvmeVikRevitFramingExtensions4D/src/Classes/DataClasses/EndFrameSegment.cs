@@ -1,5 +1,8 @@
 using System.Collections.Generic;
+using Autodesk.Revit.DB;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
+using EvmeVik.Revit.FramingExtensions4D.Frame;
 using EvmeVik.Revit.FramingExtensions4D.FramingJoins;
 using EvmeVik.Revit.FramingExtensions4D.FramingJoins.JoinTypes;
 
@@ -10,7 +13,20 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
     /// </summary>
     public class EndFrameSegment
     {
+        /// <summary>
+        /// The end's members, one slot per member of its join, in order; an empty slot holds "".
+        /// </summary>
         public List<string> StudUniqueIds { get; set; } = new List<string>();
+
+        /// <summary>
+        /// The end the segment is: left (at the frame's start) or right.
+        /// </summary>
+        public FrameSide Side { get; set; }
+
+        /// <summary>
+        /// The centre line of the end's first member (the end line of the frame), running up.
+        /// </summary>
+        public ProfileCurve ProfileCurve { get; set; }
 
         public RotatableConnectionBase ConnectionConfig { get; set; } = new RotatableConnectionBase();
 
@@ -25,6 +41,19 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
         /// The end's members are framed turned by 180 degrees.
         /// </summary>
         public bool Rotate180 { get; set; }
+
+        /// <summary>
+        /// The end of the wall's location line (0 start, 1 end) this frame end stands at: the
+        /// frame runs left to right, so its left end is the wall's start unless the wall's line
+        /// runs against the frame.
+        /// </summary>
+        public int GetWallEnd(Wall wall)
+        {
+            var line = (wall.Location as LocationCurve).Curve;
+            var leftToRight = XYZ.BasisZ.CrossProduct(wall.Orientation);
+            bool runsLeftToRight = (line.GetEndPoint(1) - line.GetEndPoint(0)).DotProduct(leftToRight) > 0;
+            return (Side == FrameSide.Left) == runsLeftToRight ? 0 : 1;
+        }
 
         /// <summary>
         /// The join settings a configuration's wall defaults hold for a kind of wall join.

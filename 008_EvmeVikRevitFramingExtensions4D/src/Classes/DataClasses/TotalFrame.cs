@@ -5,9 +5,11 @@ using System.Linq;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
+using EvmeVik.Revit.FramingExtensions4D.Frame;
 using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
@@ -53,7 +55,54 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
         /// <summary>
         /// The left end (index 0) and the right end (index 1) of the frame.
         /// </summary>
-        public List<EndFrameSegment> EndSegments { get; set; } = new List<EndFrameSegment> { new EndFrameSegment(), new EndFrameSegment() };
+        public List<EndFrameSegment> EndSegments { get; set; } = NewEndSegments();
+
+        /// <summary>
+        /// The segments of the bottom and the top plates, and the studs' places.
+        /// </summary>
+        public List<ProfileSegment> BottomPlateSegments { get; set; } = new List<ProfileSegment>();
+
+        public List<ProfileSegment> TopPlateSegments { get; set; } = new List<ProfileSegment>();
+
+        public List<VerticalFrameSegment> StudSegments { get; set; } = new List<VerticalFrameSegment>();
+
+        private static List<EndFrameSegment> NewEndSegments()
+        {
+            return new List<EndFrameSegment> { new EndFrameSegment { Side = FrameSide.Left }, new EndFrameSegment { Side = FrameSide.Right } };
+        }
+
+        /// <summary>
+        /// The bottom plate segments; with onlyFramed, those with a member on them.
+        /// </summary>
+        public List<ProfileSegment> GetBottomPlateSegments(bool onlyFramed)
+        {
+            return BottomPlateSegments.Where(x => !onlyFramed || x.ProfileCurve?.BeamUniqueIds.Any(id => !string.IsNullOrEmpty(id)) == true).ToList();
+        }
+
+        public List<ProfileSegment> GetTopPlateSegments()
+        {
+            return TopPlateSegments;
+        }
+
+        /// <summary>
+        /// The studs' segments; with withJoins, the centre segments of the T joins as well.
+        /// </summary>
+        public List<VerticalFrameSegment> GetStudSegments(bool withJoins)
+        {
+            return withJoins
+                ? StudSegments.Concat(TJoinsManger.TJoins.Select(x => x.CenterSegment).Where(x => x != null)).ToList()
+                : StudSegments;
+        }
+
+        /// <summary>
+        /// How far into the wall the members of the end at that side start: an end extended by
+        /// its frame end offset starts that far out.
+        /// </summary>
+        public double GetSideOffset(FrameSide side)
+        {
+            var end = side == FrameSide.Right ? GetRightEndFrameSegment() : GetLeftEndFrameSegment();
+            return -end.ConnectionConfig.FrameEndOffset;
+        }
 
         /// <summary>
         /// The thickness of the layer the frame is built on; 0 when it is not known.
@@ -159,6 +208,9 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
             var commonInfos = entity.Get<IList<string>>("CommonInfos");
             var tJoins = entity.Get<IList<string>>("TJoins");
             var endSegments = entity.Get<IList<string>>("EndSegments");
+            var bottomPlates = entity.Get<IList<string>>("BottomPlates");
+            var topPlates = entity.Get<IList<string>>("TopPlates");
+            var studs = entity.Get<IList<string>>("Studs");
             for (int i = 0; i < layers.Count; i++)
             {
                 frames.Add(new TotalFrame
@@ -171,7 +223,10 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
                     LayerInfo = FromXml(layerInfos, i, new FrameLayerInfo()),
                     CommonWallFrameInfo = FromXml(commonInfos, i, new CommonWallFrameInfo()),
                     TJoinsManger = FromXml(tJoins, i, new TJoinsManager()),
-                    EndSegments = FromXml(endSegments, i, new List<EndFrameSegment> { new EndFrameSegment(), new EndFrameSegment() }),
+                    EndSegments = FromXml(endSegments, i, NewEndSegments()),
+                    BottomPlateSegments = FromXml(bottomPlates, i, new List<ProfileSegment>()),
+                    TopPlateSegments = FromXml(topPlates, i, new List<ProfileSegment>()),
+                    StudSegments = FromXml(studs, i, new List<VerticalFrameSegment>()),
                 });
             }
             return frames;
@@ -203,6 +258,9 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
             entity.Set<IList<string>>("CommonInfos", frames.Select(x => ToXml(x.CommonWallFrameInfo)).ToList());
             entity.Set<IList<string>>("TJoins", frames.Select(x => ToXml(x.TJoinsManger)).ToList());
             entity.Set<IList<string>>("EndSegments", frames.Select(x => ToXml(x.EndSegments)).ToList());
+            entity.Set<IList<string>>("BottomPlates", frames.Select(x => ToXml(x.BottomPlateSegments)).ToList());
+            entity.Set<IList<string>>("TopPlates", frames.Select(x => ToXml(x.TopPlateSegments)).ToList());
+            entity.Set<IList<string>>("Studs", frames.Select(x => ToXml(x.StudSegments)).ToList());
             host.SetEntity(entity);
         }
 
@@ -221,6 +279,9 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
             builder.AddArrayField("CommonInfos", typeof(string));
             builder.AddArrayField("TJoins", typeof(string));
             builder.AddArrayField("EndSegments", typeof(string));
+            builder.AddArrayField("BottomPlates", typeof(string));
+            builder.AddArrayField("TopPlates", typeof(string));
+            builder.AddArrayField("Studs", typeof(string));
             return builder.Finish();
         }
 

@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
+using EvmeVik.ElementUtils.StorageClasses;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
 {
     /// <summary>
-    /// A frame together with its host while the frame is rebuilt.
+    /// A frame together with its host while the frame is rebuilt. The frame takes its host's
+    /// directions: it runs from left to right.
     /// </summary>
     public class WallFramingManager
     {
@@ -13,6 +15,10 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
         {
             FrameHost = frameHost;
             Frame = frame;
+            var frameInfo = frame.CommonWallFrameInfo;
+            frameInfo.FrameV = frameHost.Fv;
+            frameInfo.StartToEndDirection = new XYZPoint(frameHost.Fv.LeftToRight);
+            frameInfo.EndToStartDirection = new XYZPoint(frameHost.Fv.LeftToRight.Negate());
         }
 
         public FramingHost FrameHost { get; }
@@ -23,5 +29,25 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
         /// Boxes (the openings') no join stud may be placed in while the frame is rebuilt.
         /// </summary>
         public List<BoundingBoxXYZ> ProtectionBounds { get; set; } = new List<BoundingBoxXYZ>();
+
+        /// <summary>
+        /// The plane the frame is laid out on: facing the host's normal, through the host's
+        /// location line (the middle of its box for hosts without one).
+        /// </summary>
+        public Plane DatumPlane
+        {
+            get
+            {
+                var host = FrameHost.GetParentHostOrMainElement();
+                var origin = (host.Location as LocationCurve)?.Curve.GetEndPoint(0);
+                if (origin == null)
+                {
+                    var box = host.get_BoundingBox(null);
+                    origin = (box.Min + box.Max) / 2;
+                }
+
+                return Plane.CreateByNormalAndOrigin(FrameHost.Fv.Normal, origin);
+            }
+        }
     }
 }

@@ -1,5 +1,3 @@
-using Autodesk.Revit.DB;
-
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Profile
 {
     /// <summary>
@@ -10,6 +8,6 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Profile
     {
         public string UID { get; set; }
 
-        public Curve ProfileCurve { get; set; }
+        public ProfileCurve ProfileCurve { get; set; }
     }
 }

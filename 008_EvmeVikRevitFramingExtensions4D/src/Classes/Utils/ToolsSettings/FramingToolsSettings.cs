@@ -14,5 +14,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Utils.ToolsSettings
         /// Cut the studs between the bottom and top plates back to the plates' faces.
         /// </summary>
         public bool UseCopingOrCutting { get; set; }
+
+        /// <summary>
+        /// In stepped walls, end the studs on the solids of the plates they cross, not only on
+        /// the plates' location lines.
+        /// </summary>
+        public bool ReintersectStudsWithPlatesSolids { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using Autodesk.Revit.DB;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Opening.OpeningModel.Configurations;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Profile;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer
 {
@@ -11,7 +12,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer
     {
         private double _layerWidth;
         private Document _doc;
-        private XYZ _frameV;
+        private FrameVectors _frameV;
 
         public CustomTrimmerType CustomTrimmerType { get; set; }
 
@@ -21,7 +22,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Opening.Trimmer
         /// Sets up the reading of the custom joins for the frame's layer width and vertical
         /// direction, in the document their types are found in.
         /// </summary>
-        public void InitCustomTypeAnalyzer(double layerWidth, Document doc, XYZ frameV)
+        public void InitCustomTypeAnalyzer(double layerWidth, Document doc, FrameVectors frameV)
         {
             _layerWidth = layerWidth;
             _doc = doc;

@@ -8,5 +8,13 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Mod
     public class CustomConnectionBaseBase
     {
         public List<CustomJoinItemWithType> Items { get; set; } = new List<CustomJoinItemWithType>();
+
+        /// <summary>
+        /// The number of members the join places: one per item.
+        /// </summary>
+        public int GetTotalBeamCount()
+        {
+            return Items.Count;
+        }
     }
 }
