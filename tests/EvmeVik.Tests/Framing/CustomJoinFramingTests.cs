@@ -5,15 +5,13 @@ using System.Linq;
 using System.Reflection;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
-using EvmeVik.Revit.Extentions.Calculate.Intersections;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
-using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
-using EvmeVik.Revit.FramingExtensions4D.Classes.Profile;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Update;
 using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
 using EvmeVik.Revit.FramingExtensions4D.FramingJoins;
 using Xunit;
@@ -37,7 +35,6 @@ namespace EvmeVik.Tests.Framing
             Directory.CreateDirectory(_folder);
             string path = Path.Combine(_folder, "model.xml");
             File.WriteAllText(path, "<model title='Joins'>" +
-                "<element class='Level' id='2' name='L0' elevation='0' />" +
                 "<element class='FamilySymbol' id='1' uid='stud' name='Stud' category='OST_StructuralFraming'><param name='Link To Wall' storage='String' instance='true'></param></element>" +
                 "<element class='Wall' id='20' name='Wall' category='OST_Walls'><curve from='0 0 0' to='10 0 0' /><box min='0 -0.25 0' max='10 0.25 3' /></element>" +
                 "<element class='Wall' id='21' uid='connector' name='Wall' category='OST_Walls'><curve from='5 0.25 0' to='5 4 0' /><box min='4.9 0.25 0' max='5.1 4 3' /></element>" +
@@ -59,8 +56,6 @@ namespace EvmeVik.Tests.Framing
                 TypeDefinition = new SerializedType { TypeUID = "stud", Width = width, Depth = depth },
             };
 
-        private Level Level => (Level)_doc.GetElement(new ElementId(2));
-
         private XYZ[] Ends(string uniqueId)
         {
             var curve = ((LocationCurve)_doc.GetElement(uniqueId).Location).Curve;
@@ -81,9 +76,9 @@ namespace EvmeVik.Tests.Framing
                 Item(0.15, 0.5), Item(0.15, 0.2, JoinItemPossition.ExternalSide1), Item(0.15, 0.2, JoinItemPossition.InternalSide2),
                 Item(0.1, 0.3, rotate90: true),
             });
-            var manager = new WallFramingManager(_host, _frame);
+            var updater = new FramingUpdater(_host, _frame);
 
-            new CustomJoinFramer(manager).UpdateSideProfileBeams(_host, _doc, end, Level, _frame);
+            updater.UpdateSideSegments(_frame, shortWallEndUpdate: false);
 
             // The first member's centre stands on the end line; the pair shares the next place,
             // flush with the external and the internal face; the turned member takes its depth
@@ -101,8 +96,8 @@ namespace EvmeVik.Tests.Framing
             var kept = end.StudUniqueIds.ToList();
             end.ConnectionConfig.FrameEndOffset = 0.5;
             end.ConnectionConfig.CustomConnection.Definition.Items.RemoveAt(3);
-            manager.ProtectionBounds.Add(new BoundingBoxXYZ { Min = new XYZ(10.3, -1, 1), Max = new XYZ(10.4, -0.05, 2) });
-            new CustomJoinFramer(manager).UpdateSideProfileBeams(_host, _doc, end, Level, _frame);
+            updater._frameManager.ProtectionBounds.Add(new BoundingBoxXYZ { Min = new XYZ(10.3, -1, 1), Max = new XYZ(10.4, -0.05, 2) });
+            updater.UpdateSideSegments(_frame, shortWallEndUpdate: true);
 
             Assert.Equal(new[] { kept[0], kept[1], "" }, end.StudUniqueIds);
             AssertAt(new XYZ(10.5, 0, 3), Ends(kept[0])[0]);
@@ -121,11 +116,10 @@ namespace EvmeVik.Tests.Framing
                 ConnectionConfig = { CustomConnection = new CustomConnectionBase() },
             };
             tJoin.ConnectionConfig.CustomConnection.Definition.Items.AddRange(new[] { Item(0.05, 0.5), Item(0.05, 0.5) });
-            var profile = new HostObjectProfileInLayer(Plane.CreateByNormalAndOrigin(XYZ.BasisZ, XYZ.Zero), 0.5);
-            var opening = new OrientedXYZBox(Transform.Identity, new XYZ(5.02, -1, 1), new XYZ(5.5, 1, 2));
-            new WallFramingManager(_host, _frame); // the frame takes its host's directions, as in every rebuild
+            _frame.TJoinsManger.TJoins.Add(tJoin);
+            var updater = new FramingUpdater(_host, _frame);
 
-            Assert.False(new CustomTJoinFramer().CreateUpdate(_host, _doc, _frame, tJoin, Level, new List<OrientedXYZBox> { opening }, profile, null));
+            updater.UpdateT(new List<BoundingBoxXYZ> { new BoundingBoxXYZ { Min = new XYZ(5.02, -1, 1), Max = new XYZ(5.5, 1, 2) } });
 
             // Two members 0.05 wide over a core 0.2 thick: 0.05 in from each face of it.
             var slots = tJoin.CenterSegment.ProfileCurve.BeamUniqueIds;
@@ -136,8 +130,7 @@ namespace EvmeVik.Tests.Framing
 
             // An opening over the join's centre line: the join is left unframed.
             var placed = slots[0];
-            var overCentre = new OrientedXYZBox(Transform.Identity, new XYZ(4.9, -1, 1), new XYZ(5.1, 1, 2));
-            Assert.False(new CustomTJoinFramer().CreateUpdate(_host, _doc, _frame, tJoin, Level, new List<OrientedXYZBox> { overCentre }, profile, null));
+            updater.UpdateT(new List<BoundingBoxXYZ> { new BoundingBoxXYZ { Min = new XYZ(4.9, -1, 1), Max = new XYZ(5.1, 1, 2) } });
             Assert.Null(_doc.GetElement(placed));
             Assert.Empty(tJoin.CenterSegment.ProfileCurve.BeamUniqueIds);
         }

@@ -3,10 +3,15 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Ac.ProgressBar;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Bounding;
+using EvmeVik.Revit.Extentions.Calculate.Intersections;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Features.ConnectStudToPlateSolidNotLocationLine;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Nogging.Service;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Mark;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Profile;
+using EvmeVik.Revit.FramingExtensions4D.FramingJoins;
 using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Update
@@ -64,6 +69,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Update
             bool isSolidUsed;
             new UpdateNoggingsProcessManager(this).UpdateHorizontalNoggings(realOpeningBoxes,
                 FrameBoxes.GetOpeningBoxesRealHeight(_frameManager, out isSolidUsed), new List<OrientedBoundingBoxFromElements>(), x => true);
+            new ReconnectStudToPlateSolidInSteeped(_frameManager).Reconnect();
             if (frame.CommonWallFrameInfo.ToolsSettings.UseCopingOrCutting)
                 frame.CopeBeamsBetweenTopAndBottom(_frameManager.FrameHost.Document);
             PersistChanges();
@@ -87,24 +93,47 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Update
 
         /// <summary>
         /// A T join gets no stud in an opening: T join studs standing in one of the boxes are
-        /// removed.
+        /// removed. A join with a centre segment is framed by its custom join, in the layer's
+        /// outline at the host's base; a cancel stops the joins left.
         /// </summary>
         public void UpdateT(List<BoundingBoxXYZ> openingBoxes)
         {
+            var doc = _frameManager.FrameHost.Document;
+            var host = _frameManager.FrameHost.GetParentHostOrMainElement();
+            var profile = new HostObjectProfileInLayer(
+                Plane.CreateByNormalAndOrigin(XYZ.BasisZ, new XYZ(0, 0, host.get_BoundingBox(null)?.Min.Z ?? 0)), _frame.GetCurrentLayerWidth());
+            var boxes = openingBoxes.Select(x => new OrientedXYZBox(Transform.Identity, x.Min, x.Max)).ToList();
             foreach (var tJoin in _frame.TJoinsManger.TJoins)
+            {
                 RemoveStudsIn(tJoin.StudUniqueIds, openingBoxes);
+                if (tJoin.CenterSegment != null &&
+                    new CustomTJoinFramer().CreateUpdate(_frameManager.FrameHost, doc, _frame, tJoin, GetHostLevel(), boxes, profile, null))
+                    break;
+            }
+        }
+
+        private Level GetHostLevel()
+        {
+            var host = _frameManager.FrameHost.GetParentHostOrMainElement();
+            return host.Document.GetElement(host.LevelId) as Level;
         }
 
         /// <summary>
-        /// The same for the frame's ends, against the protection bounds; a full update
-        /// (shortWallEndUpdate false) reads the openings afresh first.
+        /// The same for the frame's ends, against the protection bounds; an end with a custom
+        /// join is framed by it. A full update (shortWallEndUpdate false) reads the openings
+        /// afresh first.
         /// </summary>
         public void UpdateSideSegments(TotalFrame frame, bool shortWallEndUpdate)
         {
             if (!shortWallEndUpdate)
                 FrameBoxes.GetRealOpeningBoxesAndSetProtectionBounds(_frameManager);
             foreach (var end in frame.EndSegments)
-                RemoveStudsIn(end.StudUniqueIds, _frameManager.ProtectionBounds);
+            {
+                if (FrameEndTypeUtils.IsCustomJoin(end.ConnectionConfig.ConnectionJoinType))
+                    new CustomJoinFramer(_frameManager).UpdateSideProfileBeams(_frameManager.FrameHost, _frameManager.FrameHost.Document, end, GetHostLevel(), frame);
+                else
+                    RemoveStudsIn(end.StudUniqueIds, _frameManager.ProtectionBounds);
+            }
         }
 
         public FrameMarker GetFrameMarker()
