@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FrameEnds.T;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
@@ -103,6 +104,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
             var end = side == FrameSide.Right ? GetRightEndFrameSegment() : GetLeftEndFrameSegment();
             return -end.ConnectionConfig.FrameEndOffset;
         }
+
+        /// <summary>
+        /// The additional elements (extra noggings, studs, diagonals) added to the frame.
+        /// </summary>
+        public List<AdditionalElementCreateData> AdditionalElements { get; set; } = new List<AdditionalElementCreateData>();
 
         /// <summary>
         /// The thickness of the layer the frame is built on; 0 when it is not known.
@@ -211,6 +217,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
             var bottomPlates = entity.Get<IList<string>>("BottomPlates");
             var topPlates = entity.Get<IList<string>>("TopPlates");
             var studs = entity.Get<IList<string>>("Studs");
+            var additionalElements = entity.Get<IList<string>>("AdditionalElements");
             for (int i = 0; i < layers.Count; i++)
             {
                 frames.Add(new TotalFrame
@@ -227,6 +234,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
                     BottomPlateSegments = FromXml(bottomPlates, i, new List<ProfileSegment>()),
                     TopPlateSegments = FromXml(topPlates, i, new List<ProfileSegment>()),
                     StudSegments = FromXml(studs, i, new List<VerticalFrameSegment>()),
+                    AdditionalElements = FromXml(additionalElements, i, new List<AdditionalElementCreateData>()),
                 });
             }
             return frames;
@@ -261,6 +269,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
             entity.Set<IList<string>>("BottomPlates", frames.Select(x => ToXml(x.BottomPlateSegments)).ToList());
             entity.Set<IList<string>>("TopPlates", frames.Select(x => ToXml(x.TopPlateSegments)).ToList());
             entity.Set<IList<string>>("Studs", frames.Select(x => ToXml(x.StudSegments)).ToList());
+            entity.Set<IList<string>>("AdditionalElements", frames.Select(x => ToXml(x.AdditionalElements)).ToList());
             host.SetEntity(entity);
         }
 
@@ -282,6 +291,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
             builder.AddArrayField("BottomPlates", typeof(string));
             builder.AddArrayField("TopPlates", typeof(string));
             builder.AddArrayField("Studs", typeof(string));
+            builder.AddArrayField("AdditionalElements", typeof(string));
             return builder.Finish();
         }
 
