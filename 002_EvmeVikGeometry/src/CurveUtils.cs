@@ -10,6 +10,23 @@ namespace EvmeVik.Geometry
     /// </summary>
     public static class CurveUtils
     {
+        /// <summary>
+        /// Both end points of each curve, in order, with the curve's and the end's index.
+        /// </summary>
+        public static List<EndPoint> GetEndPointsWithIndex(this IEnumerable<Curve> curves)
+        {
+            var points = new List<EndPoint>();
+            int index = 0;
+            foreach (Curve curve in curves)
+            {
+                points.Add(new EndPoint(curve.GetEndPoint(0), index, 0));
+                points.Add(new EndPoint(curve.GetEndPoint(1), index, 1));
+                index++;
+            }
+
+            return points;
+        }
+
         private const double Tolerance = 1e-6;
 
         /// <summary>

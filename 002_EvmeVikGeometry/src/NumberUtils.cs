@@ -14,6 +14,24 @@ namespace EvmeVik.Geometry
             return Math.Abs(value) <= Tolerance;
         }
 
+        /// <summary>
+        /// The cosine of the angle, or 1 where it is zero (a right angle), so it can be divided by.
+        /// </summary>
+        public static double SafeCos(this double angle)
+        {
+            double cos = Math.Cos(angle);
+            return cos.IsZero() ? 1 : cos;
+        }
+
+        /// <summary>
+        /// The sine of the angle, or 1 where it is zero.
+        /// </summary>
+        public static double SafeSin(this double angle)
+        {
+            double sin = Math.Sin(angle);
+            return sin.IsZero() ? 1 : sin;
+        }
+
         public static bool IsMoreThenZero(this double value)
         {
             return value > Tolerance;

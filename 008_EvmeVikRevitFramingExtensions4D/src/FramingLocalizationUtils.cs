@@ -22,5 +22,14 @@ namespace EvmeVik.Revit.FramingExtensions4D
         {
             return Localization.GetString(key, defaultValue);
         }
+
+        /// <summary>
+        /// The text of the key for the tool version: the 4D framing tool takes the key's "4D"
+        /// variant when a resource holds one.
+        /// </summary>
+        public static string GetString(string key, bool is4DFraming)
+        {
+            return is4DFraming ? Localization.GetString(key + "4D", Localization.GetString(key)) : Localization.GetString(key);
+        }
     }
 }

@@ -25,5 +25,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
         public XYZPoint StartToEndDirection { get; set; } = new XYZPoint(XYZ.BasisX);
 
         public XYZPoint EndToStartDirection { get; set; } = new XYZPoint(XYZ.BasisX.Negate());
+
+        /// <summary>
+        /// The slope of the frame's host (0 for a wall), in radians.
+        /// </summary>
+        [XmlIgnore]
+        public double FrameHostSlope { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
+using EvmeVik.ElementUtils.StorageClasses;
 using EvmeVik.Geometry;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
@@ -25,6 +26,15 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
         /// </summary>
         [XmlIgnore]
         public XYZ PickedSegmentPoint { get; set; }
+
+        /// <summary>
+        /// PickedSegmentPoint as stored: vertical and diagonal elements are placed by it again.
+        /// </summary>
+        public XYZPoint PickedPoint
+        {
+            get => PickedSegmentPoint == null ? null : new XYZPoint(PickedSegmentPoint);
+            set => PickedSegmentPoint = value?.GetXYZ();
+        }
 
         /// <summary>
         /// Finds the member by its unique id and takes its line again; a member no longer in the

@@ -118,6 +118,30 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
             return double.TryParse(LayerInfo?.MainLayer?.Thickness, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double width) ? width : 0.0;
         }
 
+        /// <summary>
+        /// What the frame's layer is framed as: the frame (and a secondary one) as wood, the
+        /// siding, batten and log layers as themselves; NONE for the others.
+        /// </summary>
+        public DefaultConfig.Config.ConfigurationType GetConfigurationType()
+        {
+            switch (LayerType)
+            {
+                case FrameLayerType.Frame:
+                case FrameLayerType.SecondaryFrame:
+                    return DefaultConfig.Config.ConfigurationType.Wood;
+                case FrameLayerType.Siding:
+                    return DefaultConfig.Config.ConfigurationType.Siding;
+                case FrameLayerType.VerticalSiding:
+                    return DefaultConfig.Config.ConfigurationType.VerticalSiding;
+                case FrameLayerType.Batting:
+                    return DefaultConfig.Config.ConfigurationType.Batting;
+                case FrameLayerType.WoodLog:
+                    return DefaultConfig.Config.ConfigurationType.WoodLog;
+                default:
+                    return DefaultConfig.Config.ConfigurationType.NONE;
+            }
+        }
+
         public EndFrameSegment GetLeftEndFrameSegment()
         {
             return EndSegments[0];

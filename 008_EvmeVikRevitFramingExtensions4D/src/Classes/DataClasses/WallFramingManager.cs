@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using EvmeVik.ElementUtils.StorageClasses;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Profile;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
 {
@@ -19,6 +20,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
             frameInfo.FrameV = frameHost.Fv;
             frameInfo.StartToEndDirection = new XYZPoint(frameHost.Fv.LeftToRight);
             frameInfo.EndToStartDirection = new XYZPoint(frameHost.Fv.LeftToRight.Negate());
+            frameInfo.FrameHostSlope = frameHost.GetFrameHostSlope();
         }
 
         public FramingHost FrameHost { get; }
@@ -29,6 +31,18 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
         /// Boxes (the openings') no join stud may be placed in while the frame is rebuilt.
         /// </summary>
         public List<BoundingBoxXYZ> ProtectionBounds { get; set; } = new List<BoundingBoxXYZ>();
+
+        /// <summary>
+        /// The outline of the frame's layer, drawn in plan at the base of the host.
+        /// </summary>
+        public HostObjectProfileInLayer FrameHostProfile
+        {
+            get
+            {
+                var baseLevel = FrameHost.GetParentHostOrMainElement().get_BoundingBox(null)?.Min.Z ?? 0;
+                return new HostObjectProfileInLayer(Plane.CreateByNormalAndOrigin(XYZ.BasisZ, new XYZ(0, 0, baseLevel)), Frame.GetCurrentLayerWidth());
+            }
+        }
 
         /// <summary>
         /// The plane the frame is laid out on: facing the host's normal, through the host's

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Profile;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.VerticalHoles
 {
@@ -22,6 +23,12 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.VerticalHoles
             get => BeamIds.Select(x => x.IntegerValue).ToArray();
             set => BeamIds = value.Select(x => new ElementId(x)).ToList();
         }
+
+        /// <summary>
+        /// The line the segment's members are framed along, with their slots; null before the
+        /// segment is first framed.
+        /// </summary>
+        public ProfileCurve ProfileCurve { get; set; }
 
         /// <summary>
         /// The segment's members still in the document.

@@ -97,7 +97,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Framing.CustomJoins
                 .ToList();
         }
 
-        private static bool IsSecondOfPair(JoinItemPossition position)
+        internal static bool IsSecondOfPair(JoinItemPossition position)
         {
             return position == JoinItemPossition.CenterSide2 || position == JoinItemPossition.ExternalSide2 ||
                    position == JoinItemPossition.InternalSide2;

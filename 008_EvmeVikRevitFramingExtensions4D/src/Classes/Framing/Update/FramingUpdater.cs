@@ -5,12 +5,12 @@ using Ac.ProgressBar;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Bounding;
 using EvmeVik.Revit.Extentions.Calculate.Intersections;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Features.ConnectStudToPlateSolidNotLocationLine;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Nogging.Service;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Mark;
-using EvmeVik.Revit.FramingExtensions4D.Classes.Profile;
 using EvmeVik.Revit.FramingExtensions4D.FramingJoins;
 using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
 
@@ -69,6 +69,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Update
             bool isSolidUsed;
             new UpdateNoggingsProcessManager(this).UpdateHorizontalNoggings(realOpeningBoxes,
                 FrameBoxes.GetOpeningBoxesRealHeight(_frameManager, out isSolidUsed), new List<OrientedBoundingBoxFromElements>(), x => true);
+            UpdateAdditionalElements(realOpeningBoxes);
             new ReconnectStudToPlateSolidInSteeped(_frameManager).Reconnect();
             if (frame.CommonWallFrameInfo.ToolsSettings.UseCopingOrCutting)
                 frame.CopeBeamsBetweenTopAndBottom(_frameManager.FrameHost.Document);
@@ -99,9 +100,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Update
         public void UpdateT(List<BoundingBoxXYZ> openingBoxes)
         {
             var doc = _frameManager.FrameHost.Document;
-            var host = _frameManager.FrameHost.GetParentHostOrMainElement();
-            var profile = new HostObjectProfileInLayer(
-                Plane.CreateByNormalAndOrigin(XYZ.BasisZ, new XYZ(0, 0, host.get_BoundingBox(null)?.Min.Z ?? 0)), _frame.GetCurrentLayerWidth());
+            var profile = _frameManager.FrameHostProfile;
             var boxes = openingBoxes.Select(x => new OrientedXYZBox(Transform.Identity, x.Min, x.Max)).ToList();
             foreach (var tJoin in _frame.TJoinsManger.TJoins)
             {
@@ -109,6 +108,23 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Update
                 if (tJoin.CenterSegment != null &&
                     new CustomTJoinFramer().CreateUpdate(_frameManager.FrameHost, doc, _frame, tJoin, GetHostLevel(), boxes, profile, null))
                     break;
+            }
+        }
+
+        /// <summary>
+        /// Builds the frame's additional elements again between their members, as they stand now.
+        /// </summary>
+        public void UpdateAdditionalElements(List<BoundingBoxXYZ> openingBoxes)
+        {
+            var doc = _frameManager.FrameHost.Document;
+            var boxes = openingBoxes.Select(x => new OrientedXYZBox(Transform.Identity, x.Min, x.Max)).ToList();
+            var creator = new AdditionalHorizontalLongNoggingsCreator(_frame, _frameManager.FrameHost, _frameManager, boxes);
+            for (int i = 0; i < _frame.AdditionalElements.Count; i++)
+            {
+                var element = _frame.AdditionalElements[i];
+                foreach (var segment in new[] { element.StartSegment, element.EndSegment, element.MeasureFromSegment })
+                    segment?.GetSegmentBeamAndRefreshInfo(doc, _frame);
+                creator.CreateUpdate(element, element, i);
             }
         }
 

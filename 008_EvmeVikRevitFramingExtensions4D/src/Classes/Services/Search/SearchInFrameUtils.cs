@@ -1,3 +1,4 @@
+using System.Linq;
 using Autodesk.Revit.DB;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
 
@@ -14,5 +15,13 @@ public static class SearchInFrameUtils
     public static bool IsFrameContainingElement(TotalFrame frame, Element element)
     {
         return frame.FrameBeamIds.Contains(element.Id);
+    }
+
+    /// <summary>
+    /// The frame's stud or T join segment with that id; null for none.
+    /// </summary>
+    public static VerticalFrameSegment FindVerticalSegmentBySegmentUid(TotalFrame frame, Document doc, string segmentUid)
+    {
+        return frame.GetStudSegments(true).FirstOrDefault(x => x.UID == segmentUid);
     }
 }

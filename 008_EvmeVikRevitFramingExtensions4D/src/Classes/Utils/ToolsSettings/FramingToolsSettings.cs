@@ -20,5 +20,10 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Utils.ToolsSettings
         /// the plates' location lines.
         /// </summary>
         public bool ReintersectStudsWithPlatesSolids { get; set; }
+
+        /// <summary>
+        /// Values of wood elements may be given as formulas.
+        /// </summary>
+        public bool EnableFormulasForWoodElements { get; set; }
     }
 }

@@ -114,7 +114,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
 		public static BraceAddPossiton GetSpecificBracePossition()
 		{
 			BraceAddPossiton bracePossition = BraceAddPossiton.NONE;
-			if ( GLOBAL_STATE.FRAME_HOST_TYPE != default( GLOBAL_ENUMS.FramingType ) && GLOBAL_STATE.IsWoodTool() )
+			if ( GLOBAL_STATE.FRAME_HOST_TYPE != default( FrameHostType ) && GLOBAL_STATE.IsWoodTool() )
 			{
 				bracePossition = BraceAddPossiton.ToInternalSide;
 			}

@@ -8,5 +8,10 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
         public NoggingArray Array1 { get; set; } = new NoggingArray();
 
         public ExternalInternalType ExternalInternalType { get; set; } = ExternalInternalType.External;
+
+        /// <summary>
+        /// The row's members are turned with the slope of the frame (else they stand plumb).
+        /// </summary>
+        public bool RotateBySlope { get; set; }
     }
 }

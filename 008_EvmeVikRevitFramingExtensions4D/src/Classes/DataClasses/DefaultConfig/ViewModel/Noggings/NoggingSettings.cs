@@ -6,5 +6,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
     public class NoggingSettings
     {
         public NoggingArraySettings Settings { get; set; } = new NoggingArraySettings();
+
+        public NoggingBlock Block { get; set; } = new NoggingBlock();
     }
 }

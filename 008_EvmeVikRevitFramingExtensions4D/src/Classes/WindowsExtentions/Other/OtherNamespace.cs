@@ -1,0 +1,9 @@
+// First-commit files import the namespace EvmeVik.Revit.FramingExtensions4D.Classes.WindowsExtentions.Other but use no type of it that could be identified;
+// this keeps the namespace in the build. It holds no public type, so no name the code uses becomes
+// ambiguous.
+namespace EvmeVik.Revit.FramingExtensions4D.Classes.WindowsExtentions.Other
+{
+    internal static class OtherNamespace
+    {
+    }
+}
