@@ -6,6 +6,7 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal;
+using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal.Service;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.OpeningModel.Configurations.LayeredTypes;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.ViewModel.Noggings;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
@@ -90,6 +91,27 @@ namespace EvmeVik.Tests.Framing
             Assert.Equal(slots[0], moved[0]);
             Assert.Equal(0.475, Ends(moved[0])[0].Z, 9);
             Assert.Equal(0.525, Ends(moved[1])[0].Z, 9);
+        }
+
+        [Fact]
+        public void APickedMemberSetsTheRowsOffsetFromTheFootOrFromTheTopOfItsMembers()
+        {
+            var element = new AdditionalElementCreateData
+            {
+                StartSegment = { SegmentBeamUID = "u32" },
+                EndSegment = { SegmentBeamUID = "u33" },
+                OffsetFromSelectedElement = 0.1,
+            };
+            var array = element.NoggingSettings.Settings.Array1;
+            var picked = Line.CreateBound(new XYZ(0, 0, 0.9), new XYZ(10, 0, 0.9));
+            var service = new AdditionalHorizontalPickElementRecalculateOffset(_host.Fv, element, new Autodesk.Revit.UI.UIDocument(_doc), new TotalFrame());
+
+            service.RecalculateOffset(picked);
+            Assert.Equal(1.0, array.Offset, 9);
+
+            array.ArrayDirection = ArrayFromTopBottom.FromTop;
+            service.RecalculateOffset(picked);
+            Assert.Equal(2.2, array.Offset, 9);
         }
     }
 }
