@@ -45,11 +45,13 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses
         /// <summary>
         /// The end of the wall's location line (0 start, 1 end) this frame end stands at: the
         /// frame runs left to right, so its left end is the wall's start unless the wall's line
-        /// runs against the frame.
+        /// runs against the frame. A host that is no wall along a line has its left end first.
         /// </summary>
         public int GetWallEnd(Wall wall)
         {
-            var line = (wall.Location as LocationCurve).Curve;
+            if (!(wall?.Location is LocationCurve location))
+                return Side == FrameSide.Right ? 1 : 0;
+            var line = location.Curve;
             var leftToRight = XYZ.BasisZ.CrossProduct(wall.Orientation);
             bool runsLeftToRight = (line.GetEndPoint(1) - line.GetEndPoint(0)).DotProduct(leftToRight) > 0;
             return (Side == FrameSide.Left) == runsLeftToRight ? 0 : 1;

@@ -10,7 +10,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
         /// or the left and right ones for the vertical or horizontal types (their intersection
         /// point variants for connections, the own hosted ones for own nested connections), start
         /// and end for start and end connections and the perimeter for a floor perimeter. No
-        /// connection offers none. A detail family, when named, takes no faces of its own.
+        /// connection offers none, whatever the detail family.
         /// </summary>
         public static bool IsConnectionRuleAllowed(ConnectionDirection direction, SDRule rule, string detailFamilyName)
         {
@@ -20,9 +20,6 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop
             switch (connectionType)
             {
                 case ConnectionType.TopAndBottomFaces:
-                    if (!string.IsNullOrEmpty(detailFamilyName) &&
-                        (direction == ConnectionDirection.TopOwnFaces || direction == ConnectionDirection.BottomOwnFaces || direction == ConnectionDirection.TopAndBottomOwnFaces))
-                        return false;
                     return direction.IsFacesStrict() || direction == ConnectionDirection.TopAndBottomOwnFaces || IsOneOf(direction,
                         ConnectionDirection.Top, ConnectionDirection.Bottom, ConnectionDirection.TopAndBottom);
                 case ConnectionType.Vertical:
