@@ -68,7 +68,6 @@ namespace EvmeVik.Tests.Framing
         public void AFrameEndsMembersAreLaidInwardsFromTheEndAcrossTheLayerByTheirPlacesAndReusedOnTheNextRun()
         {
             var end = _frame.GetLeftEndFrameSegment();
-            end.ProfileCurve = new ProfileCurve(Line.CreateBound(new XYZ(10, 0, 0), new XYZ(10, 0, 3)));
             end.ConnectionConfig.ConnectionJoinType = FrameEndType._CustomJoin;
             end.ConnectionConfig.CustomConnection = new CustomConnectionBase();
             end.ConnectionConfig.CustomConnection.Definition.Items.AddRange(new[]
@@ -80,14 +79,14 @@ namespace EvmeVik.Tests.Framing
 
             updater.UpdateSideSegments(_frame, shortWallEndUpdate: false);
 
-            // The first member's centre stands on the end line; the pair shares the next place,
+            // The first member stands flush with the wall's end; the pair shares the next place,
             // flush with the external and the internal face; the turned member takes its depth
             // along the wall and sits on the internal face. Members run top to bottom.
             Assert.Equal(4, end.StudUniqueIds.Count);
-            AssertAt(new XYZ(10, 0, 3), Ends(end.StudUniqueIds[0])[0]);
-            AssertAt(new XYZ(9.85, 0.15, 0), Ends(end.StudUniqueIds[1])[1]);
-            AssertAt(new XYZ(9.85, -0.15, 0), Ends(end.StudUniqueIds[2])[1]);
-            AssertAt(new XYZ(9.625, -0.2, 0), Ends(end.StudUniqueIds[3])[1]);
+            AssertAt(new XYZ(9.925, 0, 3), Ends(end.StudUniqueIds[0])[0]);
+            AssertAt(new XYZ(9.775, 0.15, 0), Ends(end.StudUniqueIds[1])[1]);
+            AssertAt(new XYZ(9.775, -0.15, 0), Ends(end.StudUniqueIds[2])[1]);
+            AssertAt(new XYZ(9.55, -0.2, 0), Ends(end.StudUniqueIds[3])[1]);
             Assert.Equal("Yes", _doc.GetElement(end.StudUniqueIds[0]).LookupParameter("Link To Wall").AsString());
             Assert.Equal(4, _frame.FrameBeamIds.Count);
 
@@ -96,12 +95,12 @@ namespace EvmeVik.Tests.Framing
             var kept = end.StudUniqueIds.ToList();
             end.ConnectionConfig.FrameEndOffset = 0.5;
             end.ConnectionConfig.CustomConnection.Definition.Items.RemoveAt(3);
-            updater._frameManager.ProtectionBounds.Add(new BoundingBoxXYZ { Min = new XYZ(10.3, -1, 1), Max = new XYZ(10.4, -0.05, 2) });
+            updater._frameManager.ProtectionBounds.Add(new BoundingBoxXYZ { Min = new XYZ(10.2, -1, 1), Max = new XYZ(10.3, -0.05, 2) });
             updater.UpdateSideSegments(_frame, shortWallEndUpdate: true);
 
             Assert.Equal(new[] { kept[0], kept[1], "" }, end.StudUniqueIds);
-            AssertAt(new XYZ(10.5, 0, 3), Ends(kept[0])[0]);
-            AssertAt(new XYZ(10.35, 0.15, 3), Ends(kept[1])[0]);
+            AssertAt(new XYZ(10.425, 0, 3), Ends(kept[0])[0]);
+            AssertAt(new XYZ(10.275, 0.15, 3), Ends(kept[1])[0]);
             Assert.Null(_doc.GetElement(kept[2]));
             Assert.Null(_doc.GetElement(kept[3]));
         }

@@ -8,6 +8,7 @@ using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElement.Horizontal;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Features.ConnectStudToPlateSolidNotLocationLine;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.CustomJoins;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FrameEnds;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Nogging.Service;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Mark;
@@ -136,7 +137,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Update
 
         /// <summary>
         /// The same for the frame's ends, against the protection bounds; an end with a custom
-        /// join is framed by it. A full update (shortWallEndUpdate false) reads the openings
+        /// join is framed by it, at the end of its host as it stands. A full update (shortWallEndUpdate false) reads the openings
         /// afresh first.
         /// </summary>
         public void UpdateSideSegments(TotalFrame frame, bool shortWallEndUpdate)
@@ -146,7 +147,10 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Update
             foreach (var end in frame.EndSegments)
             {
                 if (FrameEndTypeUtils.IsCustomJoin(end.ConnectionConfig.ConnectionJoinType))
+                {
+                    end.ProfileCurve = new FrameEndsCalculator(_frameManager).GetSideProfileCurve(end.Side) ?? end.ProfileCurve;
                     new CustomJoinFramer(_frameManager).UpdateSideProfileBeams(_frameManager.FrameHost, _frameManager.FrameHost.Document, end, GetHostLevel(), frame);
+                }
                 else
                     RemoveStudsIn(end.StudUniqueIds, _frameManager.ProtectionBounds);
             }
