@@ -10,28 +10,17 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.AdditionalElemen
     /// </summary>
     public class HorAdditionalElementVM
     {
+        /// <summary>
+        /// The page of the element's settings, for a frame of the configuration type; values may
+        /// be given as formulas when enableFormulas (wood elements).
+        /// </summary>
         public HorAdditionalElementVM(AdditionalElementCreateData settings, TypesFilter typesFilter, bool enableFormulas,
             ConfigurationType configurationType, TotalFrame frame)
         {
             Settings = settings;
-            TypesFilter = typesFilter;
-            EnableFormulas = enableFormulas;
-            ConfigurationType = configurationType;
-            Frame = frame;
         }
 
         public AdditionalElementCreateData Settings { get; }
-
-        public TypesFilter TypesFilter { get; }
-
-        /// <summary>
-        /// Values may be given as formulas (wood elements only).
-        /// </summary>
-        public bool EnableFormulas { get; }
-
-        public ConfigurationType ConfigurationType { get; }
-
-        public TotalFrame Frame { get; }
 
         /// <summary>
         /// Why the page is shown: for a new element or to change one.

@@ -18,31 +18,18 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Vi
 
         /// <summary>
         /// The page of a nogging block of the nogging (and its array, when given), or of an
-        /// additional element's block. Neither the type list nor the events are kept: the block's
-        /// page reads its types afresh.
+        /// additional element's block.
         /// </summary>
         public NoggingBlockVm(NoggingInfoVM nogging, NoggingArray array, NoggingBlock block, bool extendEndsEnabled, StudType studsType,
             ConfigurationType configurationType, bool makeHorizontalCutsEnabled, TypesFilter typesFilter, Document doc,
             TypeOfNogging typeOfNogging, IEventAggregator eventAggregator, HorAdditionalElementVM _AdditionalElement = null)
         {
             Block = block;
-            ExtendEndsEnabled = extendEndsEnabled;
             StudsType = studsType;
-            ConfigurationType = configurationType;
-            MakeHorizontalCutsEnabled = makeHorizontalCutsEnabled;
-            TypeOfNogging = typeOfNogging;
             AdditionalElement = _AdditionalElement;
         }
 
         public NoggingBlock Block { get; }
-
-        public bool ExtendEndsEnabled { get; }
-
-        public ConfigurationType ConfigurationType { get; }
-
-        public bool MakeHorizontalCutsEnabled { get; }
-
-        public TypeOfNogging TypeOfNogging { get; }
 
         /// <summary>
         /// The additional element whose block this is; null for a nogging's block.
