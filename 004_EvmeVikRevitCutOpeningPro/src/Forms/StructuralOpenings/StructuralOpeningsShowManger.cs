@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.UI.Events;
 using EvmeVik.Global;
 using EvmeVik.Revit.CutOpeningPro.Forms.Controllers;
 using EvmeVik.Revit.CutOpeningPro.Forms.MenuControllers;
@@ -11,7 +10,6 @@ using EvmeVik.Revit.CutOpeningPro.Models.Pair;
 using EvmeVik.Revit.CutOpeningPro.Persistance.StructuralOpeningsConfig;
 using EvmeVik.Revit.CutOpeningPro.Services.ModelAnylyzerForElementPair;
 using EvmeVik.Revit.CutOpeningPro.Services.TableBuilderHelper;
-using EvmeVik.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyModlessFormControls;
 using EvmeVik.Utilities;
 
 namespace EvmeVik.Revit.CutOpeningPro.Forms.StructuralOpenings
@@ -22,26 +20,14 @@ namespace EvmeVik.Revit.CutOpeningPro.Forms.StructuralOpenings
     /// dialogs (the form then opens its own transactions and its work is queued until Revit is
     /// idle), else as a dialog inside the command's transaction.
     /// </summary>
-    public class StructuralOpeningsShowManger
+    public class StructuralOpeningsShowManger : ModelessShowManger<StructuralOpeningsShowManger>
     {
         public FormStructuralOpenings formStructuralOpenings;
-        protected bool CanShowForm;
-        protected CoBimCoreManager _docHolder;
         private readonly ConfigurationVM _config;
 
         public FormDialogType FormDialogType;
 
         public static string ModelessDomainName = "3C0D5C1E-6A8B-4F47-9E2D-7B5A1F0C8D64";
-
-        private static Queue<Action> _tasks = new Queue<Action>();
-
-        public static void EnqueueTask(Action task)
-        {
-            lock (_tasks)
-            {
-                _tasks.Enqueue(task);
-            }
-        }
 
         public StructuralOpeningsShowManger(UIApplication uiApp, ConfigurationVM config)
         {
@@ -121,8 +107,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Forms.StructuralOpenings
                 else
                 {
                     formStructuralOpenings.bidData.ButtonCancel.Text = Ac.Mui.Localization.GetString("buttonClose");
-                    _docHolder.DocH.UiApp.Idling += revitApp_Idling;
-                    CanShowForm = true;
+                    ShowModeless(formStructuralOpenings);
                     result = Result.Succeeded;
                 }
             }
@@ -130,45 +115,6 @@ namespace EvmeVik.Revit.CutOpeningPro.Forms.StructuralOpenings
             {
             }
             return result;
-        }
-
-        /// <summary>
-        /// Shows the modeless form once and runs one queued task per idle event; after the form
-        /// is closed, runs one more and unsubscribes.
-        /// </summary>
-        protected void revitApp_Idling(object sender, IdlingEventArgs e)
-        {
-            if (formStructuralOpenings.IsDisposed)
-            {
-                ProceedTasks();
-                formStructuralOpenings = null;
-                ((UIApplication)sender).Idling -= revitApp_Idling;
-            }
-            else
-            {
-                if (!formStructuralOpenings.Visible && CanShowForm)
-                {
-                    formStructuralOpenings.Show(new FormWrapper());
-                }
-                ProceedTasks();
-            }
-        }
-
-        private void ProceedTasks()
-        {
-            try
-            {
-                lock (_tasks)
-                {
-                    if (_tasks.Count > 0)
-                    {
-                        _tasks.Dequeue()();
-                    }
-                }
-            }
-            catch (Exception)
-            {
-            }
         }
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.UI.Events;
+using EvmeVik.Revit.CutOpeningPro.Forms;
 using EvmeVik.Global;
 using EvmeVik.Repository.Data.Factory.Interfaces;
 using EvmeVik.Revit.CutOpeningPro.Enums;
@@ -18,7 +18,6 @@ using EvmeVik.Revit.CutOpeningPro.MepOpenings.Models;
 using EvmeVik.Revit.CutOpeningPro.Models.Pair;
 using EvmeVik.Revit.CutOpeningPro.Persistance.MepOpeningFamilies;
 using EvmeVik.Revit.CutOpeningPro.Services.TableBuilderHelper;
-using EvmeVik.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyModlessFormControls;
 using EvmeVik.Utilities;
 
 namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.InsertModifyOpenings
@@ -30,11 +29,9 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.InsertModifyOpenings
     /// when the configuration asks for modeless dialogs (its work is then queued until Revit is
     /// idle), else a dialog inside the command's transaction.
     /// </summary>
-    public class InsertModifyOpeningsShowManger
+    public class InsertModifyOpeningsShowManger : ModelessShowManger<InsertModifyOpeningsShowManger>
     {
         public FormInsertModifyOpenings formInsertModify;
-        protected bool CanShowForm;
-        protected CoBimCoreManager _docHolder;
         private readonly ConfigurationVM _config;
         private readonly string _interferenceFilePath;
 
@@ -44,16 +41,6 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.InsertModifyOpenings
         /// The domain of the form's queued work; the model data's own write-backs use it too.
         /// </summary>
         public static string ModelessDomainName = "FE6C0A37-F059-4377-94BF-753AECBDC713";
-
-        private static Queue<Action> _tasks = new Queue<Action>();
-
-        public static void EnqueueTask(Action task)
-        {
-            lock (_tasks)
-            {
-                _tasks.Enqueue(task);
-            }
-        }
 
         public InsertModifyOpeningsShowManger(UIApplication uiApp, ConfigurationVM config, string interferenceFilePath)
         {
@@ -163,8 +150,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.InsertModifyOpenings
                 else
                 {
                     formInsertModify.bidData.ButtonCancel.Text = Ac.Mui.Localization.GetString("buttonClose");
-                    _docHolder.DocH.UiApp.Idling += revitApp_Idling;
-                    CanShowForm = true;
+                    ShowModeless(formInsertModify);
                     result = Result.Succeeded;
                 }
             }
@@ -172,45 +158,6 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.InsertModifyOpenings
             {
             }
             return result;
-        }
-
-        /// <summary>
-        /// Shows the modeless form once and runs one queued task per idle event; after the form
-        /// is closed, runs one more and unsubscribes.
-        /// </summary>
-        protected void revitApp_Idling(object sender, IdlingEventArgs e)
-        {
-            if (formInsertModify.IsDisposed)
-            {
-                ProceedTasks();
-                formInsertModify = null;
-                ((UIApplication)sender).Idling -= revitApp_Idling;
-            }
-            else
-            {
-                if (!formInsertModify.Visible && CanShowForm)
-                {
-                    formInsertModify.Show(new FormWrapper());
-                }
-                ProceedTasks();
-            }
-        }
-
-        private void ProceedTasks()
-        {
-            try
-            {
-                lock (_tasks)
-                {
-                    if (_tasks.Count > 0)
-                    {
-                        _tasks.Dequeue()();
-                    }
-                }
-            }
-            catch (Exception)
-            {
-            }
         }
     }
 }

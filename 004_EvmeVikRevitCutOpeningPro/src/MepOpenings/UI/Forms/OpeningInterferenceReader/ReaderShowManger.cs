@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.UI.Events;
+using EvmeVik.Revit.CutOpeningPro.Forms;
 using EvmeVik.ElementExtentions;
 using EvmeVik.Global;
 using EvmeVik.Revit.CutOpeningPro.Enums;
@@ -11,7 +11,6 @@ using EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClassesVM;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.Models;
 using EvmeVik.Revit.CutOpeningPro.Models.Pair;
 using EvmeVik.Revit.CutOpeningPro.Services.TableBuilderHelper;
-using EvmeVik.Revit.Extentions.Common.Controls.Modify2.Controllers.ModifyModlessFormControls;
 using EvmeVik.Utilities;
 
 namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceReader
@@ -21,25 +20,13 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceRe
     /// the document and the pairs read) and shows it modeless: its work is queued until Revit is
     /// idle.
     /// </summary>
-    public class ReaderShowManger
+    public class ReaderShowManger : ModelessShowManger<ReaderShowManger>
     {
         public FormHtmlReader formReader;
-        protected bool CanShowForm;
-        protected CoBimCoreManager _docHolder;
         private readonly ConfigurationVM _config;
         private readonly string _htmlFilePath;
 
         public static string ModelessDomainName = "2E5D5B1A-93F4-4C8E-A7D2-61B0C4F3E9A8";
-
-        private static Queue<Action> _tasks = new Queue<Action>();
-
-        public static void EnqueueTask(Action task)
-        {
-            lock (_tasks)
-            {
-                _tasks.Enqueue(task);
-            }
-        }
 
         public ReaderShowManger(UIApplication uiApp, ConfigurationVM config, string htmlFilePath)
         {
@@ -110,47 +97,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceRe
             try
             {
                 formReader.bidData.ButtonCancel.Text = Ac.Mui.Localization.GetString("buttonClose");
-                _docHolder.DocH.UiApp.Idling += revitApp_Idling;
-                CanShowForm = true;
-            }
-            catch (Exception)
-            {
-            }
-        }
-
-        /// <summary>
-        /// Shows the form once and runs one queued task per idle event; after the form is closed,
-        /// runs one more and unsubscribes.
-        /// </summary>
-        protected void revitApp_Idling(object sender, IdlingEventArgs e)
-        {
-            if (formReader.IsDisposed)
-            {
-                ProceedTasks();
-                formReader = null;
-                ((UIApplication)sender).Idling -= revitApp_Idling;
-            }
-            else
-            {
-                if (!formReader.Visible && CanShowForm)
-                {
-                    formReader.Show(new FormWrapper());
-                }
-                ProceedTasks();
-            }
-        }
-
-        private void ProceedTasks()
-        {
-            try
-            {
-                lock (_tasks)
-                {
-                    if (_tasks.Count > 0)
-                    {
-                        _tasks.Dequeue()();
-                    }
-                }
+                ShowModeless(formReader);
             }
             catch (Exception)
             {
