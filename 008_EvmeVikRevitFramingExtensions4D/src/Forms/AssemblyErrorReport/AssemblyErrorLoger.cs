@@ -1,5 +1,4 @@
 using Ac.Mui;
-using Localization = Ac.Mui.Localization;
 using EvmeVik.Common.UI;
 using EvmeVik.ElementUtils;
 using EvmeVik.Revit.Extentions.GravityPoint;
