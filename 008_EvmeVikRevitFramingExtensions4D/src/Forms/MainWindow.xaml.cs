@@ -40,16 +40,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms
 
         public TotalFrame Frame { get; private set; }
 
-        /// <summary>
-        /// The T join or frame end edited with call types 3 and 4.
-        /// </summary>
-        public object EditedJoin { get; private set; }
-
         public BeamTypesCahce BeamCache { get; private set; }
-
-        public BeamTypesCahce GlobalDetails { get; private set; }
-
-        public AssemblyViewConfigVisibility WorkshopVisibility { get; private set; }
 
         /// <summary>
         /// The settings pages of the configuration or frame edited (none for workshop drawings).
@@ -86,7 +77,6 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms
             CallType = 0;
             Document = doc;
             BeamCache = beamCache;
-            GlobalDetails = globalDetails;
             RDOC = new WPF_DOC_HACk(doc);
             cbConfigsA.ItemsSource = WallPlusConfigRepository.GetConfigurationsRepository().Configurations;
             cbConfigsA.SelectedIndex = 0;
@@ -112,7 +102,6 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms
         public void Init(object join, TotalFrame frame, Document doc, int callType, BeamTypesCahce beamCache)
         {
             Init(frame, doc, callType, beamCache, null);
-            EditedJoin = join;
             content.Content = join;
         }
 
@@ -133,7 +122,6 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms
         {
             CallType = 5;
             Document = doc;
-            WorkshopVisibility = visibility;
             RDOC = new WPF_DOC_HACk(doc);
             content.Content = visibility;
             cbConfigsA.ItemsSource = new List<string> { currentConfigurationName };
@@ -180,18 +168,15 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms
         }
 
         /// <summary>
-        /// The workshop drawing configuration window, modal; the smart tags window is reachable
-        /// from it through showSTagsWindow.
+        /// The workshop drawing configuration window, modal. It has no smart tags button, so
+        /// showSTagsWindow is not used.
         /// </summary>
         public static void ShowShopDrawingsForm(Document doc, Action showSTagsWindow)
         {
             var form = new MainWindow(GLOBAL_STATE.FRAME_HOST_TYPE);
             form.Init(AssemblyViewConfigVisibility.GetSmartAssembliesSettings(), doc, "");
-            form.ShowSTagsWindow = showSTagsWindow;
             form.ShowDialog();
         }
-
-        public Action ShowSTagsWindow { get; set; }
 
         /// <summary>
         /// OK keeps the edits: a default configuration is written to its file; a frame or join is
