@@ -17,11 +17,10 @@ namespace Autodesk.Revit.ApplicationServices
         public void SetLibraryPaths(IDictionary<string, string> paths) => _application.SetLibraryPaths(paths);
 
         /// <summary>
-        /// Raised after a document has opened (OnDocumentOpened).
+        /// Raised after a document has opened; the stand-in host starts no add-in application, so nothing raises it.
         /// </summary>
+#pragma warning disable CS0067
         public event System.EventHandler<Autodesk.Revit.DB.Events.DocumentOpenedEventArgs> DocumentOpened;
-
-        public void OnDocumentOpened(Autodesk.Revit.DB.Document document) =>
-            DocumentOpened?.Invoke(this, new Autodesk.Revit.DB.Events.DocumentOpenedEventArgs(document));
+#pragma warning restore CS0067
     }
 }

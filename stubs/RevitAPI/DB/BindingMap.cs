@@ -15,8 +15,6 @@ namespace Autodesk.Revit.DB
             _document = document;
         }
 
-        public int Size => _bindings.Count;
-
         public bool Contains(Definition key) => _bindings.ContainsKey(key.Name);
 
         /// <summary>False when a parameter of that name is bound already.</summary>

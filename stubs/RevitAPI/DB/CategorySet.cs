@@ -13,7 +13,5 @@ namespace Autodesk.Revit.DB
         }
 
         public bool Contains(Category item) => _categories.Exists(c => c.Id == item.Id);
-
-        public int Size => _categories.Count;
     }
 }

@@ -9,24 +9,19 @@ namespace Autodesk.Revit.DB
 {
     public class DefinitionFile
     {
-        private DefinitionFile(string filename)
-        {
-            Filename = filename;
-        }
-
-        public string Filename { get; }
+        private DefinitionFile() { }
 
         public IList<DefinitionGroup> Groups { get; } = new List<DefinitionGroup>();
 
         internal static DefinitionFile Read(string path)
         {
-            var file = new DefinitionFile(path);
+            var file = new DefinitionFile();
             var groups = new Dictionary<string, DefinitionGroup>();
             foreach (string[] cells in File.ReadAllLines(path).Select(l => l.Split('\t')))
             {
                 if (cells[0] == "GROUP" && cells.Length > 2)
                 {
-                    groups[cells[1]] = new DefinitionGroup(cells[2]);
+                    groups[cells[1]] = new DefinitionGroup();
                     file.Groups.Add(groups[cells[1]]);
                 }
                 else if (cells[0] == "PARAM" && cells.Length > 5 && groups.TryGetValue(cells[5], out DefinitionGroup group))

@@ -5,12 +5,7 @@ namespace Autodesk.Revit.DB
 {
     public class DefinitionGroup
     {
-        internal DefinitionGroup(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; }
+        internal DefinitionGroup() { }
 
         public IList<Definition> Definitions { get; } = new List<Definition>();
     }

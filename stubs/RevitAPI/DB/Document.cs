@@ -69,6 +69,6 @@ namespace Autodesk.Revit.DB
 
         public ProjectLocation ActiveProjectLocation { get; } = new ProjectLocation();
 
-        public Units GetUnits() => new Units(DisplayUnitSystem);
+        public Units GetUnits() => new Units();
     }
 }

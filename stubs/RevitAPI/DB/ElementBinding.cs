@@ -8,6 +8,6 @@ namespace Autodesk.Revit.DB
             Categories = categories;
         }
 
-        public CategorySet Categories { get; set; }
+        public CategorySet Categories { get; }
     }
 }

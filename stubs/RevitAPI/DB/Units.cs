@@ -1,13 +1,8 @@
-// Stand-in for the Revit API: the units a document shows values in (here only its unit system).
+// Stand-in for the Revit API: the units a document shows values in (nothing here reads them).
 namespace Autodesk.Revit.DB
 {
     public class Units
     {
-        internal Units(DisplayUnit displayUnitSystem)
-        {
-            DisplayUnitSystem = displayUnitSystem;
-        }
-
-        internal DisplayUnit DisplayUnitSystem { get; }
+        internal Units() { }
     }
 }
