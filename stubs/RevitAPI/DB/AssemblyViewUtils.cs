@@ -56,8 +56,12 @@ namespace Autodesk.Revit.DB
             document.AddElement(new ViewSchedule { ViewType = ViewType.Schedule, OwnerId = assemblyInstanceId });
 
         /// <summary>A schedule of one category of the assembly's members, with the template when isAssigned.</summary>
-        public static ViewSchedule CreateSingleCategorySchedule(Document document, ElementId assemblyInstanceId, ElementId scheduleCategoryId, ElementId viewTemplateId, bool isAssigned) =>
-            document.AddElement(new ViewSchedule { ViewType = ViewType.Schedule, OwnerId = assemblyInstanceId, ViewTemplateId = isAssigned ? viewTemplateId : ElementId.InvalidElementId });
+        public static ViewSchedule CreateSingleCategorySchedule(Document document, ElementId assemblyInstanceId, ElementId scheduleCategoryId, ElementId viewTemplateId, bool isAssigned)
+        {
+            var schedule = new ViewSchedule { ViewType = ViewType.Schedule, OwnerId = assemblyInstanceId, ViewTemplateId = isAssigned ? viewTemplateId : ElementId.InvalidElementId };
+            schedule.Definition.CategoryId = scheduleCategoryId;
+            return document.AddElement(schedule);
+        }
 
         public static ViewSheet CreateSheet(Document document, ElementId assemblyInstanceId, ElementId titleBlockId) =>
             document.AddElement(new ViewSheet { ViewType = ViewType.DrawingSheet, OwnerId = assemblyInstanceId });

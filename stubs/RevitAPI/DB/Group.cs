@@ -1,4 +1,5 @@
-// Stand-in for the Revit API: a group of elements, known by its name and its members.
+// Stand-in for the Revit API: a group of elements, known by its name; its members are the elements
+// it owns (owner="group id" in model files).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -6,8 +7,6 @@ namespace Autodesk.Revit.DB
 {
     public class Group : Element
     {
-        internal readonly List<ElementId> MemberIds = new List<ElementId>();
-
-        public IList<ElementId> GetMemberIds() => MemberIds.ToList();
+        public IList<ElementId> GetMemberIds() => Document.Elements.Where(e => e.OwnerId == Id).Select(e => e.Id).ToList();
     }
 }

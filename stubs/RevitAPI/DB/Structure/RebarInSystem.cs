@@ -5,7 +5,7 @@ namespace Autodesk.Revit.DB.Structure
     {
         public XYZ Normal { get; internal set; } = XYZ.BasisZ;
 
-        /// <summary>The area or path reinforcement the bar belongs to.</summary>
-        public ElementId SystemId { get; internal set; } = ElementId.InvalidElementId;
+        /// <summary>The area or path reinforcement the bar belongs to: its owner (owner="id" in model files).</summary>
+        public ElementId SystemId => OwnerId;
     }
 }
