@@ -9,8 +9,6 @@ namespace Autodesk.Revit.DB
 {
     public partial class Document
     {
-        public bool LoadFamily(string filename) => LoadFamily(filename, out _);
-
         /// <summary>
         /// As LoadFamily, and a family of the file's name already loaded is loaded over: it stays
         /// (with its instances) and takes the file's types it lacks.
