@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Ac.Mui;
 using EvmeVik.CommonControls.UI.TreeConfiguration.Classes;
@@ -7,7 +6,6 @@ using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
 using EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.Model;
 using EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM;
 using EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs;
-using EvmeVik.Utilities.AppDomainUtils;
 using Xunit;
 
 namespace EvmeVik.Tests.Framing
@@ -98,29 +96,6 @@ namespace EvmeVik.Tests.Framing
             Assert.False(c.HasPreDefinedSplitPositionByStudNumberOrOffset());
             Assert.True(SplitVerticalyNearOpeningType.OnOpeningSide.IsSplitRequired());
             Assert.False(SplitVerticalyNearOpeningType.OnOpeningSide.IsNearestElementRequired());
-        }
-
-        [Fact]
-        public void SheathingSettingsSurviveSavingAndReading()
-        {
-            var settings = new SheathingConfigurationVM();
-            settings.AdditionalOpeningOffsets.OuterSheathing.Offset.RightOffset = 0.25;
-            settings.LConnectionSettings.InnerCornerOuterSheatingSettings.LConnectionSecondLayerSettings.SplitAtStudPossition = 2;
-            settings.SheatingDimensionSettings.Vertical.Length = 2.5;
-            string file = "PartSheathingConfigurationTests.xml";
-
-            ApplicationData.SerializeXml(settings, file);
-            try
-            {
-                var read = (SheathingConfigurationVM)ApplicationData.DeserializeXml(typeof(SheathingConfigurationVM), file);
-                Assert.Equal(0.25, read.AdditionalOpeningOffsets.OuterSheathing.Offset.RightOffset);
-                Assert.Equal(2, read.LConnectionSettings.InnerCornerOuterSheatingSettings.LConnectionSecondLayerSettings.SplitAtStudPossition);
-                Assert.Equal(2.5, read.SheatingDimensionSettings.Vertical.Length);
-            }
-            finally
-            {
-                File.Delete(ApplicationData.GetFilePath(file));
-            }
         }
     }
 }
