@@ -34,11 +34,9 @@ namespace Autodesk.Revit.DB
         /// <summary>The space whose extent holds the instance's location point, if any.</summary>
         public Mechanical.Space Space =>
             Location is LocationPoint point && Document != null
-                ? Document.Elements.OfType<Mechanical.Space>().FirstOrDefault(s => s.Extent != null && IsInside(s.Extent, point.Point))
+                ? Document.Elements.OfType<Mechanical.Space>().FirstOrDefault(s => s.Extent != null
+                    && new Outline(s.Extent.Min, s.Extent.Max).ContainsOtherOutline(new Outline(point.Point, point.Point), 0))
                 : null;
-
-        private static bool IsInside(BoundingBoxXYZ box, XYZ p) =>
-            p.X >= box.Min.X && p.X <= box.Max.X && p.Y >= box.Min.Y && p.Y <= box.Max.Y && p.Z >= box.Min.Z && p.Z <= box.Max.Z;
 
         /// <summary>The family instance this one is nested in (a shared nested family), or null.</summary>
         public Element SuperComponent { get; internal set; }
