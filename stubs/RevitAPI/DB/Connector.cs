@@ -38,7 +38,5 @@ namespace Autodesk.Revit.DB
                 .Concat(Owner.Document.Elements.Where(MEPModel.HasConnectors)
                     .SelectMany(e => ((FamilyInstance)e).MEPModel.ConnectorManager.Connectors.Cast<Connector>()))
                 .Where(c => c.Owner.Id != Owner.Id && c.Origin.IsAlmostEqualTo(Origin, 1e-6)));
-
-        public bool IsConnected => AllRefs.Size > 0;
     }
 }
