@@ -24,7 +24,7 @@ namespace EvmeVik.Tests.CutOpening
     [Collection(nameof(WinFormsCollection))]
     public partial class MepOpeningsTests : IDisposable
     {
-        private const string Model = @"<model title='Mep' units='METRIC'>
+        private static readonly string Model = @"<model title='Mep' units='METRIC'>
   <element class='Level' id='1' name='Level 1' category='OST_Levels' elevation='0' />
   <element class='View' id='3' name='Level 1' category='OST_Views' viewType='FloorPlan' active='true' />
   <element class='WallType' id='10' name='Generic - 200mm' category='OST_Walls' kind='Basic' />
@@ -34,29 +34,8 @@ namespace EvmeVik.Tests.CutOpening
     <param builtin='SCHEDULE_LEVEL_PARAM' name='Base Constraint' storage='ElementId'>1</param>
   </element>
   <element class='ElementType' id='15' name='Supply Air' />
-  <element class='Duct' id='20' name='Rectangular Duct' category='OST_DuctCurves'>
-    <curve from='10 -10 5' to='10 10 5' />
-    <box min='9.18 -10 4.51' max='10.82 10 5.49' />
-    <param builtin='RBS_CURVE_WIDTH_PARAM' name='Width' storage='Double' spec='spec:Length'>1.64</param>
-    <param builtin='RBS_CURVE_HEIGHT_PARAM' name='Height' storage='Double' spec='spec:Length'>0.98</param>
-    <param builtin='RBS_DUCT_WALL_THICKNESS' name='Wall Thickness' storage='Double' spec='spec:Length'>0.01</param>
-    <param builtin='RBS_DUCT_SYSTEM_TYPE_PARAM' name='System Type' storage='ElementId'>15</param>
-  </element>
-  <element class='Duct' id='22' name='Rectangular Duct' category='OST_DuctCurves'>
-    <curve from='12 -10 5' to='12 10 5' />
-    <box min='11.18 -10 4.51' max='12.82 10 5.49' />
-    <param builtin='RBS_CURVE_WIDTH_PARAM' name='Width' storage='Double' spec='spec:Length'>1.64</param>
-    <param builtin='RBS_CURVE_HEIGHT_PARAM' name='Height' storage='Double' spec='spec:Length'>0.98</param>
-    <param builtin='RBS_DUCT_WALL_THICKNESS' name='Wall Thickness' storage='Double' spec='spec:Length'>0.01</param>
-    <param builtin='RBS_DUCT_SYSTEM_TYPE_PARAM' name='System Type' storage='ElementId'>15</param>
-  </element>
-  <element class='Duct' id='24' name='Rectangular Duct' category='OST_DuctCurves'>
-    <curve from='0 3 5' to='30 3 5' />
-    <box min='0 2.18 4.51' max='30 3.82 5.49' />
-    <param builtin='RBS_CURVE_WIDTH_PARAM' name='Width' storage='Double' spec='spec:Length'>1.64</param>
-    <param builtin='RBS_CURVE_HEIGHT_PARAM' name='Height' storage='Double' spec='spec:Length'>0.98</param>
-    <param builtin='RBS_DUCT_WALL_THICKNESS' name='Wall Thickness' storage='Double' spec='spec:Length'>0.01</param>
-  </element>
+" + Duct(20, "10 -10 5", "10 10 5", "9.18 -10 4.51", "10.82 10 5.49", true) + Duct(22, "12 -10 5", "12 10 5", "11.18 -10 4.51", "12.82 10 5.49", true)
+            + Duct(24, "0 3 5", "30 3 5", "0 2.18 4.51", "30 3.82 5.49", false) + @"
   <element class='Floor' id='12' name='Generic 300mm' category='OST_Floors'>
     <box min='-5 -15 9.0' max='35 15 10' />
     <param builtin='SCHEDULE_LEVEL_PARAM' name='Level' storage='ElementId'>1</param>
@@ -82,6 +61,14 @@ namespace EvmeVik.Tests.CutOpening
     <param name='Cut Offset' storage='Double' spec='spec:Length' instance='true'>0</param>
   </element>
 </model>";
+
+        /// <summary>A rectangular duct 1.64 by 0.98 along the line, in the Supply Air system when asked.</summary>
+        private static string Duct(int id, string from, string to, string min, string max, bool supplyAir) =>
+            $"  <element class='Duct' id='{id}' name='Rectangular Duct' category='OST_DuctCurves'><curve from='{from}' to='{to}' /><box min='{min}' max='{max}' />" +
+            "<param builtin='RBS_CURVE_WIDTH_PARAM' name='Width' storage='Double' spec='spec:Length'>1.64</param>" +
+            "<param builtin='RBS_CURVE_HEIGHT_PARAM' name='Height' storage='Double' spec='spec:Length'>0.98</param>" +
+            "<param builtin='RBS_DUCT_WALL_THICKNESS' name='Wall Thickness' storage='Double' spec='spec:Length'>0.01</param>" +
+            (supplyAir ? "<param builtin='RBS_DUCT_SYSTEM_TYPE_PARAM' name='System Type' storage='ElementId'>15</param>" : "") + "</element>\n";
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
         private readonly Document _doc;
