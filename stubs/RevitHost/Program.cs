@@ -1,8 +1,9 @@
 // The host example: does Revit's part for one external command. It loads a model file into the
 // Revit API stand-in, builds the UI application, document and command data, checks that the
 // command is registered in EvmeVik.addin, creates it from the add-in assembly, runs Execute,
-// prints the result and message, and writes the model back.
-//   mono RevitHost.exe MODEL.xml Full.Command.ClassName [--pick ID,...]
+// prints the result and message, and writes the model back. Picks take the ids of --pick, dialogs
+// with buttons the answers of --answer (Yes, No, Ok, Cancel, ...), in order.
+//   mono RevitHost.exe MODEL.xml Full.Command.ClassName [--pick ID,...] [--answer Yes,...]
 using System;
 using System.IO;
 using System.Linq;
@@ -20,11 +21,14 @@ namespace RevitHost
         {
             if (args.Length < 2)
             {
-                Console.WriteLine("usage: RevitHost.exe MODEL.xml Full.Command.ClassName [--pick ID,...]");
+                Console.WriteLine("usage: RevitHost.exe MODEL.xml Full.Command.ClassName [--pick ID,...] [--answer Yes,...]");
                 return 2;
             }
             int pickAt = Array.IndexOf(args, "--pick");
             string picks = pickAt >= 0 && pickAt + 1 < args.Length ? args[pickAt + 1] : "";
+            int answerAt = Array.IndexOf(args, "--answer");
+            foreach (string answer in (answerAt >= 0 && answerAt + 1 < args.Length ? args[answerAt + 1] : "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                TaskDialog.Answers.Enqueue((TaskDialogResult)Enum.Parse(typeof(TaskDialogResult), answer, true));
             string manifest = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EvmeVik.addin");
             return Run(args[0], args[1], picks, manifest, Console.Out);
         }

@@ -1,17 +1,26 @@
-// Stand-in for the Revit API: Revit's message dialog; here it writes the message and answers Close.
+// Stand-in for the Revit API: Revit's message dialog; here it writes the message. A dialog with
+// buttons takes the answers the host was given (RevitHost --answer), in order; with none left it
+// is closed.
 using System;
+using System.Collections.Generic;
 
 namespace Autodesk.Revit.UI
 {
     public class TaskDialog
     {
+        /// <summary>The buttons the host was told the user presses, taken in order.</summary>
+        internal static readonly Queue<TaskDialogResult> Answers = new Queue<TaskDialogResult>();
+
         public static TaskDialogResult Show(string title, string mainInstruction)
         {
             Console.WriteLine(title + ": " + mainInstruction);
             return TaskDialogResult.Close;
         }
 
-        /// <summary>Writes the message; nobody answers here, so it gives Close.</summary>
-        public static TaskDialogResult Show(string title, string mainInstruction, TaskDialogCommonButtons buttons) => Show(title, mainInstruction);
+        public static TaskDialogResult Show(string title, string mainInstruction, TaskDialogCommonButtons buttons)
+        {
+            Show(title, mainInstruction);
+            return Answers.Count > 0 ? Answers.Dequeue() : TaskDialogResult.Close;
+        }
     }
 }
