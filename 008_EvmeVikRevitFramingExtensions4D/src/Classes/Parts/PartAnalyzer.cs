@@ -19,7 +19,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Parts
         public static List<Curve> GetPartProfile(Part part, FrameVectorBase fv, out List<List<Curve>> innerLoops)
         {
             innerLoops = new List<List<Curve>>();
-            var face = GetFrontFace(part, fv);
+            var face = part.GetBiggestFaceByDirection(fv.Normal, false);
             if (face == null)
                 return new List<Curve>();
 
@@ -29,18 +29,6 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Parts
                 .ToList();
             innerLoops = loops.Skip(1).ToList();
             return loops.First();
-        }
-
-        /// <summary>
-        /// The part's planar face turned most towards the frame's normal.
-        /// </summary>
-        public static PlanarFace GetFrontFace(Part part, FrameVectorBase fv)
-        {
-            return SolidUtilities.GetSolids(part)
-                .SelectMany(x => x.Faces.OfType<PlanarFace>())
-                .Where(x => x.FaceNormal.DotProduct(fv.Normal) > 1e-6)
-                .OrderByDescending(x => x.FaceNormal.DotProduct(fv.Normal))
-                .FirstOrDefault();
         }
     }
 }

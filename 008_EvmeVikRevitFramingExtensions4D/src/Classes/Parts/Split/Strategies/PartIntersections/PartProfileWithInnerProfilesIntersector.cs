@@ -19,7 +19,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.PartI
         {
             List<List<Curve>> innerLoops;
             _profile = PartAnalyzer.GetPartProfile(part, fv, out innerLoops);
-            var face = PartAnalyzer.GetFrontFace(part, fv);
+            var face = part.GetBiggestFaceByDirection(fv.Normal, false);
             _plane = face == null ? null : Plane.CreateByNormalAndOrigin(face.FaceNormal, face.Origin);
         }
 
