@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
+using EvmeVik.Utilities.SerializationUtils;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.XmlConfigurations
 {
@@ -29,10 +29,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.XmlConfigurations
             if (!Directory.Exists(GetPath()))
                 return repository;
 
-            var serializer = new XmlSerializer(typeof(FrameConfigurationInfo));
             foreach (var file in Directory.GetFiles(GetPath(), "*.xml").OrderBy(x => x))
-                using (var reader = File.OpenText(file))
-                    repository.Configurations.Add((FrameConfigurationInfo)serializer.Deserialize(reader));
+                repository.Configurations.Add((FrameConfigurationInfo)Serializer.DeserializeXml(typeof(FrameConfigurationInfo), file, false, false));
             return repository;
         }
 
@@ -41,9 +39,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.XmlConfigurations
         /// </summary>
         public static void Save(FrameConfigurationInfo configuration)
         {
-            Directory.CreateDirectory(GetPath());
-            using (var writer = File.CreateText(Path.Combine(GetPath(), configuration.ConfigurationName + ".xml")))
-                new XmlSerializer(typeof(FrameConfigurationInfo)).Serialize(writer, configuration);
+            Serializer.SerializeXml(configuration, Path.Combine(GetPath(), configuration.ConfigurationName + ".xml"));
         }
     }
 }

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using EvmeVik.ElementUtils.ExtensibleStorageUtils;
+using EvmeVik.Revit.Extentions.Utilities;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 
@@ -28,11 +27,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData
         public void PersistOn(AssemblyInstance assembly)
         {
             var entity = new Autodesk.Revit.DB.ExtensibleStorage.Entity(GetSchema());
-            using (var writer = new StringWriter())
-            {
-                new XmlSerializer(typeof(AssemblyInfo)).Serialize(writer, this);
-                entity.Set(FieldName, writer.ToString());
-            }
+            entity.Set(FieldName, Serializer.SerializeXml(this));
             assembly.SetEntity(entity);
         }
 
@@ -47,13 +42,10 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData
                 var xml = entity != null && entity.IsValid() ? entity.Get<string>(FieldName) : null;
                 if (string.IsNullOrEmpty(xml))
                     return null;
-                using (var reader = new StringReader(xml))
-                {
-                    var info = (AssemblyInfo)new XmlSerializer(typeof(AssemblyInfo)).Deserialize(reader);
-                    if (info.Configuration != null)
-                        info.Configuration.Doc = assembly.Document;
-                    return info;
-                }
+                var info = (AssemblyInfo)EvmeVik.Utilities.SerializationUtils.Serializer.DeserializeXml(xml, typeof(AssemblyInfo));
+                if (info.Configuration != null)
+                    info.Configuration.Doc = assembly.Document;
+                return info;
             }
             catch
             {

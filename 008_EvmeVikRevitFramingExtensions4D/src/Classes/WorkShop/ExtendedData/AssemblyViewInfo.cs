@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.IO;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using EvmeVik.ElementUtils.ExtensibleStorageUtils;
+using EvmeVik.Revit.Extentions.Utilities;
 using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.VM;
 
@@ -62,11 +62,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData
             if (AssemblyViewConfigItem != null)
             {
                 ConfigItemType = AssemblyViewConfigItem.GetType().AssemblyQualifiedName;
-                ConfigItemXml = ToXml(AssemblyViewConfigItem, AssemblyViewConfigItem.GetType());
+                ConfigItemXml = Serializer.SerializeXml(AssemblyViewConfigItem);
             }
             var schema = GetSchema();
             var entity = new Autodesk.Revit.DB.ExtensibleStorage.Entity(schema);
-            entity.Set(FieldName, ToXml(this, typeof(AssemblyViewInfo)));
+            entity.Set(FieldName, Serializer.SerializeXml(this));
             view.SetEntity(entity);
         }
 
@@ -88,11 +88,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData
                 {
                     return null;
                 }
-                var info = (AssemblyViewInfo)FromXml(xml, typeof(AssemblyViewInfo));
+                var info = (AssemblyViewInfo)EvmeVik.Utilities.SerializationUtils.Serializer.DeserializeXml(xml, typeof(AssemblyViewInfo));
                 var itemType = string.IsNullOrEmpty(info.ConfigItemType) ? null : Type.GetType(info.ConfigItemType);
                 if (itemType != null && !string.IsNullOrEmpty(info.ConfigItemXml))
                 {
-                    info.AssemblyViewConfigItem = FromXml(info.ConfigItemXml, itemType) as IViewConfigItem;
+                    info.AssemblyViewConfigItem = EvmeVik.Utilities.SerializationUtils.Serializer.DeserializeXml(info.ConfigItemXml, itemType) as IViewConfigItem;
                 }
                 return info;
             }
@@ -119,23 +119,6 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData
         private static Autodesk.Revit.DB.ExtensibleStorage.Schema GetSchema()
         {
             return SchemaUtils.GetOrCreateSchema("EvmeVikAssemblyViewInfo", SchemaGuid, FieldName, "What a workshop view was made from.");
-        }
-
-        private static string ToXml(object value, Type type)
-        {
-            using (var writer = new StringWriter())
-            {
-                new XmlSerializer(type).Serialize(writer, value);
-                return writer.ToString();
-            }
-        }
-
-        private static object FromXml(string xml, Type type)
-        {
-            using (var reader = new StringReader(xml))
-            {
-                return new XmlSerializer(type).Deserialize(reader);
-            }
         }
     }
 }
