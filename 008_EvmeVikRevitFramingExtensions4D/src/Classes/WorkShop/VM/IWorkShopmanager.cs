@@ -5,10 +5,6 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.VM
     /// </summary>
     public interface IWorkShopmanager
     {
-        string GUID { get; }
-
         string ConfigurationName { get; }
-
-        GuidAndName GetConfigurationData();
     }
 }

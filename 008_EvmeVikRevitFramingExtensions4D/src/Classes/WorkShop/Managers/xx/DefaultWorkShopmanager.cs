@@ -69,10 +69,5 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
                 IsValid = !items.Where((x, i) => items.Skip(i + 1).Any(y => comparer(x, y, Doc))).Any();
             }
         }
-
-        public GuidAndName GetConfigurationData()
-        {
-            return new GuidAndName(GUID, ConfigurationName);
-        }
     }
 }
