@@ -3,6 +3,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
+using EvmeVik.ElementUtils;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.Selection
@@ -23,7 +24,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Selection
             var framedHosts = WallAndFrames.GetAllInDocument(doc);
             var filter = new FramedHostOrMemberFilter(framedHosts);
 
-            var ids = uiDoc.Selection.GetElementIds().Where(x => filter.AllowElement(doc.GetElement(x))).ToList();
+            var ids = SelectionUtils.GetElementsFromSelection(uiDoc, filter).Select(x => x.Id).ToList();
             if (ids.Count == 0)
                 ids = uiDoc.Selection.PickObjects(ObjectType.Element, filter, prompt).Select(x => x.ElementId).ToList();
 

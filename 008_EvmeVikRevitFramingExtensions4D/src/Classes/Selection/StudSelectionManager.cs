@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
+using EvmeVik.ElementUtils;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.Selection
 {
@@ -18,11 +18,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Selection
         public static List<FamilyInstance> GetSelectedStudsOrPrompt(UIDocument uiDoc, string prompt)
         {
             var filter = new StudSelectionFilter();
-            var selected = uiDoc.Selection.GetElementIds()
-                .Select(uiDoc.Document.GetElement)
-                .Where(x => x != null && filter.AllowElement(x))
-                .Cast<FamilyInstance>()
-                .ToList();
+            var selected = SelectionUtils.GetElementsFromSelection(uiDoc, filter).Cast<FamilyInstance>().ToList();
             if (selected.Count > 0)
                 return selected;
 
@@ -84,17 +80,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Selection
         /// </summary>
         public static FamilyInstance GetSingleStud(UIDocument uiDoc, out XYZ pickedPoint, string prompt = "")
         {
-            pickedPoint = null;
-            try
-            {
-                var reference = uiDoc.Selection.PickObject(ObjectType.Element, new StudSelectionFilter(), prompt);
-                pickedPoint = reference.GlobalPoint;
-                return uiDoc.Document.GetElement(reference) as FamilyInstance;
-            }
-            catch (OperationCanceledException)
-            {
-                return null;
-            }
+            return WallStudSelectionManager.GetSingleStudOrInstance(uiDoc, out pickedPoint, prompt, new StudSelectionFilter()) as FamilyInstance;
         }
     }
 }

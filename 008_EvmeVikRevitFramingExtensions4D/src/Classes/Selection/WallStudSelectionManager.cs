@@ -1,7 +1,9 @@
+using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
+using EvmeVik.ElementUtils;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.Selection
 {
@@ -35,13 +37,9 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Selection
         /// </summary>
         public static WallAndFrames GetSingleFrameFromStud(UIDocument uiDoc, bool prompt)
         {
-            var filter = new StudSelectionFilter();
-            foreach (var id in uiDoc.Selection.GetElementIds())
-            {
-                var element = uiDoc.Document.GetElement(id);
-                if (element != null && filter.AllowElement(element))
-                    return WallAndFrames.FindByMember(uiDoc.Document, id);
-            }
+            var selected = SelectionUtils.GetElementsFromSelection(uiDoc, new StudSelectionFilter()).FirstOrDefault();
+            if (selected != null)
+                return WallAndFrames.FindByMember(uiDoc.Document, selected.Id);
 
             if (!prompt)
                 return null;
