@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using EvmeVik.ElementUtils;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly
 {
@@ -21,13 +22,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.MainAssembly
         /// </summary>
         public static AssemblyInstance GetMainAssemblieByOwningViews(List<AssemblyInstance> assemblies)
         {
-            if (assemblies == null || assemblies.Count == 0)
-            {
-                return null;
-            }
-            var owners = new FilteredElementCollector(assemblies[0].Document).OfClass(typeof(View)).Cast<View>()
-                .Select(x => x.AssociatedAssemblyInstanceId).Where(x => x != ElementId.InvalidElementId).ToList();
-            return assemblies.FirstOrDefault(x => owners.Contains(x.Id));
+            return assemblies?.FirstOrDefault(x => x.GetAllAssemblyViews().Any());
         }
     }
 }
