@@ -1,10 +1,8 @@
 using System;
-using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using EvmeVik.ElementUtils.ExtensibleStorageUtils;
 using EvmeVik.Revit.Extentions.Utilities;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
-using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData
 {
@@ -13,16 +11,10 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.ExtendedData
     /// workshop configuration and, for an instance configuration, the dimensioning setups that
     /// go with it instead of the document's.
     /// </summary>
-    public class AssemblyInfo
+    public class AssemblyInfo : AssemblyViewInstanceConfig
     {
         private static readonly Guid SchemaGuid = new Guid("3c7a9e52-41d8-4b6f-8e20-5f1d6b9a0c34");
         private const string FieldName = "AssemblyInfo";
-
-        public DefaultWorkShopmanager Configuration { get; set; }
-
-        public bool IsInstanceConfiguration { get; set; }
-
-        public List<SmartAssembliesSettingsVM> DimensionConfigurations { get; set; } = new List<SmartAssembliesSettingsVM>();
 
         public void PersistOn(AssemblyInstance assembly)
         {
