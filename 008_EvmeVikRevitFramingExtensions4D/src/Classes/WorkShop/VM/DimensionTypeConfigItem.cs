@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using Autodesk.Revit.DB;
+using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.AssembliesViewConfig.Items;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.VM
 {
@@ -9,12 +10,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.VM
     /// A dimension or text note type chosen in a workshop configuration: its id and name, and the
     /// types of the document offered.
     /// </summary>
-    public class DimensionTypeConfigItem
+    public class DimensionTypeConfigItem : TemplateConfigItemBase
     {
-        public int TemplateID { get; set; } = -1;
-
-        public string TemplateName { get; set; }
-
         [XmlIgnore]
         public List<ElementAndIdAndName> AllTemplates { get; set; }
 
