@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using EvmeVik.Revit.Extentions.Calculate.Intersections;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Bounding;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Update;
 
@@ -29,7 +30,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Nogging.Service
         {
             var frame = _framingUpdater._frame;
             var doc = _framingUpdater._frameManager.FrameHost.Document;
-            var boxes = openingBoxes.Concat(openingBoxesRealHeight).Concat(boxesFromElements.Select(x => x.Box)).ToList();
+            var boxes = openingBoxes.Concat(openingBoxesRealHeight).Concat(boxesFromElements.Select(x => x.Box))
+                .Select(x => new OrientedXYZBox(Transform.Identity, x.Min, x.Max)).ToList();
 
             var horizontals = frame.GetAllFrameBeams(doc)
                 .Where(x => (x.Location as LocationCurve)?.Curve is Line line && Math.Abs(line.Direction.Z) < 1e-9)
@@ -40,39 +42,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Nogging.Service
 
             foreach (var nogging in noggings.ToList())
             {
-                var line = ((LocationCurve)nogging.Location).Curve;
-                if (!boxes.Any(box => SegmentCrossesBox(line.GetEndPoint(0), line.GetEndPoint(1), box)))
+                if (!OrientedXyzBoxUtils.IsLineIntersectingBoxes((Line)((LocationCurve)nogging.Location).Curve, boxes, true))
                     continue;
                 frame.FrameBeamIds.Remove(nogging.Id);
                 doc.Delete(nogging.Id);
             }
-        }
-
-        /// <summary>
-        /// True when the segment from a to b has a point inside the box (slab test on each axis).
-        /// </summary>
-        private static bool SegmentCrossesBox(XYZ a, XYZ b, BoundingBoxXYZ box)
-        {
-            double t0 = 0, t1 = 1;
-            double[] start = { a.X, a.Y, a.Z }, end = { b.X, b.Y, b.Z };
-            double[] min = { box.Min.X, box.Min.Y, box.Min.Z }, max = { box.Max.X, box.Max.Y, box.Max.Z };
-            for (int i = 0; i < 3; i++)
-            {
-                var d = end[i] - start[i];
-                if (Math.Abs(d) < 1e-12)
-                {
-                    if (start[i] < min[i] || start[i] > max[i])
-                        return false;
-                    continue;
-                }
-                var ta = (min[i] - start[i]) / d;
-                var tb = (max[i] - start[i]) / d;
-                t0 = Math.Max(t0, Math.Min(ta, tb));
-                t1 = Math.Min(t1, Math.Max(ta, tb));
-                if (t0 > t1)
-                    return false;
-            }
-            return true;
         }
     }
 }
