@@ -25,20 +25,14 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
     public abstract class RotatableConnectionBaseVM
     {
         protected readonly ObservableCollectionEx<RuleParameterExtended> _ruleParameters = new ObservableCollectionEx<RuleParameterExtended>();
-        protected readonly TypesFilter _typesFilter;
         protected readonly bool _extendEndsEnabled;
-        protected readonly IEventAggregator _eventAggregator;
 
         protected ConfigurationType ct;
         /// <summary>
         /// The document the lengths are shown and read in.
         /// </summary>
         protected Document dhe;
-        protected BeamTypesCahce _beamCache;
         protected RotatableConnectionBase _connection;
-        protected StructuralMaterialType _materialType;
-        protected WallJoinType _joinType;
-        protected bool _isCustomJoin;
 
         private RuleParameterExtended _frameEndOffset;
         private RuleParameterExtended _movePreviousFrameEndPoint;
@@ -49,9 +43,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
 
         protected RotatableConnectionBaseVM(TypesFilter typesFilter, bool extendEndsEnabled, IEventAggregator eventAggregator)
         {
-            _typesFilter = typesFilter;
             _extendEndsEnabled = extendEndsEnabled;
-            _eventAggregator = eventAggregator;
             _ruleParameters.CollectionChanged += (sender, e) =>
             {
                 if (e.Action == NotifyCollectionChangedAction.Add)
@@ -78,12 +70,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig
         protected void Init(Document doc, BeamTypesCahce beamCache, ConfigurationType configurationType, RotatableConnectionBase connection, StructuralMaterialType materialType, WallJoinType joinType, bool isCustomJoin = false)
         {
             dhe = doc;
-            _beamCache = beamCache;
             ct = configurationType;
             _connection = connection;
-            _materialType = materialType;
-            _joinType = joinType;
-            _isCustomJoin = isCustomJoin;
             _ruleParameters.Clear();
             _frameEndOffset = _movePreviousFrameEndPoint = _sideStudOffset = _blockingDistance = _linkToWall = _flipHorizontal = null;
         }
