@@ -10,8 +10,6 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Services.Search;
 /// </summary>
 public class HostObjectAttrbutesAndLayerInfo
 {
-    public HostObjAttributes HostType { get; set; }
-
     public List<HostObjectLayerLinkInfo> LayerInfo { get; set; } = new List<HostObjectLayerLinkInfo>();
 
     /// <summary>
@@ -25,7 +23,7 @@ public class HostObjectAttrbutesAndLayerInfo
             .Where(x => x.GetTypeId() == hostType.Id)
             .SelectMany(TotalFrame.ReadFrom).ToList();
 
-        var info = new HostObjectAttrbutesAndLayerInfo { HostType = hostType };
+        var info = new HostObjectAttrbutesAndLayerInfo();
         foreach (var frame in frames.Where(x => x.LayerInfo?.MainLayer != null))
         {
             if (!info.LayerInfo.Any(x => x.FramingLayerType == frame.LayerType && x.Layer.Number == frame.LayerInfo.MainLayer.Number))
