@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.Bounding
@@ -10,7 +9,5 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Bounding
     public class OrientedBoundingBoxFromElements
     {
         public BoundingBoxXYZ Box { get; set; }
-
-        public List<ElementId> ElementIds { get; set; } = new List<ElementId>();
     }
 }
