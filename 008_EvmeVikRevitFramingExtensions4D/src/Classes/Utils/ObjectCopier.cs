@@ -13,15 +13,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Utils
         /// </summary>
         public static T CloneXML<T>(this T source)
         {
-            if (source == null)
-                return default(T);
-
-            var serializer = new System.Xml.Serialization.XmlSerializer(source.GetType());
-            using (var writer = new System.IO.StringWriter())
-            {
-                serializer.Serialize(writer, source);
-                return (T)Serializer.DeserializeXml(writer.ToString(), source.GetType());
-            }
+            return source.CloneObjectByXmlSerialization();
         }
     }
 }
