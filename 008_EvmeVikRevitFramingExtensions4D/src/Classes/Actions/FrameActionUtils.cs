@@ -1,5 +1,6 @@
 using Autodesk.Revit.UI;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.FramingServices;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.Actions
 {

@@ -1,6 +1,7 @@
 using System.Text.RegularExpressions;
 using Autodesk.Revit.DB.Structure;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.DefaultConfig.Config;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.Mark
 {

@@ -14,6 +14,7 @@ using EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Nogging.Service;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Mark;
 using EvmeVik.Revit.FramingExtensions4D.FramingJoins;
 using EvmeVik.Revit.FramingExtensions4D.Frame.Layers;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Update
 {

@@ -248,7 +248,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.FramingDimensionCon
             var frameFrontBack = new CncNailingTab
             {
                 TAG = "FRAME_DIMENSION",
-                DisplayName = EvmeVik.Revit.FramingExtensions4D.FramingLocalizationUtils.GetString("globalCaptionFrameFrontBack"),
+                DisplayName = EvmeVik.Revit.FramingExtensions4D.Classes.Utils.FramingLocalizationUtils.GetString("globalCaptionFrameFrontBack"),
                 Data = this._sas.FramingFrontConfig,
                 
             };

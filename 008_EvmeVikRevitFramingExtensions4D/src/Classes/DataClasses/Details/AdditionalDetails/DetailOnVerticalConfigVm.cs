@@ -6,6 +6,7 @@ using EvmeVik.CommonControls.Filtering.Implementations.Persistance;
 using EvmeVik.ElementUtils;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.FaceBasedObjects;
 using EvmeVik.Revit.FramingExtensions4D.Forms.RP;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Details.AdditionalDetails
 {

@@ -1,4 +1,5 @@
 using EvmeVik.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Model;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.View.Converters
 {

@@ -20,7 +20,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Cnc
         public ElementIdNameConfigTab()
         {
             TAG = "ElementIdNameConfigTab";
-            DisplayName = FramingLocalizationUtils.GetString("globalCaptionElementIdentification", "Element Identification");
+            DisplayName = Classes.Utils.FramingLocalizationUtils.GetString("globalCaptionElementIdentification", "Element Identification");
             BaseImagePath = "pack://application:,,,/EvmeVik.Revit.FramingExtensions4D;component\\Forms\\PartConfiguration\\Resources\\Images\\Tabs\\CNC\\";
             BaseImageName = "CNC_Mark_Tab";
 

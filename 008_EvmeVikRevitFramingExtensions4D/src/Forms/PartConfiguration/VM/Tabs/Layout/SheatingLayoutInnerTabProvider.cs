@@ -20,7 +20,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM.Tabs.Layo
         public SheatingLayoutInnerTabProvider()
         {
             TAG = "SheathingLayoutTab"; 
-            DisplayName = FramingLocalizationUtils.GetString("globalCaptionInnerSheating", "");
+            DisplayName = Classes.Utils.FramingLocalizationUtils.GetString("globalCaptionInnerSheating", "");
             BaseImagePath = "pack://application:,,,/EvmeVik.Revit.FramingExtensions4D;component\\Forms\\PartConfiguration\\Resources\\Images\\Tabs\\SheathingLayout\\";
             BaseImageName = "Sheathing_LayoutTree_Tab1";
 

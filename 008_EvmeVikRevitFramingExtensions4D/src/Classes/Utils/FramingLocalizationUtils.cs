@@ -1,6 +1,6 @@
 using Ac.Mui;
 
-namespace EvmeVik.Revit.FramingExtensions4D
+namespace EvmeVik.Revit.FramingExtensions4D.Classes.Utils
 {
     /// <summary>
     /// Localized texts of the framing tools, looked up by key in the product's resources.
