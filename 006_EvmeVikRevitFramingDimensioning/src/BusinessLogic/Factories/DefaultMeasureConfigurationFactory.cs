@@ -23,12 +23,10 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories
             BuiltInCategory.OST_Doors,
         };
 
-        private readonly Document _document;
         private readonly IValueProvider<MeasureRule, string> _measureRuleNameProvider;
 
         public DefaultMeasureConfigurationFactory(Document document)
         {
-            _document = document;
         }
 
         public DefaultMeasureConfigurationFactory(IValueProvider<MeasureRule, string> measureRuleNameProvider)

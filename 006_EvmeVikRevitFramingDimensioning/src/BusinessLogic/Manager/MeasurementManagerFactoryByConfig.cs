@@ -9,11 +9,8 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Manager
     /// </summary>
     public class MeasurementManagerFactoryByConfig
     {
-        private readonly IProvider<View> _viewProvider;
-
         public MeasurementManagerFactoryByConfig(IProvider<View> viewProvider)
         {
-            _viewProvider = viewProvider;
         }
 
         public MeasurementManager Create(MeasureConfigurationSettings settings) => new MeasurementManager(settings.TotalMeasureDetails);

@@ -5,6 +5,5 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule
     /// </summary>
     public class CutsSettings
     {
-        public bool MeasureCuts { get; set; }
     }
 }
