@@ -199,11 +199,8 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasure
             BoundingBoxXYZ box = measure.Element.Instance.get_BoundingBox(null);
             XYZ a = measure.Element.TransformPointFromLinkedIfNeeded(box.Min);
             XYZ b = measure.Element.TransformPointFromLinkedIfNeeded(box.Max);
-            return new BoundingBoxXYZ
-            {
-                Min = new XYZ(Math.Min(a.X, b.X), Math.Min(a.Y, b.Y), Math.Min(a.Z, b.Z)),
-                Max = new XYZ(Math.Max(a.X, b.X), Math.Max(a.Y, b.Y), Math.Max(a.Z, b.Z)),
-            };
+            BoundingBoxUtils.FixBBoxMinMax(ref a, ref b);
+            return new BoundingBoxXYZ { Min = a, Max = b };
         }
 
         private static IEnumerable<XYZ> Corners(BoundingBoxXYZ box)
