@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
+using EvmeVik.Geometry;
 
 namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Comparers.Equality
 {
@@ -35,6 +36,6 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Comparers.Equality
             return Math.Round(middle.X, 4).GetHashCode() ^ Math.Round(middle.Y, 4).GetHashCode() * 31 ^ Math.Round(middle.Z, 4).GetHashCode() * 17;
         }
 
-        private XYZ Project(XYZ point) => point - _plane.Normal * (point - _plane.Origin).DotProduct(_plane.Normal);
+        private XYZ Project(XYZ point) => _plane.PointProjectionOnPlane(point);
     }
 }
