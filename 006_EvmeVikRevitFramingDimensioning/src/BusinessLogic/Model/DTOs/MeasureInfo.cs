@@ -9,8 +9,8 @@ using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule.Enumerations;
 namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.DTOs
 {
     /// <summary>
-    /// How one measurement of a rule's tab is made: its details, the strategy that measures, the
-    /// join, the grouping of elements, how they lie in the view and whether it is vertical.
+    /// How one measurement of a rule's tab is made; of what the builders hand in, it keeps what the
+    /// nearest-element measuring reads: the details and whether it is vertical.
     /// </summary>
     public class MeasureInfo
     {
@@ -19,25 +19,10 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.DTOs
             ElementViewType elementPositionInView, View view, bool isVertical)
         {
             MeasurementDetails = measurementDetails;
-            MeasurementStrategy = measurementStrategy;
-            MeasurementJoinStrategy = measurementJoinStrategy;
-            ElementGrouping = elementGrouping;
-            ElementPositionInView = elementPositionInView;
-            View = view;
             IsVertical = isVertical;
         }
 
         public MeasurementDetailsBase MeasurementDetails { get; }
-
-        public IMeasurementStrategy MeasurementStrategy { get; }
-
-        public IMeasurementJoinStrategy MeasurementJoinStrategy { get; }
-
-        public IEqualityComparer<Element> ElementGrouping { get; }
-
-        public ElementViewType ElementPositionInView { get; }
-
-        public View View { get; }
 
         public bool IsVertical { get; }
 
