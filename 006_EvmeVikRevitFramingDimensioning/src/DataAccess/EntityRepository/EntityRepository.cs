@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Xml.Serialization;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using EvmeVik.CollectionExtensions;
@@ -81,18 +79,12 @@ namespace EvmeVik.Revit.FramingDimensioning.DataAccess.EntityRepository
 
         private static string Serialize(T item)
         {
-            if (item is string text)
-                return text;
-            var writer = new StringWriter();
-            new XmlSerializer(typeof(T)).Serialize(writer, item);
-            return writer.ToString();
+            return item is string text ? text : EvmeVik.Revit.Extentions.Utilities.Serializer.SerializeXml(item);
         }
 
         private static T Deserialize(string value)
         {
-            if (typeof(T) == typeof(string))
-                return (T)(object)value;
-            return (T)new XmlSerializer(typeof(T)).Deserialize(new StringReader(value));
+            return typeof(T) == typeof(string) ? (T)(object)value : (T)EvmeVik.Utilities.SerializationUtils.Serializer.DeserializeXml(value, typeof(T));
         }
     }
 }
