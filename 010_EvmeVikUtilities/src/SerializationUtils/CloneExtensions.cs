@@ -18,10 +18,7 @@ namespace EvmeVik.Utilities.SerializationUtils
             using (StringWriter writer = new StringWriter())
             {
                 serializer.Serialize(writer, item);
-                using (StringReader reader = new StringReader(writer.ToString()))
-                {
-                    return (T)serializer.Deserialize(reader);
-                }
+                return (T)Serializer.DeserializeXml(writer.ToString(), item.GetType());
             }
         }
     }
