@@ -89,7 +89,7 @@ namespace EvmeVik.Tests.Dimensioning
             using var transaction = new Transaction(_doc, "main");
             transaction.Start();
             List<ElementOrLinkedElement> beams = Beams();
-            IList<Dimension> dimensions = _measurer.MeasureElements(beams, new ElementMeasureBuilderByConfigurationFactory().Create(_config),
+            IList<Dimension> dimensions = _measurer.MeasureElements(beams, new ElementMeasureBuilderByConfigurationFactory(null, null, null, null, null).Create(_config),
                 new MeasurementManagerFactoryByConfig(_measurer.ViewProvider).Create(_config.Settings), null,
                 out IList<TextNote> notes, out IList<IndependentTag> tags, true, true, true, false);
             Guid id = new DimensionPersister(_config, _groups).SaveDimensions(dimensions, beams.Select(b => b.GetElementAndDocument()), true);
@@ -137,7 +137,7 @@ namespace EvmeVik.Tests.Dimensioning
             _config.Settings.TotalMeasureDetails.MeasureVerticalTotal = false;
             repository.Save(_config);
 
-            Manager(null).UpdateAll(repository, _measurer, new ElementMeasureBuilderByConfigurationFactory(), null);
+            Manager(null).UpdateAll(repository, _measurer, new ElementMeasureBuilderByConfigurationFactory(null, null, null, null, null), null);
 
             Assert.All(old, d => Assert.Null(_doc.GetElement(d.Id)));
             var group = Assert.Single(_groups.Get());
@@ -173,7 +173,7 @@ namespace EvmeVik.Tests.Dimensioning
             var config = new MeasureConfiguration();
             config.Rules.Add(new MeasureRule { Category = (int)BuiltInCategory.OST_StructuralFraming, Name = "nothing" });
             config.Rules.AddRange(new DefaultMeasureConfigurationFactory(_doc).Create("x").Rules);
-            var builder = new ElementMeasureBuilderByConfigurationFactory().Create(config);
+            var builder = new ElementMeasureBuilderByConfigurationFactory(null, null, null, null, null).Create(config);
 
             Assert.Equal((int)BuiltInCategory.OST_StructuralFraming, builder.GetRule(_doc.GetElement(new ElementId(10))).Category);
             Assert.NotEqual("nothing", builder.GetRule(_doc.GetElement(new ElementId(10))).Name);
