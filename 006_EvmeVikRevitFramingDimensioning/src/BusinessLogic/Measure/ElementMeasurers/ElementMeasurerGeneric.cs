@@ -39,13 +39,10 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasure
 
         public ElementMeasurerGeneric(IMeasurer measurer, IDimensioner dimensioner, IProvider<View> viewProvider, IProvider<Document> documentProvider)
         {
-            Measurer = measurer;
             Dimensioner = dimensioner;
             ViewProvider = viewProvider;
             DocumentProvider = documentProvider;
         }
-
-        public IMeasurer Measurer { get; }
 
         public IDimensioner Dimensioner { get; }
 
