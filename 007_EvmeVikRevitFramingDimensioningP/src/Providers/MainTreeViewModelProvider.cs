@@ -29,15 +29,12 @@ namespace EvmeVik.Revit.FramingDimensioning.Plugin.Providers
             _viewInitializer = viewInitializer ?? new ViewPositionInitializer();
             _measureConfigurationFactory = measureConfigurationFactory ?? new DefaultMeasureConfigurationFactory(items.DocumentProvider.Provide());
             LoadWallOptionValues = loadWallOptionValues;
-            LoadDimensionTypeOption = loadDimensionTypeOption;
         }
 
         /// <summary>
         /// Whether the text note settings of the rules are shown in full.
         /// </summary>
         public bool LoadWallOptionValues { get; }
-
-        public bool LoadDimensionTypeOption { get; }
 
         public MainTreeViewModel Provide()
         {
