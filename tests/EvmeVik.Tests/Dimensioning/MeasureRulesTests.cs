@@ -4,7 +4,7 @@ using Autodesk.Revit.DB;
 using EvmeVik.CommonControls.Filtering.Implementations.Persistance;
 using EvmeVik.Common.Model;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Factories.Strategy;
-using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Base;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using EvmeVik.WorkshopDrawings.TextNote.TextNoteFormula;

@@ -1,5 +1,3 @@
-using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Base;
-
 namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.Combination
 {
     /// <summary>

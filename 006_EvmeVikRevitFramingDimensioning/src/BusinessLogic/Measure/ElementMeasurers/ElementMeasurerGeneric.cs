@@ -136,7 +136,7 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasure
                 ? Corners(box).Max(c => c.DotProduct(across)) + DimensionOffset * level
                 : Corners(box).Min(c => c.DotProduct(across)) - DimensionOffset * level;
             XYZ origin = box.Min - across * box.Min.DotProduct(across) - along * box.Min.DotProduct(along) + across * side;
-            var measurement = new Model.Base.Measurement
+            var measurement = new Measurement
             {
                 MeasureLine = Line.CreateBound(origin + along * references.First().Item1, origin + along * references.Last().Item1),
                 Direction = along,

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Base;
+using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure;
 
 namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Measure
 {

@@ -1,5 +1,4 @@
 using Autodesk.Revit.DB;
-using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Base;
 
 namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.MeasurementSort.SideProviders
 {

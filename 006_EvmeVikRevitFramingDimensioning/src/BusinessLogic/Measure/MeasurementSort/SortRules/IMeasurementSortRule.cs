@@ -1,5 +1,4 @@
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure;
-using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Base;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Enumerations;
 
 namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.MeasurementSort.SortRules

@@ -1,6 +1,4 @@
-using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure;
-
-namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Base
+namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure
 {
     /// <summary>
     /// One dimension to be made: its line, direction and references.
