@@ -36,7 +36,7 @@ namespace EvmeVik.WorkshopDrawings.TextNote.TextNoteFormula
         /// </summary>
         public string GetDimensionComment(
             Dimension dimension,
-            Features.TextNoteFormula.TextNoteFormula formula,
+            TextNoteFormula formula,
             TextNoteText textNoteText,
             Func<Dimension, List<Element>> elementsInDimensionForCountPurposes,
             int ruleCategoryId,

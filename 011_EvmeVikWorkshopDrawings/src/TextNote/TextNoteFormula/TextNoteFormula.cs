@@ -1,6 +1,7 @@
 using System.Collections.Generic;
+using EvmeVik.WorkshopDrawings.Features.TextNoteFormula;
 
-namespace EvmeVik.WorkshopDrawings.Features.TextNoteFormula
+namespace EvmeVik.WorkshopDrawings.TextNote.TextNoteFormula
 {
     /// <summary>
     /// The items a dimension text is built from, in order.
