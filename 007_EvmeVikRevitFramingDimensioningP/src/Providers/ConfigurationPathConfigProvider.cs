@@ -1,5 +1,7 @@
 using EvmeVik.CommonControls.UI.RepositoriesUI.RepositoryPath.Model;
 using EvmeVik.Common.ValueProviders.Interfaces;
+using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies;
+using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.Providers;
 
 namespace EvmeVik.Revit.FramingDimensioning.Plugin.Providers
 {

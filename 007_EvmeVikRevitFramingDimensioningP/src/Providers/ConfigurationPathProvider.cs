@@ -1,6 +1,7 @@
 using EvmeVik.CommonControls.UI.RepositoriesUI.RepositoryPath.Model;
 using EvmeVik.Common.ValueProviders.Implementations;
 using EvmeVik.Common.ValueProviders.Interfaces;
+using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using EvmeVik.Utilities.Extensions;
 using EvmeVik.Utilities.AppDomainUtils;
 using Autodesk.Revit.DB;

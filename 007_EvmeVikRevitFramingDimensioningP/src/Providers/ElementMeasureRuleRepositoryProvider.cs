@@ -4,6 +4,7 @@ using EvmeVik.Repository.Repositories.Interfaces;
 using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using EvmeVik.Revit.FramingDimensioning.Common.Providers;
 using EvmeVik.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories;
+using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using EvmeVik.Utilities.AppDomainUtils;
 using Autodesk.Revit.UI;
 using System.IO;

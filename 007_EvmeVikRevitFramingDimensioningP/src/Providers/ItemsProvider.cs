@@ -23,6 +23,7 @@ using EvmeVik.Revit.FramingDimensioning.DataAccess.Repositories;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Dimensions;
 using EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Factories.TreeViewFactories;
 using EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.Providers;
+using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using EvmeVik.Utilities.AppDomainUtils;
 using Prism.Events;
 using System.IO;

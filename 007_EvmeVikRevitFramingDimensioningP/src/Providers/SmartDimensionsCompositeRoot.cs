@@ -6,6 +6,7 @@ using EvmeVik.Revit.FramingDimensioning.DataAccess.Repositories;
 using EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Dimensions;
 using EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewModels.TreeViewModels;
+using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using Autodesk.Revit.DB;
 using System.IO;
 

@@ -2,6 +2,7 @@
 
 using EvmeVik.CommonControls.UI.RepositoriesUI.RepositoryPath.Model;
 using EvmeVik.Revit.FramingDimensioning.Plugin.Providers;
+using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies;
 using Autodesk.Revit.UI;
 using System.Windows;
 using Localization = Ac.Mui.Localization;
