@@ -19,10 +19,7 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Measure
         public FaceSystemMeasure(IEnumerable<FaceAndTransfom> faces, XYZ viewX, XYZ viewY, bool isSloped) : base(viewX, viewY)
         {
             _faces = faces?.ToList() ?? new List<FaceAndTransfom>();
-            IsSloped = isSloped;
         }
-
-        public bool IsSloped { get; }
 
         /// <summary>
         /// The referenced faces across the direction, ordered along it, one per position.
