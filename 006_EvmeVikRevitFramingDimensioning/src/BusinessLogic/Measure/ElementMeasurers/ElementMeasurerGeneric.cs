@@ -39,13 +39,10 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasure
 
         public ElementMeasurerGeneric(IMeasurer measurer, IDimensioner dimensioner, IProvider<View> viewProvider, IProvider<Document> documentProvider)
         {
-            Measurer = measurer;
             Dimensioner = dimensioner;
             ViewProvider = viewProvider;
             DocumentProvider = documentProvider;
         }
-
-        public IMeasurer Measurer { get; }
 
         public IDimensioner Dimensioner { get; }
 
@@ -139,7 +136,7 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasure
                 ? Corners(box).Max(c => c.DotProduct(across)) + DimensionOffset * level
                 : Corners(box).Min(c => c.DotProduct(across)) - DimensionOffset * level;
             XYZ origin = box.Min - across * box.Min.DotProduct(across) - along * box.Min.DotProduct(along) + across * side;
-            var measurement = new Model.Base.Measurement
+            var measurement = new Measurement
             {
                 MeasureLine = Line.CreateBound(origin + along * references.First().Item1, origin + along * references.Last().Item1),
                 Direction = along,
@@ -199,11 +196,8 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Measure.ElementMeasure
             BoundingBoxXYZ box = measure.Element.Instance.get_BoundingBox(null);
             XYZ a = measure.Element.TransformPointFromLinkedIfNeeded(box.Min);
             XYZ b = measure.Element.TransformPointFromLinkedIfNeeded(box.Max);
-            return new BoundingBoxXYZ
-            {
-                Min = new XYZ(Math.Min(a.X, b.X), Math.Min(a.Y, b.Y), Math.Min(a.Z, b.Z)),
-                Max = new XYZ(Math.Max(a.X, b.X), Math.Max(a.Y, b.Y), Math.Max(a.Z, b.Z)),
-            };
+            BoundingBoxUtils.FixBBoxMinMax(ref a, ref b);
+            return new BoundingBoxXYZ { Min = a, Max = b };
         }
 
         private static IEnumerable<XYZ> Corners(BoundingBoxXYZ box)
