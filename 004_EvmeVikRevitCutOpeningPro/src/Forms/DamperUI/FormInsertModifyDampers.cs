@@ -37,8 +37,6 @@ using EvmeVik.Revit.CutOpeningPro.Interfaces;
 using EvmeVik.Revit.CutOpeningPro.Models.DataUtils;
 using EvmeVik.Revit.CutOpeningPro.FailureHandling;
 using EvmeVik.MepUtils.StorageClasses;
-using MepCurvesAndLocationSplidDataDictionary = EvmeVik.Revit.Extentions.Elements.MepCurvesAndLocationSplidDataDictionary;
-using MepCurveAndLocation = EvmeVik.Revit.Extentions.Elements.MepCurveAndLocation;
 using EvmeVik.ElementUtils.StorageClasses;
 using EvmeVik.Utilities;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.WPF;
