@@ -1,9 +1,0 @@
-// First-commit files import the namespace EvmeVik.ApplicationEntity but use no type of it that could be
-// identified; this keeps the namespace in the build. It holds no public type, so no name the code
-// uses becomes ambiguous.
-namespace EvmeVik.ApplicationEntity
-{
-    internal static class ApplicationEntityNamespace
-    {
-    }
-}
