@@ -56,9 +56,8 @@ namespace EvmeVik.Tests.CutOpening
             Directory.CreateDirectory(_folder);
             string path = Path.Combine(_folder, "model.xml");
             File.WriteAllText(path, Model);
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
-            _uiApp = new UIApplication(application);
+            _doc = TestModels.Load(path);
+            _uiApp = new UIApplication(_doc.Application);
             typeof(UIApplication).GetProperty("ActiveUIDocument").SetValue(_uiApp, new UIDocument(_doc));
         }
 

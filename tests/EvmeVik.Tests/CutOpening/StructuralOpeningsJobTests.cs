@@ -64,9 +64,8 @@ namespace EvmeVik.Tests.CutOpening
             string path = Path.Combine(_folder, "structure.xml");
             File.WriteAllText(path, Structure);
             File.WriteAllText(Path.Combine(_folder, "architecture.xml"), Architecture);
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
-            _uiApp = new UIApplication(application);
+            _doc = TestModels.Load(path);
+            _uiApp = new UIApplication(_doc.Application);
             typeof(UIApplication).GetProperty("ActiveUIDocument").SetValue(_uiApp, new UIDocument(_doc));
         }
 

@@ -62,8 +62,7 @@ namespace EvmeVik.Tests.Dimensioning
             Directory.CreateDirectory(Path.Combine(_folder, "Configurations"));
             string path = Path.Combine(_folder, "model.xml");
             File.WriteAllText(path, Model);
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _doc = TestModels.Load(path);
             _uiApp = new UIDocument(_doc).Application;
             // Mono has no WPF: the provider's constructor builds its services in order and stops at
             // the configuration tree's tabs, built after all that the starts use.

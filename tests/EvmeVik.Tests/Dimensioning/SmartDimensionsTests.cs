@@ -66,8 +66,7 @@ namespace EvmeVik.Tests.Dimensioning
             Directory.CreateDirectory(_folder);
             string path = Path.Combine(_folder, "model.xml");
             File.WriteAllText(path, Model);
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _doc = TestModels.Load(path);
             _uiDoc = new UIDocument(_doc);
             var view = new ActiveViewProvider(_uiDoc);
             _groups = new DimensionGroupEntityRepository(view, new DimensionSchemaProvider(new SchemaFactory("DimensionRepository")), g => g.ID);

@@ -61,8 +61,7 @@ namespace EvmeVik.Tests.Filtering
             Directory.CreateDirectory(_folder);
             string path = Path.Combine(_folder, "model.xml");
             File.WriteAllText(path, Model);
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _doc = TestModels.Load(path);
 
             // The type parameters of a stud, as 008 offers them, then the instance mark and the
             // family name filter as 006 builds it.

@@ -35,8 +35,7 @@ namespace EvmeVik.Tests.Framing
                 "<element class='FamilyInstance' id='30' name='Stud' category='OST_StructuralFraming' type='1'><curve from='2 0 0' to='2 0 8' /><box min='1.9 -0.2 0' max='2.1 0.2 8' /></element>" +
                 "<element class='FamilyInstance' id='31' name='Plate' category='OST_StructuralFraming' type='1'><curve from='0 0 0' to='10 0 0' /><box min='0 -0.2 -0.15' max='10 0.2 0' /></element>" +
                 "</model>");
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            var doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            var doc = TestModels.Load(path);
             _uiDoc = new UIDocument(doc);
         }
 

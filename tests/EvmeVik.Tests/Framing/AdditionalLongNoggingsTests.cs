@@ -38,8 +38,7 @@ namespace EvmeVik.Tests.Framing
                 "<element class='FamilyInstance' id='32' uid='u32' name='Stud' type='1' category='OST_StructuralFraming'><curve from='2 0 0' to='2 0 3' /></element>" +
                 "<element class='FamilyInstance' id='33' uid='u33' name='Stud' type='1' category='OST_StructuralFraming'><curve from='6 0 0' to='6 0 3' /></element>" +
                 "</model>");
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _doc = TestModels.Load(path);
             _host = new FramingHost(_doc.GetElement(new ElementId(20)));
         }
 

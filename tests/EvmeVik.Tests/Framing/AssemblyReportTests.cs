@@ -26,8 +26,7 @@ namespace EvmeVik.Tests.Framing
             Directory.CreateDirectory(_folder);
             string path = Path.Combine(_folder, "model.xml");
             File.WriteAllText(path, Model);
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _doc = TestModels.Load(path);
         }
 
         public void Dispose()

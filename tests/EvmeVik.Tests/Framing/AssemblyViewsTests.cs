@@ -37,8 +37,7 @@ namespace EvmeVik.Tests.Framing
             Directory.CreateDirectory(folder);
             string path = Path.Combine(folder, "model.xml");
             File.WriteAllText(path, Model);
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _doc = TestModels.Load(path);
         }
 
         private View View(int id) => (View)_doc.GetElement(new ElementId(id));

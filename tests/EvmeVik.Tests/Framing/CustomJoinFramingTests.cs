@@ -39,8 +39,7 @@ namespace EvmeVik.Tests.Framing
                 "<element class='Wall' id='20' name='Wall' category='OST_Walls'><curve from='0 0 0' to='10 0 0' /><box min='0 -0.25 0' max='10 0.25 3' /></element>" +
                 "<element class='Wall' id='21' uid='connector' name='Wall' category='OST_Walls'><curve from='5 0.25 0' to='5 4 0' /><box min='4.9 0.25 0' max='5.1 4 3' /></element>" +
                 "</model>");
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _doc = TestModels.Load(path);
             _host = new FramingHost(_doc.GetElement(new ElementId(20)));
         }
 

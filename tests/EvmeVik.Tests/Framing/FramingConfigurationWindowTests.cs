@@ -36,8 +36,7 @@ namespace EvmeVik.Tests.Framing
                 "<element class='Wall' id='20' name='Wall' category='OST_Walls'><curve from='0 0 0' to='10 0 0' /><box min='0 -0.5 0' max='10 0.5 3' /></element>" +
                 Member(30, "0 0 0", "10 0 0") + Member(31, "0 0 3", "10 0 3") + Member(32, "0 0 1", "10 0 1") + Member(40, "0 0 1.5", "10 0 1.5") +
                 "</model>");
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { _path, application });
+            _doc = TestModels.Load(_path);
         }
 
         private static string Member(int id, string from, string to) =>

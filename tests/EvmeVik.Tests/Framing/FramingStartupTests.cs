@@ -33,8 +33,7 @@ namespace EvmeVik.Tests.Framing
                 "<element class='FamilySymbol' id='1' name='Stud' category='OST_StructuralFraming' />" +
                 "<element class='FamilyInstance' id='2' name='Stud' category='OST_StructuralFraming' type='1' />" +
                 "<element class='Part' id='3' name='Part' category='OST_Parts' /></model>");
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _doc = TestModels.Load(path);
         }
 
         public void Dispose()

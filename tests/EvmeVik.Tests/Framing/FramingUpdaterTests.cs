@@ -40,8 +40,7 @@ namespace EvmeVik.Tests.Framing
                 Member(32, "2 0 0", "2 0 3", "<param name='Mark' storage='String' builtin='ALL_MODEL_MARK'></param>") +
                 Member(33, "5 0 0", "5 0 3", "") + Member(34, "0 0 1.5", "10 0 1.5", "") + Member(35, "0 0 0.5", "3 0 0.5", "") +
                 Member(36, "0.1 0 0", "0.1 0 3", "") + "</model>");
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _doc = TestModels.Load(path);
 
             var frame = new TotalFrame { ConfigurationName = "Stud 400", FrameBeamIds = Enumerable.Range(30, 7).Select(x => new ElementId(x)).ToList() };
             frame.TJoinsManger.TJoins.Add(new TJoinInfo { StudUniqueIds = { "u32", "u33" } });

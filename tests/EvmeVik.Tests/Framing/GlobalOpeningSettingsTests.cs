@@ -32,8 +32,7 @@ namespace EvmeVik.Tests.Framing
                 "<element class='FamilyInstance' id='13' name='Box' category='OST_GenericModel'><param builtin='FAMILY_WIDTH_PARAM' storage='Double'>3</param><param builtin='FAMILY_HEIGHT_PARAM' storage='Double'>2</param></element>" +
                 "<element class='FamilyInstance' id='14' name='Flat box' category='OST_GenericModel'><param builtin='FAMILY_WIDTH_PARAM' storage='Double'>3</param><param builtin='FAMILY_HEIGHT_PARAM' storage='Double'>0</param></element>" +
                 "</model>");
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _doc = TestModels.Load(path);
         }
 
         public void Dispose()

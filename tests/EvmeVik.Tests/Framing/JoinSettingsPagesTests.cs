@@ -26,8 +26,7 @@ namespace EvmeVik.Tests.Framing
         public JoinSettingsPagesTests()
         {
             File.WriteAllText(_path, "<model title='Joins'></model>");
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { _path, application });
+            _doc = TestModels.Load(_path);
         }
 
         public void Dispose()

@@ -33,8 +33,7 @@ namespace EvmeVik.Tests.Framing
                 string.Concat(Enumerable.Range(30, 4).Select(id => $"<element class='FamilyInstance' id='{id}' name='Stud' category='OST_StructuralFraming' type='1' />")) +
                 string.Concat(Enumerable.Range(50, 4).Select(id => $"<element class='ViewSection' id='{id}' name='Section {id}' category='OST_Views' viewType='Section' />")) +
                 "</model>");
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            var doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            var doc = TestModels.Load(path);
             _uiDoc = new UIDocument(doc);
             foreach (var (view, host) in new[] { (50, 20), (51, 20), (52, 21) })
             {

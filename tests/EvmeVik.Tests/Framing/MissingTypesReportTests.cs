@@ -29,8 +29,7 @@ namespace EvmeVik.Tests.Framing
                 "<element class='Family' id='5' name='Timber' />" +
                 "<element class='FamilySymbol' id='6' name='45x95' category='OST_StructuralFraming' family='5' />" +
                 "</model>");
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            var doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            var doc = TestModels.Load(path);
             Directory.Delete(folder, true);
 
             var item = new AssemblyErrorLogItemFraming

@@ -34,8 +34,7 @@ namespace EvmeVik.Tests.Framing
                 Wall(20, 10, 0, "Stud 400", "30 31 32") + Wall(21, 10, 20, "Stud 600", "33 34 35") + Wall(22, 11, 40, "Stud 400", "36 37 38") +
                 string.Concat(Enumerable.Range(30, 9).Select(id => $"<element class='FamilyInstance' id='{id}' name='Member' category='OST_StructuralFraming' type='{(id % 3 == 2 ? 2 : 1)}' />")) +
                 "</model>");
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            var doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            var doc = TestModels.Load(path);
             _uiDoc = new UIDocument(doc);
         }
 

@@ -33,8 +33,7 @@ namespace EvmeVik.Tests.Framing
                 "<element class='Wall' id='20' name='Wall' category='OST_Walls'><curve from='0 0 0' to='10 0 0' /><box min='0 -0.5 0' max='10 0.5 3' /></element>" +
                 "<element class='Part' id='30' name='Sheathing' category='OST_Parts'><box min='0 -0.6 0' max='10 -0.5 3' /><param name='FM Build In Place' storage='Integer'>0</param></element>" +
                 "</model>");
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _doc = TestModels.Load(path);
         }
 
         public void Dispose()

@@ -41,8 +41,7 @@ namespace EvmeVik.Tests.Framing
                 "<element class='ViewSection' id='80' name='Front' category='OST_Views' viewType='Section' owner='60' />" +
                 "<element class='ViewSection' id='81' name='Free' category='OST_Views' viewType='Section' />" +
                 "</model>");
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _doc = TestModels.Load(path);
         }
 
         private static string Wall(int id, string mark, int assembly) =>

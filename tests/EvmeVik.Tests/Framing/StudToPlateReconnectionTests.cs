@@ -33,8 +33,7 @@ namespace EvmeVik.Tests.Framing
                 Member(31, "5 0 1.075", "10 0 1.075", "<box min='5 -0.1 1' max='10 0.1 1.15' />") +
                 Member(32, "0 0 2.925", "10 0 2.925", "<box min='0 -0.1 2.85' max='10 0.1 3' />") +
                 Member(40, "7 0 0", "7 0 2.85", "") + Member(41, "8 0 0", "8 0 2.85", "") + "</model>");
-            var application = (Application)Activator.CreateInstance(typeof(Application), true);
-            _doc = (Document)typeof(Document).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { path, application });
+            _doc = TestModels.Load(path);
 
             _frame.BottomPlateSegments.Add(Plate("A", 30));
             _frame.BottomPlateSegments.Add(Plate("B", 31));
