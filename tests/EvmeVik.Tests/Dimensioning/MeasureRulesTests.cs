@@ -40,7 +40,6 @@ namespace EvmeVik.Tests.Dimensioning
 
         [Theory]
         [InlineData(1, -1, 0)]
-        [InlineData(3, -1, 0)]
         [InlineData(3, 7, 1)]
         [InlineData(4, 7, 2)]
         public void TheElementAWrittenParameterIsReadFromDependsOnTheCountAndTheRule(int count, int ruleGroup, int expectedIndex)

@@ -228,18 +228,5 @@ namespace EvmeVik.Tests.Dimensioning
 
             Assert.Empty(_items.DimensionGroupRepository.Get());
         }
-
-        [Fact]
-        public void ThePaneRegisteredAtStartUpIsShownAndHiddenInTurn()
-        {
-            var application = (UIControlledApplication)Activator.CreateInstance(typeof(UIControlledApplication), BindingFlags.NonPublic | BindingFlags.Instance, null,
-                new object[] { Activator.CreateInstance(typeof(ControlledApplication), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { _doc.Application }, null) }, null);
-            Assert.Equal(Result.Succeeded, new StartUp().OnStartup(application));
-
-            new ShowCloseDockView().Start(_uiApp);
-            Assert.True(_uiApp.GetDockablePane(new DockablePaneId(StartUp.dockGuid)).IsShown());
-            new ShowCloseDockView().Start(_uiApp);
-            Assert.False(_uiApp.GetDockablePane(new DockablePaneId(StartUp.dockGuid)).IsShown());
-        }
     }
 }

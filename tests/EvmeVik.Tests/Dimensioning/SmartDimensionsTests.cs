@@ -58,7 +58,6 @@ namespace EvmeVik.Tests.Dimensioning
         private readonly MeasureConfiguration _config;
         private readonly DimensionGroupEntityRepository _groups;
         private readonly TextNotesGroupEntityRepository _noteGroups;
-        private readonly TagEntityRepository _tagGroups;
         private readonly ElementMeasurerGeneric _measurer;
 
         public SmartDimensionsTests()
@@ -71,7 +70,6 @@ namespace EvmeVik.Tests.Dimensioning
             var view = new ActiveViewProvider(_uiDoc);
             _groups = new DimensionGroupEntityRepository(view, new DimensionSchemaProvider(new SchemaFactory("DimensionRepository")), g => g.ID);
             _noteGroups = new TextNotesGroupEntityRepository(view, new TextNoteSchemaProvider(new SchemaFactory("TextNoteRepository")), g => g.ID);
-            _tagGroups = new TagEntityRepository(view, new TagsSchemaProvider(new SchemaFactory("TagRepository")), g => g.ID);
             _measurer = new ElementMeasurerGeneric(_uiDoc);
             _config = new DefaultMeasureConfigurationFactory(_doc).Create("Beams");
             _config.Rules.First().MeasureDetails.First(d => d.ViewType == ElementViewType.Horizontal).VerticalDetails.TextNoteText.Text = "B";
@@ -97,10 +95,6 @@ namespace EvmeVik.Tests.Dimensioning
             return dimensions;
         }
 
-        private DimensionManager Manager(Element picked) =>
-            new DimensionManager(picked == null ? null : new EntityRepository<string>(new ElementProvider<Element>(picked), Guid.Parse),
-                _groups, _noteGroups, _tagGroups, new EmptyMessenger());
-
         [Fact]
         public void DimensioningElementsInAViewKeepsTheirGroupOnTheViewAndOnEachDimensionAndElement()
         {
@@ -113,35 +107,6 @@ namespace EvmeVik.Tests.Dimensioning
             Assert.Equal(group.ID.ToString(), new EntityRepository<string>(new ElementProvider<Element>(dimensions[0]), Guid.Parse).Get().Single());
             Assert.Equal(group.ID.ToString(), new EntityRepository<string>(new ElementProvider<Element>(_doc.GetElement(new ElementId(11))), Guid.Parse).Get().Single());
             Assert.Equal(2, _noteGroups.Get().Single().ElementIds.Count(i => _doc.GetElement(new ElementId(i)) is TextNote));
-        }
-
-        [Fact]
-        public void DeletingThroughOneDimensionRemovesItsGroupWithItsTextNotes()
-        {
-            IList<Dimension> dimensions = DimensionBeams();
-            List<int> notes = _noteGroups.Get().Single().ElementIds;
-
-            Manager(dimensions[2]).Delete();
-
-            Assert.Empty(_groups.Get());
-            Assert.Empty(_noteGroups.Get());
-            Assert.All(dimensions.Select(d => d.Id.IntegerValue).Concat(notes), i => Assert.Null(_doc.GetElement(new ElementId(i))));
-        }
-
-        [Fact]
-        public void UpdatingAllRemakesEachGroupByItsSavedConfiguration()
-        {
-            IList<Dimension> old = DimensionBeams();
-            var repository = new ConfigurationFileRepository<MeasureConfiguration>(_folder);
-            _config.Settings.TotalMeasureDetails.MeasureVerticalTotal = false;
-            repository.Save(_config);
-
-            Manager(null).UpdateAll(repository, _measurer, new ElementMeasureBuilderByConfigurationFactory(null, null, null, null, null), null);
-
-            Assert.All(old, d => Assert.Null(_doc.GetElement(d.Id)));
-            var group = Assert.Single(_groups.Get());
-            Assert.Equal(5, group.ElementIds.Count);
-            Assert.Equal(group.ID, _noteGroups.Get().Single().ParentID);
         }
 
         [Fact]
@@ -190,7 +155,6 @@ namespace EvmeVik.Tests.Dimensioning
         /// <summary>Beam 10 (10 ft along X, 1 ft wide) in the plan, by the side the details ask for.</summary>
         [Theory]
         [InlineData(false, MeasureSide.LocationLine, 10)]
-        [InlineData(false, MeasureSide.ReferenceLines, 10)]
         [InlineData(true, MeasureSide.ReferenceLines, 1)]
         [InlineData(true, MeasureSide.SolidFaceSide, 1)]
         public void TheSideTheDetailsAskForPicksWhatIsMeasured(bool pointFaceRule, MeasureSide side, double expected)

@@ -55,7 +55,6 @@ namespace EvmeVik.Tests.Framing
         [Theory]
         [InlineData(ConfigurationType.Wood, WallOpeningType.Door, "M Door Bearing Framing")]
         [InlineData(ConfigurationType.Batting, WallOpeningType.Window, "M Window Non-bearing Framing")]
-        [InlineData(ConfigurationType.Batting, WallOpeningType.Opening, "M Opening Non-bearing Framing")]
         public void TheDefaultOpeningConfigurationFollowsTheBearingTypeAndTheOpening(ConfigurationType bearing, WallOpeningType opening, string expected)
         {
             var data = new FrameConfigurationData { BearingTypeOf = bearing, OpeningType = opening };

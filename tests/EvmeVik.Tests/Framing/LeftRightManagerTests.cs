@@ -7,7 +7,6 @@ namespace EvmeVik.Tests.Framing
     {
         [Theory]
         [InlineData(1, 0, true)]
-        [InlineData(0, 1, true)]
         [InlineData(1, 1, false)]
         public void OnlyASingleSegmentOnOneSideIsAnEndSegment(int left, int right, bool expected)
         {

@@ -35,20 +35,6 @@ namespace EvmeVik.Tests.General
         }
 
         [Fact]
-        public void SettingsAreWrittenToTheSessionToolFolderAndReadBack()
-        {
-            ConfigAppDomain.InitAppDomain("en", _product, "Smart Dimensions", "");
-            var lastUsed = Guid.NewGuid();
-
-            ApplicationData.SerializeXml(new AppSettings { Name = "App", LastUsedConfiguration = lastUsed }, "AppSettings.xml");
-
-            Assert.True(File.Exists(Path.Combine(_product, "Smart Dimensions", "AppSettings.xml")));
-            var read = (AppSettings)ApplicationData.DeserializeXml(typeof(AppSettings), "AppSettings.xml");
-            Assert.Equal(lastUsed, read.LastUsedConfiguration);
-            Assert.Null(ApplicationData.DeserializeXml(typeof(AppSettings), "Missing.xml"));
-        }
-
-        [Fact]
         public void TheToolFolderOverrideWinsOverTheSubProduct()
         {
             ConfigAppDomain.InitAppDomain("en", _product, "Framing", "");

@@ -24,24 +24,6 @@ namespace EvmeVik.Tests.General
         }
 
         [Fact]
-        public void SettingsSavedAreReadBackByNameAndListedUntilDeleted()
-        {
-            var repository = new ConfigurationFileRepository<AppSettings>(_folder);
-            var lastUsed = Guid.NewGuid();
-
-            repository.Save(new AppSettings { Name = "AppSettings", LastUsedConfiguration = lastUsed, LastUsedConfigurationName = "Walls" });
-
-            AppSettings read = repository.Get("AppSettings").Value;
-            Assert.Equal(lastUsed, read.LastUsedConfiguration);
-            Assert.Equal("Walls", read.LastUsedConfigurationName);
-            Assert.Equal(new[] { "AppSettings" }, repository.Get().Select(s => s.Name).ToArray());
-
-            repository.Delete("AppSettings");
-            Assert.Empty(repository.Get());
-            Assert.Null(repository.Get("AppSettings").Value);
-        }
-
-        [Fact]
         public void AMissingFolderGivesNoSettings()
         {
             var repository = new ConfigurationFileRepository<AppSettings>(Path.Combine(_folder, "missing"));

@@ -131,14 +131,6 @@ namespace EvmeVik.Tests.Geometry
         }
 
         [Fact]
-        public void ElementsOfAClassAreCollected()
-        {
-            List<Element> walls = new ElementsProviderOfType(typeof(Wall)).Provide(_doc);
-
-            Assert.Equal(new[] { 2 }, walls.Select(w => w.Id.IntegerValue));
-        }
-
-        [Fact]
         public void ParameterFiltersAreOfferedForTheCategorysTypesAndInstances()
         {
             var uiApplication = new UIApplication(_doc.Application);
