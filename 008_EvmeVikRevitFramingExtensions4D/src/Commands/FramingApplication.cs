@@ -14,7 +14,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Commands
     /// </summary>
     public class FramingApplication : IExternalApplication
     {
-        private readonly FramingIntegrationsManagerBase _integrations = new FramingIntegrationsManagerBase();
+        private readonly FramingIntegrationsManagerBase _integrations = new FramingIntegrationsManager();
 
         public Result OnStartup(UIControlledApplication application)
         {

@@ -1,67 +1,85 @@
 using System;
 using System.IO;
 using System.Reflection;
-using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using EvmeVik.Revit.Extentions.Utilities;
-using EvmeVik.Revit.FramingExtensions4D;
 using EvmeVik.Revit.FramingExtensions4D.Classes.StartUp;
+using EvmeVik.Revit.FramingExtensions4D.Classes.StartUp.ToolIntegrations;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Utils;
+using EvmeVik.Revit.FramingExtensions4D.Commands;
+using EvmeVik.Utilities.AppDomainUtils;
 using Xunit;
 
 namespace EvmeVik.Tests.Framing
 {
     /// <summary>
-    /// Start-up adds the shared parameters of the library's files to the categories each file is
-    /// for: parts get the part parameters, framing types the type parameters.
+    /// Start-up takes the framing tool's definition from the shipped package: the user settings
+    /// folder is named for the tool, and the shipped library's shared parameters are bound to the
+    /// categories of their files.
     /// </summary>
     public class FramingStartupTests : IDisposable
     {
-        private const string Header = "*GROUP\tID\tNAME\nGROUP\t1\tFraming\n*PARAM\tGUID\tNAME\tDATATYPE\tDATACATEGORY\tGROUP\tVISIBLE\tDESCRIPTION\tUSERMODIFIABLE\n";
-        private const string PartLayer = "3f6c2a10-5b7e-4d2a-9c1e-0a8b7d6e5f41";
-        private const string StudGrade = "9d1e7c52-2a4b-4f8e-b3c6-5e7a9f0d1b23";
-
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
+        private const string Keys = "PelreLiaRevitBidExtentionsD25.";
+        private readonly string _appData = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
+        private readonly string _configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly Document _doc;
 
         public FramingStartupTests()
         {
-            Directory.CreateDirectory(Path.Combine(_folder, "Metric"));
-            File.WriteAllText(Path.Combine(_folder, "Metric", "PartSharedParameters.txt"), Header + $"PARAM\t{PartLayer}\tPart Layer\tTEXT\t\t1\t1\t\t1\n");
-            File.WriteAllText(Path.Combine(_folder, "Metric", "WallSharedTypeParameters.txt"), Header + $"PARAM\t{StudGrade}\tStud Grade\tINTEGER\t\t1\t1\t\t1\n");
-            string path = Path.Combine(_folder, "model.xml");
+            // Mono's application data folder is XDG_CONFIG_HOME: the test's own folder here.
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _appData);
+            Directory.CreateDirectory(_appData);
+            string path = Path.Combine(_appData, "model.xml");
             File.WriteAllText(path, "<model title='Startup'>" +
-                "<element class='FamilySymbol' id='1' name='Stud' category='OST_StructuralFraming' />" +
-                "<element class='FamilyInstance' id='2' name='Stud' category='OST_StructuralFraming' type='1' />" +
-                "<element class='Part' id='3' name='Part' category='OST_Parts' /></model>");
+                "<element class='Wall' id='1' name='Wall' category='OST_Walls' />" +
+                "<element class='Part' id='2' name='Part' category='OST_Parts' />" +
+                "<element class='FamilySymbol' id='3' name='Stud' category='OST_StructuralFraming' />" +
+                "<element class='FamilyInstance' id='4' name='Stud' category='OST_StructuralFraming' type='3' /></model>");
             _doc = TestModels.Load(path);
         }
 
         public void Dispose()
         {
-            Directory.Delete(_folder, true);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _configHome);
+            foreach (string key in new[] { "ApplicationData_SubProductD25", Keys + "SpecialFolderForUserSpecificFiles",
+                Keys + "SpecialFolderForUserSpecificFiles.Window", Keys + "MainTool.SpecialFolderForUserSpecificFiles" })
+                AppDomain.CurrentDomain.SetData(key, null);
+            Directory.Delete(_appData, true);
+        }
+
+        private static void Step(string name, params object[] args)
+        {
+            typeof(FramingStartupUtils).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
         }
 
         [Fact]
-        public void StartUpChoosesTheUnitLibraryAndBindsItsParametersToTheCategoriesOfTheirFiles()
+        public void StartUpNamesTheSettingsFolderForTheToolAndBindsTheShippedFramingParameters()
         {
             _doc.Application.SharedParametersFilename = "company.txt";
-            // InitalizeAppDomain names a WPF converter (Mono has none), so start-up is followed
-            // below it: the unit library of the document, then its shared parameters.
-            _doc.DisplayUnitSystem = DisplayUnit.IMPERIAL;
+            var tools = (FramingIntegrationsManagerBase)typeof(FramingApplication).GetField("_integrations", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(new FramingApplication());
+            var tool = tools.GetActiveTool();
+            var main = tools.GetMainToolDefinition();
+            // InitalizeAppDomain names a WPF converter (Mono has none): its steps are run here.
+            ConfigAppDomain.InitAppDomain("en", tool.ParentFolderName, tool.ToolFolderName, tool.HelpUrl, tool.DisplayName);
+            ConfigAppDomain.SetComponentName(tool.DisplayName);
+            Step("InitUserSpecificFolders", "20" + main.VersionMajor);
+            Step("InitUserSpecificFoldersMainTool", "20" + main.VersionMajor, main.DisplayName);
+            var library = LibraryUtilities.GetLibraryLocation(_doc.DisplayUnitSystem, tool.LibraryLocation);
             FramingStartupUtils.InitalizeLibraryTypeByMetricImperial(_doc);
-            Assert.Equal("Imperial", GLOBAL_PARAMETERS.CONF_PREFIX);
-            _doc.DisplayUnitSystem = DisplayUnit.METRIC;
-            FramingStartupUtils.InitalizeLibraryTypeByMetricImperial(_doc);
-            Assert.Equal(("Metric", "M"), (GLOBAL_PARAMETERS.CONF_PREFIX, GLOBAL_PARAMETERS.CONF_PREFIX_SHORT));
-            var library = LibraryUtilities.GetLibraryLocation(_doc.DisplayUnitSystem, _folder);
 
             FramingSharedParameterStartupCreator.CreateSharedParameters(_doc, library);
 
-            Assert.Equal(StorageType.String, _doc.GetElement(new ElementId(3)).get_Parameter(new Guid(PartLayer)).StorageType);
-            Assert.NotNull(_doc.GetElement(new ElementId(1)).get_Parameter(new Guid(StudGrade)));
-            // Type parameters are not given to the instances; nor part ones to framing.
-            Assert.Null(_doc.GetElement(new ElementId(2)).get_Parameter(new Guid(StudGrade)));
-            Assert.Null(_doc.GetElement(new ElementId(1)).get_Parameter(new Guid(PartLayer)));
+            string settings = ConfigurationRepositoryPathUtils.GetPathToCommonToolFolder();
+            Assert.Equal(Path.Combine(_appData, "EVMEVIK", "Framing 2021 User Settings"), settings);
+            Assert.True(Directory.Exists(settings));
+            Assert.Equal(settings, ConfigurationRepositoryPathUtils.GetFramingToolsMainToolFolder());
+            Assert.NotNull(_doc.GetElement(new ElementId(1)).LookupParameter("FM Exclude From Assembly"));
+            Assert.Equal(StorageType.Integer, _doc.GetElement(new ElementId(2)).LookupParameter("FM Build In Place").StorageType);
+            Assert.NotNull(_doc.GetElement(new ElementId(4)).LookupParameter("Framing Member Mark"));
+            // Type parameters go to the framing types, not their instances.
+            Assert.NotNull(_doc.GetElement(new ElementId(3)).LookupParameter("Exclude from GP"));
+            Assert.Null(_doc.GetElement(new ElementId(4)).LookupParameter("Exclude from GP"));
             Assert.Equal("company.txt", _doc.Application.SharedParametersFilename);
         }
     }
