@@ -1,4 +1,4 @@
-// Stand-in for the Revit API: the button that closed a task dialog.
+// Stand-in for the Revit API: the button or command link that closed a task dialog.
 namespace Autodesk.Revit.UI
 {
     public enum TaskDialogResult
@@ -10,5 +10,9 @@ namespace Autodesk.Revit.UI
         Yes,
         No,
         Close,
+        CommandLink1 = 1001,
+        CommandLink2 = 1002,
+        CommandLink3 = 1003,
+        CommandLink4 = 1004,
     }
 }

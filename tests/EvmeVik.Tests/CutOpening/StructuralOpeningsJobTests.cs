@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Events;
+using EvmeVik.Revit.CutOpeningPro;
 using EvmeVik.Revit.CutOpeningPro.Enums;
 using EvmeVik.Revit.CutOpeningPro.Forms.StructuralOpenings;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClassesVM;
@@ -22,8 +24,8 @@ namespace EvmeVik.Tests.CutOpening
     /// <summary>
     /// The insert/update structural openings job as the command runs it behind the licence
     /// (Core's InsertUpdateStructuralOpenings: the show manager builds the form, modeless), on a
-    /// structural wall 10 ft long along X and a linked architectural model with a wall on the same
-    /// line and a 1000 x 1200 window in it at (5, 0, 3).
+    /// structural wall 20 ft long along X and a linked architectural model with a wall on the same
+    /// line, a 1000 x 1200 window in it at (5, 0, 3) and a 900 x 2100 door at (14, 0, 0).
     /// </summary>
     [Collection(nameof(WinFormsCollection))]
     public class StructuralOpeningsJobTests : IDisposable
@@ -32,8 +34,8 @@ namespace EvmeVik.Tests.CutOpening
   <element class='Level' id='1' name='Level 0' elevation='0' />
   <element class='WallType' id='10' name='Concrete 200' category='OST_Walls' kind='Basic' />
   <element class='Wall' id='20' name='Wall' category='OST_Walls' type='10'>
-    <curve from='0 0 0' to='10 0 0' />
-    <box min='0 -0.33 0' max='10 0.33 10' />
+    <curve from='0 0 0' to='20 0 0' />
+    <box min='0 -0.33 0' max='20 0.33 10' />
   </element>
   <element class='RevitLinkInstance' id='40' name='Architecture' link='architecture.xml' />
 </model>";
@@ -41,8 +43,8 @@ namespace EvmeVik.Tests.CutOpening
         private const string Architecture = @"<model title='Architecture'>
   <element class='WallType' id='10' name='Brick 250' category='OST_Walls' kind='Basic' />
   <element class='Wall' id='20' name='Wall' category='OST_Walls' type='10'>
-    <curve from='0 0 0' to='10 0 0' />
-    <box min='0 -0.41 0' max='10 0.41 10' />
+    <curve from='0 0 0' to='20 0 0' />
+    <box min='0 -0.41 0' max='20 0.41 10' />
   </element>
   <element class='Family' id='31' name='Window' category='OST_Windows' />
   <element class='FamilySymbol' id='32' name='1000 x 1200' category='OST_Windows' family='31' size='3.28 0.3 3.94'>
@@ -51,6 +53,14 @@ namespace EvmeVik.Tests.CutOpening
   </element>
   <element class='FamilyInstance' id='30' name='1000 x 1200' category='OST_Windows' type='32' owner='20'>
     <point at='5 0 3' hand='1 0 0' facing='0 1 0' />
+  </element>
+  <element class='Family' id='36' name='Door' category='OST_Doors' />
+  <element class='FamilySymbol' id='37' name='900 x 2100' category='OST_Doors' family='36' size='2.95 0.3 6.89'>
+    <param builtin='FAMILY_WIDTH_PARAM' storage='Double'>2.95</param>
+    <param builtin='FAMILY_HEIGHT_PARAM' storage='Double'>6.89</param>
+  </element>
+  <element class='FamilyInstance' id='35' name='900 x 2100' category='OST_Doors' type='37' owner='20'>
+    <point at='14 0 0' hand='1 0 0' facing='0 1 0' />
   </element>
 </model>";
 
@@ -71,6 +81,7 @@ namespace EvmeVik.Tests.CutOpening
 
         public void Dispose()
         {
+            Answers.Clear();
             Directory.Delete(_folder, true);
         }
 
@@ -109,8 +120,14 @@ namespace EvmeVik.Tests.CutOpening
             }
         }
 
-        private FamilyInstance Opening() => new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
-            .Single(x => x.Symbol.FamilyName == "M_Window Opening");
+        /// <summary>The buttons the user presses in the task dialogs to come (the host's --answer).</summary>
+        private static Queue<TaskDialogResult> Answers => (Queue<TaskDialogResult>)typeof(TaskDialog).GetField("Answers", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+
+        // The opening types the dialog offers, in the order of their families' names.
+        private const TaskDialogResult DoorOpening = TaskDialogResult.CommandLink1, WindowOpening = TaskDialogResult.CommandLink2;
+
+        private FamilyInstance Opening(string family = "M_Window Opening") => new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>()
+            .Single(x => x.Symbol.FamilyName == family);
 
         /// <summary>
         /// Proceed cuts the opening in the structural wall at the linked window and stores the
@@ -123,13 +140,15 @@ namespace EvmeVik.Tests.CutOpening
             Document architecture = ((RevitLinkInstance)_doc.GetElement(new ElementId(40))).GetLinkDocument();
             Element window = architecture.GetElement(new ElementId(30));
             FormStructuralOpenings form = OpenForm();
+            Answers.Enqueue(WindowOpening);
+            Answers.Enqueue(WindowOpening);
 
             Proceed(form);
             FamilyInstance opening = Opening();
             ElementPair stored = StructuralElementPairCollection.ReadElementPairCollectionForDocument(_doc).Single();
             ElementTransformUtils.MoveElement(architecture, window.Id, new XYZ(2, 0, 0));
             form.buttonRecheck_Click(null, EventArgs.Empty);
-            ElementChangeType recheck = form.bidData.COData.InsertedPairs.Single().PairStateType;
+            ElementChangeType recheck = form.bidData.COData.InsertedPairs.Single(x => x.GUID == opening.UniqueId).PairStateType;
             Proceed(form);
 
             Assert.Equal(20, opening.Host.Id.IntegerValue);
@@ -140,6 +159,48 @@ namespace EvmeVik.Tests.CutOpening
             Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(7, 0, 3)));
             form.Close();
             Idle();
+        }
+
+        /// <summary>
+        /// Insert/update from the grid's menu, on all rows, as the user runs it: choosing the
+        /// window opening type cuts one opening, at the window (the door's waits); a second run,
+        /// choosing the door opening type, cuts one at the door; a third run lists nothing new to
+        /// cut, neither the openings (windows and doors themselves) nor the window and door.
+        /// </summary>
+        [Fact]
+        public void ProceedFromTheMenuCutsOpeningsOfTheChosenTypeAndListsThemNoMoreAsNew()
+        {
+            var newPairs = new List<int>();
+            foreach (TaskDialogResult answer in new[] { WindowOpening, DoorOpening })
+            {
+                FormStructuralOpenings form = OpenForm();
+                newPairs.Add(form.bidData.COData.InsertedPairs.Count(x => x.PairStateType == ElementChangeType.Add));
+                Answers.Enqueue(answer);
+                // The user clicks a cell, selects all the rows (Ctrl+A) and clicks insert/update.
+                DataGridView grid = form.bidData.DGV;
+                grid.CurrentCell = grid[1, 1];
+                grid.SelectAll();
+                using (new OpenFormsDriver())
+                {
+                    form.bidData.CommandsController.menuStrip.Items.Find(GlobalParametersOpenings.menuItemInsertUpdate, false).Single().PerformClick();
+                }
+                if (answer == WindowOpening)
+                {
+                    Assert.True(((LocationPoint)Opening().Location).Point.IsAlmostEqualTo(new XYZ(5, 0, 3)));
+                }
+                form.Close();
+                Idle();
+            }
+            FormStructuralOpenings third = OpenForm();
+            List<ElementPair> listed = third.bidData.COData.InsertedPairs;
+            third.Close();
+            Idle();
+
+            Assert.True(((LocationPoint)Opening("M_Door Opening").Location).Point.IsAlmostEqualTo(new XYZ(14, 0, 0)));
+            Assert.Equal(2, new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).Count());
+            Assert.Equal(new[] { 2, 1 }, newPairs);
+            Assert.Equal(2, listed.Count);
+            Assert.DoesNotContain(listed, x => x.PairStateType == ElementChangeType.Add);
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using EvmeVik.ElementExtentions;
 using EvmeVik.Revit.CutOpeningPro.Enums;
+using EvmeVik.Revit.CutOpeningPro.Forms.MenuControllers;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClassesVM;
 using EvmeVik.Revit.CutOpeningPro.Models.CuttingElements;
 using EvmeVik.Revit.CutOpeningPro.Models.Pair;
@@ -29,6 +30,14 @@ namespace EvmeVik.Revit.CutOpeningPro.Forms.Controllers
         public ModelDataAnalyzerOld COData { get; set; }
 
         public ConfigurationVM CONFIG { get; set; }
+
+        /// <summary>
+        /// The structural openings' commands (insert/update, recheck, join, unjoin) head the side
+        /// menu when the grid has their controller.
+        /// </summary>
+        protected override List<string> GetMenuCommandsOrder() => CommandsController is BidDataMenuCommands_StructuralOpenings
+            ? GlobalParametersOpenings.GetMainElementCommandsOrderForStructuralOpeningsWithElementViewControl()
+            : base.GetMenuCommandsOrder();
 
         /// <summary>
         /// The cutting element rows of every pair in the grid; null when they cannot be read.

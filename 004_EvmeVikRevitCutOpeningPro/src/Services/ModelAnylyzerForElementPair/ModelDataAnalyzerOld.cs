@@ -1,11 +1,14 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using Ac.Mui;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EvmeVik.Revit.CutOpeningPro.Models.Collections;
 using EvmeVik.Revit.CutOpeningPro.Models.Pair;
 using EvmeVik.Revit.CutOpeningPro.Persistance.StructuralOpeningsConfig;
 using EvmeVik.Utilities;
+using EvmeVik.Utilities.AppDomainUtils;
 
 namespace EvmeVik.Revit.CutOpeningPro.Services.ModelAnylyzerForElementPair
 {
@@ -76,10 +79,13 @@ namespace EvmeVik.Revit.CutOpeningPro.Services.ModelAnylyzerForElementPair
             {
                 List<ElementPair> stored = StructuralElementPairCollection.ExtractExistingStructuralPairsFromDocument(DocManager.DocH) ?? new List<ElementPair>();
                 DocManager.DocH.CollectElementsForStructuralOpeningElementPairs(stored);
+                List<string> openingFamilies = GetWindowDoorOpeningFamilyNames(DocManager.DocH.CurrentProjectDocument);
                 foreach (var windowDoor in CutDocumentManager.GetAllProjectNotNestedWindowsAndDoors(DocManager.DocH.AllDocumentsInfo))
                 {
-                    // A window or door already cut, or one that is itself a stored opening, is skipped.
-                    if (stored.Any(x => x.CuttingElement?.GUID == windowDoor.E.UniqueId || x.GUID == windowDoor.E.UniqueId))
+                    // A window or door already cut, or one that is itself an opening of this job
+                    // (stored or of its opening families), is skipped.
+                    if (stored.Any(x => x.CuttingElement?.GUID == windowDoor.E.UniqueId || x.GUID == windowDoor.E.UniqueId)
+                        || openingFamilies.Contains((windowDoor.E as FamilyInstance)?.Symbol?.FamilyName))
                     {
                         continue;
                     }
@@ -172,15 +178,41 @@ namespace EvmeVik.Revit.CutOpeningPro.Services.ModelAnylyzerForElementPair
         }
 
         /// <summary>
-        /// Loads the library's window and door opening families and gives the first of their
-        /// types; null when the library holds none.
+        /// Loads the library's window and door opening families and asks the user which of their
+        /// types the new openings take (a task dialog with one command link per type); null when
+        /// the user cancels or the library holds none.
         /// </summary>
         public static FamilySymbol PromptToSelectFamilySymbolForStructuralOpening(UIApplication uiApp)
         {
             Document doc = uiApp.ActiveUIDocument.Document;
             CutDocumentManager.LoadWindowDoorOpeningFamilies(doc);
-            return new FilteredElementCollector(doc).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>()
-                .FirstOrDefault(x => x.Category != null && (x.Category.Id.IntegerValue == (int)BuiltInCategory.OST_Windows || x.Category.Id.IntegerValue == (int)BuiltInCategory.OST_Doors) && x.FamilyName.Contains("Opening"));
+            List<string> families = GetWindowDoorOpeningFamilyNames(doc);
+            List<FamilySymbol> symbols = new FilteredElementCollector(doc).OfClass(typeof(FamilySymbol)).Cast<FamilySymbol>()
+                .Where(x => families.Contains(x.FamilyName)).OrderBy(x => x.FamilyName).ThenBy(x => x.Name).Take(4).ToList();
+            if (symbols.Count == 0)
+            {
+                return null;
+            }
+            TaskDialog dialog = new TaskDialog(ConfigAppDomain.GetComponentName())
+            {
+                MainInstruction = Localization.GetString("messageSelectStructuralOpeningType", "Which opening type do the new openings take?")
+            };
+            for (int i = 0; i < symbols.Count; i++)
+            {
+                dialog.AddCommandLink(TaskDialogCommandLinkId.CommandLink1 + i, symbols[i].FamilyName + ": " + symbols[i].Name);
+            }
+            int chosen = dialog.Show() - TaskDialogResult.CommandLink1;
+            return chosen >= 0 && chosen < symbols.Count ? symbols[chosen] : null;
+        }
+
+        /// <summary>
+        /// The names of the job's own window and door opening families: the files that
+        /// CutDocumentManager.LoadWindowDoorOpeningFamilies loads from the library.
+        /// </summary>
+        private static List<string> GetWindowDoorOpeningFamilyNames(Document doc)
+        {
+            string folder = Path.Combine(ConfigAppDomain.GetComponentLibaryPath(), doc.DisplayUnitSystem == DisplayUnit.IMPERIAL ? "Imperial" : "Metric", "WindowDoorOpenings");
+            return Directory.Exists(folder) ? Directory.GetFiles(folder, "*.rfa").Select(Path.GetFileNameWithoutExtension).ToList() : new List<string>();
         }
     }
 }

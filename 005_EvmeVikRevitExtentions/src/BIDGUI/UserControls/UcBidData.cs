@@ -137,9 +137,14 @@ namespace EvmeVik.Revit.Extentions.BIDGUI.UserControls
             CommandsController.InsertToolStripItemsToContextMenu(CommandsController.contextMenuStrip, GlobalConstants.GetMainElementContextMenuCommandsOrder(true));
             CommandsController.CreateMenuStripItemsFromContexMenuItems();
             CommandsController.AssignMenuStripInstancesToCommandUiInstances();
-            CommandsController.InsertMenuStripItemsToMenuStripControl(GlobalConstants.GetMainElementCommandsOrderWithElementViewControl());
+            CommandsController.InsertMenuStripItemsToMenuStripControl(GetMenuCommandsOrder());
             CommandsController.HideCommands();
         }
+
+        /// <summary>
+        /// The commands of the side menu, in order; a tool's grid gives those of its own commands.
+        /// </summary>
+        protected virtual List<string> GetMenuCommandsOrder() => GlobalConstants.GetMainElementCommandsOrderWithElementViewControl();
 
         /// <summary>
         /// Loads the saved parameter columns and grouping of this grid (the defaults of
@@ -665,6 +670,8 @@ namespace EvmeVik.Revit.Extentions.BIDGUI.UserControls
             dataGridView.CellValueChanged += (s, e) => dataGridView_CellValueChanged(s, e);
             dataGridView.CellDoubleClick += (s, e) => dataGridView_CellDoubleClick(s, e);
             dataGridView.DataError += (s, e) => e.Cancel = true;
+            // The commands (disabled when a form shows) act on the selected rows: enabled while any are.
+            dataGridView.SelectionChanged += (s, e) => CommandsController?.EnableAllCommands(dataGridView.SelectedCells.Count > 0);
 
             splitContainerTreeAndDataGridView = new SplitContainer { Name = "splitContainerTreeAndDataGridView", Dock = DockStyle.Fill };
             splitContainerTreeAndDataGridView.Panel1.Controls.Add(treeView);
