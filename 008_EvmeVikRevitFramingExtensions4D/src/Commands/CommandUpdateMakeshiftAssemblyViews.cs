@@ -3,6 +3,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EvmeVik.Revit.Extentions.Licencing;
 using EvmeVik.Revit.FramingDimensioning.DataAccess.Repositories;
+using EvmeVik.Revit.FramingExtensions4D.Classes.Assembly;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
 using EvmeVik.Revit.FramingExtensions4D.Classes.XmlConfigurations;
@@ -19,20 +20,25 @@ namespace EvmeVik.Revit.FramingExtensions4D.Commands
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
             var result = Result.Cancelled;
-            LicencingManager.LaunchProtectedTool(() =>
-            {
-                var uiApp = commandData.Application;
-                var doc = uiApp.ActiveUIDocument.Document;
-                using (var tr = new Transaction(doc, "Update Makeshift Assembly Views"))
-                {
-                    tr.Start();
-                    var frameHosts = DetailViewMakeshiftAssemblyUtils.GetFrameHosts(uiApp.ActiveUIDocument);
-                    result = new DetailViewMakeshiftAssemblyUpdater(uiApp, AssemblyViewConfigRepository.GetDefaultConfig(doc) as DefaultWorkShopmanager, null, tr,
-                        new SmartDimensionsAvailableParametersProvider(doc, null), true).UpdateVirtualAssemblies(frameHosts);
-                    if (result == Result.Succeeded) tr.Commit(); else tr.RollBack();
-                }
-            });
+            LicencingManager.LaunchProtectedTool(() => result = UpdateViews(commandData.Application));
             return result;
+        }
+
+        /// <summary>
+        /// The job behind the licence check, on the active document.
+        /// </summary>
+        private static Result UpdateViews(UIApplication uiApp)
+        {
+            var doc = uiApp.ActiveUIDocument.Document;
+            using (var tr = new Transaction(doc, "Update Makeshift Assembly Views"))
+            {
+                tr.Start();
+                var frameHosts = DetailViewMakeshiftAssemblyUtils.GetFrameHosts(uiApp.ActiveUIDocument);
+                var result = new DetailViewMakeshiftAssemblyUpdater(uiApp, AssemblyViewConfigRepository.GetDefaultConfig(doc) as DefaultWorkShopmanager, new SmartTagsManager(), tr,
+                    new SmartDimensionsAvailableParametersProvider(doc, null), true).UpdateVirtualAssemblies(frameHosts);
+                if (result == Result.Succeeded) tr.Commit(); else tr.RollBack();
+                return result;
+            }
         }
     }
 }
