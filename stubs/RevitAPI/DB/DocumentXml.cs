@@ -1,5 +1,7 @@
 // Stand-in for the Revit API (its own model file): a document is read from and written to a plain
-// XML file. <model title units> holds one <element class id name uid category type owner assembly>
+// XML file. <model title units> holds one <schema guid name> per schema its entities use, with a
+// <field name type key> per field (value type and, for maps, key type, as full type names), then one
+// <element class id name uid category type owner assembly>
 // per element, with optional <point at hand facing>, <curve from to>, <box min max>, <param name
 // builtin guid storage spec instance readonly group>value</param>, <entity schema><field name>...</field>
 // </entity> and, for dimensions, <line from to> and <ref element face>. Levels take elevation, wall
@@ -32,6 +34,10 @@ namespace Autodesk.Revit.DB
                 Title = (string)model.Attribute("title") ?? "Model",
             };
             if (model.Attribute("units") != null) document.DisplayUnitSystem = (DisplayUnit)Enum.Parse(typeof(DisplayUnit), (string)model.Attribute("units"));
+            // As in Revit, a schema stored in the model is known once the model is open.
+            foreach (XElement node in model.Elements("schema").Where(n => Schema.Lookup(new Guid((string)n.Attribute("guid"))) == null))
+                Schema.Register(new Schema(new Guid((string)node.Attribute("guid")), (string)node.Attribute("name"), node.Elements("field")
+                    .Select(f => new Field((string)f.Attribute("name"), TypeOf((string)f.Attribute("key")), TypeOf((string)f.Attribute("type")))).ToList()));
             foreach (XElement node in model.Elements("element")) document.AddElement(Read(node));
             // A linked model: link="file" names its model file, beside this one.
             foreach (XElement node in model.Elements("element").Where(n => n.Attribute("link") != null))
@@ -46,6 +52,9 @@ namespace Autodesk.Revit.DB
         internal void Save(string path)
         {
             var model = new XElement("model", new XAttribute("title", Title), new XAttribute("units", DisplayUnitSystem));
+            foreach (Schema schema in Elements.SelectMany(e => e.Entities.Keys).Distinct().Select(Schema.Lookup).Where(s => s != null))
+                model.Add(new XElement("schema", new XAttribute("guid", schema.GUID), new XAttribute("name", schema.SchemaName ?? ""), schema.Fields.Select(f =>
+                    new XElement("field", new XAttribute("name", f.FieldName), new XAttribute("type", f.ValueType.FullName), f.KeyType == null ? null : new XAttribute("key", f.KeyType.FullName)))));
             foreach (Element element in Elements) model.Add(Write(element));
             new XDocument(model).Save(path);
         }
@@ -225,6 +234,8 @@ namespace Autodesk.Revit.DB
         {
             if (id != ElementId.InvalidElementId) node.Add(new XAttribute(attribute, id.IntegerValue));
         }
+
+        private static Type TypeOf(string name) => name == null ? null : Type.GetType(name) ?? typeof(Element).Assembly.GetType(name);
 
         private static double Number(XElement node, string attribute) =>
             double.Parse((string)node.Attribute(attribute), CultureInfo.InvariantCulture);

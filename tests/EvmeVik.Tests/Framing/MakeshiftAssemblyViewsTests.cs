@@ -21,7 +21,7 @@ namespace EvmeVik.Tests.Framing
         private const string Frames = "5b0f6a8e-3c1d-4e57-9a0b-7d2f8c41e6a3";
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
-        private readonly UIDocument _uiDoc;
+        private UIDocument _uiDoc;
 
         public MakeshiftAssemblyViewsTests()
         {
@@ -110,6 +110,40 @@ namespace EvmeVik.Tests.Framing
             Assert.Equal(new[] { front }, ViewsOfWall20().Select(x => x.Id));
             // The view of the wall that is gone goes with it.
             Assert.Null(_uiDoc.Document.GetElement(new ElementId(52)));
+        }
+
+        /// <summary>
+        /// Front elevations made for walls 20 and 21 (members 31 and 32 selected); the model saved
+        /// and opened again as a new session would, with the same selection.
+        /// </summary>
+        private void CreateViewsAndReopen()
+        {
+            var members = new[] { new ElementId(31), new ElementId(32) };
+            _uiDoc.Selection.SetElementIds(members);
+            new DetailViewMakeshiftAssemblyUpdater(_uiDoc, FreeViews(RevitAssemblyViewType.ElevationFront), null).UpdateVirtualAssemblies(DetailViewMakeshiftAssemblyUtils.GetFrameHosts(_uiDoc));
+            _uiDoc = new UIDocument(TestModels.Reopen(_uiDoc.Document));
+            _uiDoc.Selection.SetElementIds(members);
+        }
+
+        [Fact]
+        public void DeletingOnAReopenedModelRemovesTheViewsOfBothHosts()
+        {
+            CreateViewsAndReopen();
+
+            Assert.Equal(Result.Succeeded, DetailViewMakeshiftAssemblyDeleter.PromptToDeleteMakeshiftAssembly(_uiDoc));
+
+            Assert.Equal(new[] { 53 }, new FilteredElementCollector(_uiDoc.Document).OfClass(typeof(ViewSection)).Select(x => x.Id.IntegerValue));
+        }
+
+        [Fact]
+        public void UpdatingOnAReopenedModelKeepsOneSetOfViewsPerHost()
+        {
+            CreateViewsAndReopen();
+
+            new DetailViewMakeshiftAssemblyUpdater(_uiDoc, FreeViews(RevitAssemblyViewType.ElevationFront), null).UpdateVirtualAssemblies(DetailViewMakeshiftAssemblyUtils.GetFrameHosts(_uiDoc));
+
+            var groups = DetailViewMakeshiftAssemblyUtils.GroupMakeshiftViewsByHost(_uiDoc.Document);
+            Assert.Equal(new[] { 1, 1 }, new[] { 20, 21 }.Select(id => groups[_uiDoc.Document.GetElement(new ElementId(id)).UniqueId].Count()));
         }
     }
 }

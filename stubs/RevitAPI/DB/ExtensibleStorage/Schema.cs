@@ -1,4 +1,5 @@
-// Stand-in for the Revit API: a schema of entity fields; built schemas are kept for the session.
+// Stand-in for the Revit API: a schema of entity fields; built schemas, and those read from a model
+// file that the session did not have, are kept for the session.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +20,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public Guid GUID { get; }
         internal string SchemaName { get; }
+        internal IEnumerable<Field> Fields => _fields;
 
         internal static Schema Register(Schema schema)
         {
