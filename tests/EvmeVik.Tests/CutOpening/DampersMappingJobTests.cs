@@ -37,6 +37,7 @@ namespace EvmeVik.Tests.CutOpening
   <element class='Wall' id='21' name='Wall' category='OST_Walls' type='11'><curve from='5 5 0' to='5 15 0' /><box min='4.84 5 0' max='5.16 15 10' /></element>
   <element class='Duct' id='40' name='Duct' category='OST_DuctCurves'><curve from='0 0 3' to='10 0 3' /><param builtin='RBS_CURVE_DIAMETER_PARAM' storage='Double'>0.66</param></element>
   <element class='Duct' id='41' name='Duct' category='OST_DuctCurves'><curve from='0 10 3' to='10 10 3' /><param builtin='RBS_CURVE_DIAMETER_PARAM' storage='Double'>0.66</param></element>
+  <element class='Duct' id='42' name='Duct' category='OST_DuctCurves'><curve from='0 -3 3' to='10 -3 3' /><param builtin='RBS_CURVE_DIAMETER_PARAM' storage='Double'>0.66</param></element>
   <element class='Family' id='30' name='Fire Damper Round' category='OST_DuctAccessory' />
   <element class='FamilySymbol' id='31' name='D200' category='OST_DuctAccessory' family='30' size='0.5 0.7 0.7'>
     <param builtin='RBS_CURVE_DIAMETER_PARAM' storage='Double'>0.66</param>
@@ -102,12 +103,13 @@ namespace EvmeVik.Tests.CutOpening
         }
 
         /// <summary>
-        /// The insert fire dampers job's report (below its WPF picker): the interference report's
-        /// duct/wall pairs are read with the dampers already placed, and a pair whose wall type
-        /// has no damper mapped for the duct's shape is left out as not mapped.
+        /// The insert fire dampers job below its WPF picker: the report's duct/wall pairs read as
+        /// the picker reads them, the form opened by its show manager, and the form's own OK: the
+        /// mapped damper is placed where each duct crosses a wall of the mapped type, and none
+        /// where the wall type has no damper mapped.
         /// </summary>
         [Fact]
-        public void FireDampersReportLeavesOutPairsWhoseWallTypeHasNoMappedDamper()
+        public void FireDampersFormPlacesTheMappedDamperAtTheMappedCrossingsOnly()
         {
             var mapped = MappingElementInfo.CreateMappingElementInfo(new ElementInfoCS(_doc.GetElement(new ElementId(10)), false));
             mapped.mappedTo = MappingElementInfo.CreateMappingElementsInfo(ConnectorProfileType.Round, new List<Element> { _doc.GetElement(new ElementId(31)) });
@@ -115,16 +117,22 @@ namespace EvmeVik.Tests.CutOpening
             var coCore = new CoBimCoreManager(_uiApp, false);
             DocumentInfo docInfo = coCore.DocH.AllDocumentsInfo[0];
             string report = Path.Combine(_folder, "report.xml");
-            EvmeVik.Utilities.SerializationUtils.Serializer.SerializeXml(new ElementPairCollection(new List<ElementPair>
+            EvmeVik.Utilities.SerializationUtils.Serializer.SerializeXml(new ElementPairCollection(new[] { (40, 20), (41, 21), (42, 20) }
+                .Select(x => new ElementPair(_doc.GetElement(new ElementId(x.Item1)), docInfo, _doc.GetElement(new ElementId(x.Item2)), docInfo)).ToList()), report);
+            var manager = new InsertModifyDampersShowManger(_uiApp);
+
+            Assert.True(manager.InitFormData(_folder, DampersInterferenceReport.Read(coCore, report, mapping, InsertModifyDampersShowManger.ModelessDomainName), mapping, report));
+            using (new OpenFormsDriver())
             {
-                new ElementPair(_doc.GetElement(new ElementId(40)), docInfo, _doc.GetElement(new ElementId(20)), docInfo),
-                new ElementPair(_doc.GetElement(new ElementId(41)), docInfo, _doc.GetElement(new ElementId(21)), docInfo)
-            }), report);
+                manager.formInserModify.buttonAgreeAndProceed_Click(null, EventArgs.Empty);
+            }
 
-            var read = DampersInterferenceReport.Read(coCore, report, mapping, "dampers").ReadPairs;
-
-            Assert.Equal(new[] { 40, 41 }, read.Select(x => x.CuttingElement.oElement.Id.IntegerValue));
-            Assert.Equal(new[] { ExcludeReason.NotExcluded, ExcludeReason.NoMappingInfo }, read.Select(x => x.ExcludeReason).ToArray());
+            var dampers = new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().ToList();
+            Assert.All(dampers, x => Assert.Equal(31, x.Symbol.Id.IntegerValue));
+            Assert.Equal(new[] { -3.0, 0.0 }, dampers.Select(x => ((LocationPoint)x.Location).Point).Select(p => Math.Round(p.Y, 3)).OrderBy(y => y));
+            Assert.All(dampers, x => Assert.Equal(5, ((LocationPoint)x.Location).Point.X, 3));
+            Assert.Equal(dampers.Select(x => x.UniqueId).OrderBy(x => x), DampersCollection.ReadElementPairCollectionForDocument(_doc).Select(x => x.GUID).OrderBy(x => x));
+            manager.formInserModify.Dispose();
         }
     }
 }

@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using Autodesk.Revit.DB;
+using EvmeVik.ElementUtils.StorageClasses;
+using EvmeVik.Geometry;
 using EvmeVik.Revit.CutOpeningPro.Enums;
 using EvmeVik.Revit.CutOpeningPro.Models.Collections;
 using EvmeVik.Revit.CutOpeningPro.Models.Pair;
@@ -15,7 +18,8 @@ namespace EvmeVik.Revit.CutOpeningPro.Forms.DamperUI
     {
         /// <summary>
         /// A read pair whose host type has no damper type mapped for its duct's shape is excluded
-        /// as not mapped.
+        /// as not mapped. Each pair found in the model gets its duct's data and, as the damper's
+        /// place, the middle of the duct's crossings with the host's faces.
         /// </summary>
         public static ModelDataAnalyzerOld Read(CoBimCoreManager docManager, string filePath, MappingInfo mappingInfo, string modelessDomainName)
         {
@@ -31,6 +35,14 @@ namespace EvmeVik.Revit.CutOpeningPro.Forms.DamperUI
                     mappingInfo.GetFamilySymbolByConfig(docManager.DocH.CurrentProjectDocument, pair.HostElement.oElement, pair.CuttingElement.ProfileShape) == null)
                 {
                     pair.ExcludeReason = ExcludeReason.NoMappingInfo;
+                }
+                if (pair.HostElement?.oElement != null && pair.CuttingElement?.oElement != null)
+                {
+                    docManager.BimParser.PairInfoFiller.Provide(pair);
+                    var faces = new List<Face>();
+                    var crossings = new List<XYZ>();
+                    pair.FindIntersectionPointAndFaces(docManager.DocH.UiApp, ref faces, ref crossings);
+                    pair.CalculatedInsertPoint = new XYZPoint(crossings.GetMeanPoint());
                 }
             }
             return modelData;
