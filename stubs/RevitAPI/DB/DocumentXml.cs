@@ -6,7 +6,8 @@
 // builtin guid storage spec instance readonly group>value</param>, <entity schema><field name>...</field>
 // </entity> and, for dimensions, <line from to> and <ref element face>. Levels take elevation, wall
 // types kind, family symbols family and size ("width depth height"), views viewType, active and
-// scale, text notes text, tags the id of the element they tag, link instances the model file they link.
+// scale, text notes text, tags the id of the element they tag, link instances the model file they link,
+// instances placed on a face that face (hostFace "element face linkedElement").
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -118,6 +119,10 @@ namespace Autodesk.Revit.DB
                 case IndependentTag tag:
                     tag.TaggedLocalElementId = IdOf(node, "tagged");
                     break;
+                case FamilyInstance instance when node.Attribute("hostFace") != null:
+                    int[] face = ((string)node.Attribute("hostFace")).Split(' ').Select(int.Parse).ToArray();
+                    instance.HostFace = new Reference(new ElementId(face[0]), null, face[1], new ElementId(face[2]));
+                    break;
                 case Dimension dimension:
                     XElement line = node.Element("line");
                     dimension.Curve = Line.CreateBound(Point(line, "from"), Point(line, "to"));
@@ -179,6 +184,9 @@ namespace Autodesk.Revit.DB
                     break;
                 case IndependentTag tag:
                     AddId(node, "tagged", tag.TaggedLocalElementId);
+                    break;
+                case FamilyInstance instance when instance.HostFace != null:
+                    node.Add(new XAttribute("hostFace", instance.HostFace.ElementId.IntegerValue + " " + instance.HostFace.FaceIndex + " " + instance.HostFace.LinkedElementId.IntegerValue));
                     break;
                 case RevitLinkInstance link when link.LinkDocument != null:
                     node.Add(new XAttribute("link", System.IO.Path.GetFileName(link.LinkDocument.PathName)));

@@ -20,25 +20,45 @@ namespace EvmeVik.Tests.CutOpening
     {
         private static readonly Type CoreType = typeof(ElementPair).Assembly.GetType("EvmeVik.Revit.CutOpeningPro.Core", true);
 
-        private Result RunCoreJob(string method, params object[] arguments)
+        private Result RunCoreJob(string method, params object[] arguments) => RunCoreJob(_uiApp, method, arguments);
+
+        private Result RunCoreJob(UIApplication uiApp, string method, params object[] arguments)
         {
             object core = Activator.CreateInstance(CoreType, true);
-            CoreType.GetField("uiApp").SetValue(core, _uiApp);
+            CoreType.GetField("uiApp").SetValue(core, uiApp);
             return (Result)CoreType.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(core, arguments);
         }
 
+        /// <summary>
+        /// Join/unjoin on a model saved and reopened as a new session finds it: the two
+        /// selected openings become one joined opening over both ducts, stored with its two
+        /// sub-pairs; selecting the joined opening splits it back into two.
+        /// </summary>
         [Fact]
-        public void JoinUnjoinThroughCoreJoinsTheSelectedOpeningsAndStoresTheJoinedPair()
+        public void JoinUnjoinThroughCoreJoinsTwoOpeningsOfAReopenedModelAndSplitsThemAgain()
         {
             var first = InsertFromReport(20).Item2;
             var second = InsertFromReport(22).Item2;
-            _uiApp.ActiveUIDocument.Selection.SetElementIds(new List<ElementId> { first.oElement.Id, second.oElement.Id });
+            Document reopened = TestModels.Reopen(_doc);
+            var uiApp = new UIApplication(reopened.Application);
+            typeof(UIApplication).GetProperty("ActiveUIDocument").SetValue(uiApp, new UIDocument(reopened));
+            uiApp.ActiveUIDocument.Selection.SetElementIds(new List<ElementId> { first.oElement.Id, second.oElement.Id });
 
-            Assert.Equal(Result.Succeeded, RunCoreJob("JoinUnjoinOpenings", new object[] { null }));
+            Assert.Equal(Result.Succeeded, RunCoreJob(uiApp, "JoinUnjoinOpenings", new object[] { null }));
 
-            List<ElementPair> stored = ElementPairCollection.ReadElementPairCollectionForDocument(_doc);
-            ElementPair joined = Assert.Single(stored, x => x.IsJoined);
+            ElementPair joined = Assert.Single(ElementPairCollection.ReadElementPairCollectionForDocument(reopened), x => x.IsJoined);
             Assert.Equal(new[] { first.PairGuid, second.PairGuid }.OrderBy(x => x), joined.SubElementPairs.Select(x => x.PairGuid).OrderBy(x => x));
+            // Centred between the two openings, as wide as both with the space between them.
+            var opening = (FamilyInstance)reopened.GetElement(joined.GUID);
+            Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(11, 0.328, 5)));
+            Assert.Equal(2 + first.oElement.LookupParameter("b").AsDouble(), opening.LookupParameter("b").AsDouble(), 3);
+            Assert.Equal(first.oElement.LookupParameter("h").AsDouble(), opening.LookupParameter("h").AsDouble(), 3);
+
+            uiApp.ActiveUIDocument.Selection.SetElementIds(new List<ElementId> { opening.Id });
+            Assert.Equal(Result.Succeeded, RunCoreJob(uiApp, "JoinUnjoinOpenings", new object[] { null }));
+            List<ElementPair> split = ElementPairCollection.ReadElementPairCollectionForDocument(reopened);
+            Assert.Equal(new[] { false, false }, split.Select(x => x.IsJoined));
+            Assert.All(split, x => Assert.NotNull(reopened.GetElement(x.GUID)));
         }
 
         [Fact]

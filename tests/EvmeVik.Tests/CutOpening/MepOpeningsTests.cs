@@ -10,9 +10,6 @@ using EvmeVik.ElementExtentions;
 using EvmeVik.Revit.CutOpeningPro;
 using EvmeVik.Revit.CutOpeningPro.Enums;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningInsertion;
-using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningJoining.Chain;
-using EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.PairsParsing;
-using EvmeVik.Revit.CutOpeningPro.Services.Providers;
 using EvmeVik.Utilities;
 using EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.InsertModifyOpenings;
 using EvmeVik.Revit.CutOpeningPro.Models.Collections;
@@ -122,40 +119,6 @@ namespace EvmeVik.Tests.CutOpening
             return (coCore, pair);
         }
 
-        /// <summary>
-        /// The join/unjoin job's steps (as Core runs them): the selected openings are taken from
-        /// the stored pairs and recalculated, then joined; selecting the joined opening again
-        /// splits it back.
-        /// </summary>
-        [Fact]
-        public void JoinUnjoinJoinsTheSelectedOpeningsAndSplitsAJoinedOne()
-        {
-            var first = InsertFromReport(20).Item2;
-            var second = InsertFromReport(22).Item2;
-            var coCore = new CoBimCoreManager(_uiApp, false);
-            List<ElementPair> existing = ElementPairCollection.ExtractExistingPairsFromDocument(coCore.DocH);
-            _uiApp.ActiveUIDocument.Selection.SetElementIds(new List<ElementId> { first.oElement.Id, second.oElement.Id });
-
-            List<ElementPair> joined = JoinUnjoin(coCore, existing);
-
-            ElementPair joinedPair = Assert.Single(joined);
-            Assert.Equal(2, joinedPair.SubElementPairs.Count);
-            _uiApp.ActiveUIDocument.Selection.SetElementIds(new List<ElementId> { joinedPair.oElement.Id });
-            existing.Add(joinedPair);
-            Assert.Equal(2, JoinUnjoin(new CoBimCoreManager(_uiApp, false), existing).Count);
-        }
-
-        private List<ElementPair> JoinUnjoin(CoBimCoreManager coCore, List<ElementPair> existing)
-        {
-            List<ElementPair> selected = new OpeningsFromSelectionProvider(existing, coCore).Provide();
-            coCore.DocH.StartTransaction("join");
-            var inserter = new OpeningInserterFactory().Construct(coCore);
-            List<ElementPair> processed = new OpeningJoinUnjoinChainFactory(new RecalculatedPairProvider(coCore, new PairInfoFillerProvider(coCore)), inserter)
-                .Construct(coCore).ProcessOpenings(selected, existing);
-            coCore.DocH.CommitTransaction();
-            return processed;
-        }
-
         [Fact]
         public void InsertModifyPlacesTheOpeningWhereTheReportsDuctCrossesTheWall()
         {
@@ -190,20 +153,18 @@ namespace EvmeVik.Tests.CutOpening
         }
 
         /// <summary>
-        /// The delete-all job's steps: the stored pairs' openings are found and deleted, then the
-        /// stored pair data.
+        /// The delete-all job through Core, its question answered Yes: the stored pairs' openings
+        /// are deleted, then the stored pair data.
         /// </summary>
         [Fact]
         public void DeleteAllOpeningsRemovesTheOpeningsAndTheStoredPairs()
         {
-            var (coCore, pair) = InsertFromReport(20);
-            List<ElementPair> stored = ElementPairCollection.ExtractExistingPairsFromDocument(coCore.DocH);
-            coCore.BimParser.CollectElementsForElementPairs(stored, false);
+            var pair = InsertFromReport(20).Item2;
 
-            coCore.DocH.StartTransaction("delete");
-            EvmeVik.ElementUtils.DocumentUtils.DeleteElements(stored.Select(x => x.oElement).ToList(), _doc);
-            ElementPairCollection.DeleteElementPairsData(_doc);
-            coCore.DocH.CommitTransaction();
+            using (new OpenFormsDriver(box => { box.DialogResult = System.Windows.Forms.DialogResult.Yes; return true; }))
+            {
+                Assert.Equal(Result.Succeeded, RunCoreJob("DeleteAllOpenings"));
+            }
 
             Assert.Null(_doc.GetElement(pair.oElement.Id));
             Assert.True(ElementPairCollection.ReadElementPairCollectionForDocument(_doc).IsNullOrEmptyIList());
