@@ -1,5 +1,6 @@
 // Stand-in for the Revit API: the connectors of an MEP element. A curve (duct, pipe, tray) has one
-// at each end of its location line, 0 at the start and 1 at the end, Z pointing out of the curve.
+// at each end of its location line, 0 at the start and 1 at the end, Z pointing out of the curve,
+// X up across its Height and Y across its Width (as the openings' sizing reads them).
 // An MEP family instance has its two as MEPModel says.
 using System.Collections.Generic;
 using System.Linq;
@@ -27,12 +28,13 @@ namespace Autodesk.Revit.DB
                 return Enumerable.Empty<Connector>();
             XYZ along = line.Direction;
             XYZ side = System.Math.Abs(along.Z) > 0.999 ? XYZ.BasisX : XYZ.BasisZ.CrossProduct(along).Normalize();
+            XYZ up = along.CrossProduct(side);
             Connector At(int id, XYZ origin, XYZ outward)
             {
                 Transform system = Transform.Identity;
                 system.BasisZ = outward;
-                system.BasisX = side;
-                system.BasisY = outward.CrossProduct(side);
+                system.BasisX = up;
+                system.BasisY = outward.CrossProduct(up);
                 system.Origin = origin;
                 return new Connector(id, system) { Owner = _owner };
             }
