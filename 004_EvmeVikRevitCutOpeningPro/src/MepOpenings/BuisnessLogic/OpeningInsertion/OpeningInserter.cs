@@ -15,7 +15,10 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningInsertion
     /// <summary>
     /// Places the opening of a pair: the insertion data is calculated first, and only valid data
     /// reaches the creation chain. Invalid data gives a result without an instance that carries
-    /// the reason the data gave.
+    /// the reason the data gave, and the pair is marked excluded with it, as the report's reader
+    /// marks the pairs it leaves out. A pair whose cutting element the model lacks (a report read
+    /// after the element was deleted) is not found in the model; an exported opening is placed
+    /// from its stored data without it.
     /// </summary>
     public class OpeningInserter : IValueProvider<ElementPair, OpeningCreationResult>
     {
@@ -34,16 +37,16 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningInsertion
 
         public OpeningCreationResult Provide(ElementPair item)
         {
-            IOpeningInsertionData insertionData = _insertionDataProvider.Provide(item);
+            IOpeningInsertionData insertionData = item.OpeningStatus != Enums.OpeningType.Exported && _docH.BimParser.IsCuttingElementMissing(item.CuttingElement)
+                ? new OpeningInsertionData { InsertionStatusCategory = Enums.ExcludeCategory.NotFoundInModel, InsertionStatus = Enums.ExcludeReason.CuttingElementNotFound }
+                : _insertionDataProvider.Provide(item);
             if (insertionData == null || !insertionData.IsValid())
             {
-                return new OpeningCreationResult
-                {
-                    CreationResultExcludeCategory = insertionData?.InsertionStatusCategory ?? Enums.ExcludeCategory.NotSupportedIntersection,
-                    CreationResultExcludeReason = insertionData == null || insertionData.InsertionStatus == Enums.ExcludeReason.NotExcluded
-                        ? Enums.ExcludeReason.IntersectionNotFoundForLocationLine
-                        : insertionData.InsertionStatus
-                };
+                item.ExcludeCategory = insertionData?.InsertionStatusCategory ?? Enums.ExcludeCategory.NotSupportedIntersection;
+                item.ExcludeReason = insertionData == null || insertionData.InsertionStatus == Enums.ExcludeReason.NotExcluded
+                    ? Enums.ExcludeReason.IntersectionNotFoundForLocationLine
+                    : insertionData.InsertionStatus;
+                return new OpeningCreationResult { CreationResultExcludeCategory = item.ExcludeCategory, CreationResultExcludeReason = item.ExcludeReason };
             }
             return _creationProvider.Provide(new OpeningCreationData { InsertionData = insertionData, Pair = item });
         }
