@@ -92,34 +92,15 @@ namespace EvmeVik.Tests.CutOpening
         private Element El(int id) => _doc.GetElement(new ElementId(id));
 
         /// <summary>
-        /// The insert/modify job's own steps for a report: the pairs of the interference XML are
-        /// read, get their elements and data from the model, and the opening inserter places
-        /// the opening, saved with the pair.
+        /// The insert/modify job on the report the read elements job saves for the pair: the
+        /// form's own insert places the opening and stores it with the pair.
         /// </summary>
         private (CoBimCoreManager, ElementPair) InsertFromReport(int ductId, int hostId = 11)
         {
-            var coCore = new CoBimCoreManager(_uiApp, false);
-            DocumentInfo docInfo = coCore.DocH.AllDocumentsInfo[0];
-            string report = Path.Combine(_folder, "report.xml");
-            EvmeVik.Utilities.SerializationUtils.Serializer.SerializeXml(new ElementPairCollection(new List<ElementPair> { new ElementPair(El(ductId), docInfo, El(hostId), docInfo) }), report);
-            List<ElementPair> read = ElementPairCollection.OpenXmlFile(report);
-            coCore.BimParser.CollectElementsForElementPairs(read, false);
-            ElementPair pair = coCore.BimParser.PairInfoFiller.Provide(read[0]);
-            if (coCore.DocH.Transaction == null || coCore.DocH.Transaction.GetStatus() != TransactionStatus.Started)
-            {
-                coCore.DocH.StartTransaction("insert");
-            }
-            var result = new OpeningInserterFactory().Construct(coCore).Provide(pair);
-            // As the insert/modify form does with a placed opening.
-            pair.InsertedDimentions.HeightOrOuterDiameter = result.DimAndShape.H;
-            pair.InsertedDimentions.WidthOrInnerDiameter = result.DimAndShape.W;
-            pair.InsertedDimentions.Depth = result.DimAndShape.Depth;
-            pair.Depth = result.DimAndShape.Depth;
-            pair.oElement = result.Instance;
-            pair.AssignOpeningInfoAfterInsertion(coCore.DocH);
-            ElementPairCollection.SaveElementPairsWithUpdateExisting(_doc, new List<ElementPair> { pair });
-            coCore.DocH.CommitTransaction();
-            return (coCore, pair);
+            var manager = InsertModifyFromReport(SaveReaderReport((ductId, hostId)));
+            var modelData = manager.formInsertModify.bidData.COData;
+            ((IDisposable)manager.formInsertModify).Dispose();
+            return (modelData.CoCore, modelData.InsertedPairs.Single(x => x.CuttingElement.Id == ductId));
         }
 
         /// <summary>

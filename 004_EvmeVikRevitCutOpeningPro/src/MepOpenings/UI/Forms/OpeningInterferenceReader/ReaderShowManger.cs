@@ -55,6 +55,8 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceRe
         public void InitFormData(ModelDataAnalyzer modelData, string libraryLocation)
         {
             formReader = new FormHtmlReader(_docHolder);
+            // OK saves the listed pairs as the interference XML report that insert/modify reads.
+            formReader.bidData.OKClick += formReader.buttonSaveXML_Click;
             formReader.FormDialogType = FormDialogType.Modeless;
             formReader.Name = GlobalParametersOpenings.FormName_ReadElementsModless;
             formReader.Text = Ac.Mui.Localization.GetString("commandReadElements");
