@@ -48,11 +48,13 @@ namespace EvmeVik.Tests.CutOpening
 
             ElementPair joined = Assert.Single(ElementPairCollection.ReadElementPairCollectionForDocument(reopened), x => x.IsJoined);
             Assert.Equal(new[] { first.PairGuid, second.PairGuid }.OrderBy(x => x), joined.SubElementPairs.Select(x => x.PairGuid).OrderBy(x => x));
-            // Centred between the two openings, as wide as both with the space between them.
+            // Centred between the two openings.
             var opening = (FamilyInstance)reopened.GetElement(joined.GUID);
             Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(11, 0.328, 5)));
-            Assert.Equal(2 + first.oElement.LookupParameter("b").AsDouble(), opening.LookupParameter("b").AsDouble(), 3);
-            Assert.Equal(first.oElement.LookupParameter("h").AsDouble(), opening.LookupParameter("h").AsDouble(), 3);
+            // b runs along the wall over both ducts' outer edges (centres 2 apart, 1.64 wide); h is their height.
+            Assert.Equal(0, opening.HandOrientation.Z, 6);
+            Assert.Equal(2 + 1.64, opening.LookupParameter("b").AsDouble(), 3);
+            Assert.Equal(0.98, opening.LookupParameter("h").AsDouble(), 3);
 
             uiApp.ActiveUIDocument.Selection.SetElementIds(new List<ElementId> { opening.Id });
             Assert.Equal(Result.Succeeded, RunCoreJob(uiApp, "JoinUnjoinOpenings", new object[] { null }));
