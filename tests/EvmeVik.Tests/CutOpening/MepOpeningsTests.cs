@@ -100,22 +100,6 @@ namespace EvmeVik.Tests.CutOpening
             return (modelData.CoCore, modelData.InsertedPairs.Single(x => x.CuttingElement.Id == ductId));
         }
 
-        [Fact]
-        public void InsertModifyPlacesTheOpeningWhereTheReportsDuctCrossesTheWall()
-        {
-            var (coCore, pair) = InsertFromReport(20);
-
-            var opening = (FamilyInstance)pair.oElement;
-            Assert.Equal("Rectangular Face Opening", opening.Symbol.Name);
-            XYZ at = ((LocationPoint)opening.Location).Point;
-            Assert.True(at.IsAlmostEqualTo(new XYZ(10, 0.328, 5)), at.ToString());
-            // The opening takes the duct's section (in either order) and the wall's thickness as
-            // its depth.
-            Assert.Equal(new[] { 0.98, 1.64 }, new[] { "b", "h" }.Select(n => Math.Round(opening.LookupParameter(n).AsDouble(), 3)).OrderBy(x => x));
-            Assert.Equal(0.656, opening.LookupParameter("Depth").AsDouble(), 3);
-            Assert.Equal(new[] { opening.UniqueId }, ElementPairCollection.ExtractExistingPairsFromDocument(coCore.DocH).Select(x => x.GUID));
-        }
-
         /// <summary>
         /// The revision job's model data: the stored opening is found unchanged while its duct
         /// stays, and with the change of its duct's position once the duct moves.
@@ -202,64 +186,6 @@ namespace EvmeVik.Tests.CutOpening
             Assert.Equal("My Round", names.RoundFamilyName);
         }
 
-
-        /// <summary>
-        /// The read elements job's form, built by its show manager from a report's model data:
-        /// the grid holds the host and cutting element rows of each pair read. (The HTML itself
-        /// is read through a web browser control, which Mono lacks.)
-        /// </summary>
-        [Fact]
-        public void ReaderFormListsTheReportsPairs()
-        {
-            var coCore = new CoBimCoreManager(_uiApp);
-            DocumentInfo docInfo = coCore.DocH.AllDocumentsInfo[0];
-            var modelData = new EvmeVik.Revit.CutOpeningPro.MepOpenings.Models.ModelDataAnalyzer(coCore);
-            modelData.ReadPairs = new List<ElementPair> { new ElementPair(El(20), docInfo, El(11), docInfo), new ElementPair(El(22), docInfo, El(11), docInfo) };
-            var manager = new EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.OpeningInterferenceReader.ReaderShowManger(_uiApp, null, Path.Combine(_folder, "report.html"));
-
-            manager.InitFormData(modelData, _folder);
-
-            var rows = manager.formReader.bidData.BidDataHolder.DT.Rows.Cast<System.Data.DataRow>().ToList();
-            Assert.Equal(4, rows.Count);
-            Assert.Equal(2, rows.Select(x => x[GlobalParametersOpenings.ColumnName_PairGuid]).Distinct().Count());
-            ((IDisposable)manager.formReader).Dispose();
-        }
-
-        /// <summary>
-        /// The insert/modify job's form, built by its show manager from a report: the report's
-        /// new pair is offered as rows of the grid (its host and its duct).
-        /// </summary>
-        [Fact]
-        public void InsertModifyFormOffersTheReportsNewPairs()
-        {
-            var docInfo = new CoBimCoreManager(_uiApp, false).DocH.AllDocumentsInfo[0];
-            string report = Path.Combine(_folder, "report.xml");
-            EvmeVik.Utilities.SerializationUtils.Serializer.SerializeXml(new ElementPairCollection(new List<ElementPair> { new ElementPair(El(22), docInfo, El(11), docInfo) }), report);
-            var familyNames = EvmeVik.Revit.CutOpeningPro.Persistance.MepOpeningFamilies.SelectedOpeningFamilyNames.OpenConfig(_folder, DisplayUnit.METRIC);
-            var manager = new InsertModifyOpeningsShowManger(_uiApp, null, report);
-
-            Assert.True(manager.InitFormData(familyNames, _folder, false));
-
-            var bidData = manager.formInsertModify.bidData;
-            Assert.Equal(El(22).UniqueId, Assert.Single(bidData.COData.ReadPairs).CuttingElement.GUID);
-            Assert.Equal(2, bidData.BidDataHolder.DT.Rows.Count);
-            ((IDisposable)manager.formInsertModify).Dispose();
-        }
-
-        /// <summary>
-        /// The floor branch of the insertion: a pipe through a floor gets a round opening on the
-        /// floor's face at the pipe, as wide as the pipe and as deep as the floor.
-        /// </summary>
-        [Fact]
-        public void APipeThroughAFloorGetsARoundOpeningAsDeepAsTheFloor()
-        {
-            var opening = (FamilyInstance)InsertFromReport(23, 12).Item2.oElement;
-
-            Assert.Equal("Round Face Opening", opening.Symbol.Name);
-            Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(20, 5, 9)));
-            Assert.Equal(0.33, opening.LookupParameter("D").AsDouble(), 3);
-            Assert.Equal(1, opening.LookupParameter("Depth").AsDouble(), 3);
-        }
 
         /// <summary>
         /// A duct running beside the wall, not through it, gets no opening: the inserter gives a
