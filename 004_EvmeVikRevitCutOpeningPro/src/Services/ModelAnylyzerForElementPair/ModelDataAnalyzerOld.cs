@@ -7,6 +7,7 @@ using Autodesk.Revit.UI;
 using EvmeVik.Revit.CutOpeningPro.Models.Collections;
 using EvmeVik.Revit.CutOpeningPro.Models.Pair;
 using EvmeVik.Revit.CutOpeningPro.Persistance.StructuralOpeningsConfig;
+using EvmeVik.Revit.Extentions.Utilities;
 using EvmeVik.Utilities;
 using EvmeVik.Utilities.AppDomainUtils;
 
@@ -211,7 +212,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Services.ModelAnylyzerForElementPair
         /// </summary>
         private static List<string> GetWindowDoorOpeningFamilyNames(Document doc)
         {
-            string folder = Path.Combine(ConfigAppDomain.GetComponentLibaryPath(), doc.DisplayUnitSystem == DisplayUnit.IMPERIAL ? "Imperial" : "Metric", "WindowDoorOpenings");
+            string folder = Path.Combine(ConfigAppDomain.GetComponentLibaryPath(), LibraryUtilities.GetLibraryName(doc.DisplayUnitSystem), "WindowDoorOpenings");
             return Directory.Exists(folder) ? Directory.GetFiles(folder, "*.rfa").Select(Path.GetFileNameWithoutExtension).ToList() : new List<string>();
         }
     }
