@@ -7,7 +7,8 @@
 // </entity> and, for dimensions, <line from to> and <ref element face>. Levels take elevation, wall
 // types kind, family symbols family and size ("width depth height"), views viewType, active and
 // scale, text notes text, tags the id of the element they tag, link instances the model file they link,
-// instances placed on a face that face (hostFace "element face linkedElement").
+// instances placed on a face that face (hostFace "element face linkedElement"). An element without a
+// uid gets "title-id" (the model's title in lower case, as UniqueIds are, and the id in 8 hex digits) as its UniqueId, the same at every load.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -39,7 +40,13 @@ namespace Autodesk.Revit.DB
             foreach (XElement node in model.Elements("schema").Where(n => Schema.Lookup(new Guid((string)n.Attribute("guid"))) == null))
                 Schema.Register(new Schema(new Guid((string)node.Attribute("guid")), (string)node.Attribute("name"), node.Elements("field")
                     .Select(f => new Field((string)f.Attribute("name"), TypeOf((string)f.Attribute("key")), TypeOf((string)f.Attribute("type")))).ToList()));
-            foreach (XElement node in model.Elements("element")) document.AddElement(Read(node));
+            foreach (XElement node in model.Elements("element"))
+            {
+                Element element = Read(node);
+                // As in Revit, an element keeps its UniqueId: one the file doesn't give is the same at every load.
+                if (node.Attribute("uid") == null) element.UniqueId = document.Title.ToLowerInvariant() + "-" + element.Id.IntegerValue.ToString("x8");
+                document.AddElement(element);
+            }
             // A linked model: link="file" names its model file, beside this one.
             foreach (XElement node in model.Elements("element").Where(n => n.Attribute("link") != null))
                 ((RevitLinkInstance)document.GetElement(IdOf(node, "id"))).LinkDocument =

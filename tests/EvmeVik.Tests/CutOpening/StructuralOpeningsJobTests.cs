@@ -65,8 +65,8 @@ namespace EvmeVik.Tests.CutOpening
 </model>";
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
-        private readonly Document _doc;
-        private readonly UIApplication _uiApp;
+        private Document _doc;
+        private UIApplication _uiApp;
 
         public StructuralOpeningsJobTests()
         {
@@ -74,7 +74,13 @@ namespace EvmeVik.Tests.CutOpening
             string path = Path.Combine(_folder, "structure.xml");
             File.WriteAllText(path, Structure);
             File.WriteAllText(Path.Combine(_folder, "architecture.xml"), Architecture);
-            _doc = TestModels.Load(path);
+            Open(TestModels.Load(path));
+        }
+
+        /// <summary>Revit with the model open and active.</summary>
+        private void Open(Document document)
+        {
+            _doc = document;
             _uiApp = new UIApplication(_doc.Application);
             typeof(UIApplication).GetProperty("ActiveUIDocument").SetValue(_uiApp, new UIDocument(_doc));
         }
@@ -162,19 +168,23 @@ namespace EvmeVik.Tests.CutOpening
         }
 
         /// <summary>
-        /// Insert/update from the grid's menu, on all rows, as the user runs it: choosing the
-        /// window opening type cuts one opening, at the window (the door's waits); a second run,
-        /// choosing the door opening type, cuts one at the door; a third run lists nothing new to
-        /// cut, neither the openings (windows and doors themselves) nor the window and door.
+        /// Insert/update from the grid's menu, on all rows, as the user runs it, each run in a new
+        /// session on the model the last one saved (its link, whose file gives no uids, read again):
+        /// choosing the window opening type cuts one opening, at the window (the door's waits); a
+        /// second run lists the window's pair unchanged and, choosing the door opening type, cuts one
+        /// at the door, keeping the window's; a third run lists nothing new to cut, neither the
+        /// openings (windows and doors themselves) nor the window and door.
         /// </summary>
         [Fact]
         public void ProceedFromTheMenuCutsOpeningsOfTheChosenTypeAndListsThemNoMoreAsNew()
         {
             var newPairs = new List<int>();
+            var unchanged = new List<int>();
             foreach (TaskDialogResult answer in new[] { WindowOpening, DoorOpening })
             {
                 FormStructuralOpenings form = OpenForm();
                 newPairs.Add(form.bidData.COData.InsertedPairs.Count(x => x.PairStateType == ElementChangeType.Add));
+                unchanged.Add(form.bidData.COData.InsertedPairs.Count(x => x.PairStateType == ElementChangeType.None));
                 Answers.Enqueue(answer);
                 // The user clicks a cell, selects all the rows (Ctrl+A) and clicks insert/update.
                 DataGridView grid = form.bidData.DGV;
@@ -190,6 +200,7 @@ namespace EvmeVik.Tests.CutOpening
                 }
                 form.Close();
                 Idle();
+                Open(TestModels.Reopen(_doc));
             }
             FormStructuralOpenings third = OpenForm();
             List<ElementPair> listed = third.bidData.COData.InsertedPairs;
@@ -197,8 +208,10 @@ namespace EvmeVik.Tests.CutOpening
             Idle();
 
             Assert.True(((LocationPoint)Opening("M_Door Opening").Location).Point.IsAlmostEqualTo(new XYZ(14, 0, 0)));
+            Assert.True(((LocationPoint)Opening().Location).Point.IsAlmostEqualTo(new XYZ(5, 0, 3)));
             Assert.Equal(2, new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).Count());
             Assert.Equal(new[] { 2, 1 }, newPairs);
+            Assert.Equal(new[] { 0, 1 }, unchanged);
             Assert.Equal(2, listed.Count);
             Assert.DoesNotContain(listed, x => x.PairStateType == ElementChangeType.Add);
         }
