@@ -26,28 +26,37 @@ namespace EvmeVik.Revit.FramingExtensions4D.Commands
             var result = Result.Cancelled;
             LicencingManager.LaunchProtectedTool(() =>
             {
-                var uiDoc = commandData.Application.ActiveUIDocument;
-                var doc = uiDoc.Document;
-                var id = uiDoc.Selection.GetElementIds().FirstOrDefault() ?? uiDoc.Selection.PickObject(ObjectType.Element, "Pick a smart assembly").ElementId;
-                var picked = doc.GetElement(id);
-                var assembly = picked as AssemblyInstance ?? doc.GetElement(picked.AssemblyInstanceId) as AssemblyInstance;
-                if (assembly == null) return;
-                var parameterFilters = new SmartDimensionsAvailableParametersProvider(doc, null);
-                // The copies' free views are dimensioned as the makeshift views are.
-                SmartAssembliesAssemblyManager.GenerateCreateDimensionsCallBack = (setups, tr, document) => (conf, members, main, views, ass, _, _) =>
-                    new FramingAssemblyDimensionManager<View>(new UIDocument(document), views, members, conf.AssemblyViewsConfig, parameterFilters).CreateDimensions(null);
-                AssemblyErrorLoger.Init();
-                using (var tr = new Transaction(doc, "Smart Assemblies"))
-                {
-                    tr.Start();
-                    new SmartAssembliesAssemblyManager(new MainAssemblyAndCopies(assembly, FramingAssemblyManagerUtils.GetMainAssemblieByOwningViews), tr, parameterFilters)
-                        .MainAssemblyChanged();
-                    if (tr.HasStarted()) tr.Commit();
-                }
-                AssemblyErrorLoger.ShowReportIfHasAnyItems();
-                result = Result.Succeeded;
+                result = UpdateCopies(commandData.Application);
+                if (result == Result.Succeeded) AssemblyErrorLoger.ShowReportIfHasAnyItems();
             });
             return result;
+        }
+
+        /// <summary>
+        /// The job behind the licence check, on the active document, up to the report.
+        /// </summary>
+        private static Result UpdateCopies(UIApplication uiApp)
+        {
+            var uiDoc = uiApp.ActiveUIDocument;
+            var doc = uiDoc.Document;
+            var id = uiDoc.Selection.GetElementIds().FirstOrDefault() ?? uiDoc.Selection.PickObject(ObjectType.Element, "Pick a smart assembly").ElementId;
+            var picked = doc.GetElement(id);
+            var assembly = picked as AssemblyInstance ?? doc.GetElement(picked.AssemblyInstanceId) as AssemblyInstance;
+            if (assembly == null) return Result.Cancelled;
+            var parameterFilters = new SmartDimensionsAvailableParametersProvider(doc, null);
+            // The copies' free views are dimensioned as the makeshift views are, each item's setup
+            // followed to its smart dimension configuration.
+            SmartAssembliesAssemblyManager.GenerateCreateDimensionsCallBack = (setups, tr, document) => (conf, members, main, views, ass, _, _) =>
+                new FramingAssemblyDimensionManager<View>(new UIDocument(document), views, members, conf.AssemblyViewsConfig, parameterFilters).CreateDimensions(null, setups);
+            AssemblyErrorLoger.Init();
+            using (var tr = new Transaction(doc, "Smart Assemblies"))
+            {
+                tr.Start();
+                new SmartAssembliesAssemblyManager(new MainAssemblyAndCopies(assembly, FramingAssemblyManagerUtils.GetMainAssemblieByOwningViews), tr, parameterFilters)
+                    .MainAssemblyChanged();
+                if (tr.HasStarted()) tr.Commit();
+            }
+            return Result.Succeeded;
         }
     }
 }

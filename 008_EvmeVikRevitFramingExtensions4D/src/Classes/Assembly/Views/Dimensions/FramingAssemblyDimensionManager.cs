@@ -13,13 +13,15 @@ using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
 using EvmeVik.Revit.FramingDimensioning.DataAccess.Repositories;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Dimensions;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop;
+using EvmeVik.Revit.FramingExtensions4D.Forms.SmartAssemblies.DimensioningConfig;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.Views.Dimensions;
 
 /// <summary>
 /// Dimensions the members shown in the workshop section views whose configuration item names a
-/// smart dimension configuration (its dimensioning template): each view is measured by that
-/// configuration's rules and totals, as the smart dimensions measure a view.
+/// smart dimension configuration (its dimensioning template, or a smart assemblies setup choosing
+/// one): each view is measured by that configuration's rules and totals, as the smart dimensions
+/// measure a view.
 /// </summary>
 public class FramingAssemblyDimensionManager<T> where T : View
 {
@@ -40,9 +42,10 @@ public class FramingAssemblyDimensionManager<T> where T : View
 
     /// <summary>
     /// Draws with the dimension type given where the rules name none, else with the document's
-    /// default.
+    /// default. With smart assemblies setups given, an item names one of them, and that setup's
+    /// chosen smart dimension configuration measures the view.
     /// </summary>
-    public void CreateDimensions(DimensionType dimensionType)
+    public void CreateDimensions(DimensionType dimensionType, List<SmartAssembliesSettingsVM> setups = null)
     {
         var doc = _uiDoc.Document;
         List<MeasureConfiguration> configurations = null;
@@ -52,6 +55,7 @@ public class FramingAssemblyDimensionManager<T> where T : View
             var guid = item?.DimensioningTemplate?.DimensioningGUID?.GUID ?? "-1";
             if (item == null || !item.AssemblieViewType.IsSectionView() || guid == "-1")
                 continue;
+            guid = setups?.FirstOrDefault(x => x.GUID == guid)?.SmartDimensionSettings.DimensionsComboboxVm.SelectedConfiguration?.Guid ?? guid;
             var configuration = (configurations ??= SmartDimensionConfigurationRepository.GetRepository(doc).Get()).FirstOrDefault(x => x.ID.ToString() == guid);
             if (configuration == null)
                 continue;
