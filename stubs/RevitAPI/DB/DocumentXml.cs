@@ -5,8 +5,9 @@
 // per element, with optional <point at hand facing>, <curve from to>, <box min max>, <param name
 // builtin guid storage spec instance readonly group>value</param>, <entity schema><field name>...</field>
 // </entity> and, for dimensions, <line from to> and <ref element face>. Levels take elevation, wall
-// types kind, family symbols family and size ("width depth height"), views viewType, active and
-// scale, text notes text, tags the id of the element they tag, link instances the model file they link,
+// types kind, family symbols family and size ("width depth height"), views viewType, active, scale,
+// viewDirection, right, up and origin, with <crop min max origin x y z> (the crop box in its transform),
+// text notes text, tags the id of the element they tag, link instances the model file they link,
 // instances placed on a face that face (hostFace "element face linkedElement").
 using System;
 using System.Collections.Generic;
@@ -112,6 +113,13 @@ namespace Autodesk.Revit.DB
                     if (node.Attribute("viewType") != null) view.ViewType = (ViewType)Enum.Parse(typeof(ViewType), (string)node.Attribute("viewType"));
                     view.IsActiveInFile = (string)node.Attribute("active") == "true";
                     if (node.Attribute("scale") != null) view.Scale = (int)node.Attribute("scale");
+                    if (node.Attribute("viewDirection") != null) view.ViewDirection = Point(node, "viewDirection");
+                    if (node.Attribute("right") != null) view.RightDirection = Point(node, "right");
+                    if (node.Attribute("up") != null) view.UpDirection = Point(node, "up");
+                    if (node.Attribute("origin") != null) view.Origin = Point(node, "origin");
+                    if (node.Element("crop") is XElement crop)
+                        view.CropBox = new BoundingBoxXYZ { Min = Point(crop, "min"), Max = Point(crop, "max"),
+                            Transform = { Origin = Point(crop, "origin"), BasisX = Point(crop, "x"), BasisY = Point(crop, "y"), BasisZ = Point(crop, "z") } };
                     break;
                 case TextNote note:
                     note.Text = (string)node.Attribute("text") ?? "";
@@ -178,6 +186,11 @@ namespace Autodesk.Revit.DB
                     node.Add(new XAttribute("viewType", view.ViewType));
                     if (view.Document?.ActiveView == view) node.Add(new XAttribute("active", "true"));
                     node.Add(new XAttribute("scale", view.Scale));
+                    node.Add(new XAttribute("viewDirection", Text(view.ViewDirection)), new XAttribute("right", Text(view.RightDirection)),
+                        new XAttribute("up", Text(view.UpDirection)), new XAttribute("origin", Text(view.Origin)));
+                    Transform axes = view.CropBox.Transform;
+                    node.Add(new XElement("crop", new XAttribute("min", Text(view.CropBox.Min)), new XAttribute("max", Text(view.CropBox.Max)),
+                        new XAttribute("origin", Text(axes.Origin)), new XAttribute("x", Text(axes.BasisX)), new XAttribute("y", Text(axes.BasisY)), new XAttribute("z", Text(axes.BasisZ))));
                     break;
                 case TextNote note:
                     node.Add(new XAttribute("text", note.Text));

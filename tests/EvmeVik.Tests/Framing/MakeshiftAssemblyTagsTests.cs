@@ -21,16 +21,17 @@ using Xunit;
 namespace EvmeVik.Tests.Framing
 {
     /// <summary>
-    /// The makeshift-assembly commands' jobs on walls 20 and 21 (studs 30, 31 and 32, 33), with a
-    /// workshop configuration whose views name a smart dimension configuration (each stud's width
-    /// and the total over them) and a tagging setup (studs get tag type 2).
+    /// The makeshift-assembly commands' jobs on walls 20 and 21 (marks W20, W21; studs 30, 31 and
+    /// 32, 33), with a workshop configuration, read from its file, whose views are left on "All
+    /// Layers" and name a smart dimension configuration (each stud's width and the total over them)
+    /// and a tagging setup (studs get tag type 2).
     /// </summary>
     public class MakeshiftAssemblyTagsTests : IDisposable
     {
         private static readonly string[] Folders = { "PelreLiaRevitBidExtentionsD25.MainTool.SpecialFolderForUserSpecificFiles", "PelreLiaRevitBidExtentionsD25.SpecialFolderForUserSpecificFiles", "ApplicationData_SubProductD25_HACK" };
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
-        private readonly UIDocument _uiDoc;
+        private UIDocument _uiDoc;
 
         public MakeshiftAssemblyTagsTests()
         {
@@ -67,7 +68,6 @@ namespace EvmeVik.Tests.Framing
             var workshop = new DefaultWorkShopmanager(doc) { ConfigurationName = "Tagged" };
             workshop.AssemblyViewsConfig.AssemblyViewConfigItems.ForEach(x =>
             {
-                x.LayerType = FrameLayerType.Frame;
                 x.DimensioningTemplate = new DimensioningConfigItem { DimensioningGUID = new GuidAndName(dimensions.ID.ToString(), dimensions.Name) };
                 x.TaggingTemplate.TaggingGUID = new GuidAndName(tags.ID.ToString(), tags.Name);
             });
@@ -88,33 +88,37 @@ namespace EvmeVik.Tests.Framing
             (Result)command.GetMethod(job, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { _uiDoc.Application });
 
         /// <summary>
-        /// The tags and dimensions drawn in each makeshift view of the host, by view kind.
+        /// The tags and dimensions drawn in each makeshift view of the host, by view kind and name.
         /// </summary>
-        private (RevitAssemblyViewType Kind, IndependentTag[] Tags, Dimension[] Dimensions)[] Annotations(int host) =>
+        private (RevitAssemblyViewType Kind, string Name, IndependentTag[] Tags, Dimension[] Dimensions)[] Annotations(int host) =>
             DetailViewMakeshiftAssemblyUtils.GroupMakeshiftViewsByHost(_uiDoc.Document)[_uiDoc.Document.GetElement(new ElementId(host)).UniqueId].Select(view =>
             {
                 var owned = new FilteredElementCollector(_uiDoc.Document, view.Id).OwnedByView(view.Id).ToElements();
-                return (AssemblyViewConfigItem.GetViewType(view), owned.OfType<IndependentTag>().ToArray(), owned.OfType<Dimension>().ToArray());
+                return (AssemblyViewConfigItem.GetViewType(view), view.Name, owned.OfType<IndependentTag>().ToArray(), owned.OfType<Dimension>().ToArray());
             }).ToArray();
+
+        private static double[] Values(Dimension[] dimensions) => dimensions.Select(x => Math.Round(x.Value.Value, 6)).OrderBy(x => x).ToArray();
 
         private static int[] Ids(Dimension dimension) => dimension.References.Cast<Reference>().Select(x => x.ElementId.IntegerValue).Distinct().OrderBy(x => x).ToArray();
 
         /// <summary>
-        /// Each view tags the two studs of its wall once, and dimensions each stud's width and the
-        /// total over both.
+        /// Each view is named by the wall's mark, then its own name, tags the two studs of its wall
+        /// once, and dimensions each stud's width (its depth in the sections) and the total over both.
         /// </summary>
         private void AssertOneSetPerView(int host, int[] studs, double frontTotal)
         {
             var views = Annotations(host);
-            Assert.Equal(6, views.Length);
+            Assert.Equal(new[] { "Detail Section A", "Detail Section B", "Elevation Back", "Elevation Front", "Elevation Top", "Plan Detail" }.Select(x => $"W{host} - {x}"),
+                views.Select(x => x.Name).OrderBy(x => x));
             foreach (var view in views)
             {
                 Assert.Equal(studs, view.Tags.Select(x => x.TaggedLocalElementId.IntegerValue).OrderBy(x => x));
                 Assert.All(view.Tags, x => Assert.Equal(2, x.GetTypeId().IntegerValue));
                 Assert.Equal(new[] { new[] { studs[0] }, new[] { studs[1] }, studs }, view.Dimensions.Select(Ids).OrderBy(x => x.Length).ThenBy(x => x[0]));
             }
-            var front = views.Single(x => x.Kind == RevitAssemblyViewType.ElevationFront).Dimensions.Select(x => Math.Round(x.Value.Value, 6)).OrderBy(x => x);
-            Assert.Equal(new[] { 0.2, 0.2, frontTotal }, front);
+            Assert.Equal(new[] { 0.2, 0.2, frontTotal }, Values(views.Single(x => x.Kind == RevitAssemblyViewType.ElevationFront).Dimensions));
+            Assert.All(views.Where(x => x.Kind == RevitAssemblyViewType.DetailSectionA || x.Kind == RevitAssemblyViewType.DetailSectionB),
+                x => Assert.Equal(new[] { 1.0, 1, 1 }, Values(x.Dimensions)));
         }
 
         [Fact]
@@ -129,10 +133,12 @@ namespace EvmeVik.Tests.Framing
         }
 
         [Fact]
-        public void UpdatingAfterAStudMovedRedrawsOneSetOfTagsAndDimensionsAtItsNewPlace()
+        public void UpdatingTheReopenedModelAfterAStudMovedRedrawsOneSetOfTagsAndDimensionsAtItsNewPlace()
         {
             _uiDoc.Selection.SetElementIds(new[] { new ElementId(31), new ElementId(33) });
             Run(typeof(CommandCreateMakeshiftAssemblyViews), "CreateViews");
+            _uiDoc = new UIDocument(TestModels.Reopen(_uiDoc.Document));
+            _uiDoc.Selection.SetElementIds(new[] { new ElementId(31), new ElementId(33) });
             ElementTransformUtils.MoveElement(_uiDoc.Document, new ElementId(30), new XYZ(1, 0, 0));
 
             Assert.Equal(Result.Succeeded, Run(typeof(CommandUpdateMakeshiftAssemblyViews), "UpdateViews"));

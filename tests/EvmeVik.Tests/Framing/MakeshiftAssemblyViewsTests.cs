@@ -43,6 +43,7 @@ namespace EvmeVik.Tests.Framing
 
         internal static string Wall(int id, double y, string members) =>
             $"<element class='Wall' id='{id}' name='Wall' category='OST_Walls'><curve from='0 {y} 0' to='10 {y} 0' /><box min='0 {y - 0.5} 0' max='10 {y + 0.5} 3' />" +
+            $"<param builtin='ALL_MODEL_MARK' storage='String'>W{id}</param>" +
             $"<entity schema='{Frames}'><field name='Layers'><item>Frame</item></field><field name='Configurations'><item>Stud 400</item></field>" +
             $"<field name='Members'><item>{members}</item></field></entity></element>";
 

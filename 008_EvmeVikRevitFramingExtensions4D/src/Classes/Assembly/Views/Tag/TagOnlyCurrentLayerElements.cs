@@ -35,9 +35,9 @@ public class FilterOnlyCurrentLayerElements
         var hostInfo = HostObjectAttrbutesAndLayerInfo.GetHostObjectLinkInfoUpdatedLightweightVersion(host,  null);
 
         var apropriateLayers = hostInfo.LayerInfo.FindAll(x => x.FramingLayerType == layer);
-        // The Model layer type means all layers are allowed.
+        // The Model layer type and INVALID ("All Layers") mean all layers are allowed.
         if (layer == FrameLayerType.Model) apropriateLayers = hostInfo.LayerInfo;
-        if (layer == FrameLayerType.Model) apropriateLayers = hostInfo.LayerInfo;
+        if (layer == FrameLayerType.INVALID) apropriateLayers = hostInfo.LayerInfo;
 
         foreach (var layer0 in apropriateLayers.Select(x => x.FindInType(host)).ToList())
         {

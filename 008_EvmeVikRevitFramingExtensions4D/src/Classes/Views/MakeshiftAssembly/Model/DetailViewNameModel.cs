@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Xml.Serialization;
 using EvmeVik.Revit.WPFStyles.ObservableCollections;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly.Model
@@ -15,12 +16,24 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly.Mode
             new TrulyObservableCollection<DetailViewNameParameterItem>(Enum.GetValues(typeof(DetailViewNameParameterItemType))
                 .Cast<DetailViewNameParameterItemType>().Select(x => new DetailViewNameParameterItem(x)));
 
+        [XmlIgnore]
         public TrulyObservableCollection<DetailViewNameParameterItem> SelectedItems { get; set; } =
             new TrulyObservableCollection<DetailViewNameParameterItem>
             {
                 new DetailViewNameParameterItem(DetailViewNameParameterItemType.ElementMark),
                 new DetailViewNameParameterItem(DetailViewNameParameterItemType.ViewName),
             };
+
+        /// <summary>
+        /// SelectedItems as the file keeps them: XmlSerializer sets an array whole, where it would
+        /// add the file's parts to the default ones of a collection.
+        /// </summary>
+        [XmlArray(nameof(SelectedItems))]
+        public DetailViewNameParameterItem[] SelectedItemsInFile
+        {
+            get => SelectedItems.ToArray();
+            set => SelectedItems = new TrulyObservableCollection<DetailViewNameParameterItem>(value);
+        }
 
         public string Separator { get; set; } = " - ";
 
