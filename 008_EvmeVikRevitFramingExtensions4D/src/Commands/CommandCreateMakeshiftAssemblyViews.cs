@@ -27,15 +27,20 @@ namespace EvmeVik.Revit.FramingExtensions4D.Commands
         /// <summary>
         /// The job behind the licence check, on the active document.
         /// </summary>
-        private static Result CreateViews(UIApplication uiApp)
+        private static Result CreateViews(UIApplication uiApp) => Run(uiApp, "Create Makeshift Assembly Views", false);
+
+        /// <summary>
+        /// Makes (or, called from update, brings into line) the views in one transaction of that name.
+        /// </summary>
+        internal static Result Run(UIApplication uiApp, string transactionName, bool calledFromUpdate)
         {
             var doc = uiApp.ActiveUIDocument.Document;
-            using (var tr = new Transaction(doc, "Create Makeshift Assembly Views"))
+            using (var tr = new Transaction(doc, transactionName))
             {
                 tr.Start();
                 var frameHosts = DetailViewMakeshiftAssemblyUtils.GetFrameHosts(uiApp.ActiveUIDocument);
                 var result = new DetailViewMakeshiftAssemblyUpdater(uiApp, AssemblyViewConfigRepository.GetDefaultConfig(doc) as DefaultWorkShopmanager, new SmartTagsManager(), tr,
-                    new SmartDimensionsAvailableParametersProvider(doc, null)).UpdateVirtualAssemblies(frameHosts);
+                    new SmartDimensionsAvailableParametersProvider(doc, null), calledFromUpdate).UpdateVirtualAssemblies(frameHosts);
                 if (result == Result.Succeeded) tr.Commit(); else tr.RollBack();
                 return result;
             }

@@ -2,11 +2,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EvmeVik.Revit.Extentions.Licencing;
-using EvmeVik.Revit.FramingDimensioning.DataAccess.Repositories;
-using EvmeVik.Revit.FramingExtensions4D.Classes.Assembly;
-using EvmeVik.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
-using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx;
-using EvmeVik.Revit.FramingExtensions4D.Classes.XmlConfigurations;
 
 namespace EvmeVik.Revit.FramingExtensions4D.Commands
 {
@@ -27,18 +22,6 @@ namespace EvmeVik.Revit.FramingExtensions4D.Commands
         /// <summary>
         /// The job behind the licence check, on the active document.
         /// </summary>
-        private static Result UpdateViews(UIApplication uiApp)
-        {
-            var doc = uiApp.ActiveUIDocument.Document;
-            using (var tr = new Transaction(doc, "Update Makeshift Assembly Views"))
-            {
-                tr.Start();
-                var frameHosts = DetailViewMakeshiftAssemblyUtils.GetFrameHosts(uiApp.ActiveUIDocument);
-                var result = new DetailViewMakeshiftAssemblyUpdater(uiApp, AssemblyViewConfigRepository.GetDefaultConfig(doc) as DefaultWorkShopmanager, new SmartTagsManager(), tr,
-                    new SmartDimensionsAvailableParametersProvider(doc, null), true).UpdateVirtualAssemblies(frameHosts);
-                if (result == Result.Succeeded) tr.Commit(); else tr.RollBack();
-                return result;
-            }
-        }
+        private static Result UpdateViews(UIApplication uiApp) => CommandCreateMakeshiftAssemblyViews.Run(uiApp, "Update Makeshift Assembly Views", true);
     }
 }

@@ -28,7 +28,7 @@ namespace EvmeVik.Tests.Framing
     /// </summary>
     public class MakeshiftAssemblyTagsTests : IDisposable
     {
-        private static readonly string[] Folders = { "PelreLiaRevitBidExtentionsD25.MainTool.SpecialFolderForUserSpecificFiles", "PelreLiaRevitBidExtentionsD25.SpecialFolderForUserSpecificFiles", "ApplicationData_SubProductD25_HACK" };
+        internal static readonly string[] Folders = { "PelreLiaRevitBidExtentionsD25.MainTool.SpecialFolderForUserSpecificFiles", "PelreLiaRevitBidExtentionsD25.SpecialFolderForUserSpecificFiles", "ApplicationData_SubProductD25_HACK" };
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
         private UIDocument _uiDoc;
@@ -54,13 +54,7 @@ namespace EvmeVik.Tests.Framing
                 frame.PersistOn(wall);
             }
 
-            var dimensions = new MeasureConfiguration { Name = "Studs" };
-            var rule = new MeasureRule { Category = (int)BuiltInCategory.OST_StructuralFraming };
-            rule.MeasureDetails.ToList().ForEach(x => x.HorizontalDetails.Measure = true);
-            dimensions.Rules.Add(rule);
-            dimensions.Settings.TotalMeasureDetails.MeasureHorizontalTotal = true;
-            dimensions.Settings.TotalMeasureDetails.MeasureVerticalTotal = false;
-            new ConfigurationFileRepository<MeasureConfiguration>(SmartDimensionConfigurationRepository.GetPath()).Save(dimensions);
+            var dimensions = SaveStudWidths(true);
             var tags = TaggingConfiguration.CreateDefault("Studs");
             tags.TaggingRules.First(x => x.Category == (int)BuiltInCategory.OST_StructuralFraming).TaggingDetails.ToList()
                 .ForEach(x => x.TaggingTemplate.TaggingGUID = new GuidAndName("tag-mark", "Mark"));
@@ -72,6 +66,19 @@ namespace EvmeVik.Tests.Framing
                 x.TaggingTemplate.TaggingGUID = new GuidAndName(tags.ID.ToString(), tags.Name);
             });
             workshop.Persist();
+        }
+
+        /// <summary>A smart dimension configuration, saved, measuring each framing member's width (and the horizontal total).</summary>
+        internal static MeasureConfiguration SaveStudWidths(bool horizontalTotal)
+        {
+            var dimensions = new MeasureConfiguration { Name = "Studs" };
+            var rule = new MeasureRule { Category = (int)BuiltInCategory.OST_StructuralFraming };
+            rule.MeasureDetails.ToList().ForEach(x => x.HorizontalDetails.Measure = true);
+            dimensions.Rules.Add(rule);
+            dimensions.Settings.TotalMeasureDetails.MeasureHorizontalTotal = horizontalTotal;
+            dimensions.Settings.TotalMeasureDetails.MeasureVerticalTotal = false;
+            new ConfigurationFileRepository<MeasureConfiguration>(SmartDimensionConfigurationRepository.GetPath()).Save(dimensions);
+            return dimensions;
         }
 
         private static string Stud(int id, double x, double y) =>

@@ -6,10 +6,7 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using EvmeVik.ElementUtils;
-using EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule;
-using EvmeVik.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.Manager;
-using EvmeVik.Revit.FramingExtensions4D.Classes.Dimensions;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Dimensions.SmartDimensionsIntegration;
 using EvmeVik.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly;
 using EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop;
@@ -30,15 +27,13 @@ namespace EvmeVik.Tests.Framing
     /// </summary>
     public class SmartAssembliesManagerTests : IDisposable
     {
-        private static readonly string[] Folders = { "PelreLiaRevitBidExtentionsD25.MainTool.SpecialFolderForUserSpecificFiles", "PelreLiaRevitBidExtentionsD25.SpecialFolderForUserSpecificFiles", "ApplicationData_SubProductD25_HACK" };
-
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "EvmeVikTests", Guid.NewGuid().ToString());
         private readonly Document _doc;
 
         public SmartAssembliesManagerTests()
         {
             Directory.CreateDirectory(_folder);
-            Folders.ToList().ForEach(x => ConfigAppDomain.SetValue(x, _folder));
+            MakeshiftAssemblyTagsTests.Folders.ToList().ForEach(x => ConfigAppDomain.SetValue(x, _folder));
             string path = Path.Combine(_folder, "model.xml");
             File.WriteAllText(path, "<model title='Assemblies'>" +
                 "<element class='ElementType' id='70' name='Old' category='OST_Assemblies' />" +
@@ -69,7 +64,7 @@ namespace EvmeVik.Tests.Framing
 
         public void Dispose()
         {
-            Folders.ToList().ForEach(x => ConfigAppDomain.SetValue(x, null));
+            MakeshiftAssemblyTagsTests.Folders.ToList().ForEach(x => ConfigAppDomain.SetValue(x, null));
             Directory.Delete(_folder, true);
         }
 
@@ -81,13 +76,7 @@ namespace EvmeVik.Tests.Framing
         /// </summary>
         private void UpdateCopies(bool viewsOnlyOnMain)
         {
-            var dimensions = new MeasureConfiguration { Name = "Widths" };
-            var rule = new MeasureRule { Category = (int)BuiltInCategory.OST_StructuralFraming };
-            rule.MeasureDetails.ToList().ForEach(x => x.HorizontalDetails.Measure = true);
-            dimensions.Rules.Add(rule);
-            dimensions.Settings.TotalMeasureDetails.MeasureHorizontalTotal = false;
-            dimensions.Settings.TotalMeasureDetails.MeasureVerticalTotal = false;
-            new ConfigurationFileRepository<MeasureConfiguration>(SmartDimensionConfigurationRepository.GetPath()).Save(dimensions);
+            var dimensions = MakeshiftAssemblyTagsTests.SaveStudWidths(false);
             var setup = new SmartAssembliesSettingsVM { ConfigurationName = "Setup", GUID = Guid.NewGuid().ToString() };
             setup.SmartDimensionSettings.DimensionsComboboxVm.SelectedConfiguration = new ConfigurationNameAndGuid(dimensions.ID.ToString(), dimensions.Name);
             var configuration = new DefaultWorkShopmanager(_doc);
