@@ -18,7 +18,7 @@ namespace EvmeVik.CommonControls.Services
             try
             {
                 var configurePathsView = new ConfigurePathsView(new ConfigurePathsViewModel(ConstructPathsConfigurationRepository(personalPath), null), helpUrl);
-                configurePathsView.ShowDialog();
+                return configurePathsView.ShowDialog();
             }
             catch
             {
