@@ -28,8 +28,8 @@ namespace EvmeVik.CommonControls.UI.TreeConfiguration.Converters
             System.Globalization.CultureInfo culture)
         {
             SolidColorBrush retVal = new SolidColorBrush(Color.FromArgb(255, 255, 255, 128));
-            // A null value throws here, outside the try.
-            if (value.GetType().IsEnum)
+            // A null value falls back to yellow.
+            if (value != null && value.GetType().IsEnum)
             {
                 try
                 {
