@@ -63,7 +63,8 @@ namespace EvmeVik.CommonControls.UI.TreeConfiguration
 
             // Rebinds to the manager's current config before closing, so Nodes reflects it after
             // the window is gone.
-            Form.BindCurrentConfig(_configManager.GetCurentConfigVM());
+            if (_configManager != null)
+                Form.BindCurrentConfig(_configManager.GetCurentConfigVM());
             Form.Close();
         }
 
