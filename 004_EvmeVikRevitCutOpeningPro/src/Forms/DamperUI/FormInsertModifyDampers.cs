@@ -514,6 +514,18 @@ namespace EvmeVik.Revit.CutOpeningPro.Forms.DamperUI
                             }
                         }
                     }
+                    else
+                    {
+                        if (FormDialogType == FormDialogType.BasedOnTransactionGroup)
+                        {
+                            bidData.COData.DocManager.DocH.CommitTransaction(throwEx: false, closeProggersive: false);
+                        }
+
+                        if (FormDialogType == FormDialogType.BasedOnTransactionGroup)
+                        {
+                            bidData.COData.DocManager.DocH.CommitTransactionGroup(collapsTransactions: true);
+                        }
+                    }
 
                     // The logger is shown and then disposed on every path that reaches here,
                     // including runs where nothing was processed.
