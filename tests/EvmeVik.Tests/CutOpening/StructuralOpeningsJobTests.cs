@@ -168,6 +168,24 @@ namespace EvmeVik.Tests.CutOpening
         }
 
         /// <summary>
+        /// Proceed whose opening type question the user cancels cuts nothing and leaves the
+        /// document with no transaction open.
+        /// </summary>
+        [Fact]
+        public void ProceedCancelledAtTheOpeningTypeCutsNothingAndEndsItsTransaction()
+        {
+            FormStructuralOpenings form = OpenForm();
+            Answers.Enqueue(TaskDialogResult.Cancel);
+
+            Proceed(form);
+
+            Assert.Empty(new FilteredElementCollector(_doc).OfClass(typeof(FamilyInstance)).ToElements());
+            Assert.False(form.bidData.COData.DocManager.DocH.Transaction.HasStarted());
+            form.Close();
+            Idle();
+        }
+
+        /// <summary>
         /// Insert/update from the grid's menu, on all rows, as the user runs it, each run in a new
         /// session on the model the last one saved (its link, whose file gives no uids, read again):
         /// choosing the window opening type cuts one opening, at the window (the door's waits); a

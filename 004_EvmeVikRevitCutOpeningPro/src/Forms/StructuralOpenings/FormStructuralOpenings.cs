@@ -148,7 +148,14 @@ namespace EvmeVik.Revit.CutOpeningPro.Forms.StructuralOpenings
                     {
                         selectedFamilySymbol = ModelDataAnalyzerOld.PromptToSelectFamilySymbolForStructuralOpening(bidData.COData.DocManager.DocH.UiApp);
                         if (selectedFamilySymbol == null)
+                        {
+                            if (FormDialogType == Global.FormDialogType.ExternalEventRequest)
+                            {
+                                bidData.COData.DocManager.DocH.CommitTransaction(true);
+                                bidData.COData.DocManager.DocH.CommitTransactionGroup(true);
+                            }
                             return;
+                        }
                     }
 
                     #endregion Get Family Symbol
@@ -397,6 +404,11 @@ namespace EvmeVik.Revit.CutOpeningPro.Forms.StructuralOpenings
                         }
                     }
                     #endregion Insert / Modify Element Pairs
+                }
+                else if (FormDialogType == Global.FormDialogType.ExternalEventRequest)
+                {
+                    bidData.COData.DocManager.DocH.CommitTransaction(true);
+                    bidData.COData.DocManager.DocH.CommitTransactionGroup(true);
                 }
                 ProgressUtilities.Hide();
             }
