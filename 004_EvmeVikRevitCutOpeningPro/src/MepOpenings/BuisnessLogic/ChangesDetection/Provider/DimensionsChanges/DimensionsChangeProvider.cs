@@ -99,15 +99,25 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ChangesDetection
                             }
                             else
                             {
-                                // Unlike the defined-size branch, a successful recompute here is
-                                // never compared, so only a failed recompute flags the change.
+                                // As in the defined-size branch, the recomputed size is compared,
+                                // and a failed recompute flags the change.
                                 if (!currentOpeningWidth.IsDoublesEqual(item.Dimentions.WidthOrInnerDiameter) ||
                                     !currentOpeningHeigth.IsDoublesEqual(item.Dimentions.HeightOrOuterDiameter))
                                 {
                                     var dandshape =
                                         _docH.BimParser.DimAndShapeForRevisionProvider
                                             .Provide(item);
-                                    if (dandshape == null)
+                                    if (dandshape != null)
+                                    {
+                                        if (!currentOpeningHeigth.IsDoublesEqual(
+                                                dandshape.DimAndShape.H) ||
+                                            !currentOpeningWidth.IsDoublesEqual(
+                                                dandshape.DimAndShape.W))
+                                        {
+                                            changeTypeResult = ElementChangeType.ChangeDimension;
+                                        }
+                                    }
+                                    else if (dandshape == null)
                                     {
                                         changeTypeResult = ElementChangeType.ChangeDimension;
                                     }
