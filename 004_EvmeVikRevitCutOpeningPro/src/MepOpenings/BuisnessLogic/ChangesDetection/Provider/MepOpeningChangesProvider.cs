@@ -161,6 +161,11 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ChangesDetection
                                 xmlPair = xmlPair.SubElementPairs.Find(i => ElementPairUtils.IsEqualOrSubOpening(unjoinedPair, i));
                             }
 
+                            if (xmlPair == null)
+                            {
+                                continue;
+                            }
+
                             var stateBefore = xmlPair != null ? xmlPair.PairStateTypeInSession : ElementChangeType.Add;
 
                             if (xmlPair != null)
