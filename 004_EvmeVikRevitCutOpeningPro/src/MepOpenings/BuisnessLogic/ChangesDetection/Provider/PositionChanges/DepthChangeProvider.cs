@@ -83,6 +83,8 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ChangesDetection
 
                     _coCore.DocH.CommitTransaction(false);
                     var commandSetStart = _coCore.DocH.StartTransaction(Localization.GetString("commandMepOpeningsRevision"));
+                    try
+                    {
                     var dd = _coCore.BimParser.JoinedOpeningUpdatedInsertionDataProvider.Provide(item);
                     if (dd != null && dd.Boundary != null)
                     {
@@ -108,8 +110,11 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ChangesDetection
                         }
                     }
 
+                    }
+                    finally
+                    {
                     // The revision transaction is committed only if it was actually started here.
-                    // An exception before this point skips both the commit and the restart.
+                    // An exception before this point still reaches the commit and the restart.
                     if (commandSetStart)
                     {
                         _coCore.DocH.CommitTransaction();
@@ -118,6 +123,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ChangesDetection
                     if (transactionStarted)
                     {
                         _coCore.DocH.StartTransaction(transactionName);
+                    }
                     }
                 }
                 else
