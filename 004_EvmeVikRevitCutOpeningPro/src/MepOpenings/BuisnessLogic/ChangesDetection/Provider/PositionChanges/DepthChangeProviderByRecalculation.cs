@@ -57,6 +57,8 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ChangesDetection
                     _coCore.DocH.CommitTransaction(false);
                     //start new transaction
                     bool trans = _coCore.DocH.StartTransaction(Ac.Mui.Localization.GetString("commandMepOpeningsRevision"));
+                    try
+                    {
                     // The joined insertion data is computed inside its own transaction, which is
                     // committed after the check.
                     JoinOpeningInsertionData jod = _coCore.BimParser.JoinedOpeningUpdatedInsertionDataProvider.Provide(item);
@@ -93,8 +95,11 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ChangesDetection
                             }
                         }
                     }
-                    // An exception before this point skips both the commit and the reopening of
-                    // the earlier transaction.
+                    }
+                    finally
+                    {
+                    // The commit and the reopening of the earlier transaction also run after an
+                    // exception.
                     if (trans)
                     {
                         _coCore.DocH.CommitTransaction(true);
@@ -102,6 +107,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ChangesDetection
                     if (transStarted)
                     {
                         _coCore.DocH.StartTransaction(currentTransName);
+                    }
                     }
                 }
                 else
