@@ -103,7 +103,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ChangesDetection
                             // With no insertion point, the opening's bounding box is used as the
                             // test solid. A sub-pair without its own element uses the parent's
                             // box.
-                            if (dimAndShape.InsertionData.InsertionPoint == null)
+                            if (dimAndShape.InsertionData != null && dimAndShape.InsertionData.InsertionPoint == null)
                             {
                                 BoundingBoxXYZ bb = (item.oElement ?? parent?.oElement).GetBoundingBox();
                                 if (bb != null)
