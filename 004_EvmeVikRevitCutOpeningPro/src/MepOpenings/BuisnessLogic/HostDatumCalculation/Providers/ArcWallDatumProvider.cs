@@ -196,7 +196,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.HostDatumCalcula
           hostDatumInfo.ExteriorFaces = exteriorFaces;
           hostDatumInfo.InteriorFaces = interiorFaces;
 
-          // The nearly unbound faces are not swapped and keep their labels from before this check.
+          // The nearly unbound faces are swapped together with the cylindrical faces below.
           var exteriorPlane =
             hostDatumInfo.AdditionalData["ExteriorCurvePlane"]
             as CylindricalFace;
@@ -208,6 +208,15 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.HostDatumCalcula
             .Swap(ref exteriorPlane, ref interiorPlane);
           hostDatumInfo.AdditionalData["ExteriorCurvePlane"] = exteriorPlane;
           hostDatumInfo.AdditionalData["InteriorCurvePlane"] = interiorPlane;
+
+          var exteriorNearlyUnbound =
+            hostDatumInfo.AdditionalData["ExteriorCurvePlaneNearlyUnbound"];
+          var interiorNearlyUnbound =
+            hostDatumInfo.AdditionalData["InteriorCurvePlaneNearlyUnbound"];
+          hostDatumInfo.AdditionalData["ExteriorCurvePlaneNearlyUnbound"] =
+            interiorNearlyUnbound;
+          hostDatumInfo.AdditionalData["InteriorCurvePlaneNearlyUnbound"] =
+            exteriorNearlyUnbound;
         }
       }
       catch
