@@ -245,7 +245,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.MepElementCombin
             }
             catch (Exception e)
             {
-
+                newPair = null;
             }
 
             return newPair;
