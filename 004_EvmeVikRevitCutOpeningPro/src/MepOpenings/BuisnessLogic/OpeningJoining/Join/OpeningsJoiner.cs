@@ -75,6 +75,9 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningJoining.J
         private ElementPair JoinOpenings(List<ElementPair> openingPairs)
         {
             ElementPair newOpening = null;
+            // The input pairs' openings before their reset below, given back when the join is
+            // rolled back.
+            var resetOpenings = new List<Tuple<ElementPair, string, int>>();
             try
             {
                 Autodesk.Revit.DB.FamilySymbol fs = null;
@@ -175,6 +178,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningJoining.J
                             // opening.
                             openingPairs.ForEach(x =>
                             {
+                                resetOpenings.Add(Tuple.Create(x, x.GUID, x.Id));
                                 x.ResetOpening();
                             });
 
@@ -225,6 +229,15 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningJoining.J
             catch (Exception ex)
             {
                 _coCore.DocH.CommitSubTransaction(isRoleBackPerformed: true);
+                newOpening = null;
+                // The rollback restores the deleted input openings, so the reset pairs point at
+                // them again.
+                resetOpenings.ForEach(x =>
+                {
+                    x.Item1.GUID = x.Item2;
+                    x.Item1.Id = x.Item3;
+                    x.Item1.oElement = _coCore.DocH.Doc.GetElement(x.Item2);
+                });
             }
             return newOpening;
         }
