@@ -126,6 +126,10 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
                         _coCore.DocH.CommitSubTransaction(true);
                         item.PairStateType = ElementChangeType.Delete;
                     }
+                    else
+                    {
+                        _coCore.DocH.CommitSubTransaction(true);
+                    }
 
                     result = new OpeningUpdateResult()
                     {
