@@ -120,6 +120,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
         private ElementPair ReinsertOpening(ElementPair item)
         {
             ElementPair newPair = null;
+            bool subTransactionClosed = false;
             
             try
             {
@@ -160,6 +161,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
                         // Committed before the dimensions are written, so from here on a failure
                         // no longer rolls back the new opening.
                         _coCore.DocH.CommitSubTransaction(false);
+                        subTransactionClosed = true;
 
                         if (opCrDtResult.DimAndShape != null)
                         {
@@ -186,10 +188,9 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
                             item.Depth = opCrDtResult.DimAndShape.Depth;
                             item.InsertedDimentions.Depth = opCrDtResult.DimAndShape.Depth;
                             item.InsertedDimentions.PartialDepthCutout = opCrDtResult.DimAndShape.PartialDepthCutout;
-                            // This call runs while item.oElement still refers to the deleted
-                            // opening; the new instance is only assigned to the item on the next
-                            // line.
-                            opCrDtResult.DimAndShape.SetDimensions(item.oElement);
+                            // Dimensions are written to the new instance; it is assigned to the
+                            // item on the next line.
+                            opCrDtResult.DimAndShape.SetDimensions(opCrDtResult.Instance);
                         }
 
                         item.oElement = opCrDtResult.Instance;
@@ -209,9 +210,14 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
             }
             catch (Exception e)
             {
-                // Any exception is absorbed, the sub-transaction is committed with true and null
-                // is returned, so the caller reports the same outcome as a failed insertion.
-                _coCore.DocH.CommitSubTransaction(true);
+                // Any exception is traced, the sub-transaction is committed with true unless it
+                // was already committed, and null is returned, so the caller reports the same
+                // outcome as a failed insertion.
+                System.Diagnostics.Trace.TraceError(e.ToString());
+                if (!subTransactionClosed)
+                {
+                    _coCore.DocH.CommitSubTransaction(true);
+                }
             }
 
             return newPair;
