@@ -103,6 +103,23 @@ namespace EvmeVik.Tests.CutOpening
         }
 
         /// <summary>
+        /// An ordinary pipe, without the fabrication sizes, is measured by its outside diameter:
+        /// its round opening where it crosses the floor is as wide as the pipe (0.33).
+        /// </summary>
+        [Fact]
+        public void AnOrdinaryPipeWithoutFabricationSizesGetsItsRoundOpening()
+        {
+            string report = SaveReaderReport((25, 12));
+
+            ((IDisposable)InsertModifyFromReport(report).formInsertModify).Dispose();
+
+            FamilyInstance opening = Assert.Single(Openings());
+            Assert.Equal("Round Face Opening", opening.Symbol.Name);
+            Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(25, 5, 9)));
+            Assert.Equal(0.33, opening.LookupParameter("D").AsDouble(), 3);
+        }
+
+        /// <summary>
         /// A report read after one of its ducts was deleted: the pair is offered, and the insert
         /// leaves it as an excluded row (not found in the model) instead of an opening where the
         /// duct was.

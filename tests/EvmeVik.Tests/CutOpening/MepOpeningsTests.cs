@@ -45,6 +45,12 @@ namespace EvmeVik.Tests.CutOpening
     <param builtin='FABRICATION_PART_WIDTH' name='Width' storage='Double' spec='spec:Length'>0.33</param>
     <param builtin='FABRICATION_PART_HEIGHT' name='Height' storage='Double' spec='spec:Length'>0.33</param>
   </element>
+  <element class='Pipe' id='25' name='Pipe' category='OST_PipeCurves'>
+    <curve from='25 5 5' to='25 5 15' />
+    <box min='24.835 4.835 5' max='25.165 5.165 15' />
+    <param builtin='RBS_PIPE_OUTER_DIAMETER' name='Outside Diameter' storage='Double' spec='spec:Length'>0.33</param>
+    <param builtin='RBS_PIPE_INNER_DIAM_PARAM' name='Inside Diameter' storage='Double' spec='spec:Length'>0.3</param>
+  </element>
   <element class='Family' id='30' name='M_Rectangular Face Opening' category='OST_GenericModel' />
   <element class='Family' id='32' name='M_Round Face Opening' category='OST_GenericModel' />
   <element class='FamilySymbol' id='33' name='Round Face Opening' category='OST_GenericModel' family='32' size='1 0.656 1'>

@@ -157,12 +157,17 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.Providers.Dimens
                             else
                             {
                                 // Pipe curves read the fabrication width and height parameters as
-                                // outer size and wall; other curves use the outer diameter, which
+                                // outer size and wall, falling back to the outer diameter when the
+                                // width is absent; other curves use the outer diameter, which
                                 // has no value for rectangular ducts and trays.
                                 if (cuttingElement.oElement.Category.Id.IntegerValue == (int)BuiltInCategory.OST_PipeCurves)
                                 {
                                     hext = ParameterUtilsAc.GetParameterValue(cuttingElement.oElement, BuiltInParameter.FABRICATION_PART_WIDTH) as double?;
                                     thickness = ParameterUtilsAc.GetParameterValue(cuttingElement.oElement, BuiltInParameter.FABRICATION_PART_HEIGHT) as double?;
+                                    if (!hext.HasValue)
+                                    {
+                                        hext = MepCurveUtils.GetPipeOuterDiameter(cuttingElement.oElement);
+                                    }
                                 }
                                 else
                                 {
