@@ -195,7 +195,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.Providers.Fittin
                     {
                         // An opposite-direction match stores the negated connector Z, so the host
                         // normal follows the connector.
-                        hostNormal = c.CoordinateSystem.BasisZ.Negate();
+                        hostNormal = _coCore.BimParser.TransformPairVecFunc(pair, c.CoordinateSystem.BasisZ).Negate();
                     }
                 }
 
