@@ -663,14 +663,14 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.Providers
                             ifcData.WHVectors = CalculateWHVectors(ifcData, true);
                             if(ifcData.WHVectors != null)
                             {
-                                if(loops.All(edge => false))
+                                if(loops.All(loop => loop.All(edge => edge is Arc)))
                                 {
                                     CalculateDiameter(ifcData, loops);
 
                                     if(!ifcData.Dimention0.IsDoublesEqual(0))
                                         return ifcData;
                                 }
-                                else if(loops.All(edge => false) &&
+                                else if(loops.All(loop => loop.All(edge => edge is Line)) &&
                                     loops[0].AreCurveDirectionWithAngle0or90())
                                 {
                                     CalculateDimensionsByBoundingPlanes(ifcData);
@@ -942,8 +942,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.Providers
                 }
 
                 var planarfaces = faces.Select(item => new { item, pf = item as PlanarFace }).Where(b => b.pf != null).Select(b => b.item);
-                // With other than two planar faces, the new InsertElementData is returned without
-                // location, size or shape.
+                // With other than two planar faces, no location is found and null is returned.
                 if(planarfaces.Count() == 2)
                 {
                     List<PointsPair> planarfacesEdges = new List<PointsPair>();
@@ -1000,7 +999,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.Providers
                     ifcData.Category = (BuiltInCategory)element.Category.Id.IntegerValue;
                 }
 
-                return ifcData;
+                return ifcData.LocationPoints != null ? ifcData : null;
             }
             catch(Exception)
             {
