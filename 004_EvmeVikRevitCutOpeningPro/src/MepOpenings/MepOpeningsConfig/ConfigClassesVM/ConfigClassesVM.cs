@@ -150,7 +150,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
                             {
                                 offsetSettingsList.Last().To = lastTo < toWidth || DoubleUtilities.IsDoublesEqual(lastTo - toWidth, 0)
                                     ? toWidth
-                                    : lastId;
+                                    : lastTo;
                             }
                             else
                             {
@@ -770,7 +770,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
                         {
                             offsetSettingsList.Last().To = lastTo < toWidth || DoubleUtilities.IsDoublesEqual(lastTo - toWidth, 0)
                                 ? toWidth
-                                : lastId;
+                                : lastTo;
                         }
                         else
                         {
