@@ -325,11 +325,11 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
                 // The default set is stored as "DefaultConfiguration.xml", without the space. This
                 // matches the file that Get opens for "Default Configuration" and the static
                 // _configFileName.
-                if (ConfigurationName == "Default Configuration" && name == "Default Configuration")
+                if (ConfigurationName == "Default Configuration" && (name == "Default Configuration" || string.IsNullOrWhiteSpace(name)))
                     name = "DefaultConfiguration";
 
-                // With no explicit name, the file is named after ConfigurationName. A set is
-                // therefore saved under its display name unless the caller overrides it.
+                // With no explicit name, the file is named after ConfigurationName. A set other
+                // than the default is therefore saved under its display name unless the caller overrides it.
                 if (string.IsNullOrWhiteSpace(name))
                     ApplicationData.SerializeXmlWithPath(this, System.IO.Path.Combine(directory, ConfigurationName + ".xml"));
                 else
@@ -974,7 +974,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
                     this.AssignDefaultMarkingValueIfNeeded(elementPair);
                     if (!CollectionUtils.IsNullOrEmptyIList(elementPair.SubElementPairs))
                     {
-                        this.AssignParametersIfNeeded(elementPair.SubElementPairs);
+                        this.AssignDefaultMarkingValueIfNeeded(elementPair.SubElementPairs);
                     }
                 }
             }
