@@ -53,8 +53,8 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
         {
             From = Items.Count == 0 ? 0 : Items.Last().To,
             To = (Items.Count == 0 ? 0 : Items.Last().To) + (doubleOpeningShape.Doc.DisplayUnitSystem == DisplayUnit.IMPERIAL
-                ? GlobalParametersOpenings.AdditionToOffsetM
-                : GlobalParametersOpenings.AdditionToOffsetI),
+                ? GlobalParametersOpenings.AdditionToOffsetI
+                : GlobalParametersOpenings.AdditionToOffsetM),
             Insulation = doubleOpeningShape.Insulation
         };
         /// <summary>
@@ -641,8 +641,8 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
         {
             From = Items.Count == 0 ? 0 : Items.Last().To,
             To = (Items.Count == 0 ? 0 : Items.Last().To) + (doubleOpeningShape.Doc.DisplayUnitSystem == DisplayUnit.IMPERIAL
-                    ? GlobalParametersOpenings.AdditionToOffsetM
-                    : GlobalParametersOpenings.AdditionToOffsetI),
+                    ? GlobalParametersOpenings.AdditionToOffsetI
+                    : GlobalParametersOpenings.AdditionToOffsetM),
             Insulation = doubleOpeningShape.Insulation,
             CutOffset = doubleOpeningShape.Insulation,
         };

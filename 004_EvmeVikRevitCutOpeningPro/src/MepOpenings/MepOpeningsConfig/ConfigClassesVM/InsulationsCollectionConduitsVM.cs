@@ -142,7 +142,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
                 if (insList.Count > 0)
                 {
                     maxIns = insList.Max(x => x.Insulation);
-                    insVm.Insulation = maxIns + (displayUnits == Autodesk.Revit.DB.DisplayUnit.IMPERIAL ? GlobalParametersOpenings.AdditionToInsulationM : GlobalParametersOpenings.AdditionToInsulationI);
+                    insVm.Insulation = maxIns + (displayUnits == Autodesk.Revit.DB.DisplayUnit.IMPERIAL ? GlobalParametersOpenings.AdditionToInsulationI : GlobalParametersOpenings.AdditionToInsulationM);
                 }
                 else
                     insVm.Insulation = 0.0;
