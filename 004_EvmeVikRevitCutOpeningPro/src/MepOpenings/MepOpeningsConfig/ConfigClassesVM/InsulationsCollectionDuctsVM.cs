@@ -50,6 +50,8 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
             get => _insulations;
             set
             {
+                if (_insulations != null)
+                    _insulations.ItemPropertyChanged -= Insulations_ItemPropertyChanged;
                 SetProperty(ref _insulations, value);
                 if(_insulations != null)
                 {
@@ -179,7 +181,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
                     if (insList.Count > 0)
                     {
                         maxIns = insList.Max(x => x.Insulation);
-                        insVm.Insulation = maxIns + (displayUnits == Autodesk.Revit.DB.DisplayUnit.IMPERIAL ? GlobalParametersOpenings.AdditionToInsulationM : GlobalParametersOpenings.AdditionToInsulationI);
+                        insVm.Insulation = maxIns + (displayUnits == Autodesk.Revit.DB.DisplayUnit.IMPERIAL ? GlobalParametersOpenings.AdditionToInsulationI : GlobalParametersOpenings.AdditionToInsulationM);
                     }
                     else
                         insVm.Insulation = 0.0;
