@@ -41,6 +41,10 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
          get { return _insulations; }
          set
          {
+            if (_insulations != null)
+            {
+               _insulations.ItemPropertyChanged -= Insulations_ItemPropertyChanged;
+            }
             SetProperty(ref _insulations, value);
             if (_insulations != null)
             {
