@@ -172,7 +172,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
 
                   if (lastFrom > min && lastTo < min)
                   {
-                     itemsList.Last().To = lastFrom < max || DoubleUtilities.IsDoublesEqual(lastFrom - max, 0.0) ? max : lastTo;
+                     itemsList.Last().To = lastFrom < max || DoubleUtilities.IsDoublesEqual(lastFrom - max, 0.0) ? max : lastFrom;
                   }
                   else
                   {
