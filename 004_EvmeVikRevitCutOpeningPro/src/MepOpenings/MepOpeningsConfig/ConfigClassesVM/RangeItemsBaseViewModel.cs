@@ -66,9 +66,11 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
         {
             get => _items;
             // Every assignment subscribes the handler to the new collection. The old collection's
-            // handler is never detached, so it stays hooked to a list no longer shown.
+            // handler is detached first, so only the shown list stays hooked.
             set
             {
+                if (_items != null)
+                    _items.ItemPropertyChanged -= Items_ItemPropertyChanged;
                 SetProperty(ref _items, value);
                 // Runs after the new list is stored, so overrides see the updated Items.
                 ItemsPropertyChanged();
