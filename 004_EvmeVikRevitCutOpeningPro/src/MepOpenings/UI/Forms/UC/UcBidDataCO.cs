@@ -226,7 +226,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.UC
                             if (dataBoundItem != null && dataBoundItem.Row != null && (dataBoundItem.Row["globalCaptionOpeningShape"] != null && !string.IsNullOrWhiteSpace(dataBoundItem.Row["globalCaptionOpeningShape"].ToString())))
                             {
                               OpeningShape result = OpeningShape.Rectangle;
-                              if (Enum.TryParse<OpeningShape>(dataBoundItem.Row["globalCaptionOpeningShape"].ToString(), out result))
+                              if (GlobalParametersOpenings.EnumTryParse<OpeningShape>(dataBoundItem.Row["globalCaptionOpeningShape"].ToString(), out result))
                                 openingShape = result;
                             }
                           }
@@ -1023,13 +1023,13 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.UC
             // The grid values are applied to the pair before calculating. A value that does not
             // parse leaves the pair's setting as it was.
             CalculationSystem result = pair.ElevationSystem;
-            if (Enum.TryParse<CalculationSystem>(DgvUtils.GetRowValue<string>(row, "globalElevationCalculationType"), out result))
+            if (GlobalParametersOpenings.EnumTryParse<CalculationSystem>(DgvUtils.GetRowValue<string>(row, "globalElevationCalculationType"), out result))
               pair.ElevationSystem = result;
           }
           if (this.dataGridView.Columns.Contains("globalElevationCalculationPosition"))
           {
             CalculationType result = pair.ElevationPosition;
-            if (Enum.TryParse<CalculationType>(DgvUtils.GetRowValue<string>(row, "globalElevationCalculationPosition"), out result))
+            if (GlobalParametersOpenings.EnumTryParse<CalculationType>(DgvUtils.GetRowValue<string>(row, "globalElevationCalculationPosition"), out result))
               pair.ElevationPosition = result;
           }
           string openingTypeSymbol;
@@ -1402,7 +1402,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.UC
         List<ParameterInfo> source = cuttingElementRow.Cells["ParameterInfoList"].Value as List<ParameterInfo>;
         foreach (ParameterInfo selectedParameter in this.BidDataHolder.SelectedParameters)
         {
-          ParameterInfo itemToCheck = source.Find((Predicate<ParameterInfo>) (p => selectedParameter.IsEqual(p)));
+          ParameterInfo itemToCheck = source?.Find((Predicate<ParameterInfo>) (p => selectedParameter.IsEqual(p)));
           if (itemToCheck != null)
           {
             // Doubles are re-read from the model so the exported number is current, not the grid
