@@ -81,7 +81,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Collections
         /// </summary>
         public static void SaveElementPairsWithUpdateExisting(Autodesk.Revit.DB.Document doc, List<ElementPair> elementPairs)
         {
-            List<ElementPair> oldElemPairs = ReadElementPairCollectionForDocument(doc);
+            List<ElementPair> oldElemPairs = ReadElementPairCollectionForDocument(doc, true);
             ModelDataAnalyzerOld.UpdateElementPairEntries(elementPairs, ref oldElemPairs);
 
             if (oldElemPairs.IsNullOrEmptyIList())
@@ -142,6 +142,11 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Collections
         /// </summary>
         public static List<ElementPair> ReadElementPairCollectionForDocument(Autodesk.Revit.DB.Document doc)
         {
+            return ReadElementPairCollectionForDocument(doc, false);
+        }
+
+        private static List<ElementPair> ReadElementPairCollectionForDocument(Autodesk.Revit.DB.Document doc, bool rethrowOnError)
+        {
             try
             {
                 var schemaEntites = EvmeVik.ElementUtils.PersistanceUtils.DataStorageUtils.GetSchemaEntities(doc, GetOrCreateSchema());
@@ -169,7 +174,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Collections
                     }
                 }
             }
-            catch { }
+            catch { if (rethrowOnError) throw; }
 
             return null;
         }
