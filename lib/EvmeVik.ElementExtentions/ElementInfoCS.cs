@@ -52,6 +52,7 @@ namespace EvmeVik.ElementExtentions
         public string Phase { get; set; }
         public string SystemName { get; set; }
         public string SystemType { get; set; }
+        public string SpaceName { get; set; }
         public string SpaceNumber { get; set; }
         public string ZoneName { get; set; }
 

@@ -189,7 +189,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.CuttingElements
 				} else if (parameter.Name == "System Type") {
 					parameter.Value = elementInfo.SystemType;
 				}  else if (parameter.Name == "Space Name") {
-					parameter.Value = elementInfo.SystemName;
+					parameter.Value = elementInfo.SpaceName;
 				} else if (parameter.Name == "Space Number") {
 					parameter.Value = elementInfo.SpaceNumber;
 				} else if (parameter.Name == "Zone Name") {
@@ -259,7 +259,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.CuttingElements
 					} else if (parameter.Name == "System Type") {
 						elementInfo.SystemType = parameter.Value;
 					} else if (parameter.Name == "Space Name") {
-						elementInfo.SystemName = parameter.Value;
+						elementInfo.SpaceName = parameter.Value;
 					} else if (parameter.Name == "Space Number") {
 						elementInfo.SpaceNumber = parameter.Value;
 					} else if (parameter.Name == "Zone Name") {
