@@ -45,7 +45,7 @@ public partial class ElementPair : IPair
 			if (oElement != null)
 			{
 				List<MEPCurve> list = DamperUtils.GetStartAndEndMepCurvesForElementWith2Connectors(oElement);
-				if (CollectionUtils.IsNullOrEmptyIList(list) && list.Count != 2)
+				if (CollectionUtils.IsNullOrEmptyIList(list) || list.Count != 2)
 				{
 					PairStateType = ElementChangeType.NotConnected;
 					return;
@@ -495,6 +495,7 @@ public partial class ElementPair : IPair
 											if (EvmeVik.Revit.Extentions.MEP.DuctAccesories.Utilities.CheckIfPipeWillStillHaveSomeDistanceAfterDamperMove(locationCurveLine, meanPoint, insertOriginPoint, minDistanceFromAxisToPoint))
 											{
 												MoveElement(oElement.Document, oElement.Id, xYZ);
+												InsertedPoint = new XYZPoint(meanPoint);
 												if (ChangeTypes.Contains(ElementChangeType.ChangePosition))
 												{
 													ChangeTypes.Remove(ElementChangeType.ChangePosition);
