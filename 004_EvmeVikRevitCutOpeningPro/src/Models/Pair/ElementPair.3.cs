@@ -132,9 +132,9 @@ public partial class ElementPair : IPair
             {
                 if (CuttingElement.oElement != null)
                 {
-                    // The thickness is read from the opening element but compared with the value
+                    // The thickness is read from the cutting element and compared with the value
                     // stored on the cutting element.
-                    newInsulationThickness = oElement.GetInsullationThickness();
+                    newInsulationThickness = CuttingElement.oElement.GetInsullationThickness();
 
                     var insulationChanged = !newInsulationThickness.IsDoublesEqual(CuttingElement.InsulationThickness);
                     if (insulationChanged)
