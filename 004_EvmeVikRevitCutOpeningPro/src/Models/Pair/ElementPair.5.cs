@@ -271,13 +271,14 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
             // Both lists are filled by the call, and a full crossing yields exactly two points.
             FindIntersectionPointAndFaces(uiApp, ref intersectingFaces, ref intersectingPoints);
 
-            // An exported opening passes this check even when fewer than two points were found.
-            // The indexing of intersectingPoints and intersectingFaces below still assumes two
-            // points and one face.
-            if (/*Нашли грани*/
+            // The indexing of intersectingPoints and intersectingFaces below assumes two points
+            // and one face, so an exported opening also needs them.
+            if (intersectingFaces != null && intersectingFaces.Count > 0
+                && intersectingPoints != null && intersectingPoints.Count >= 2
+                && (/*Нашли грани*/
                 (intersectingPoints != null && intersectingPoints.Count == 2)
                 || /*Или импорт*/
-                (OpeningStatus == OpeningType.Exported))
+                (OpeningStatus == OpeningType.Exported)))
             {
                 double hostThickness = HostObjectUtilities.GetHostThickness(HostElement.oElement);
                 XYZ insertionPoint = null;
@@ -705,7 +706,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
                                     link_cop = docManager.DocH.GetRVTInstanceForCuttingElement(eleCP) as Instance;
                                 }
 
-                                if (link_cop == null) { eleCP.PairStateType = ElementChangeType.DeletedLinkedFileInstance; }
+                                if (!string.IsNullOrWhiteSpace(eleCP.CuttingElement.LinkedDocInstancesGUID) && link_cop == null) { eleCP.PairStateType = ElementChangeType.DeletedLinkedFileInstance; }
                                 else if (eleCP.CuttingElement.oElement == null) { eleCP.PairStateType = ElementChangeType.Delete; }
                                 else { eleCP.PairStateType = ElementChangeType.Add; }
                             }
