@@ -20,6 +20,8 @@ namespace Autodesk.Revit.DB
 
         public bool HasStarted() => _status == TransactionStatus.Started;
 
+        public bool HasEnded() => _status == TransactionStatus.Committed || _status == TransactionStatus.RolledBack;
+
         public TransactionStatus Start()
         {
             if (_status == TransactionStatus.Started) throw new Exceptions.InvalidOperationException("The transaction has already started.");

@@ -107,16 +107,17 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
                                             catch
                                             {
                                                 subtrans.RollBack();
+                                                insertedFamilyInstance = null;
                                             }
                                         }
                                         catch
                                         {
-                                            // ignored
+                                            if (subtrans.HasStarted() && !subtrans.HasEnded())
+                                                subtrans.RollBack();
                                         }
 
-                                        // This runs even when the sub-transaction was rolled back,
-                                        // because the variable still holds the reference from
-                                        // NewFamilyInstance.
+                                        // A rollback after creation clears the variable, so
+                                        // only a committed instance is handled here.
                                         if (insertedFamilyInstance != null)
                                         {
                                             try
