@@ -212,10 +212,11 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
 					}
 				}
 
-				double newCutOffset = 0;
-				double newCutAdditionalTopOffset = 0;
-				double newCutAdditionalBottomOffset = 0;
-				double newDepthOffset = 0;
+				bool definedSizeOffsets = this.OpeningDimensionsType == OpeningSizeType.DefinedSize;
+				double newCutOffset = definedSizeOffsets ? 0 : this.CutOffset;
+				double newCutAdditionalTopOffset = definedSizeOffsets ? 0 : this.AdditionalTopCutOffset;
+				double newCutAdditionalBottomOffset = definedSizeOffsets ? 0 : this.AdditionalBottomCutOffset;
+				double newDepthOffset = definedSizeOffsets ? 0 : this.DepthOffset;
 				ElementChangeType offsetChange = CheckForCutOffset(ref newCutOffset, ref newCutAdditionalTopOffset, ref newCutAdditionalBottomOffset, ref newDepthOffset);
 				if (offsetChange != ElementChangeType.None)
 				{
@@ -573,7 +574,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
 
 					// The parameters are checked in a fixed order and checking stops at the first
 					// difference. The new* values after that point keep whatever the caller passed
-					// in, usually 0.
+					// in; UpdatePair passes the stored offsets.
 					if (offsetChange == ElementChangeType.None)
 					{
 						parameter = ParameterUtilsAc.GetMultiLanguageParameter(oElement, GlobalParametersOpenings.ParameterName_Additional_Top_Cut_Offset);
