@@ -110,19 +110,22 @@ namespace EvmeVik.Revit.CutOpeningPro.Services.HtmlParser
             if (InputOutputUtilities.FileExists(fullFilePath) &&
                 CutDocuments != null && CutDocuments.DocH.AllDocuments != null && OpenHtmlDocument(ref fullFilePath))
             {
-                var htmlDoc = _wbData.Document;
-
                 try
                 {
-                    // Pumps the message loop so the browser can finish loading before rows are
+                    // Pumps the message loop until the browser has finished loading, before rows are
                     // queried. A failure here is ignored, and the rows are read whatever state the
                     // document is in.
-                    Application.DoEvents();
+                    while (_wbData.ReadyState != WebBrowserReadyState.Complete)
+                    {
+                        Application.DoEvents();
+                    }
                 }
                 catch
                 {
                     //ignored
                 }
+
+                var htmlDoc = _wbData.Document;
 
                 var htmlTableRowElems = htmlDoc.GetElementsByTagName("tr");
 
@@ -213,8 +216,12 @@ namespace EvmeVik.Revit.CutOpeningPro.Services.HtmlParser
 
             foreach (HtmlElement row in htmlTableRowElems)
             {
-                // Rows with fewer cells than the larger column index throw here. Header rows
-                // therefore only pass if they have enough cells.
+                // Rows with too few cells for both column indexes, such as header rows, are skipped.
+                if (row.Children.Count <= Math.Max(pipeColumnIndex, hostColumnIndex))
+                {
+                    continue;
+                }
+
                 var cuttingCharmCell = row.Children[pipeColumnIndex];
 
                 if (cuttingCharmCell.InnerText != null)
