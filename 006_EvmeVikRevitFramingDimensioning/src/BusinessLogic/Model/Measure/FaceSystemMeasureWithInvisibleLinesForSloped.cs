@@ -68,6 +68,9 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Measure
         /// </summary>
         public Reference GetLineReference(XYZ point, XYZ direction)
         {
+            if (_lineInModelAndLineInGeometry == null)
+                InitLines();
+
             var linesByDirection =
                 _lineInModelAndLineInGeometry.FindAll(x => x.Item1.Direction.IsVectorsPerpendicular(direction));
 
