@@ -48,6 +48,7 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule
                         if (dim?.Segments != null && dim.NumberOfSegments >= 2 && dim.NumberOfSegments >= settings.MinimumNumberOfEqualSegmentsToSplit)
                         {
                             SubTransaction Stran = Extentions.Utilities.SubTransactionUtilities.Start(v.Document);
+                            int resCountBefore = res.Count;
                             try
                             {
                                 List<ReferenceArray> _groups = GetEqualSegments(dim);
@@ -199,11 +200,21 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Rule
                                     // created without a negative segment.
                                     DocumentUtils.DeleteElement(dim);
                                 }
+                                Extentions.Utilities.SubTransactionUtilities.Commit(Stran);
                             }
                             finally
                             {
-                                // Runs after a rollback as well as after success.
-                                Extentions.Utilities.SubTransactionUtilities.Commit(Stran);
+                                // Rolls back a sub-transaction left open by an exception.
+                                if (Stran != null && Stran.GetStatus() == TransactionStatus.Started)
+                                {
+                                    Extentions.Utilities.SubTransactionUtilities.RollBack(Stran);
+                                }
+                                // Dimensions made in a rolled-back sub-transaction no longer exist,
+                                // so they are not returned.
+                                if (Stran != null && Stran.GetStatus() == TransactionStatus.RolledBack)
+                                {
+                                    res.RemoveRange(resCountBefore, res.Count - resCountBefore);
+                                }
                             }
                         }
                     }
