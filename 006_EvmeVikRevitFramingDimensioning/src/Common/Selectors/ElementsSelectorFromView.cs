@@ -58,12 +58,13 @@ namespace EvmeVik.Revit.FramingDimensioning.Common.Selectors
                     var linkedInstances = _view.Document.GetLinkedDocumentsInstances().WhereNotNullCastExt<RevitLinkInstance>();
                     foreach (var linkInstance in linkedInstances)
                     {
-                        // The collector exports the whole view, not one link, so each loaded link
-                        // appends the same set again.
+                        // The collector exports the whole view, not one link, so the set is
+                        // appended once for the first loaded link.
                         if (linkInstance.GetLinkDocument() is not null)
                         {
                             var linkedElements = new LinkedElementsInViewCollector(new UIDocument(_view.Document)).GetVisibleElements();
                             elements = elements.Concat(linkedElements);
+                            break;
                         }
                     }
                 }
