@@ -42,7 +42,7 @@ namespace EvmeVik.Revit.FramingDimensioning.Common.Selectors
 
             return ctx.Elements
                         .Where(x => x.Category != null)
-                        .DistinctByExt(x => x.Id)
+                        .DistinctByExt(x => new { x.Document.PathName, x.Id })
                         .Select(x => new ElementOrLinkedElement(x, _parentDocument))
                         .ToList();
         }
