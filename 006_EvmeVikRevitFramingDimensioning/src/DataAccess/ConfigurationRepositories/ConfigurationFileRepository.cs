@@ -35,7 +35,7 @@ namespace EvmeVik.Revit.FramingDimensioning.DataAccess.ConfigurationRepositories
             return DeserializeConfigurations(fileNames.Select(n => Path.GetFileNameWithoutExtension(n)));
         }
 
-        public Maybe<T> Get(string name) => Maybe<T>.Some(DeserializeConfiguration(name).Value);
+        public Maybe<T> Get(string name) => DeserializeConfiguration(name);
 
         public void Delete(object name)
         {
