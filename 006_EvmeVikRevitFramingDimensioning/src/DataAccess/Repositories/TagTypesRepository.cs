@@ -60,7 +60,7 @@ public class TagTypesRepository: IDimensionTypesRepository {
         var dimensionTypeGet = Get(id);
         DimensionType? result = null;
         // A found id is resolved against the document and cast to DimensionType.
-        dimensionTypeGet.Do(d => result = (DimensionType?) _documentProvider.Provide().GetElement(d.Id));
+        dimensionTypeGet.Do(d => result = _documentProvider.Provide().GetElement(d.Id) as DimensionType);
         // Falls back to the first listed entry, which is always the none model.
         return result ?? (DimensionType) _documentProvider.Provide().GetElement(Get().First().Id);
     }
