@@ -7,6 +7,7 @@ using EvmeVik.Revit.FramingExtensions4D.FrameHost.HostObjAttributes;
 using System.Drawing;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
 using System.Xml.Serialization;
 using System.Windows.Controls;
 using System.Windows;
@@ -144,6 +145,10 @@ namespace Ac.Revit.Framing4D.UI.ViewModels
 
 		private HostObjAttributes _frameHostType;
 
+		[DllImport("gdi32.dll")]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		private static extern bool DeleteObject(IntPtr hObject);
+
 		[XmlIgnore]
 		public BitmapSource PreviewImage
 		{
@@ -205,7 +210,15 @@ namespace Ac.Revit.Framing4D.UI.ViewModels
 			if (previewImage != null)
 			{
 				// The HBITMAP is turned into a 32 by 32 WPF source for list display.
-				_previewImage = Imaging.CreateBitmapSourceFromHBitmap(previewImage.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight(32, 32));
+				IntPtr hBitmap = previewImage.GetHbitmap();
+				try
+				{
+					_previewImage = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromWidthAndHeight(32, 32));
+				}
+				finally
+				{
+					DeleteObject(hBitmap);
+				}
 			}
 		}
 	}
