@@ -42,6 +42,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.Manager
         public bool HadConflictsAndWasResolved = false;
         public static bool CurrentConfigIsT4R = false;
         private bool _checkForChangedCopiesAfteMmainAssemblyUpdate = false;
+        private bool _stoppedByUser = false;
 
 
         public SmartAssembliesAssemblyManager(MainAssemblyAndCopies main, Transaction tr,  ISmartDimensionsAvailableParameterFilters documentParametersProvider, bool checkForChangedCopiesAfterMainAssemblyUpdate = false) : base(main)
@@ -62,6 +63,12 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.Manager
         {
             try
             {
+                // Without a progress window nothing clears the flag, so one left set by an earlier
+                // progress is cleared here; only a Cancel in this check's prompt stops it then.
+                if (!Progress.IsShown)
+                {
+                    Progress.WasTerminatedByUser = false;
+                }
 
                 bool usePreviousAnswer = false;
                 bool lastAnswer = false;
@@ -88,6 +95,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.Manager
                             if (!usePreviousAnswer)
                             {
                                 deleteAndMakeNew = PromtUserToMakeNewOrEqualizeToMain(ass, out usePreviousAnswer);
+                                if (!deleteAndMakeNew && Progress.WasTerminatedByUser)
+                                {
+                                    _stoppedByUser = true;
+                                    return;
+                                }
                                 if (usePreviousAnswer)
                                 {
                                     lastAnswer = deleteAndMakeNew;
@@ -124,8 +136,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.Manager
 
                         }
 
-                        // Cancel in the prompt sets WasTerminatedByUser, so this check ends the
-                        // loop right after the copy the user cancelled on.
+                        // Cancel in the progress window sets WasTerminatedByUser, so this check ends the
+                        // loop right after the current copy.
                         if (Progress.IsShown && Progress.WasTerminatedByUser)
                         {
                             return;
@@ -182,6 +194,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.Manager
 
             try
             {
+                // A Cancel in the check run from the constructor stops the whole update.
+                if (_stoppedByUser)
+                {
+                    return;
+                }
                 CheckAndFixSituationWhenMainAssemblieJumpedToOtherAssembly();
                 if (_mainAssemblyAndCopies.MainAssemblie != null && _mainAssemblyAndCopies.AllAssembliesOfMainType.Any())
                 {
@@ -193,7 +210,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.Manager
                     {
                         CheckForChangedCopies();
 
-                        if (Progress.IsShown && Progress.WasTerminatedByUser)
+                        if (_stoppedByUser || Progress.IsShown && Progress.WasTerminatedByUser)
                         {
                             return;
                         }
@@ -390,8 +407,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.Manager
 
 
         /// <summary>
-        /// Returns true for Yes. Closing the dialog without a button, or pressing Cancel while
-        /// progress is shown, sets WasTerminatedByUser so the callers stop. The progress window is
+        /// Returns true for Yes. Closing the dialog without a button, or pressing Cancel, sets
+        /// WasTerminatedByUser so the callers stop. The progress window is
         /// hidden while the dialog is open so it cannot cover it.
         /// </summary>
         public static bool PromtUserToMakeNewOrEqualizeToMain(AssemblyInstance ass, out bool useAnswerForNextConflicts)
@@ -449,13 +466,14 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Assembly.Manager
                 Progress.WasTerminatedByUser = true;
             }
 
+            if (btn == "Cancel")
+            {
+                Progress.WasTerminatedByUser = true;
+            }
+
             if (progressIsShown)
             {
                 Progress.Show(false);
-                if (btn == "Cancel")
-                {
-                    Progress.WasTerminatedByUser = true;
-                }
             }
 
             return btn == "Yes";
