@@ -36,7 +36,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.DataClasses.Details.Addition
                         // given line and is parallel to the element. Projecting onto it makes skew
                         // lines coplanar, so an intersection point exists.
                         var elLineProjected = EvmeVik.Geometry.ProjectionUtils.LineProjectationOnPlane(Plane.CreateByNormalAndOrigin(line.Direction.CrossProduct(elLine.Direction).Normalize(), line.GetEndPoint(0)), elLine);
-                        intersection = EvmeVik.Geometry.IntersectionUtils.GetLinesIntersectionPoint(line, EvmeVik.Geometry.LineUtils.MakeLineUnbound(elLineProjected));
+                        intersection = EvmeVik.Geometry.IntersectionUtils.GetLinesIntersectionPoint(EvmeVik.Geometry.LineUtils.MakeLineUnbound(line), EvmeVik.Geometry.LineUtils.MakeLineUnbound(elLineProjected));
                     }
                 }
             } catch {
