@@ -13,8 +13,9 @@ namespace EvmeVik.Tests.Framing
 {
     /// <summary>
     /// A stepped wall (0 to 10 along X, 3 high): bottom plate A on the floor from x 0 to 5,
-    /// bottom plate B on the step (its line at 1.075) from x 5 to 10, top plate T; stud 40 at x 7
-    /// stands on A (reaching the floor), stud 41 at x 8 names B as its bottom plate.
+    /// bottom plate B on the step (its line at 1.075) from x 5 to 10, top plate T, and member 33
+    /// (its line at 2, from x 5 to 10) for a lower top plate U; stud 40 at x 7 stands on A
+    /// (reaching the floor), stud 41 at x 8 names B as its bottom plate.
     /// </summary>
     public class StudToPlateReconnectionTests : IDisposable
     {
@@ -32,6 +33,7 @@ namespace EvmeVik.Tests.Framing
                 Member(30, "0 0 0.075", "5 0 0.075", "<box min='0 -0.1 0' max='5 0.1 0.15' />") +
                 Member(31, "5 0 1.075", "10 0 1.075", "<box min='5 -0.1 1' max='10 0.1 1.15' />") +
                 Member(32, "0 0 2.925", "10 0 2.925", "<box min='0 -0.1 2.85' max='10 0.1 3' />") +
+                Member(33, "5 0 2", "10 0 2", "<box min='5 -0.1 1.925' max='10 0.1 2.075' />") +
                 Member(40, "7 0 0", "7 0 2.85", "") + Member(41, "8 0 0", "8 0 2.85", "") + "</model>");
             _doc = TestModels.Load(path);
 
@@ -77,6 +79,17 @@ namespace EvmeVik.Tests.Framing
             Assert.Equal(1.075, Bottom(40), 9);
             Assert.Equal(2.85, ((LocationCurve)_doc.GetElement(new ElementId(40)).Location).Curve.GetEndPoint(1).Z, 9);
             Assert.Equal(0, Bottom(41));
+        }
+
+        [Fact]
+        public void AStudCrossingAStepsBottomAndTopPlateKeepsBothTrims()
+        {
+            _frame.TopPlateSegments.Add(Plate("U", 33));
+
+            Reconnect(true);
+
+            Assert.Equal(1.075, Bottom(40), 9);
+            Assert.Equal(2, ((LocationCurve)_doc.GetElement(new ElementId(40)).Location).Curve.GetEndPoint(1).Z, 9);
         }
     }
 }

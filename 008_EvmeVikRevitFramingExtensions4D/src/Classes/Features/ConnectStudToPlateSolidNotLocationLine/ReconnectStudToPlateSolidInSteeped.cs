@@ -78,8 +78,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Features.ConnectStudToPlateS
                         }
 
                              
-                            // Both trims act on the same studLcLine read before the bottom trim,
-                            // so the top trim does not see a line already shortened at the bottom.
+                            // The top trim reads the stud's location line again after the bottom trim,
+                            // so it works on a line already shortened at the bottom.
                             var intersectedTopPlate = GetLowerIntersectedTopPlate(
                             solidLengthenedTopSegments,
                             studLcLineOnFramePlane,
@@ -95,7 +95,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Features.ConnectStudToPlateS
                                     intersectedTopPlate.SolidLengthenedSegment.PlateSegment.ProfileCurve.GetVector().CrossProduct(_frameManager.FrameHost.Fv.Normal), 
                                     intersectedTopPlate.Intersection);
 
-                            Trim(studLcLine, reconnectToPlane, studBeam);
+                            Trim(studBeam.GetLocationCurveLine(), reconnectToPlane, studBeam);
                         }
                         // End: Try to reconnect stud with intersected with plate solid beam
                     }
