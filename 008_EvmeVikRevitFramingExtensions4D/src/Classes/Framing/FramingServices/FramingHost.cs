@@ -249,6 +249,8 @@ public class FramingHost
                 if (reinforcementAreas != null)
                 {
                     var normVector = reinforcementAreas.Normal;
+                    if (normVector.IsAlmostEqualTo(XYZ.BasisZ) || normVector.IsAlmostEqualTo(XYZ.BasisZ.Negate()))
+                        normVector = XYZ.BasisY;
 
                     // The run is Z × normal. For example, normal (0,1,0) gives (0,0,1) × (0,1,0) =
                     // (-1,0,0).
@@ -264,7 +266,7 @@ public class FramingHost
                     var normVector = realRebar.GetRebarNormal();
                     // A vertical rebar normal would make Z × normal zero, so Y is used instead to
                     // keep a horizontal run.
-                    if (normVector.IsAlmostEqualTo(XYZ.BasisZ))
+                    if (normVector.IsAlmostEqualTo(XYZ.BasisZ) || normVector.IsAlmostEqualTo(XYZ.BasisZ.Negate()))
                         normVector = XYZ.BasisY;
 
                     var locationVector = XYZ.BasisZ.CrossProduct(normVector);
