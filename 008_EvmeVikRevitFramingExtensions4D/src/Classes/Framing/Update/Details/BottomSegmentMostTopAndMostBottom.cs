@@ -20,6 +20,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Framing.Update.Details
       List<Tuple<XYZ, DataClasses.CurveAndVerticalSegment>> segmentsAndVerticalIntersections
     )
     {
+      BottomSegmentsAndVerticalIntersections = segmentsAndVerticalIntersections;
+
       MostTopBeamsWithMostBottomUnder = new List<MostTopBeamAnndMostBottomUnderIt>();
 
       // Every top beam gets an entry, even when there is no bottom beam at its index.
