@@ -17,14 +17,14 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Joins.CustomFramingJoins.Vie
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // The incoming value is not read. A new, empty member is built and returned.
+            // A new member is built from the incoming value and returned.
             EnumerationMember enumItem = new EnumerationMember();
 
-            Enum.TryParse<JoinItemAllignType>(enumItem.ToString(), out JoinItemAllignType changedHostAllignType);
+            Enum.TryParse<JoinItemAllignType>(value?.ToString(), out JoinItemAllignType changedHostAllignType);
 
-            // The member's Value is set to the member itself.
-            enumItem.Value = enumItem;
-            enumItem.Description =enumItem.Description = MultilangEnumerationConv.GetMultilanguageString(enumItem);
+            // The member's Value is set to the parsed alignment type.
+            enumItem.Value = changedHostAllignType;
+            enumItem.Description =enumItem.Description = MultilangEnumerationConv.GetMultilanguageString(enumItem.Value);
 
             return enumItem;
         }
