@@ -49,6 +49,23 @@ namespace EvmeVik.Tests.Framing
         }
 
         [Fact]
+        public void AMigratedSlotIsNotSharedWithAnotherPaddedConfig()
+        {
+            var old = new NumberingSetupConfiguration { Name = "Old" };
+            old.SortAndNumbering.Items.Add(new SelectItemModel<SortAndNumberingType>(SortAndNumberingType.SortStrFramingById, true));
+            old.SortStrFamings.Items.Add(new SelectItemModel<DisplayModel>(new DisplayModel("mark", "Mark"), true));
+            old.Persist("");
+            var plain = new NumberingSetupConfiguration { Name = "Plain" };
+            plain.SortStrFamings.Items.Add(new SelectItemModel<DisplayModel>(new DisplayModel("mark", "Mark"), true));
+            plain.Persist("");
+
+            var loaded = NumberingSetupRepository.GetRepository(null).Configurations.Single(x => x.Item.Name == "Plain").Item;
+
+            Assert.Equal(new[] { "mark", "-1", "-1" }, loaded.SortStrFamings.Items.Select(x => x.Item.Id));
+            Assert.Equal(new[] { true, false, false }, loaded.SortStrFamings.Items.Select(x => x.IsSelected));
+        }
+
+        [Fact]
         public void WithNothingSavedTheDefaultIsWritten()
         {
             var repository = NumberingSetupRepository.GetRepository(null);

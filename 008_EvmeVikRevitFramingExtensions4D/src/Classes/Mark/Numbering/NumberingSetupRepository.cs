@@ -91,6 +91,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Mark.Numbering
 
             foreach (var config in configs)
             {
+                var configDefault = NumberingSetupConfiguration.ConstructDefault();
                 // Older configs may hold fewer sort-string entries than the default. The missing
                 // tail is copied from the default by index. For example, 3 saved and 5 default
                 // gives entries 3 and 4 appended. Existing entries are kept as saved.
@@ -98,7 +99,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Mark.Numbering
                 {
                     for (int i = config.Item.SortStrConnections.Items.Count; i < defaultConfig.SortStrConnections.Items.Count; i++)
                     {
-                        config.Item.SortStrConnections.Items.Add(defaultConfig.SortStrConnections.Items[i]);
+                        config.Item.SortStrConnections.Items.Add(configDefault.SortStrConnections.Items[i]);
                     }
                 }
 
@@ -108,7 +109,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Mark.Numbering
                         i < defaultConfig.SortStrFamings.Items.Count;
                         i++)
                     {
-                        config.Item.SortStrFamings.Items.Add(defaultConfig.SortStrFamings.Items[i]);
+                        config.Item.SortStrFamings.Items.Add(configDefault.SortStrFamings.Items[i]);
                     }
                 }
 
