@@ -96,8 +96,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.Smart
                     List<FrameSide> openingSides = new List<FrameSide>();
                     XYZ direction;
                     // Opening sides are filled only on this path. With an offset given but a
-                    // different spacing type, the list stays empty and indexing it throws, which
-                    // the catch below logs.
+                    // different spacing type, the list stays empty and no side offset is applied.
                     if (additionalOpeningOffset != null && Settings?.SplitSpacingTypeOption.Value == SpacingType.AroundInserts)
                     {
                         (splitPoints, openingSides) = GetSplitPointsWithSideNames(part, out ElementInfo el);
@@ -117,7 +116,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Parts.Split.Strategies.Smart
                         var length = startPoint.GetDistanceInVerctorWithSign(point, direction);
 
 
-                        if (additionalOpeningOffset != null)
+                        if (additionalOpeningOffset != null && openingSides.Count > 0)
                         {
                             
                             // IndexOf returns the first match, so duplicate points all take the
