@@ -174,9 +174,9 @@ public class DetailViewMakeshiftAssemblyUpdater : DetailViewMakeshiftAssemblyCon
         }
         catch (Exception ex)
         {
-            // Any exception still reports success, so callers cannot tell a failed update from a
+            // Any exception reports failure, so callers can tell a failed update from a
             // completed one.
-            return Result.Succeeded;
+            return Result.Failed;
         }
         finally
         {
