@@ -192,7 +192,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Views.MakeshiftAssembly
 
             // When front and back are reversed for this element, the flipped-front transform is
             // used as the base.
-            if (assemblyConfig.GetReverseFrontBackViews(mainElementOfAssembly))
+            if (assemblyConfig.GetReverseFrontBackViews(_mainElementOfAssembly))
                 frontRearLeftRightForAssemblyTransform = fv.ToFlipedFrontViewTransform();
 
             var floorVectors = DetailViewSectionBoxCalculator.GetFloorRoofVectorsAsWall(frontRearLeftRightForAssemblyTransform);
