@@ -57,7 +57,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Views.SmartViews
 
             // Only model categories are collected, so annotation and view-specific elements are
             // never hidden by this pass.
-            ICollection<ElementId> toBeHiddenIds = new FilteredElementCollector(doc)
+            ICollection<ElementId> toBeHiddenIds = new FilteredElementCollector(doc, view.Id)
+          .WhereElementIsNotElementType()
           .WherePasses(filter)
           .Excluding(elementsToInclude.Select(x => x.Id).ToArray())
           .ToElementIds();
@@ -122,12 +123,13 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.Views.SmartViews
             // Elements hosted by visible elements stay visible even when their own category was
             // not selected.
             visibleElements.AddRange(elementsToInclude);
-            collector = new FilteredElementCollector(view.Document);
+            collector = new FilteredElementCollector(view.Document, view.Id);
 
             ElementMulticategoryFilter filter1 = FilteredElementCollectorUtils.ModelCategoriesMultiFilter(view.Document);
-            // This collects from the whole document, not the view, so hidden ids can include
-            // elements that are not in the view.
-            ICollection<ElementId> toBeHiddenIds = collector.WherePasses(filter1)
+            // This collects element instances from the view only, so hidden ids are limited to
+            // elements in the view.
+            ICollection<ElementId> toBeHiddenIds = collector.WhereElementIsNotElementType()
+                                                            .WherePasses(filter1)
                                                             .Excluding(visibleElements.Select(x => x.Id).ToArray())
                                                             .ToElementIds();
             view.HideElements(toBeHiddenIds);
