@@ -361,12 +361,20 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
                     b = gv.tbValue.Text;
                     if (FileNameUtils.IsFileNameValid(b, true))
                     { 
-                        // The old file is removed before saving under the new name. If Persist
-                        // then fails, nothing is caught here and the setup exists only in memory.
-                        base.DeleteFile(a.ConfigurationName);
-                        a.ConfigurationName = b;
-
-                        a.Persist();
+                        // The setup is saved under the new name first. If Persist fails, the old
+                        // name is restored and the old file is kept.
+                        string oldName = a.ConfigurationName;
+                        try
+                        {
+                            a.ConfigurationName = b;
+                            a.Persist();
+                        }
+                        catch
+                        {
+                            a.ConfigurationName = oldName;
+                            return;
+                        }
+                        base.DeleteFile(oldName);
 
                         _defaultConfigName = b;
 
