@@ -456,7 +456,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop
                     // The `as` cast gives null when the deserialized object is not a
                     // SmartViewConfig. That case is handled the same way as a missing file: the
                     // library path is tried next, then the defaults.
-                    config = ApplicationData.DeserializeXml(typeof(AssemblyViewConfig), filePathMetricImperial) as SmartViewConfig;
+                    config = ApplicationData.DeserializeXml(typeof(SmartViewConfig), filePathMetricImperial) as SmartViewConfig;
                     if (config == null)
                     {
                         try
@@ -466,14 +466,14 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop
                             // subfolder.
                             filePathMetricImperial = ConfigAppDomain.GetValue("PelreLiaRevitBidExtentionsD25.4MG.LibraryPathFull", "") + "\\" + "AssemblyViewsConfig.xml";
 
-                            config = ApplicationData.DeserializeXml(typeof(AssemblyViewConfig), filePathMetricImperial) as SmartViewConfig;
+                            config = ApplicationData.DeserializeXml(typeof(SmartViewConfig), filePathMetricImperial) as SmartViewConfig;
                         }
                         catch { }
                     }
                 }
                 else
                 {
-                    config = ApplicationData.DeserializeXml(typeof(AssemblyViewConfig), _configFileName) as SmartViewConfig;
+                    config = ApplicationData.DeserializeXml(typeof(SmartViewConfig), _configFileName) as SmartViewConfig;
                     if (config == null)
                     {
                         try
@@ -482,7 +482,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop
                             // file from the Metric subfolder.
                             String filePathMetricImperial = ConfigAppDomain.GetValue("PelreLiaRevitBidExtentionsD25.4MG.LibraryPath", "") + "Metric\\AssemblyViewsConfig.xml";
 
-                            config = ApplicationData.DeserializeXml(typeof(AssemblyViewConfig), filePathMetricImperial) as SmartViewConfig;
+                            config = ApplicationData.DeserializeXml(typeof(SmartViewConfig), filePathMetricImperial) as SmartViewConfig;
                         }
                         catch { }
                     }
