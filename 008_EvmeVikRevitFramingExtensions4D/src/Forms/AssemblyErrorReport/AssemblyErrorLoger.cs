@@ -156,7 +156,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.AssemblyErrorReport
         {
             try
             {
-                string msg = GetMessage(typeOfLogItem, "");
+                string msg = GetMessage(typeOfLogItem, subMessage);
                 // A null v throws here and the item is not logged.
                 LogItems.Add(new AssemblyErrorLogItem(Assembly, MainElement, msg, v.ViewName, typeOfLogItem));
             }
