@@ -378,9 +378,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.Converters
                 // family name, which is null with five bindings or fewer.
                 if (values[0] != null && values[2] != null)
                 {
-                    // ToString on a null [5] throws, and the catch then returns the rule instead
-                    // of the list.
-                    string DetailFamilyName = values.Length > 5 ? values[5].ToString() : null;
+                    // A null [5] gives a null detail family name.
+                    string DetailFamilyName = values.Length > 5 ? values[5]?.ToString() : null;
 
 
                     EnumerationMember[] Ordered = values[0] as EnumerationMember[];
