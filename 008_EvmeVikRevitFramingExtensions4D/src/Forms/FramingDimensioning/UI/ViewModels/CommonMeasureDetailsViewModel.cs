@@ -138,11 +138,15 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
                 this.RebarCommonMeasureSettingsVm = null;
                 this.RebarMeasureFiltersVm = null;
             }
+            OnPropertyChanged(nameof(RebarCommonMeasureSettingsVm));
+            OnPropertyChanged(nameof(RebarMeasureFiltersVm));
 
-            // New instances replace the old ones without a property change notice for these
-            // properties, so bindings already attached keep the previous instances.
+            // New instances replace the old ones and a property change notice is raised for these
+            // properties, so bindings already attached pick up the new instances.
             this.StructuralMaterialFilterVm = new RevitStructuralMaterialWithNoneComboboxVm(commonMeasureDetails.Model.FilterElementsConfig);
             this.NestedElementsConfigVm = new NestedElementsFilteringComboboxVm(commonMeasureDetails.Model.NestedElementsConfig);
+            OnPropertyChanged(nameof(StructuralMaterialFilterVm));
+            OnPropertyChanged(nameof(NestedElementsConfigVm));
 
             if(measureRule.Model.IsStrMaterialFiterVisible())
             {
