@@ -38,8 +38,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
         #region Public Properties
 
         /// <summary>
-        /// Set without a change notification, so a binding only sees the new value once another
-        /// property change makes the view re-read it.
+        /// The setter raises no change notification; ChangeMeasureDetails raises it after assigning
+        /// the new value.
         /// </summary>
         public Visibility TagVisibility { get; set; } = Visibility.Collapsed;
         #endregion Public Properties
@@ -131,6 +131,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             {
                 TagVisibility = Visibility.Collapsed;
             }
+            OnPropertyChanged(nameof(TagVisibility));
             MeasureDetails = measureDetails;
             // Run after MeasureDetails is set, since it reads and replaces the TagType of the new
             // wrapper.
