@@ -173,6 +173,19 @@ namespace EvmeVik.Tests.Dimensioning
         }
 
         [Fact]
+        public void ARuleShownInTheTreeTellsTheViewItsCategorysTextNoteParameters()
+        {
+            var details = new MeasurementDetailsViewModel(_items.DimensionTypeRepository, _items.TagTypeRepository, null, _items.TextNoteParameterRepository);
+            var changed = new List<string>();
+            details.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+            var rule = new MeasureRuleWrapper(new DefaultMeasureConfigurationFactory(_doc).Create("Beams").Rules.First());
+
+            details.ChangeMeasuremenetDetails(rule, rule.MeasureDetails.First().HorizontalDetails);
+
+            Assert.Contains(nameof(MeasurementDetailsViewModel.TextNoteParameters), changed);
+        }
+
+        [Fact]
         public void ATreeNodeOfSeveralRulesGivesThemBackInOrder()
         {
             MeasureRule[] rules = { new MeasureRule { Name = "1" }, new MeasureRule { Name = "2" }, new MeasureRule { Name = "3" } };
