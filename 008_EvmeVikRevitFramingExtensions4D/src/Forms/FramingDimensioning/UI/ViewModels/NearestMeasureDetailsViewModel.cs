@@ -39,8 +39,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
         #region Public Properties
 
         /// <summary>
-        /// Set without a change notification, so a binding only sees the new value once another
-        /// property change makes the view re-read it.
+        /// The setter raises no change notification; ChangeMeasureDetails raises it after
+        /// assigning a new value.
         /// </summary>
         public Visibility TagVisibility { get; set; } = Visibility.Collapsed;
         #endregion Public Properties
@@ -121,6 +121,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             TagVisibility = measureRule.Model is RebarMeasureRule
                 ? Visibility.Visible
                 : Visibility.Collapsed;
+            OnPropertyChanged(nameof(TagVisibility));
             MeasureDetails = measureDetails;
             // Run after MeasureDetails is set, since it reads and replaces the TagType of the new
             // wrapper.
