@@ -108,6 +108,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             // Text note parameters depend on the rule's category, so they are reloaded on every
             // rule change, unlike dimension and tag types.
             TextNoteParameters = _textNoteParametersRepository.GetForCatagory(DefaultMeasureConfigurationFactory.GetCategoryForParametersWhenCategoryInvalid(measureRule.Model));
+            OnPropertyChanged(nameof(TextNoteParameters));
             // Called after TextNoteParameters is refreshed, so the stored parameter is matched
             // against the list for the new rule's category.
             MeasurementDetails.DimensionType = LoadDimensionDisplayModels(_dimensionTypesRepository, DimensionTypes, MeasurementDetails.DimensionType);
