@@ -100,6 +100,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
             // as it is until then.
             _measureConfigRepository = measureConfigRepository;
             _measureConfigurations = null;
+            OnPropertyChanged(nameof(MeasureConfigurations));
         }
 
         /// <summary>
@@ -153,10 +154,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
 
                 // The old name is deleted first, then any other list entry already holding the new
                 // name is dropped. After that the renamed model is saved. Renaming to the current
-                // name deletes it and saves it again, but RemoveIfExists would also remove the
-                // selected wrapper from the list.
+                // name deletes it and saves it again; the list removal is skipped then so the
+                // selected wrapper stays in the list.
                 _measureConfigRepository.Delete(this.SelectedMeasureConfiguration.Model.Name);
-                RemoveIfExists(viewModel.Value);
+                if (viewModel.Value != SelectedMeasureConfiguration.Name)
+                    RemoveIfExists(viewModel.Value);
                 SelectedMeasureConfiguration.Name = viewModel.Value;
                 _measureConfigRepository.Save(SelectedMeasureConfiguration.Model);
             }
@@ -199,6 +201,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingDimensioning.UI.ViewMod
 
             // The copy is built from the selected configuration's Settings and Rules. It is then
             // saved and reloaded from the repository, so the list entry reflects the stored form.
+            SaveSelecteConfigMeasureRuleOrder();
             MeasureConfiguration duplicateConfig = Duplicate(SelectedMeasureConfiguration.Model, viewModel.Value);
             SaveConfigAsNew(duplicateConfig, viewModel.Value);
             // Nothing is added if the repository returns nothing for the new name.
