@@ -57,7 +57,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.FramingMissingTypes
             form.Refresh = refresh;
             // A window that is already showing is just brought to the front; a new one is shown
             // modally and blocks until closed.
-            if (form.IsActive)
+            if (form.IsVisible)
             {
                 form.Activate();
             }
