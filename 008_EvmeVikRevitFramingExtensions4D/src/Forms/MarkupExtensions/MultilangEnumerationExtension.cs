@@ -58,8 +58,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.MarkupExtensions
                     return;
                 }
 
-                // Nullable<TEnum> is accepted: the check runs on the underlying enum, but the type
-                // as given is what gets stored.
+                // Nullable<TEnum> is accepted: the check runs on the underlying enum, and that
+                // enum is what gets stored.
                 var enumType = Nullable.GetUnderlyingType(value) ?? value;
 
                 if (enumType.IsEnum == false)
@@ -67,7 +67,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.MarkupExtensions
                     throw new ArgumentException("Type must be an Enum.");
                 }
 
-                this._enumType = value;
+                this._enumType = enumType;
             }
         }
 
