@@ -58,7 +58,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
         /// </summary>
         public PartOrSheathingConfigurationTreeWindowVM(T sas = null)
         {
-            _sas = sas;
+            _sas = sas ?? _sas;
             // The handler is attached before the tree exists. Until InitTabs adds nodes, any
             // change notification walks an empty TreeNodes and does nothing.
             if (_sas is INotifyPropertyChanged notifyingSettings)
@@ -704,7 +704,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.PartConfiguration.VM
                             MethodInfo method = tabProvider.GetType().GetMethod("RefreshTabImages");
                             if (method != null)
                             {
-                                if (method.GetType() == typeof(PartConfigurationVM) || method.GetType() == typeof(SheathingConfigurationVM))
+                                if (SAS is PartConfigurationVM || SAS is SheathingConfigurationVM)
                                 {
                                     // The current SAS is passed as the only argument, so
                                     // RefreshTabImages has to take exactly one parameter that
