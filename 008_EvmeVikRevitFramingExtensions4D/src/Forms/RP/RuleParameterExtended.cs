@@ -221,7 +221,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.RP {
             Boolean errorFlag = false;
             Double value = MyUnit.ConvertAngleToApiFromVisibleStringValue( ValueString, document, out errorFlag );
             if ( errorFlag )
-                return UnitUtilexs.Document_Length_DUT_ToApi( defauldValue, document );
+                return UnitUtilexs.Document_Angle_DUT_ToApi( defauldValue, document );
             return value;
         }
 
