@@ -521,8 +521,11 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
                 if (prName == "CategoryId")
                 {
 
-                    // A new category drops the old type, which no longer matches. The type setter
-                    // refreshes the names and raises FamilySymbolID, which clears the preview.
+                    // A new category drops the old type, which no longer matches. The names are
+                    // cleared here; the type setter raises FamilySymbolID, which clears the preview.
+                    this.FamilyName = "";
+                    this.FamilyTypeName = "";
+                    this.FamilySymboUID = "";
                     this.FamilySymbolId = ElementId.InvalidElementId;
                     this.EnabledIntersectionFamilyAndType = true;
 
