@@ -54,7 +54,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
         {
             // The axes are created before ConnTypeSettings because the ConnTypeSettings setter
             // reads XAxis.Location. While ConnTypeSettings is still null, the XAxis setter skips
-            // subscribing, so this XAxis is not hooked to DetailSettingsPropertyChanged.
+            // subscribing, so this XAxis is hooked to DetailSettingsPropertyChanged further below.
             XAxis = new XAxisSettings
             {
                 DisplayName = "X"
@@ -67,6 +67,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
             {
                 DisplayName = "C"
             };
+            _xAxis.PropertyChanged += DetailSettingsPropertyChanged;
             // Assigned last. Its setter sets the header colours and subscribes to the new settings
             // object.
             DetailSettings = new DetailSettings();
