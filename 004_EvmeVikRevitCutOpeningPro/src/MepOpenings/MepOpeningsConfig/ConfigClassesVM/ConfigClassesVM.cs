@@ -53,8 +53,8 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
         {
             From = Items.Count == 0 ? 0 : Items.Last().To,
             To = (Items.Count == 0 ? 0 : Items.Last().To) + (doubleOpeningShape.Doc.DisplayUnitSystem == DisplayUnit.IMPERIAL
-                ? GlobalParametersOpenings.AdditionToOffsetM
-                : GlobalParametersOpenings.AdditionToOffsetI),
+                ? GlobalParametersOpenings.AdditionToOffsetI
+                : GlobalParametersOpenings.AdditionToOffsetM),
             Insulation = doubleOpeningShape.Insulation
         };
         /// <summary>
@@ -150,7 +150,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
                             {
                                 offsetSettingsList.Last().To = lastTo < toWidth || DoubleUtilities.IsDoublesEqual(lastTo - toWidth, 0)
                                     ? toWidth
-                                    : lastId;
+                                    : lastTo;
                             }
                             else
                             {
@@ -641,8 +641,8 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
         {
             From = Items.Count == 0 ? 0 : Items.Last().To,
             To = (Items.Count == 0 ? 0 : Items.Last().To) + (doubleOpeningShape.Doc.DisplayUnitSystem == DisplayUnit.IMPERIAL
-                    ? GlobalParametersOpenings.AdditionToOffsetM
-                    : GlobalParametersOpenings.AdditionToOffsetI),
+                    ? GlobalParametersOpenings.AdditionToOffsetI
+                    : GlobalParametersOpenings.AdditionToOffsetM),
             Insulation = doubleOpeningShape.Insulation,
             CutOffset = doubleOpeningShape.Insulation,
         };
@@ -770,7 +770,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.MepOpeningsConfig.ConfigClasse
                         {
                             offsetSettingsList.Last().To = lastTo < toWidth || DoubleUtilities.IsDoublesEqual(lastTo - toWidth, 0)
                                 ? toWidth
-                                : lastId;
+                                : lastTo;
                         }
                         else
                         {
