@@ -166,7 +166,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.ChangesDetection
                                 continue;
                             }
 
-                            var stateBefore = xmlPair != null ? xmlPair.PairStateTypeInSession : ElementChangeType.Add;
+                            var stateBefore = xmlPair.PairStateTypeInSession;
 
                             if (xmlPair != null)
                             {
