@@ -44,8 +44,9 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         }
 
         /// <summary>
-        /// Walks the tabs in display order and swaps rules until rule i has the same Guid as tab i,
-        /// mirroring each swap on the tab provider so both lists move together.
+        /// Walks the tabs in display order and swaps rules until rule i has the same Guid as tab i.
+        /// When the tab control shows a copy of the node's tabs, each swap is mirrored on the node's
+        /// tab provider; when it shows the provider itself, the default drop has already moved it.
         /// </summary>
         void ReorderSidingNailingRules(TreeViewNodeProvider currentNode)
         {
@@ -66,7 +67,10 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                         if (indexInCollection != i)
                         {
                             _advancedConfigTreeWindowVM.SAS.SidingNailingSettings.SwapIndexes(i, indexInCollection);
-                            currentNode.TabsProvider.SwapIndexes(i, indexInCollection);
+                            if (_advancedConfigTreeWindowVM.MainView.tc.ItemsSource != currentNode.TabsProvider)
+                            {
+                                currentNode.TabsProvider.SwapIndexes(i, indexInCollection);
+                            }
                         }
                     }
                 }

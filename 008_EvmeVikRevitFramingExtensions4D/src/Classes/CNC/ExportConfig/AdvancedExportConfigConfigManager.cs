@@ -138,10 +138,10 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                                 wipNewConfig.Persist("", PathToConfigs);
                             }
 
-                            // The new name is set as the wanted selection, so Reload(false)
-                            // selects the new file without rebuilding the form.
+                            // The new name is set as the wanted selection, so Reload selects the
+                            // new file and rebuilds the form on it.
                             _defaultConfigName = name;
-                            Reload(false);
+                            Reload();
                         }
                     }
                 }
@@ -180,7 +180,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
                         item.ConfigurationName = name;
                         item.Persist("", PathToConfigs);
                         _defaultConfigName = name;
-                        Reload(false);
+                        Reload();
                     }
                 }
             }
@@ -239,15 +239,15 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
         }
 
         /// <summary>
-        /// A null view model gives null rules, so a setting whose filter UI was never built saves
-        /// no filter rules. The three slots on filterRules.Filters must already exist; only their
-        /// contents are replaced here.
+        /// A null view model leaves the rules as they are, so a setting whose filter UI was never
+        /// built saves its stored filter rules. The three slots on filterRules.Filters must already
+        /// exist; only their contents are replaced here.
         /// </summary>
         FilteringRules CollectCurrentFiltersFromVm(FilteringRules filterRules, EvmeVik.Common.Filtering.Model.FilteringBy3ViewModel<Autodesk.Revit.DB.Element, Autodesk.Revit.DB.Parameter, object> filteringVm)
         {
             if (filteringVm == null)
             {
-                return null;
+                return filterRules;
             }
             if (filterRules == null)
             {
@@ -388,8 +388,16 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.CNC.ExportConfig
             }
         }
 
+        /// <summary>
+        /// While its setting is still selected, the view model of the last selection change is given
+        /// again, so the form is never rebound to a view model without handlers.
+        /// </summary>
         public AdvancedConfigTreeWindowVM GetCurentConfigVM()
         {
+            if (_currentConfigVm != null && _currentConfigVm.SAS == this.GetCurentConfig())
+            {
+                return _currentConfigVm;
+            }
             var cc = new AdvancedConfigTreeWindowVM(_form, this.GetCurentConfig(), _advancedExportSettingsFiltersVms, _advancedExportSettingsVisibilitySettings);
             return cc;
         }
