@@ -52,14 +52,16 @@ namespace EvmeVik.Tests.Framing
             Assert.True(item.SetViewName(View(4), "Front", "W1-"));
             Assert.Empty(AssemblyErrorLoger.LogItems);
 
-            // The name is taken: without retries the failure is swallowed (true, nothing logged);
-            // with them the view takes the first free numbered name, which counts as failed.
-            Assert.True(item.SetViewName(View(3), "Wall"));
+            // The name is taken: without retries the view keeps its name; with them it takes the
+            // first free numbered name. Both count as failed and are logged.
+            Assert.False(item.SetViewName(View(3), "Wall"));
             Assert.Equal("Section 1", View(3).Name);
             Assert.False(item.SetViewName(View(5), "Wall", "", true));
             Assert.Equal("Wall1", View(5).Name);
 
-            var logged = Assert.Single(AssemblyErrorLoger.LogItems);
+            Assert.Equal(2, AssemblyErrorLoger.LogItems.Count);
+            Assert.Equal("Section 1", AssemblyErrorLoger.LogItems[0].ViewName);
+            var logged = AssemblyErrorLoger.LogItems[1];
             Assert.Equal(ReportItemType.SettingAssemblyViewNameFailed, logged.TypeOfLogItem);
             Assert.Equal("W1", logged.AssemblyName);
             Assert.Equal("Wall1", logged.ViewName);

@@ -97,6 +97,17 @@ namespace EvmeVik.Tests.Framing
         }
 
         [Fact]
+        public void AViewNameAnotherViewHasGetsTheFirstFreeNumberedSuffix()
+        {
+            ((View)_uiDoc.Document.GetElement(new ElementId(53))).Name = "W20 - Elevation Front";
+            _uiDoc.Selection.SetElementIds(new[] { new ElementId(31) });
+
+            new DetailViewMakeshiftAssemblyUpdater(_uiDoc, FreeViews(RevitAssemblyViewType.ElevationFront), null).UpdateVirtualAssemblies(DetailViewMakeshiftAssemblyUtils.GetFrameHosts(_uiDoc));
+
+            Assert.Equal("W20 - Elevation Front-1", Assert.Single(ViewsOfWall20()).Name);
+        }
+
+        [Fact]
         public void UpdatingDeletesTheViewsNoLongerConfiguredOrWithoutHostAndKeepsTheOthers()
         {
             _uiDoc.Selection.SetElementIds(new[] { new ElementId(31) });

@@ -6,8 +6,8 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop
     public class ViewConfigItem
     {
         /// <summary>
-        /// Returns false only when the final name differs from prefix + name; a null view, a blank
-        /// combined name, or any exception all return true.
+        /// Returns false when the final name differs from prefix + name, as when the view cannot
+        /// take it; a null view or a blank combined name returns true.
         /// </summary>
         public bool SetViewName(View view, string name, string viewNamePrefix = "", bool tryToSetOtherNameIfFailedToSetPassedOne = false, bool addErrorsToLog = true)
         {
@@ -34,7 +34,17 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop
                         }
                     }
                     else
-                        view.SetViewName(viewNamePrefix + name);
+                    {
+                        try
+                        {
+                            view.SetViewName(viewNamePrefix + name);
+                        }
+                        catch
+                        {
+                            // A name the view cannot take leaves it as it was, which the check
+                            // below reports.
+                        }
+                    }
                     // Compares against the requested name, so a numbered fallback that did succeed
                     // still counts as failure and is logged.
                     if (view.GetViewName() != viewNamePrefix + name)
