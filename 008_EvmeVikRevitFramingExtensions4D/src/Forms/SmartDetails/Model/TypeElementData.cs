@@ -38,5 +38,16 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.Model
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
+
+        /// <summary>
+        /// A memberwise copy whose changes reach its own PropertyChangedMY; the subscribers of this
+        /// object are not carried over.
+        /// </summary>
+        public virtual object Clone()
+        {
+            var copy = (TypeElementData)MemberwiseClone();
+            copy.PropertyChanged = (sender, e) => copy.PropertyChangedMY(sender, e);
+            return copy;
+        }
     }
 }

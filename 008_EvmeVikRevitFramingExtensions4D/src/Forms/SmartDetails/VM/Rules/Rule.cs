@@ -202,7 +202,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules {
         private LayoutDirection _layoutDirection;
         private LayoutRule layoutRule;
         /// <summary>
-        /// A new instance is created for each settings object, except in copies made by Clone.
+        /// A new instance is created for each settings object, copies made by Clone included.
         /// </summary>
         public RuleActivationLimits RuleActivationConstraints { get; set; } = new RuleActivationLimits();
 
@@ -784,10 +784,12 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules {
             LabelMaxDistanceValue = DetailSettings.GetDescription(type);
         }
 
-        public object Clone() {
-            // A shallow copy. Reference members such as RuleActivationConstraints are shared with
-            // the original, so changing limits on the clone also changes them on the source.
-            return this.MemberwiseClone();
+        public override object Clone() {
+            // The copy gets its own activation limits, so changing limits on the clone leaves the
+            // source as it is.
+            var clone = (XAxisSettings)base.Clone();
+            clone.RuleActivationConstraints = new RuleActivationLimits { MinimumElementLength = RuleActivationConstraints.MinimumElementLength, MaximumElementLength = RuleActivationConstraints.MaximumElementLength };
+            return clone;
         }
 
         private void GetDescriptionForLabelNumber(FixedNumberValue type) {

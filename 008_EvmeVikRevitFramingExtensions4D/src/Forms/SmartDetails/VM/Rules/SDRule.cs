@@ -321,9 +321,18 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
         public Object Clone()
         {
             var newDetail = (DetailSettings)DetailSettings.Clone();
-            // MemberwiseClone copies references only. The returned rule shares DetailSettings, the
-            // axis settings, ConnTypeSettings and the PropertyChanged subscribers with this rule.
-            return this.MemberwiseClone();
+            // MemberwiseClone copies references only, so the returned rule is given its own detail,
+            // axis and connection settings through the setters, which hook them to its handlers,
+            // and none of this rule's subscribers. The detail copy is memberwise too, so this
+            // rule's handler is taken off it first.
+            newDetail.PropertyChanged -= DetailSettingsPropertyChanged;
+            var rule = (SDRule)this.MemberwiseClone();
+            rule.PropertyChanged = null;
+            rule.XAxis = (XAxisSettings)XAxis.Clone();
+            rule.YAxis = (YAxisSettings)YAxis.Clone();
+            rule.ConnTypeSettings = (ConnTypeSettings)ConnTypeSettings.Clone();
+            rule.DetailSettings = newDetail;
+            return rule;
         }
 
         //SD300 - Open settings - Collecting parametrs of all types of ties, after opening settings

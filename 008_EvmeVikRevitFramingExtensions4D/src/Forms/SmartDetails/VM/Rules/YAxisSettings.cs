@@ -1,3 +1,4 @@
+using System;
 using EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.WorkShop;
 using EvmeVik.Revit.WPFStyles.Base;
 
@@ -7,7 +8,7 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
     /// Layout of a smart detail rule across the element (Y axis): its layout direction, whether the
     /// direction can be chosen and whether Y offsets apply.
     /// </summary>
-    public class YAxisSettings : BindableBase
+    public class YAxisSettings : BindableBase, ICloneable
     {
         private LayoutDirection _yLayoutDirection;
         private bool _isEnabledYLayoutDirection = true;
@@ -21,5 +22,10 @@ namespace EvmeVik.Revit.FramingExtensions4D.Forms.SmartDetails.VM.Rules
         public bool EnableYOffsets { get => _enableYOffsets; set => SetProperty(ref _enableYOffsets, value); }
 
         public string DisplayName { get => _displayName; set => SetProperty(ref _displayName, value); }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }
