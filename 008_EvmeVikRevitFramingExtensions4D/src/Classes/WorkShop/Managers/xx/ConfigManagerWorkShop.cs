@@ -526,8 +526,9 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
         }
 
         /// <summary>
-        /// Returns false only for the caller-supplied setups. Otherwise it saves the current setup,
-        /// records it as default, and returns true even if either step failed.
+        /// Returns false for the caller-supplied setups and when the current setup cannot be saved.
+        /// Otherwise it saves the current setup, records it as default, and returns true even if
+        /// recording the default failed.
         /// </summary>
         public bool SaveAndSetDefaultConfig()
         {
@@ -535,10 +536,13 @@ namespace EvmeVik.Revit.FramingExtensions4D.Classes.WorkShop.Managers.xx
                 return false;
             try
             {
-                btSave_Click(null, null);
+                (cbConfigs.SelectedItem as SmartAssembliesSettingsVM)?.Persist();
                 PersistDefault();
             }
-            catch { }
+            catch
+            {
+                return false;
+            }
             return true;
         }
     }
