@@ -247,14 +247,19 @@ public class DetailViewMakeshiftAssemblyUpdater : DetailViewMakeshiftAssemblyCon
                     {
                         // The global host type is set before rotating because UpdateRotation reads
                         // GLOBAL_STATE.IsFloorRoof to treat floor and roof frames as walls. For a
-                        // host that is neither a floor nor a roof, the previous global value
-                        // remains.
+                        // host that is neither a wall, a floor nor a roof, the previous global
+                        // value remains.
                         GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.FloorFrame;
                     }
 
                     if (framingHost.DirectFrameHost is FootPrintRoof)
                     {
                         GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.RoofFrame;
+                    }
+
+                    if (framingHost.DirectFrameHost is Wall)
+                    {
+                        GLOBAL_STATE.FRAME_HOST_TYPE = FrameHostType.WallFrame;
                     }
 
                     UpdateRotation(framingHost, assemblyConfig, viewParameters, cropBoxElement, view);
