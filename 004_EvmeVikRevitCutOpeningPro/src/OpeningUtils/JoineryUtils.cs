@@ -120,8 +120,8 @@ namespace EvmeVik.Revit.CutOpeningPro.OpeningUtils
             // This is a greedy grouping. Starting from the last unused pair, each earlier pair
             // joins the current group when it overlaps the seed, or, once the group has members,
             // when it overlaps any member by its join outline within the offset. Pairs already in
-            // a group are not used again as seeds. An earlier pair can still be added to a later
-            // group, because the inner loop does not check addedFoundElems.
+            // a group are not used again, neither as seeds nor as candidates, so each pair is in
+            // one group at most.
             List<ElementPair> addedFoundElems = new List<ElementPair>();
             List<List<ElementPair>> foundIntersected = new List<List<ElementPair>>();
             List<List<ElementPair>> grouedPairsByInterections = new List<List<ElementPair>>();
@@ -140,6 +140,11 @@ namespace EvmeVik.Revit.CutOpeningPro.OpeningUtils
                     for (int j = i - 1; j >= 0; j--)
                     {
                         var secondTuple = groupPairs[j];
+                        if (addedFoundElems.Any(x => x.IsEqual(secondTuple)))
+                        {
+                            continue;
+                        }
+
                         try
                         {
                             ElementPair intersectingCut = null;
@@ -307,10 +312,9 @@ namespace EvmeVik.Revit.CutOpeningPro.OpeningUtils
                             FamilySymbol openingSymbol = hostOpening.Symbol;
                             FamilySymbol newOpeningSymbol = ElementPair.GetOpeningSymbol(docManager.DocH.CurrentProjectDocument, openingSymbol, width, heights1);
 
-                            // The originals are deleted before the new instance is placed. If
-                            // placement then fails, the originals stay deleted and the result is
-                            // null.
-                            DocumentUtils.DeleteElements(oldOpenings, docManager.DocH.CurrentProjectDocument);
+                            // The originals are deleted in the subtransaction that places the new
+                            // instance. If placement then fails, it is rolled back, so the
+                            // originals come back and the result is null.
                             FamilyInstance instance = null;
                             try
                             {
@@ -318,6 +322,7 @@ namespace EvmeVik.Revit.CutOpeningPro.OpeningUtils
                                 st.Start();
                                 try
                                 {
+                                    DocumentUtils.DeleteElements(oldOpenings, docManager.DocH.CurrentProjectDocument);
                                     instance = EvmeVik.ElementUtils.CreateElementUtils.CreateFamilyInstanceUtils.NewFamilyInstance(docManager.DocH.CurrentProjectDocument, insertPoint, newOpeningSymbol, oldHost, LevelUtils.Level(oldHost), StructuralType.NonStructural);
                                     try
                                     {
@@ -332,12 +337,13 @@ namespace EvmeVik.Revit.CutOpeningPro.OpeningUtils
                                     catch
                                     {
                                         // When the post-placement adjustment fails, the
-                                        // subtransaction is rolled back. The instance reference is
-                                        // still non-null at that point.
+                                        // subtransaction is rolled back, which removes the
+                                        // instance again.
                                         st.RollBack();
+                                        instance = null;
                                     }
                                 }
-                                catch { }
+                                catch { st.RollBack(); }
 
                                 if (instance != null)
                                 {
@@ -418,10 +424,9 @@ namespace EvmeVik.Revit.CutOpeningPro.OpeningUtils
                             List<ElementPair> openingsElements = new List<ElementPair>();
                             List<Element> oldOpenings = new List<Element>();
 
-                            // This is the fallback depth when no member provides a depth
-                            // parameter. When several do, the last member read wins, not the
-                            // largest.
-                            double longestOuterDiameter = 1.3123359580052494;
+                            // The largest depth among the members. When no member provides one,
+                            // the fallback depth is written instead.
+                            double longestOuterDiameter = 0;
                             Face hostFace = null;
                             XYZ hostFaceNormal = null;
 
@@ -440,8 +445,8 @@ namespace EvmeVik.Revit.CutOpeningPro.OpeningUtils
 
                                     try
                                     {
-                                        longestOuterDiameter = ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(
-                                            ParameterUtilsAc.GetMultiLanguageParameter(curOpening, GlobalParametersOpenings.ParameterName_Depth));
+                                        longestOuterDiameter = Math.Max(longestOuterDiameter, ParameterUtilsAc.GetParameterValueAsDoubleNotNullable(
+                                            ParameterUtilsAc.GetMultiLanguageParameter(curOpening, GlobalParametersOpenings.ParameterName_Depth)));
                                         // The host face and its normal come from the last member
                                         // whose host face resolves as planar. The face is rebuilt
                                         // with references so that it can be used to host a new
@@ -590,8 +595,10 @@ namespace EvmeVik.Revit.CutOpeningPro.OpeningUtils
                             FamilySymbol openingSymbol = CutDocumentManager.GetOpeningSymbolByOpeningShape(docManager.DocH.CurrentProjectDocument, OpeningShape.Rectangle);
                             Reference refer = hostFace?.Reference;
 
-                            // The originals are deleted before placement, so a failed placement
-                            // leaves no opening and returns null.
+                            // The originals are deleted in a subtransaction with the placement,
+                            // which is rolled back when no joined opening results, so the
+                            // originals come back and null is returned.
+                            docManager.DocH.StartSubTransaction();
                             DocumentUtils.DeleteElements(oldOpenings, docManager.DocH.CurrentProjectDocument);
                             FamilyInstance instance = null;
 
@@ -628,7 +635,7 @@ namespace EvmeVik.Revit.CutOpeningPro.OpeningUtils
                                 var depthParam = ParameterUtilsAc.GetMultiLanguageParameter(instance, GlobalParametersOpenings.ParameterName_Depth);
 
                                 ParameterUtilsAc.SetParameterValue(cutOffsetParam, minCutOffset);
-                                ParameterUtilsAc.SetParameterValue(depthParam, longestOuterDiameter);
+                                ParameterUtilsAc.SetParameterValue(depthParam, longestOuterDiameter > 0 ? longestOuterDiameter : 1.3123359580052494);
                                 // The merged depth offset is the largest value among the
                                 // originals.
                                 var depthOffsetValue = openingsElements.Max(x => x.DepthOffset);
@@ -770,6 +777,8 @@ namespace EvmeVik.Revit.CutOpeningPro.OpeningUtils
                             }
                         }
                         catch { }
+
+                        docManager.DocH.CommitSubTransaction(createdPair == null, false);
                     }
                 }
             }
