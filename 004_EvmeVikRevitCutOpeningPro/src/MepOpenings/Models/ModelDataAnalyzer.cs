@@ -110,8 +110,8 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.Models
         }
 
         /// <summary>
-        /// Writes the pairs into the project inside its own transaction. Any exception is
-        /// swallowed, so a failed save leaves the caller with no sign of it.
+        /// Writes the pairs into the project inside its own transaction. A failed save rolls the
+        /// transaction back, so the stored pairs stay as they were; the exception is swallowed.
         /// </summary>
         public void UpdateOpeningPersistance(List<ElementPair> pairs)
         {
@@ -123,6 +123,10 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.Models
             }
             catch (Exception ex)
             {
+                if (CoCore.DocH.Transaction != null && CoCore.DocH.Transaction.HasStarted())
+                {
+                    CoCore.DocH.Transaction.RollBack();
+                }
             }
         }
 

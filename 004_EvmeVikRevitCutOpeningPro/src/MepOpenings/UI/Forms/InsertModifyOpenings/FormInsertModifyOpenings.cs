@@ -638,6 +638,10 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.InsertModifyOpenings
 				}
 				catch
 				{
+					if (bidData.COData.CoCore.DocH.Transaction != null && bidData.COData.CoCore.DocH.Transaction.HasStarted())
+					{
+						bidData.COData.CoCore.DocH.Transaction.RollBack();
+					}
 				}
 				ProgressUtilities.Hide();
 			}
@@ -722,6 +726,10 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.UI.Forms.InsertModifyOpenings
 				}
 				catch
 				{
+					if (bidData.COData.CoCore.DocH.Transaction != null && bidData.COData.CoCore.DocH.Transaction.HasStarted())
+					{
+						bidData.COData.CoCore.DocH.Transaction.RollBack();
+					}
 				}
 				ProgressUtilities.Hide();
 			}
