@@ -190,5 +190,22 @@ namespace EvmeVik.Tests.Dimensioning
 
             Assert.Equal(side == SearchForNearestDirection.OnRightSide ? new[] { 11 } : new int[0], found.Select(n => n.Measurable.Element.Instance.Id.IntegerValue));
         }
+
+        /// <summary>
+        /// A curve of a beam in a linked model placed at (10, 0, 0), turned a quarter about Z, is
+        /// brought into the model as the same kind of curve: an arc stays an arc, moved with the link.
+        /// </summary>
+        [Fact]
+        public void AnArcOfALinkedElementIsBroughtIntoTheModelAsAnArc()
+        {
+            File.WriteAllText(Path.Combine(_folder, "link.xml"), "<model title='Link'><element class='FamilyInstance' id='10' name='Beam' category='OST_StructuralFraming'><curve from='0 0 0' to='10 0 0' /></element></model>");
+            File.WriteAllText(Path.Combine(_folder, "host.xml"), "<model title='Host'><element class='RevitLinkInstance' id='40' name='Link' link='link.xml'><point at='10 0 0' hand='0 1 0' facing='-1 0 0' /></element></model>");
+            Document host = TestModels.Load(Path.Combine(_folder, "host.xml"));
+            Element beam = ((RevitLinkInstance)host.GetElement(new ElementId(40))).GetLinkDocument().GetElement(new ElementId(10));
+
+            Curve curve = new ElementOrLinkedElement(beam, host).LinkedInstance.TransformCurveToModel(Arc.Create(new XYZ(1, 0, 0), 1, 0, Math.PI, XYZ.BasisX, XYZ.BasisY));
+
+            Assert.True(Assert.IsType<Arc>(curve).Center.IsAlmostEqualTo(new XYZ(10, 1, 0)));
+        }
     }
 }

@@ -58,7 +58,8 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Measure
             return locationLine;
         }
         /// <summary>
-        /// Any result that is not a Line becomes null through the cast.
+        /// The curve keeps its kind, an arc stays an arc. Returns the input unchanged on null or
+        /// when the transform fails.
         /// </summary>
         public Curve TransformCurveToModel(Curve locationLine)
         {
@@ -66,7 +67,7 @@ namespace EvmeVik.Revit.FramingDimensioning.BusinessLogic.Model.Measure
             {
                 if (locationLine != null)
                 {
-                    return locationLine.CreateTransformed(Transform) as Line;
+                    return locationLine.CreateTransformed(Transform);
                 }
             }
             catch
