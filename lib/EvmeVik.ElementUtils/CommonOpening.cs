@@ -102,9 +102,9 @@ namespace EvmeVik.ElementUtils
         }
 
         /// <summary>
-        /// The opening's width and height for an element crossing the host at a slant: each side
-        /// grows by the element's size seen at the slant (size / cos) and by the shift of the
-        /// crossing across the host's thickness (delta).
+        /// The opening's width and height for an element crossing the host at a slant, from the
+        /// element's half sizes: each side is twice the half size seen at the slant (size / cos)
+        /// plus the shift of the crossing across the host's thickness (delta).
         /// </summary>
         public static void GetWHRecalculated(double object_width, double object_height, double delta_height, double delta_width,
             double hostThickness, out double width, out double height)
@@ -116,9 +116,9 @@ namespace EvmeVik.ElementUtils
         private static double Recalculated(double size, double delta, double thickness)
         {
             if (delta <= 0.001)
-                return size;
+                return size * 2;
             double slanted = thickness > 0.001 ? size * Math.Sqrt(thickness * thickness + delta * delta) / thickness : size;
-            return slanted + delta;
+            return slanted * 2 + delta;
         }
 
         /// <summary>

@@ -51,6 +51,13 @@ namespace EvmeVik.Tests.CutOpening
     <param builtin='RBS_PIPE_OUTER_DIAMETER' name='Outside Diameter' storage='Double' spec='spec:Length'>0.33</param>
     <param builtin='RBS_PIPE_INNER_DIAM_PARAM' name='Inside Diameter' storage='Double' spec='spec:Length'>0.3</param>
   </element>
+  <element class='Duct' id='40' name='Rectangular Duct' category='OST_DuctCurves'>
+    <curve from='15 5 5' to='15 5 15' />
+    <box min='14.18 4.51 5' max='15.82 5.49 15' />
+    <param builtin='RBS_CURVE_WIDTH_PARAM' name='Width' storage='Double' spec='spec:Length'>1.64</param>
+    <param builtin='RBS_CURVE_HEIGHT_PARAM' name='Height' storage='Double' spec='spec:Length'>0.98</param>
+    <param builtin='RBS_DUCT_WALL_THICKNESS' name='Wall Thickness' storage='Double' spec='spec:Length'>0.01</param>
+  </element>
   <element class='Family' id='30' name='M_Rectangular Face Opening' category='OST_GenericModel' />
   <element class='Family' id='32' name='M_Round Face Opening' category='OST_GenericModel' />
   <element class='FamilySymbol' id='33' name='Round Face Opening' category='OST_GenericModel' family='32' size='1 0.656 1'>

@@ -118,8 +118,9 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
                     }
                     var neededFace = intersectingFaces[0];
                     // Start from the midpoint of the two hits. For example, z = 0 and z = 0.5 give
-                    // z = 0.25.
-                    var point2 = (intersectingPoints[0] + intersectingPoints[1]) / 2.0;
+                    // z = 0.25. An exported pair, which may have fewer hits, starts from its stored
+                    // inserted point.
+                    var point2 = OpeningStatus == OpeningType.Exported ? InsertedPoint.GetXYZ() : (intersectingPoints[0] + intersectingPoints[1]) / 2.0;
                     // This may replace both point2 and neededFace. Its result is kept in
                     // FullIntersect.
                     this.FullIntersect = this.RecalculateInsertionPointAndFaceForNotFullIntersection(intersectingFaces,
@@ -261,9 +262,10 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
                         }
                         else
                         {
-                            // A round opening for a rectangular element takes the larger side as
-                            // its diameter. For example, width 0.3 and height 0.2 give 0.3.
-                            double valueToSet = this.ElementForm == OpeningShape.Rectangle ? Math.Max(object_width, object_height) : this.Dimentions.ActualHeightOrOuterDiameter;
+                            // A round opening for a rectangular element takes twice the larger
+                            // half size as its diameter; GetWH gives half the element's diagonal
+                            // for both. For example, width 0.3 and height 0.4 give 0.5.
+                            double valueToSet = this.ElementForm == OpeningShape.Rectangle ? Math.Max(object_width, object_height) * 2.0 : this.Dimentions.ActualHeightOrOuterDiameter;
                             oParameter.Set(valueToSet);
                             if (this.InsertedDimentions == null)
                             {
@@ -394,12 +396,12 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
         }
         public static double SetSlope(Element element, XYZ faceNormal)
         {
-            // AngleTo gives a value from 0 to π, and the modulo folds π back to 0. So a normal
-            // pointing straight down, (0,0,-1), gives a slope of 0, and a normal tilted 30° from
-            // vertical gives π/6 ≈ 0.524.
+            // AngleTo gives a value from 0 to π, and a normal pointing down is measured from -Z
+            // instead. So a normal pointing straight down, (0,0,-1), gives a slope of 0, and a
+            // normal tilted 30° from vertical, up or down, gives π/6 ≈ 0.524.
             double xyzAngle = faceNormal.AngleTo(XYZ.BasisZ);
             xyzAngle = Math.Abs(xyzAngle);
-            xyzAngle = xyzAngle % Math.PI;
+            xyzAngle = Math.Min(xyzAngle, Math.PI - xyzAngle);
             element.SetParameterValue(GlobalParametersOpenings.ParameterName_Slope, xyzAngle);
             return xyzAngle;
         }
@@ -519,9 +521,9 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
             {
                 try
                 {
-                    Plane oPlaneUP = EvmeVik.Geometry.PlaneUtils.NewPlane(insertionFaceNormal, baseFaceBottomPoint);
+                    Plane oPlaneUP = EvmeVik.Geometry.PlaneUtils.NewPlane(insertionFaceNormal, baseFaceTopPoint);
 
-                    Plane oPlaneDown = EvmeVik.Geometry.PlaneUtils.NewPlane(baseFaceBottomPoint, baseFaceTopPoint);
+                    Plane oPlaneDown = EvmeVik.Geometry.PlaneUtils.NewPlane(insertionFaceNormal, baseFaceBottomPoint);
                     
                     if (oPlaneDown != null)
                     {
@@ -544,7 +546,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
                             object_height = 0.0;
                             object_width = 0.0;
                             DimensionsAndShape.GetWH(this, out object_width, out object_height);
-                            this.RotatePointsOfIntersectionIfNormalOfPlaneIsRotated(HostElement.oElement,ref oTopIntPoint,ref oBotIntPoint,baseFaceBottomPoint);
+                            this.RotatePointsOfIntersectionIfNormalOfPlaneIsRotated(HostElement.oElement,ref oTopIntPoint,ref oBotIntPoint,insertionFaceNormal);
                             // Dropping Z gives the horizontal run between the hits.
                             XYZ oPoint_UP_h2 = new XYZ(oTopIntPoint.X, oTopIntPoint.Y, 0.0);
                             XYZ oPoint_DOWN_h2 = new XYZ(oBotIntPoint.X, oBotIntPoint.Y, 0.0);
