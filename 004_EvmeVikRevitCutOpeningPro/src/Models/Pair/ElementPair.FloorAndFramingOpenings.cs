@@ -118,9 +118,9 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
                     }
                     var neededFace = intersectingFaces[0];
                     // Start from the midpoint of the two hits. For example, z = 0 and z = 0.5 give
-                    // z = 0.25. An exported pair, which may have fewer hits, starts from its stored
-                    // inserted point.
-                    var point2 = OpeningStatus == OpeningType.Exported ? InsertedPoint.GetXYZ() : (intersectingPoints[0] + intersectingPoints[1]) / 2.0;
+                    // z = 0.25. An exported pair with fewer hits starts from its stored inserted
+                    // point.
+                    var point2 = intersectingPoints.Count == 2 ? (intersectingPoints[0] + intersectingPoints[1]) / 2.0 : InsertedPoint.GetXYZ();
                     // This may replace both point2 and neededFace. Its result is kept in
                     // FullIntersect.
                     this.FullIntersect = this.RecalculateInsertionPointAndFaceForNotFullIntersection(intersectingFaces,
