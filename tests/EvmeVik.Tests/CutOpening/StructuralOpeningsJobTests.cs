@@ -24,7 +24,7 @@ namespace EvmeVik.Tests.CutOpening
     /// <summary>
     /// The insert/update structural openings job as the command runs it behind the licence
     /// (Core's InsertUpdateStructuralOpenings: the show manager builds the form, modeless), on a
-    /// structural wall 20 ft long along X and a linked architectural model with a wall on the same
+    /// structural wall 20 ft long along X, the next one on from it, and a linked architectural model with a wall on the same
     /// line, a 1000 x 1200 window in it at (5, 0, 3) and a 900 x 2100 door at (14, 0, 0).
     /// </summary>
     [Collection(nameof(WinFormsCollection))]
@@ -36,6 +36,10 @@ namespace EvmeVik.Tests.CutOpening
   <element class='Wall' id='20' name='Wall' category='OST_Walls' type='10'>
     <curve from='0 0 0' to='20 0 0' />
     <box min='0 -0.33 0' max='20 0.33 10' />
+  </element>
+  <element class='Wall' id='21' name='Wall' category='OST_Walls' type='10'>
+    <curve from='20 0 0' to='40 0 0' />
+    <box min='20 -0.33 0' max='40 0.33 10' />
   </element>
   <element class='RevitLinkInstance' id='40' name='Architecture' link='architecture.xml' />
 </model>";
@@ -163,6 +167,39 @@ namespace EvmeVik.Tests.CutOpening
             Assert.Equal(ElementChangeType.ChangePosition, recheck);
             Assert.Equal(opening.Id, Opening().Id);
             Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(7, 0, 3)));
+            form.Close();
+            Idle();
+        }
+
+        /// <summary>
+        /// Once the window moves on into the next wall and the user picks that wall as its
+        /// opening's new host, recheck finds the host change and proceed cuts the opening again
+        /// in that wall, at the window, and stores the pair with it.
+        /// </summary>
+        [Fact]
+        public void ProceedCutsTheOpeningAgainInTheWallTheWindowMovedTo()
+        {
+            Document architecture = ((RevitLinkInstance)_doc.GetElement(new ElementId(40))).GetLinkDocument();
+            FormStructuralOpenings form = OpenForm();
+            Answers.Enqueue(WindowOpening);
+            Answers.Enqueue(WindowOpening);
+
+            Proceed(form);
+            ElementTransformUtils.MoveElement(architecture, new ElementId(30), new XYZ(20, 0, 0));
+            // Revit's Pick New Host, which the stand-in lacks.
+            typeof(Element).GetProperty("OwnerId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Opening(), new ElementId(21));
+            ElementTransformUtils.MoveElement(_doc, Opening().Id, new XYZ(20, 0, 0));
+            form.buttonRecheck_Click(null, EventArgs.Empty);
+            ElementChangeType recheck = form.bidData.COData.InsertedPairs.Single(x => x.GUID == Opening().UniqueId).PairStateType;
+            Proceed(form);
+
+            Assert.Equal(ElementChangeType.ChangeHost, recheck);
+            FamilyInstance opening = Opening();
+            Assert.Equal(21, opening.Host.Id.IntegerValue);
+            Assert.True(((LocationPoint)opening.Location).Point.IsAlmostEqualTo(new XYZ(25, 0, 3)));
+            ElementPair stored = StructuralElementPairCollection.ReadElementPairCollectionForDocument(_doc).Single();
+            Assert.Equal(opening.UniqueId, stored.GUID);
+            Assert.Equal(opening.Host.UniqueId, stored.HostElement.GUID);
             form.Close();
             Idle();
         }

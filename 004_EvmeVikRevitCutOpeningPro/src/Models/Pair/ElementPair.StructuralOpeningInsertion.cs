@@ -19,7 +19,8 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
     public partial class ElementPair : IPair, IEquatable<IPair>
     {
         /// <summary>
-        /// Places openings for this pair only in the wall whose UniqueId matches the host GUID. It
+        /// Places openings for this pair only in the wall whose UniqueId matches the host GUID (on a
+        /// host change, in the walls the cutting element stands in when that host is not one). It
         /// returns the last instance created, or null when the symbol is null, the link instance
         /// can't be found, no wall qualifies or every step fails. Exceptions are swallowed, so null
         /// is the only failure signal.
@@ -50,8 +51,11 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
                         mda.StructuralOpeningsInsertionConfig.InsertionSettings);
                     // UniqueId is lower-cased before comparing, so the match works only if
                     // HostElement.GUID is stored in lower case. Every wall other than the pair's
-                    // own host is dropped.
-                    validWalls?.RemoveAll(x => x.Element.UniqueId.ToLower() != this.HostElement.GUID);
+                    // own host is dropped, unless on a host change the cutting element no longer
+                    // stands in that host: then the walls it stands in now are kept.
+                    if (this.PairStateType != ElementChangeType.ChangeHost
+                        || validWalls?.Exists(x => x.Element.UniqueId.ToLower() == this.HostElement.GUID) == true)
+                        validWalls?.RemoveAll(x => x.Element.UniqueId.ToLower() != this.HostElement.GUID);
                     if (!CollectionUtils.IsNullOrEmptyIList(validWalls))
                         foreach (var validWall in validWalls)
                         {
