@@ -172,7 +172,6 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
             {
                 PairStateTypeInSession = ElementChangeType.Reinserted;
             }
-            OpeningStatus = OpeningType.Added;
 
             // The inserted point, GUID and Id are taken from the element now in the model. The
             // later Assign and Copy steps all write to oElement.
@@ -183,8 +182,10 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
             Id = oElement.Id.IntegerValue;
 
             // Offsets are written before the copy steps below. Those steps could otherwise be
-            // overwritten by, or could themselves overwrite, the offset parameters.
+            // overwritten by, or could themselves overwrite, the offset parameters. The status
+            // becomes Added only after them, so that only a new pair's cut offset is converted.
             SetOffsets();
+            OpeningStatus = OpeningType.Added;
 
             AssignMarkingValue(cutDocumentManager.UiApp);
             AssignShapeValue(cutDocumentManager.UiApp);
@@ -450,13 +451,15 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
                     && OffsetParameter.StorageType == Autodesk.Revit.DB.StorageType.Double)
                 {
                     double Offset = CutOffset;
-                    if (ElementForm == OpeningShape.Rectangle && CurrentElementForm == OpeningShape.Round)
+                    if (ElementForm == OpeningShape.Rectangle && CurrentElementForm == OpeningShape.Round
+                        && OpeningStatus == OpeningType.New)
                     {
                         // Converts a square cut offset to the radius of its circumscribing circle,
                         // so a rectangular cut that became round still covers the corners. For
                         // example, an offset of 0.1 on each side becomes sqrt(0.01 + 0.01), which
-                        // is about 0.1414. CutOffset is overwritten with the result, so calling
-                        // this again on the same pair grows the offset a second time.
+                        // is about 0.1414. CutOffset is overwritten with the result, the offset
+                        // the opening carries, so only a new pair's offset is converted: once
+                        // inserted, it is written as it is.
                         Offset = Math.Sqrt(Math.Pow(Offset, 2) + Math.Pow(Offset, 2));
                         CutOffset = Offset;
                     }
