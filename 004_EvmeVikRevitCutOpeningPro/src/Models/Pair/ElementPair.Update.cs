@@ -255,7 +255,7 @@ namespace EvmeVik.Revit.CutOpeningPro.Models.Pair
 				{
 					// The host is replaced whether undoing or updating, so undo does not restore
 					// the previous host.
-					this.HostElement = new HostElement(tempHostObject.Element);
+					this.HostElement = new HostElement(tempHostObject.HostElement);
 					AssignHostSharedParameter();
 				}
 				// This zero move runs once more after all edits so the opening regenerates with
