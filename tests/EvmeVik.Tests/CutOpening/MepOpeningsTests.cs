@@ -131,6 +131,24 @@ namespace EvmeVik.Tests.CutOpening
         }
 
         /// <summary>
+        /// An opening the user has put on another host (the floor): the revision's update stores
+        /// that host with the pair, as the next session reads it.
+        /// </summary>
+        [Fact]
+        public void TheRevisionStoresTheNewHostOfAnOpening()
+        {
+            Element opening = InsertFromReport(20).Item2.oElement;
+            // Revit's Pick New Host, which the stand-in lacks.
+            typeof(Element).GetProperty("OwnerId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(opening, new ElementId(12));
+            var revision = new InsertModifyOpeningsShowManger(_uiApp, null, "");
+            Assert.True(revision.InitFormData(EvmeVik.Revit.CutOpeningPro.Persistance.MepOpeningFamilies.SelectedOpeningFamilyNames.OpenConfig(_folder, DisplayUnit.METRIC), _folder, true));
+            Proceed(revision);
+
+            ElementPair stored = Assert.Single(ElementPairCollection.ReadElementPairCollectionForDocument(TestModels.Reopen(_doc)));
+            Assert.Equal(El(12).UniqueId, stored.HostElement.GUID);
+        }
+
+        /// <summary>
         /// The delete-all job through Core, its question answered Yes: the stored pairs' openings
         /// are deleted, then the stored pair data.
         /// </summary>

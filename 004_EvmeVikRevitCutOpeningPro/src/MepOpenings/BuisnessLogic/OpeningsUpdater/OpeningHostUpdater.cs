@@ -31,7 +31,7 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
         ElementInfoCS hostElCs = ElementInfoCS.GetHostData(item.oElement);
         if (hostElCs?.HostElement != null)
         {
-          item.HostElement = new HostElement(hostElCs.Element);
+          item.HostElement = new HostElement(hostElCs.HostElement);
           item.AssignHostSharedParameter();
         }
         else

@@ -132,16 +132,19 @@ namespace EvmeVik.Revit.CutOpeningPro.MepOpenings.BuisnessLogic.OpeningsUpdater
 
                 if (GlobalParametersOpenings.IsFittingCuttingElement(item.CuttingElement.Category.Id))
                 {
-                    // Recalculation returns a new pair, so the stored family and type and both
-                    // identifiers are copied over to keep the reinserted opening linked to its
-                    // record.
+                    // Recalculation returns a new pair, so the stored family and type, both
+                    // identifiers and the opening status are copied over to keep the reinserted
+                    // opening linked to its record; as an inserted pair, its stored cut offset is
+                    // not converted again.
                     var originalFamilyAndType = item.FamilyAndType;
                     var originalGuid = item.GUID;
                     var originalPairGuid = item.PairGuid;
+                    var originalOpeningStatus = item.OpeningStatus;
                     item = _coCore.BimParser.ElementPairRecalculationProvider.Provide(item);
                     item.FamilyAndType = originalFamilyAndType;
                     item.GUID = originalGuid;
                     item.PairGuid = originalPairGuid;
+                    item.OpeningStatus = originalOpeningStatus;
                 }
                 
                 IOpeningInsertionData ind = _coCore.BimParser.InsertionDataProvider.Provide(item);
