@@ -24,8 +24,9 @@ namespace EvmeVik.Tests.CutOpening
     /// <summary>
     /// The insert/update structural openings job as the command runs it behind the licence
     /// (Core's InsertUpdateStructuralOpenings: the show manager builds the form, modeless), on a
-    /// structural wall 20 ft long along X, the next one on from it, and a linked architectural model with a wall on the same
-    /// line, a 1000 x 1200 window in it at (5, 0, 3) and a 900 x 2100 door at (14, 0, 0).
+    /// structural wall 20 ft long along X, the next one on from it, and a linked architectural
+    /// model with a wall on the same line, a 1000 x 1200 window in it at (5, 0, 3) and a 900 x
+    /// 2100 door at (14, 0, 0).
     /// </summary>
     [Collection(nameof(WinFormsCollection))]
     public class StructuralOpeningsJobTests : IDisposable
